@@ -1,0 +1,7 @@
+namespace SolmeVik.HREmployeeMobile.Entity
+{
+    public interface IRefreshButtonListener
+    {
+        void OnRefreshButtonClickListener(int position);
+    }
+}

@@ -1,0 +1,8 @@
+using SolmeVik.FENVOTRO.Common;
+
+namespace SolmeVik.HREmployeeMobile.Entity
+{
+    public class SocialOrigin : BaseInfoEntity
+    { 
+    }
+}

@@ -1,0 +1,9 @@
+using SolmeVik.FENVOTRO.Common;
+
+namespace SolmeVik.HREmployeeMobile.Entity
+{
+    public class StatusTag: BaseInfoEntity
+    {
+         
+    }
+}

@@ -1,0 +1,7 @@
+namespace SolmeVik.InvoiceMobile.Entity.Interfaces
+{
+    public interface ILocalEntity
+    {
+        long LocalPkId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace SolmeVik.InvoiceMobile.Entity
+{
+    public class Brand : BaseInfoEntity
+    {
+        public long OrganizationPkId { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+using SolmeVik.FENVOTRO.Common;
+namespace SolmeVik.InvoiceMobile.Entity
+{
+    public interface IAdapterActionButtonListener
+    {
+        void OnButtonClickListener(ItemClickEventArgs e);
+    }
+}

@@ -1,0 +1,12 @@
+using SolmeVik.InvoiceMobile.Entity.Interfaces;
+using SQLite;
+namespace SolmeVik.InvoiceMobile.Entity
+{
+    public class LocalConfiguration : ILocalEntity
+    {
+        [PrimaryKey]
+        public long LocalPkId { get; set; }
+        public string Id { get; set; }
+        public string Value { get; set; }
+    }
+}

@@ -1,0 +1,136 @@
+using Android.App;
+using SolmeVik.Droid.Controls;
+using AndroidX.AppCompat.App;
+using SolmeVik.Droid.Core;
+using SolmeVik.FENVOTRO.Common.Enum;
+using SolmeVik.RetailMobile.BusinessLogic;
+using SolmeVik.RetailMobile.Entity;
+using Syncfusion.SfDataGrid;
+using System;
+
+using Android.Views;
+using Android.Widget;
+using SolmeVik.Droid.Controls.Inherited;
+using SolmeVik.Droid.UI;
+
+namespace SolmeVik.RetailMobile
+{
+    [Activity(Label = "Бараа материалын үлдэгдэл /өртгөөр/")]
+    public class InventoryBalanceReportActivity : BaseAppCompatActivity
+    {
+        private GridControl gridControl;
+        private SmartDateEdit deBeginDate;
+        private SmartDateEdit deEndDate;
+        private CodeEdit cdeWarehouse;
+        private CodeEdit cdeCustomer;
+        private CodeEdit cdeBrand;
+        private CodeEdit cdeItemGroup;
+        private CodeEdit cdeItemCategory;
+        private CodeEdit cdeItem;
+
+
+        public InventoryBalanceReportActivity() : base()
+        {
+            LayoutName = "sale_report";
+            ActivityId = "InventoryBalanceReport";
+        }
+        public override void InitControls()
+        {
+            try
+            {
+                base.InitControls();
+                gridControl = FindViewById<GridControl>(Resource.Id.gridControl);
+                gridControl.IsReport = true;
+
+                LinearLayout linearTopFilter = FindViewById<LinearLayout>(Resource.Id.sale_report_linearTopFilter);
+                LinearLayout linearFilter = FindViewById<LinearLayout>(Resource.Id.expandableLinearFilter);
+                ExpandableControl filterControl = FindViewById<ExpandableControl>(Resource.Id.sale_report_filterExpandableLayout);
+                SmartButton btnLoad = FindViewById<SmartButton>(Resource.Id.btnLoad);
+                deBeginDate = FindViewById<SmartDateEdit>(Resource.Id.sale_report_deBeginDate);
+                deEndDate = FindViewById<SmartDateEdit>(Resource.Id.sale_report_deEndDate);
+                cdeWarehouse = FindViewById<CodeEdit>(Resource.Id.sale_report_cdeWarehouse);
+                cdeCustomer = FindViewById<CodeEdit>(Resource.Id.sale_report_cdeCustomer);
+                cdeBrand = FindViewById<CodeEdit>(Resource.Id.sale_report_cdeBrand);
+                cdeItemCategory = FindViewById<CodeEdit>(Resource.Id.sale_report_cdeItemCategory);
+                cdeItemGroup = FindViewById<CodeEdit>(Resource.Id.sale_report_cdeItemGroup);
+                cdeItem = FindViewById<CodeEdit>(Resource.Id.sale_report_cdeItem);
+                cdeCustomer.SolmeVik.Criteria = "CustomerType = 'V'";
+                deBeginDate.EditValue = DateTime.Now.AddDays(-7);
+                deEndDate.EditValue = DateTime.Now;
+                cdeWarehouse.SolmeVik.CodeEditId = "MobileWarehouse";
+                cdeCustomer.SolmeVik.CodeEditId = "MobileCustomer";
+                cdeBrand.SolmeVik.CodeEditId = "MobileBrand";
+                cdeItemCategory.SolmeVik.CodeEditId = "MobileItemCategory";
+                cdeItemGroup.SolmeVik.CodeEditId = "MobileItemGroup";
+                cdeItem.SolmeVik.CodeEditId = "MobileItem";
+
+
+                linearTopFilter.RemoveView(linearFilter);
+                linearFilter.Visibility = ViewStates.Visible;
+                filterControl.SetContentLayout(linearFilter);
+
+                btnLoad.Click += (a, e) => { LoadData(); };
+
+                GridUtils.AddColumn(gridControl, "WarehouseName", "Байршил", false, ColumnSizer.Auto, GridFieldType.Text);
+                GridUtils.AddColumn(gridControl, "ItemId", "Барааны код", true, ColumnSizer.Auto, GridFieldType.Text);
+                GridUtils.AddColumn(gridControl, "ItemName", "Нэр", true, ColumnSizer.Auto, GridFieldType.Text);
+                GridUtils.AddColumn(gridControl, "UnitCost", "Өртөг", true, ColumnSizer.Auto, GridFieldType.Decimal);
+                GridUtils.AddColumn(gridControl, "EndQuantity", "Үлдэгдэл", true, ColumnSizer.Auto, GridFieldType.Decimal);
+                GridUtils.AddColumn(gridControl, "EndAmt", "Дүн", true, ColumnSizer.Auto, GridFieldType.Decimal);
+
+                gridControl.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "WarehouseName" });
+
+
+                GridTableSummaryRow summaryRow = new GridTableSummaryRow();
+                summaryRow.Title = "Нийт дүн : {EndAmt}";
+                summaryRow.ShowSummaryInRow = true;
+                summaryRow.SummaryColumns.Add(new GridSummaryColumn()
+                {
+                    Name = "EndAmt",
+                    MappingName = "EndAmt",
+                    Format = "{Sum:##,##0.##}",
+                    SummaryType = Syncfusion.Data.SummaryType.DoubleAggregate,
+                    SummaryMode = Syncfusion.Data.DataReflectionMode.Value
+                });
+                gridControl.TableSummaryRows.Add(summaryRow);
+            }
+            catch (Exception ex)
+            {
+                Controls.UserInterfaceUtils.ShowError(this, ex);
+            }
+        }
+        protected override void OnLoadActivity()
+        {
+            base.OnLoadActivity();
+            if (GeneralConfiguration.RetailPkId > 0)
+            {
+                cdeWarehouse.FillByPkId(GeneralConfiguration.RetailPkId);
+            }
+            LoadData();
+        }
+        protected async override void LoadData()
+        {
+            try
+            {
+                Controls.UserInterfaceUtils.ShowLoading(this);
+                using (ReportBusinessLogic businessLogic = new ReportBusinessLogic())
+                {
+                    var models = await businessLogic.GetInventoryBalanceReport(beginDate: deBeginDate.DateTime,
+                        endDate: deEndDate.DateTime, warehousePkId: cdeWarehouse.PkId,
+                        customerPkId: cdeCustomer.PkId, brandPkId: cdeBrand.PkId,
+                        itemCategoryPkId: cdeItemCategory.PkId, itemGroupPkId: cdeItemGroup.PkId,
+                        itemPkId: cdeItem.PkId);
+                    gridControl.ItemsSource = models;
+                }
+            }
+            catch (Exception ex)
+            {
+                Controls.UserInterfaceUtils.ShowError(this, ex);
+            }
+            finally
+            {
+                Controls.UserInterfaceUtils.CloseLoading();
+            }
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using Android.Content;
+using Android.Views;
+using SolmeVik.Droid.Controls;
+using SolmeVik.Droid.Core;
+using SolmeVik.RetailMobile.BusinessLogic.Common;
+using SolmeVik.RetailMobile.Entity;
+
+namespace SolmeVik.RetailMobile
+{
+    public class SaleByDepartmentReportAdapter : BaseListRowAdapter<SaleReportModel>
+    {
+        public override string LayoutName => "salebydepartmentreport_row";
+
+        public SaleByDepartmentReportAdapter(Context context, List<SaleReportModel> listModels, Action dismiss) : base(context, listModels, dismiss)
+        {
+        }
+
+        public override void InitilizeControls(int position, View convertView, ViewGroup parent)
+        {
+            try
+            {
+                base.InitilizeControls(position, convertView, parent);
+
+                SmartTextView txtDepartmentId = ResourcesUtils.FindViewById<SmartTextView>(convertView, "txtDepartmentId");
+                SmartTextView txtDepartmentName = ResourcesUtils.FindViewById<SmartTextView>(convertView, "txtDepartmentName");
+                SmartTextView txtQty = ResourcesUtils.FindViewById<SmartTextView>(convertView, "txtQty");
+                SmartTextView txtTotalAmount = ResourcesUtils.FindViewById<SmartTextView>(convertView, "txtTotalAmount");
+
+                SaleReportModel model = Datasource[position];
+
+                txtDepartmentId.Text = model.DepartmentId + string.Empty;
+                txtDepartmentName.Text = model.DepartmentName + string.Empty;
+                txtQty.Text = Tools.QtyToText(model.Qty);
+                txtTotalAmount.Text = Tools.AmountToText(model.Amount);
+            }
+            catch (Exception ex)
+            {
+                UserInterfaceUtils.ShowError(Context, ex, "Алдаа");
+            }
+        }
+    }
+}

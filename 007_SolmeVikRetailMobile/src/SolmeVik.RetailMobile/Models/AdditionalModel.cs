@@ -1,0 +1,6 @@
+namespace SolmeVik.RetailMobile
+{
+    class AdditionalModel
+    {
+    }
+}

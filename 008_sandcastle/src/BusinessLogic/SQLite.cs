@@ -1,0 +1,9 @@
+using SQLite;
+
+namespace SolmeVik.RetailMobile.BusinessLogic
+{
+    public interface ISQLite
+    {
+        SQLiteConnection GetConnection();
+    }
+}

@@ -1,0 +1,12 @@
+using SolmeVik.FENVOTRO.Common;
+using SolmeVik.FENVOTRO.Common.Interfaces;
+
+namespace SolmeVik.RetailMobile.Entity
+{
+    public class BaseBrand : BaseInfoEntity, IStatusable
+    {
+       
+        //Төлөв Статусын төрөлд хамаарна.
+        public string Status { get; set; }
+    }
+}

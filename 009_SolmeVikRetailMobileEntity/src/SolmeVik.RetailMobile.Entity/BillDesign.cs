@@ -1,0 +1,8 @@
+using SolmeVik.FENVOTRO.Common;
+
+namespace SolmeVik.RetailMobile.Entity
+{
+    public class BillDesign : BaseInfoEntity
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace SolmeVik.RetailMobile.Entity.Interfaces
+{
+    public interface ILocalEntity
+    {
+        long LocalPkId { get; set; }
+    }
+}

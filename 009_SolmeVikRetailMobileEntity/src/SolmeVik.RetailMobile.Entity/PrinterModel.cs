@@ -1,0 +1,8 @@
+namespace SolmeVik.RetailMobile.Entity
+{
+    public class PrinterModel
+    {
+        public string Id { get; set; }
+        public string Value { get; set; }
+    }
+}

@@ -1,0 +1,3 @@
+namespace SolmeVik.Droid.Controls
+{
+}

@@ -1,0 +1,10 @@
+using Syncfusion.Android.TabView;
+
+namespace SolmeVik.Droid.Controls.Inherited
+{
+    public class SmartTabItem : SfTabItem
+    {
+        public SmartTabItem() 
+		{ }
+	}
+}

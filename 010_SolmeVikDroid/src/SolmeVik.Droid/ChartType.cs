@@ -1,0 +1,9 @@
+namespace SolmeVik.Droid.Controls
+{
+    public enum ChartType
+    {
+        Pie,
+        Bar,
+        StackingBar100
+    }
+}

@@ -1,0 +1,7 @@
+namespace SolmeVik.Droid.Controls
+{
+    public interface ISwipeMenuCreator
+    {
+        void Create(SwipeMenu menu);
+    }
+}

@@ -1,0 +1,9 @@
+namespace SolmeVik.Droid.Controls
+{
+    public enum TouchState
+    {
+        None,
+        X,
+        Y
+    }
+}

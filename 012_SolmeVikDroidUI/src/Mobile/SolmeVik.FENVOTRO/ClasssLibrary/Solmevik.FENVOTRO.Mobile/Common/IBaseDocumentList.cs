@@ -1,0 +1,9 @@
+using SolmeVik.FENVOTRO.Common;
+
+namespace SolmeVik.Droid.UI.Interfaces
+{
+    public interface IAdapterActionListener
+    {
+        void OnButtonClickListener(ItemClickEventArgs e);
+    }
+}

@@ -1,0 +1,7 @@
+namespace SolmeVik.Droid.UI
+{
+    public class ComboListSelectionChangedArg
+    {
+        public string Value { get; set; }
+    }
+}

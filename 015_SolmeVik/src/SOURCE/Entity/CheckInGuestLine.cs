@@ -1,0 +1,80 @@
+using SolmeVik.HotelMobile.Entity.Interfaces;
+using SolmeVik.FENVOTRO.Common;
+using SolmeVik.FENVOTRO.Common.Interfaces;
+using System;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace SolmeVik.HotelMobile.Entity
+{
+    public class CheckInGuestLine : BaseAuditableEntity, IDocumentEntity, IStatusable, ICalculateView
+    {
+        /// <summary>
+        /// 1.Үндсэн талбарууд
+        /// </summary>
+        public long DocumentPkId { get; set; }
+        public DateTime DocumentDate { get; set; }
+        public string DocumentType { get; set; }
+
+        /// <summary>
+        /// Зочин
+        /// </summary>
+        public long? GuestPkId { get; set; }
+        public string GuestId { get; set; }
+        public long? CountryPkId { get; set; }
+        public string CountryId { get; set; }
+        /// <summary>
+        /// Зочны Эцэг/эх/-ийн нэр
+        /// </summary>
+        public string ParentName { get; set; }
+        /// <summary>
+        /// Зочны нэр
+        /// </summary>
+        public string Name { get; set; }
+        public string Gender { get; set; }
+        /// <summary>
+        /// Зочны паспорт
+        /// </summary>
+        public string Passport { get; set; }
+        public string RegisterNumber { get; set; }
+        public string PhoneNumber { get; set; }
+        public string Email { get; set; }
+        public string HasAdditionalBed { get; set; }
+        public string IsAddPerson { get; set; }
+        public string IsChild { get; set; }
+        public DateTime CheckInDate { get; set; }
+        public DateTime CheckOutDate { get; set; }
+        public int DayQty { get; set; }
+        public string ReceiptionCheckInTime { get; set; }
+        public string ReceiptionCheckOutTime { get; set; }
+        /// <summary>
+        /// 0 - Check in хийгдсэн хэвээрээ байгаа, Идэвхтэй
+        /// 1 - Check out хийгдсэн байгаа, Идэвхгүй
+        /// </summary>
+        public string IsActive { get; set; }
+        public string GuestNote { get; set; }
+        public long? CheckInUserPkId { get; set; }
+        public long? CheckOutUserPkId { get; set; }
+
+        [NotMapped]
+        public string IsCheckOut
+        {
+            get { return IsActive == EntityStatus.YES ? EntityStatus.NO : EntityStatus.YES; }
+            set { IsActive = value == EntityStatus.YES ? EntityStatus.NO : EntityStatus.YES; }
+        }
+
+        [NotMapped]
+        public string GenderStr
+        {
+            get
+            {
+                return Gender == "F" ? "Эмэгтэй" : "Эрэгтэй";
+            }
+        }
+
+        [NotMapped]
+        public string Status { get; set; }
+
+        [ForeignKey("DocumentPkId")]
+        public virtual Document Document { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using SolmeVik.FENVOTRO.Common;
+using SolmeVik.FENVOTRO.Common.Validation;
+using SolmeVik.FENVOTRO.Common.Validation.BusinessRules;
+using SolmeVik.FENVOTRO.Common.Interfaces;
+using System.ComponentModel.DataAnnotations.Schema;
+
+
+namespace SolmeVik.HotelMobile.Entity
+{
+  public class PriceChanel : BaseInfoEntity, IStatusable, IListViewInfo
+  {
+    [NotMapped]
+    public string Status { get; set; }
+    [NotMapped]
+    public bool IsClicked { get; set; }
+  }
+}

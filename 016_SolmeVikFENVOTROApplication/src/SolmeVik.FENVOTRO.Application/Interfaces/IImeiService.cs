@@ -1,0 +1,7 @@
+namespace SolmeVik.FENVOTRO.Application
+{
+    public interface IImeiService
+    {
+        string GetImei();
+    }
+}

@@ -1,0 +1,10 @@
+namespace SolmeVik.FENVOTRO.Common.Enums
+{
+    public enum DbProviderType
+    {
+        ORACLE,
+        SQLSERVER,
+        MYSQL,
+        SQLITE
+    }
+}

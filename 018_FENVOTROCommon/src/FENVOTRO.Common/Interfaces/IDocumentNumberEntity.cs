@@ -1,0 +1,7 @@
+namespace SolmeVik.FENVOTRO.Common.Interfaces
+{
+    public interface IDocumentNumberEntity : IDocumentEntity
+    { 
+        string DocumentNumber { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace SolmeVik.FENVOTRO.Common.Interfaces
+{
+    public interface IListViewInfo
+    {
+        bool IsClicked { get; set; }
+    }
+}

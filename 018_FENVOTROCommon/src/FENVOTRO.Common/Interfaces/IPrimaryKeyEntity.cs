@@ -1,0 +1,7 @@
+namespace SolmeVik.FENVOTRO.Common.Interfaces
+{
+    public interface IPrimaryKeyEntity : IEntity
+    {
+        long PkId { get; set; }
+    }
+}

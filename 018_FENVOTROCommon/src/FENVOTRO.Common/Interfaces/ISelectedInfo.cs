@@ -1,0 +1,7 @@
+namespace SolmeVik.FENVOTRO.Common.Interfaces
+{
+    public interface ISelectedInfo
+    {
+        bool IsSelected { get; set; }
+    }
+}

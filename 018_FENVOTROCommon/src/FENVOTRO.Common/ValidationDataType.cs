@@ -1,0 +1,13 @@
+using System;
+
+namespace SolmeVik.FENVOTRO.Common.Validation
+{
+    public enum ValidationDataType
+    {
+        String,
+        Integer,
+        Double,
+        Decimal,
+        Date
+    }
+}

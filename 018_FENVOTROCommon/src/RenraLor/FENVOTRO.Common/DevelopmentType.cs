@@ -1,0 +1,9 @@
+namespace SolmeVik.FENVOTRO.Common.Enums
+{
+    public enum DevelopmentType
+    {
+        Droid,
+        XamarinForms,
+        iOS
+    }
+}

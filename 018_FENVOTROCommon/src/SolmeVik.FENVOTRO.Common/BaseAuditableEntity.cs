@@ -1,0 +1,19 @@
+using SolmeVik.FENVOTRO.Common.Interfaces;
+using SolmeVik.FENVOTRO.Common.Utils;
+using SolmeVik.FENVOTRO.Utils.SqlLogger;
+using SolmeVik.FENVOTRO.Utils.StringUtils;
+using System;
+
+namespace SolmeVik.FENVOTRO.Common
+{
+    public class BaseAuditableEntity : BaseEntity
+    {
+        public string CreatedBy { get; set; }
+
+        public DateTime? CreatedDate { get; set; }
+
+        public string ModifiedBy { get; set; }
+
+        public DateTime? ModifiedDate { get; set; }
+    }
+}

@@ -1,0 +1,42 @@
+using SolmeVik.FENVOTRO.Common.Interfaces;
+using SolmeVik.FENVOTRO.Common.Utils;
+using SolmeVik.FENVOTRO.Utils.SqlLogger;
+using System;
+using System.Threading;
+using Random = System.Random;
+
+namespace SolmeVik.FENVOTRO.Common
+{
+    public class EntityUtils
+    {
+        public static object lockObject;
+
+        public static int Sequence { get; set; }
+
+        static EntityUtils()
+        {
+            lockObject = new object();
+            Sequence = new Random().Next(10, 99);
+        }
+
+        public static string GetSequence()
+        {
+            if (Sequence < 10 || Sequence > 99)
+                Sequence = new Random().Next(10, 99);
+            return Sequence.ToString();
+        }
+
+        public static long CreateNewPkId()
+        {
+            lock (lockObject)
+            {
+                Thread.Sleep(10);
+                int randomPart1 = new Random().Next(1, 999);
+                string randomPart2 = string.Format("{0:000}", randomPart1);
+                DateTime now = DateTime.Now;
+                long pkId = long.Parse(now.ToString("yyMMddHHmmss") + GetSequence() + randomPart2.Substring(randomPart2.Length - 2, 2));
+                return pkId;
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace SolmeVik.FENVOTRO.Common.Validation
+{
+    public partial class ValidationException : Exception
+    {
+    }
+}

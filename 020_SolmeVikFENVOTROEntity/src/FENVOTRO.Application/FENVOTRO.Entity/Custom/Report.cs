@@ -1,0 +1,2 @@
+using SolmeVik.FENVOTRO.Entity;
+namespace SolmeVik.FENVOTRO.Entity{public class Report:SolmeVik.FENVOTRO.Common.BaseInfoEntity, SolmeVik.FENVOTRO.Common.Interfaces.IStatusable{public string SystemName{get;set;}public string QueryId{get;set;}public string DefaultClassName{get;set;}public string ClassName{get;set;}public string DocumentType{get;set;}public string Module{get;set;}public string ActiveStatus{get;set;}public long? DesignPkId{get;set;}public string BindingClassName{get;set;}public string IsSystem{get;set;}public string Status{get;set;}public Report(){}}}

@@ -1,0 +1,7 @@
+namespace SolmeVik.RestaurantPOSMobile.Entity.BusinessModel
+{
+    public class AdditionalModel
+    {
+        public Company Company { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace SolmeVik.RestaurantPOSMobile.Entity.Interfaces
+{
+    public interface IFilterHallListener
+    {
+        void OnFilterHallClickListener(int position);
+    }
+}

@@ -1,0 +1,7 @@
+namespace SolmeVik.RestaurantPOSMobile.Entity.Interfaces
+{
+    public interface IFilterItemPickGroupListener
+    {
+        void OnFilterItemPickGroupClickListener(int position);
+    }
+}

@@ -1,0 +1,7 @@
+namespace SolmeVik.RestaurantPOSMobile.Entity.Interfaces
+{
+    public interface ISelectItemListener
+    {
+        void OnSelectItemListener(int position);
+    }
+}
