@@ -24,6 +24,8 @@ namespace SolmeVik.FENVOTRO.Application
 
         public static string MobileVersion { get; set; }
 
+        public static string AppVersion { get; set; }
+
         public static string NotificationToken { get; set; }
 
         public static bool HasValueActive { get; set; }
@@ -126,7 +128,7 @@ namespace SolmeVik.FENVOTRO.Application
 
         private static void StartServerDateRefresh()
         {
-            AsyncUtils.RunAsync(new Delegates.VoidDelegate(ApplicationController.GetInternetDateMilSegAsync));
+            AsyncUtils.RunAsync(new Utils.Delegates.VoidDelegate(ApplicationController.GetInternetDateMilSegAsync));
         }
 
         private async static void GetInternetDateMilSegAsync()

@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using SolmeVik.FENVOTRO.Common;
+using SolmeVik.FENVOTRO.Common.Enums;
 using SolmeVik.FENVOTRO.Data;
 using SolmeVik.FENVOTRO.Entity;
 using SolmeVik.FENVOTRO.Entity.Model;
@@ -114,17 +115,17 @@ namespace SolmeVik.FENVOTRO.Application
         public static async Task LoadLoginInfo()
         {
             GenericRepository<CommonData> repo = new GenericRepository<CommonData>(CommonDbManager.Database);
-            CommonData common = await repo.Where(i => i.Id == "CompanyConnInfo");
+            CommonData common = await repo.Where(i => i.Id == "LoginInfos");
             if (common == null)
             {
-                await repo.Insert(new CommonData() { Id = "CompanyConnInfo", JsonData = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new List<CompanyConnectionInfo>())) });
-                common = await repo.Where(i => i.Id == "CompanyConnInfo");
+                await repo.Insert(new CommonData() { Id = "LoginInfos", JsonData = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new List<CompanyConnectionInfo>())) });
+                common = await repo.Where(i => i.Id == "LoginInfos");
             }
 
             List<CompanyConnectionInfo> list = JsonConvert.DeserializeObject<List<CompanyConnectionInfo>>(
                 Encoding.UTF8.GetString(common.JsonData));
 
-            var curr = GetLocalConfig("SelectedCompany", "");
+            var curr = GetLocalConfig("SelectedLogin", "");
 
             CompanyConnectionInfo company = list.FirstOrDefault(a => a.Id == curr);
             if (company == null)
@@ -165,6 +166,12 @@ namespace SolmeVik.FENVOTRO.Application
 
             ProxyConfiguration.DefaultServiceIPAddress = ApplicationController.CurrentConnectionInfo.ApplicationServer;
 
+        }
+
+        public static void SetLoginInfo(string companyName, string connectionName, string serverAddress, int serverPort, string proServerAdd)
+        {
+            var appServer = ApplicationController.CurrentApplicationConfig.DevelopmentType == DevelopmentType.Development ? serverAddress : proServerAdd;
+            SetLoginInfo(companyName, connectionName, appServer, serverPort, appServer, connectionName);
         }
 
         public static CodeEditConfig GetCodeEditConfig(string codeEditId)

@@ -1,7 +1,5 @@
 using SolmeVik.FENVOTRO.Common.Interfaces;
 using SolmeVik.FENVOTRO.Common.Utils;
-using SolmeVik.FENVOTRO.Utils.SqlLogger;
-using SolmeVik.FENVOTRO.Utils.StringUtils;
 using System;
 
 namespace SolmeVik.FENVOTRO.Common

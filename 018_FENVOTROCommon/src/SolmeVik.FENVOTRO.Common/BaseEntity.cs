@@ -1,6 +1,5 @@
 using SolmeVik.FENVOTRO.Common.Utils;
 using SolmeVik.FENVOTRO.Common.Validation;
-using SolmeVik.FENVOTRO.Utils.StringUtils;
 using SQLite;
 
 namespace SolmeVik.FENVOTRO.Common

@@ -1,6 +1,5 @@
 using SolmeVik.FENVOTRO.Common.Interfaces;
 using SolmeVik.FENVOTRO.Common.Utils;
-using SolmeVik.FENVOTRO.Utils.SqlLogger;
 using System;
 using System.Threading;
 using Random = System.Random;

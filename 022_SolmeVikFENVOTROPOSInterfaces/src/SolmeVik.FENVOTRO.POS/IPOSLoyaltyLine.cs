@@ -13,5 +13,7 @@ namespace SolmeVik.FENVOTRO.POS
         decimal CardAddedBonus { get; set; }
 
         decimal CardUsedBonus { get; set; }
+
+        decimal DiscountAmount { get; set; }
     }
 }

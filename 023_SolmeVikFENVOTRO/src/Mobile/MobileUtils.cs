@@ -12,6 +12,8 @@ namespace SolmeVik.FENVOTRO.Utils
 
         public static string PackageName { get; set; }
 
+        public static System.Action LogOut { get; set; }
+
         #endregion
 
         public static string GetHardwareId()

@@ -343,7 +343,7 @@ namespace SolmeVik.FENVOTRO.Utils
         }
         
         // CurrencyFormat
-        public static string ToCurrencyString(decimal dec, int precision) {
+        public static string ToCurrencyString(decimal dec, int precision = 2) {
             string str = "";
             str = dec.ToString("#,##0" + ConvertDecimalToPrecisionString(dec, precision));
             return str;

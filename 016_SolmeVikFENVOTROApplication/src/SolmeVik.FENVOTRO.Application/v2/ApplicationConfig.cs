@@ -6,7 +6,6 @@ namespace SolmeVik.FENVOTRO.Application
 	using SolmeVik.FENVOTRO.Common.Interfaces;
 	using SolmeVik.FENVOTRO.Data;
 	using SolmeVik.FENVOTRO.Entity;
-	using SolmeVik.FENVOTRO.Utils.Logger;
 	using Newtonsoft.Json;
 	
 	public class ApplicationConfig

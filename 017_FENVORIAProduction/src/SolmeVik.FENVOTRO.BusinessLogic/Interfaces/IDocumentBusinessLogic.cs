@@ -1,6 +1,5 @@
 using System;
 using SolmeVik.FENVOTRO.Common;
-using SolmeVik.FENVOTRO.Entity.Interfaces;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 

@@ -13,6 +13,13 @@ namespace SolmeVik.FENVOTRO.Common
         /// <summary>
         /// The form is being run in read-only mode.
         /// </summary>
-        View = 2
+        View = 2,
+        None = 3,
+        Add = New,
+        ADD = New,
+        NEW = New,
+        NEW_RECORD = New,
+        Create = New,
+        EDIT = Edit
     }
 }

@@ -4,6 +4,9 @@ namespace SolmeVik.FENVOTRO.Common.Enums
     {
         Droid,
         XamarinForms,
-        iOS
+        iOS,
+        Development,
+        Demo,
+        Softwarehouse
     }
 }

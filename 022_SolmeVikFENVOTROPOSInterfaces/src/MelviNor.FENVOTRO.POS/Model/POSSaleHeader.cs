@@ -1,8 +1,5 @@
 using System;
 using SolmeVik.FENVOTRO.POS.Interfaces;
-using SolmeVik.FENVOTRO.Application.Business;
-using SolmeVik.FENVOTRO.Application.Classes;
-using SolmeVik.FENVOTRO.Application.Exception;
 using SolmeVik.FENVOTRO.Common;
 using SolmeVik.FENVOTRO.Utils;
 

@@ -5,13 +5,14 @@ namespace SolmeVik.FENVOTRO.Utils
     using System;
     using System.Runtime.CompilerServices;
     using System.Threading;
+    using System.Threading.Tasks;
 
     public class AsyncUtils
     {   
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void RunAsync(Delegates.VoidDelegate voidDelegate)
         {
-            voidDelegate.BeginInvoke(EndAsync, voidDelegate);
+            Task.Run(() => voidDelegate());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

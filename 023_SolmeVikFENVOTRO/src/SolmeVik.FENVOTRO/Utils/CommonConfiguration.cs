@@ -43,6 +43,8 @@ namespace SolmeVik.FENVOTRO.Utils
             }
         }
 
+        public static string ProductName { get; set; }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         static CommonConfiguration()
         {

@@ -5,7 +5,7 @@ using SolmeVik.FENVOTRO.POS.Interfaces;
 
 namespace SolmeVik.RestaurantPOSMobile.Entity
 {
-    public class SaleHeader : BaseDocumentEntity, ISaleHeader, IPOSSaleHeader, IPOSLoyalty
+    public class SaleHeader : BaseDocumentEntity, IDocumentListModel, ISaleHeader, IPOSSaleHeader, IPOSLoyalty
     {
         public long? OrderDocumentPkId { get; set; }
         public long? CashierPkId { get; set; }

@@ -1,10 +1,11 @@
 using System;
 using SolmeVik.FENVOTRO.Common;
+using SolmeVik.FENVOTRO.Common.Interfaces;
 using SolmeVik.FENVOTRO.POS.Interfaces;
 
 namespace SolmeVik.RestaurantPOSMobile.Entity
 {
-    public class SaleLine : BaseAuditableEntity, ISaleLine, IPOSSaleLine
+    public class SaleLine : BaseAuditableEntity, IStatusable, ISaleLine, IPOSSaleLine
     {
         public DateTime DocumentDate { get; set; }
         public long DocumentPkId { get; set; }

@@ -18,6 +18,11 @@ namespace SolmeVik.FENVOTRO.BusinessLogic
     public class GenericBusinessLogic : IDisposable
     {
         /// <summary>
+        /// The root of the application server's API; the actions carry their own path.
+        /// </summary>
+        protected string ApiRoot = string.Empty;
+
+        /// <summary>
         /// Method to simulate GetAll GenericBusinessRule.
         /// </summary>
         /// <param name="entityName">The entity name.</param> 
@@ -133,7 +138,7 @@ namespace SolmeVik.FENVOTRO.BusinessLogic
         /// </summary>
         /// <param name="queryName">The query name.</param> 
         /// <param name="parameters">SQL parameters.</param>
-        public async Task<DataSet> Query(string queryName, FENVOTRODbParameter[] parameters)
+        public async Task<DataSet> Query(string queryName, params FENVOTRODbParameter[] parameters)
         {
             var client = new ServiceProxy();
 
@@ -159,7 +164,7 @@ namespace SolmeVik.FENVOTRO.BusinessLogic
         /// </summary>
         /// <param name="queryName">The query name.</param> 
         /// <param name="parameters">SQL parameters.</param>
-        public async Task<DataSet> QueryById(string queryName, FENVOTRODbParameter[] parameters)
+        public async Task<DataSet> QueryById(string queryName, params FENVOTRODbParameter[] parameters)
         {
             var client = new ServiceProxy();
 
@@ -293,7 +298,7 @@ namespace SolmeVik.FENVOTRO.BusinessLogic
                 systemName = "BLT2.Model.PCL";
             }
              
-            return ReflectionUtils.GetType(string.Format("{0}.dll", systemName), string.Format("{0}.BLTModel.Entities.{1}", systemName, entityName));
+            return ReflectionUtils.GetType(string.Format("SolmeVik.{0}.Entity", systemName), string.Format("SolmeVik.{0}.Entity.{1}", systemName, entityName));
               
         }
 

@@ -1,6 +1,4 @@
 using SolmeVik.FENVOTRO.Common;
-using SolmeVik.FENVOTRO.POS.Entity;
-using SolmeVik.FENVOTRO.RBAC.Entity;
 using SolmeVik.RestaurantPOS;
 using System;
 using System.Collections.Generic;

@@ -1,0 +1,6 @@
+namespace SolmeVik.FENVOTRO.POS.Interfaces
+{
+    public interface ISalePaymentLine : IPOSSalePaymentLine
+    {
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+
+namespace SolmeVik.Tests
+{
+    internal static class TestEnvironment
+    {
+        /// <summary>
+        /// The apps keep their local files (CommonData.db, localDatabase.db, preferences) in the user's home folder:
+        /// the tests give them a fresh one.
+        /// </summary>
+        [ModuleInitializer]
+        internal static void UseFreshHome()
+        {
+            var home = Path.Combine(Path.GetTempPath(), "solmevik-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(home);
+            Environment.SetEnvironmentVariable("HOME", home);
+        }
+    }
+}
