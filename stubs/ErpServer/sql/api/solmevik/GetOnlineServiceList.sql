@@ -1,0 +1,12 @@
+-- raw model: Time=object, List=list
+-- Body {StartDate, EndDate, DeviceCode, DeviceName, RegistryNumber}: the OnlineServiceModel of the company's requests.
+SELECT t.Name AS CustomerName, t.RegNo AS RegistryNumber,
+  (SELECT COUNT(*) FROM OnlineService WHERE ServiceStatus = 'N') AS Count,
+  (SELECT COUNT(*) FROM OnlineService WHERE ServiceStatus = 'N') * 10 AS WaitingMinute,
+  (SELECT COUNT(*) FROM OnlineService WHERE RegistryNumber = t.RegNo) AS TotalServiceCount
+FROM TaxPayer t WHERE t.RegNo = @RegistryNumber;
+SELECT * FROM OnlineService
+WHERE RegistryNumber = @RegistryNumber
+  AND (@StartDate IS NULL OR date(DocumentDate) >= date(@StartDate))
+  AND (@EndDate IS NULL OR date(DocumentDate) <= date(@EndDate))
+ORDER BY DocumentDate DESC, PkId DESC;

@@ -1,0 +1,2 @@
+-- model: Company=object
+SELECT * FROM Company ORDER BY PkId LIMIT 1;
