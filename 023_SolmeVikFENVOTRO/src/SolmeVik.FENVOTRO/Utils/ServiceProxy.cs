@@ -54,14 +54,15 @@ namespace SolmeVik.FENVOTRO.Utils
             if (CheckInternet != null && !CheckInternet.IsConnected())
                 return new GenericResponse { Success = false, Message = "Интернэт холболт байхгүй байна" };
 
-            string root = serviceController + string.Empty;
-            if (!root.StartsWith("http", StringComparison.OrdinalIgnoreCase))
+            string url = (serviceController + string.Empty).Trim('/');
+            url = url.Length > 0 ? url + "/" + actionName : actionName;
+            if (!url.StartsWith("http", StringComparison.OrdinalIgnoreCase))
             {
                 string host = ApplicationIpAddress + string.Empty;
-                root = (host.Contains("://") ? host : "http://" + host) + (ApplicationPort > 0 ? ":" + ApplicationPort : string.Empty) + "/" + root;
+                url = (host.Contains("://") ? host : "http://" + host) + (ApplicationPort > 0 ? ":" + ApplicationPort : string.Empty) + "/" + url;
             }
 
-            var body = await SendAsync(root.TrimEnd('/') + "/" + actionName, requestContent, null);
+            var body = await SendAsync(url, requestContent, null);
             return JsonConvert.DeserializeObject<GenericResponse>(body);
         }
 

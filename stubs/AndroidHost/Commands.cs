@@ -1,0 +1,211 @@
+// The device's input, one command a line: each runs on the UI thread, then the driver waits for idle and prints the screen.
+using System;
+using System.Collections;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using Android.App;
+using Android.StandIn;
+using Android.Views;
+using Android.Widget;
+using Newtonsoft.Json;
+using SolmeVik.FENVOTRO.Application;
+using SolmeVik.FENVOTRO.Common;
+using SolmeVik.FENVOTRO.Entity;
+using SolmeVik.FENVOTRO.Utils;
+
+namespace AndroidHost
+{
+    public sealed partial class Device
+    {
+        public const string Commands =
+            "tap <target>            click a view (target: id, id/row, id/row/childId; a row or its child in a list)\n" +
+            "type <target> <text>    enter text (date yyyy-MM-dd, time HH:mm, a seek bar's number)\n" +
+            "item <target> <index>   choose an item of a list, grid, spinner or data grid\n" +
+            "check <target>          toggle a check box, switch or radio button\n" +
+            "menu <title|id|home>    select an options-menu item\n" +
+            "button <text>           click a button by its text (the top dialog first)\n" +
+            "back                    the back key\n" +
+            "pull <target>           pull to refresh\n" +
+            "start <Assembly;Class> [key=value ...]   start an activity with string extras\n" +
+            "session <userId> <password>              sign in at the server as Login does (no licence check)\n" +
+            "wait [ms]               wait for idle (longer)\n" +
+            "screen                  print the screen";
+
+        /// <summary>Performs one command and returns the screen after it (or the error).</summary>
+        public string Send(string command)
+        {
+            var words = command.Trim().Split(' ', 2);
+            var verb = words[0];
+            var rest = words.Length > 1 ? words[1].Trim() : "";
+            try
+            {
+                switch (verb)
+                {
+                    case "screen": break;
+                    case "wait": WaitIdle(int.TryParse(rest, out var ms) ? ms : TimeoutMillis * 4); break;
+                    case "tap": Run(() => Tap(Locate(rest))); break;
+                    case "type":
+                        var t = rest.Split(' ', 2);
+                        Run(() => Type(Locate(t[0]), t.Length > 1 ? t[1] : ""));
+                        break;
+                    case "item":
+                        var it = rest.Split(' ');
+                        Run(() => Item(Locate(it[0]), int.Parse(it[1])));
+                        break;
+                    case "check": Run(() => Check(Locate(rest))); break;
+                    case "menu": Run(() => Menu(rest)); break;
+                    case "button": Run(() => Button(rest)); break;
+                    case "back": Run(Back); break;
+                    case "pull": Run(() => ((Android.Support.V4.Widget.SwipeRefreshLayout)Locate(rest)).Pull()); break;
+                    case "start":
+                        var s = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                        return Start(s[0], s.Skip(1).ToArray());
+                    case "session":
+                        var u = rest.Split(' ', 2);
+                        Session(u[0], u.Length > 1 ? u[1] : "");
+                        return "signed in: " + ApplicationController.CurrentUser?.Name + "\n" + Screen();
+                    case "help": return Commands;
+                    default: return "unknown command: " + verb + "\n" + Commands;
+                }
+            }
+            catch (Exception e)
+            {
+                var inner = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
+                return "! " + inner.Message + "\n" + Screen();
+            }
+            return Screen();
+        }
+
+        /// <summary>A tap: the view's click; a view that takes no click passes it to its list row (item click) or gets a touch.</summary>
+        static void Tap(View view)
+        {
+            if (!view.Enabled) throw new InvalidOperationException(ResourceTable.IdName(view.Id) + " is disabled");
+            if (view.CallOnClick()) return;
+            for (View v = view; v?.Parent is View p; v = p)
+                if (p is AdapterView list)
+                {
+                    int position = list.IndexOfChild(v);
+                    list.PerformItemClick(v, position, list.GetItemIdAtPosition(position));
+                    return;
+                }
+            var down = new MotionEvent { Action = MotionEventActions.Down, DownTime = Environment.TickCount64, EventTime = Environment.TickCount64 };
+            if (!view.DispatchTouchEvent(down)) return;
+            view.DispatchTouchEvent(new MotionEvent { Action = MotionEventActions.Up, DownTime = down.DownTime, EventTime = Environment.TickCount64 });
+        }
+
+        static void Type(View view, string text)
+        {
+            switch (view)
+            {
+                case DatePicker d: d.DateTime = DateTime.ParseExact(text, "yyyy-MM-dd", CultureInfo.InvariantCulture); break;
+                case TimePicker tp: var hm = TimeSpan.Parse(text, CultureInfo.InvariantCulture); tp.Hour = hm.Hours; tp.Minute = hm.Minutes; break;
+                case SeekBar sb: sb.Seek(int.Parse(text)); break;
+                case TextView tv: tv.RequestFocus(); tv.Text = text; break;
+                default:
+                    var p = view.GetType().GetProperty("Text") ?? throw new InvalidOperationException(view + " takes no text");
+                    p.SetValue(view, text);
+                    break;
+            }
+        }
+
+        /// <summary>Chooses an item: a list/grid row (item click), a spinner's selection, or a custom view's PerformTap/PerformSelection.</summary>
+        static void Item(View view, int index)
+        {
+            switch (view)
+            {
+                case Spinner s: s.SetSelection(index); return;
+                case AdapterView a:
+                    if (index < 0 || index >= a.Count) throw new ArgumentOutOfRangeException(nameof(index), "no item " + index);
+                    a.PerformItemClick(a.RowAt(index), index, a.GetItemIdAtPosition(index));
+                    return;
+            }
+            var m = view.GetType().GetMethod("PerformTap", new[] { typeof(int) }) ?? view.GetType().GetMethod("PerformSelection", new[] { typeof(int) })
+                    ?? throw new InvalidOperationException(view + " has no items");
+            m.Invoke(view, new object[] { index });
+        }
+
+        static void Check(View view)
+        {
+            if (view is not CompoundButton b) throw new InvalidOperationException(view + " is not a check box");
+            b.CallOnClick();
+        }
+
+        void Menu(string name)
+        {
+            var a = Activity ?? throw new InvalidOperationException("no activity");
+            if (a.OptionsMenu == null) ActivityThread.CreateOptionsMenu(a);
+            IMenuItem item = name == "home" ? new OptionsMenuItem(0, Android.Resource.Id.Home, 0, "home")
+                : ((OptionsMenu)a.OptionsMenu).Items.FirstOrDefault(i => i.IsVisible && (string.Equals(i.Title, name, StringComparison.OrdinalIgnoreCase) || i.ItemId.ToString() == name))
+                  ?? throw new ArgumentException("no menu item " + name);
+            if (!item.IsEnabled) throw new InvalidOperationException(name + " is disabled");
+            ActivityThread.SelectMenuItem(a, item);
+        }
+
+        void Button(string text)
+        {
+            var view = Roots().SelectMany(r => r.Descendants()).Where(v => v.IsShown && v.Enabled)
+                           .FirstOrDefault(v => v is TextView t && string.Equals(t.Text.Trim(), text, StringComparison.OrdinalIgnoreCase))
+                       ?? throw new ArgumentException("no button " + text);
+            Tap(view);
+        }
+
+        void Back()
+        {
+            var dialog = ActivityThread.Dialogs.LastOrDefault();
+            if (dialog != null) dialog.OnBackPressed();
+            else (Activity ?? throw new InvalidOperationException("no activity")).OnBackPressed();
+        }
+
+        /// <summary>
+        /// Signs in as AuthenticationLogic.Login does (the same request body; the same logged-in state from the reply),
+        /// without starting its licence check.
+        /// </summary>
+        public void Session(string userId, string password)
+        {
+            Exception error = null;
+            MainThread.Post(async () =>
+            {
+                try { await Login(userId, password); }
+                catch (Exception e) { error = e; }
+            });
+            WaitIdle();
+            if (error != null) throw new InvalidOperationException("session: " + error.Message, error);
+        }
+
+        static async Task Login(string userId, string password)
+        {
+            // No connection chosen yet (the login screen's connection profile): the server of SOLMEVIK_SERVER.
+            var server = (Environment.GetEnvironmentVariable("SOLMEVIK_SERVER") ?? "127.0.0.1:80").Split(':');
+            if (string.IsNullOrEmpty(ProxyConfiguration.DefaultServiceIPAddress))
+            {
+                ProxyConfiguration.DefaultServiceIPAddress = server[0];
+                ProxyConfiguration.SERVICE_HTTP_PORT = server.Length > 1 ? int.Parse(server[1]) : 80;
+            }
+            ApplicationController.DbConnectionInfo ??= new DbConnectionInfo { Server = server[0], SystemName = ApplicationController.CurrentApplicationConfig?.ProductName };
+            ApplicationController.DbConnectionInfo.HardwareId = MobileUtils.GetHardwareId();
+            ApplicationController.DbConnectionInfo.PhoneNumber = MobileUtils.GetPhoneNumber();
+            ApplicationController.DbConnectionInfo.OSName = MobileUtils.GetOSName();
+            var user = new User { Id = userId, Password = password };
+            var dataToSend = JsonConvert.SerializeObject(new { DbConnectionInfo = ApplicationController.DbConnectionInfo, CurrentUser = user, PName = MobileUtils.PackageName, MobileVersion = ApplicationController.MobileVersion, NotificToken = ApplicationController.NotificationToken });
+            var response = await new ServiceProxy().PostAsync("", "api/Authentication/Login", dataToSend, useGenericAPI: false);
+            if (!response.Success) throw new Exception(response.Message);
+            var userInfo = JsonConvert.DeserializeObject<UserInfoModel>(response.Content);
+            ApplicationController.ServerDate = userInfo.ServerDate;
+            ServiceProxy.UserInfoKey = userInfo.UserInfoKey;
+            ApplicationController.Token = userInfo.Token;
+            ApplicationController.CurrentUser = userInfo.User;
+            ApplicationController.Menus = userInfo.Menus;
+            ApplicationController.Permissions = userInfo.MenuPermissions;
+            ApplicationController.Configurations = userInfo.Configurations;
+            ApplicationController.Constants = userInfo.Constants;
+            ApplicationController.CodeEditConfig = userInfo.CodeEditConfigs;
+            ApplicationController.CodeEditProperties = userInfo.CodeEditProperties;
+            ApplicationController.AdditionalModel = userInfo.AdditionalModel;
+            ApplicationController.DbConnectionInfo.LoggedUserId = userInfo.User.Id;
+            ApplicationController.DbConnectionInfo.LoggedUserPkId = userInfo.User.PkId;
+            ApplicationController.Greetings = userInfo.Greetings;
+        }
+    }
+}

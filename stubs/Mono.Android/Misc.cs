@@ -1,0 +1,240 @@
+// Stands in for the smaller parts of Mono.Android the libraries call: Android.Net (a Wi-Fi connection is up, Uri),
+// Android.Telephony and Android.Provider.Settings (device identity), Android.Webkit.MimeTypeMap, Android.Media
+// (player/recorder keep their state; no sound), Android.Bluetooth (no adapter), Android.Manifest and Android.Animation.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Android.StandIn;
+
+namespace Android.Net
+{
+    /// <summary>A content/file/http address.</summary>
+    public partial class Uri : Java.Lang.Object
+    {
+        readonly string value;
+        Uri(string value) { this.value = value; }
+        public static Uri Parse(string uriString) => new Uri(uriString);
+        public static Uri FromFile(Java.IO.File file) => new Uri("file://" + file.AbsolutePath);
+        public static Uri FromParts(string scheme, string ssp, string fragment) => new Uri(scheme + ":" + ssp + (fragment != null ? "#" + fragment : ""));
+        public string Scheme => value.Contains(':') ? value.Substring(0, value.IndexOf(':')) : null;
+        public string Path => System.Uri.TryCreate(value, UriKind.Absolute, out var u) ? u.AbsolutePath : value;
+        public override string ToString() => value;
+    }
+
+    public enum TransportType { Cellular = 0, Wifi = 1, Bluetooth = 2, Ethernet = 3 }
+
+    public partial class Network : Java.Lang.Object { }
+
+    public partial class NetworkInfo : Java.Lang.Object { public bool IsConnected => true; }
+
+    public partial class NetworkCapabilities : Java.Lang.Object
+    {
+        public bool HasTransport(TransportType transportType) => transportType == TransportType.Wifi;
+    }
+
+    public partial class NetworkRequest : Java.Lang.Object
+    {
+        public partial class Builder : Java.Lang.Object
+        {
+            public Builder AddTransportType(TransportType t) => this;
+            public NetworkRequest Build() => new NetworkRequest();
+        }
+    }
+
+    /// <summary>The device is on Wi-Fi; registered callbacks hear that the network is available.</summary>
+    public partial class ConnectivityManager : Java.Lang.Object
+    {
+        static readonly Network wifi = new Network();
+        public Network ActiveNetwork => wifi;
+        public NetworkInfo ActiveNetworkInfo => new NetworkInfo();
+        public NetworkCapabilities GetNetworkCapabilities(Network network) => network == null ? null : new NetworkCapabilities();
+        public void RegisterNetworkCallback(NetworkRequest request, NetworkCallback callback) => MainThread.Post(() => callback.OnAvailable(wifi));
+        public void UnregisterNetworkCallback(NetworkCallback callback) { }
+        public partial class NetworkCallback : Java.Lang.Object
+        {
+            public virtual void OnAvailable(Network network) { }
+            public virtual void OnLost(Network network) { }
+            public virtual void OnUnavailable() { }
+        }
+    }
+}
+
+namespace Android.Telephony
+{
+    /// <summary>The phone service: as on Android 10+, an ordinary app may not read the IMEI or device id.</summary>
+    public partial class TelephonyManager : Java.Lang.Object
+    {
+        public string Imei => throw new Java.Lang.SecurityException("getImei: The user does not meet the requirements to access device identifiers.");
+        public string DeviceId => throw new Java.Lang.SecurityException("getDeviceId: The user does not meet the requirements to access device identifiers.");
+        public string Line1Number => "";
+    }
+}
+
+namespace Java.Lang
+{
+    public partial class SecurityException : Exception { public SecurityException(string message) : base(message) { } }
+}
+
+namespace Android.Provider
+{
+    public static partial class Settings
+    {
+        public const string ActionApplicationDetailsSettings = "android.settings.APPLICATION_DETAILS_SETTINGS";
+        public static partial class Secure
+        {
+            public const string AndroidId = "android_id";
+            /// <summary>The device's settings; ANDROID_ID is made once per app data folder.</summary>
+            public static string GetString(Android.Content.ContentResolver resolver, string name)
+            {
+                if (name != AndroidId) return null;
+                var file = System.IO.Path.Combine(AppData.Root, "android_id");
+                if (!File.Exists(file)) File.WriteAllText(file, Guid.NewGuid().ToString("N").Substring(0, 16));
+                return File.ReadAllText(file);
+            }
+        }
+    }
+}
+
+namespace Android.Webkit
+{
+    public partial class MimeTypeMap : Java.Lang.Object
+    {
+        public static MimeTypeMap Singleton { get; } = new MimeTypeMap();
+        static readonly Dictionary<string, string> types = new Dictionary<string, string>
+        {
+            ["pdf"] = "application/pdf", ["png"] = "image/png", ["jpg"] = "image/jpeg", ["jpeg"] = "image/jpeg", ["gif"] = "image/gif",
+            ["txt"] = "text/plain", ["html"] = "text/html", ["mp4"] = "video/mp4", ["aac"] = "audio/aac", ["mp3"] = "audio/mpeg",
+            ["doc"] = "application/msword", ["docx"] = "application/vnd.openxmlformats-officedocument.wordprocessingml.document",
+            ["xls"] = "application/vnd.ms-excel", ["xlsx"] = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet",
+        };
+        public static string GetFileExtensionFromUrl(string url)
+        {
+            var path = (url ?? "").Split('?', '#')[0];
+            int slash = path.LastIndexOf('/'), dot = path.LastIndexOf('.');
+            return dot > slash ? path.Substring(dot + 1) : "";
+        }
+        public string GetMimeTypeFromExtension(string extension) => extension != null && types.TryGetValue(extension.ToLowerInvariant(), out var t) ? t : null;
+    }
+}
+
+namespace Android.Media
+{
+    public enum AudioSource { Default = 0, Mic = 1 }
+    public enum OutputFormat { Default = 0, ThreeGpp = 1, Mpeg4 = 2, AacAdts = 6 }
+    public enum AudioEncoder { Default = 0, AmrNb = 1, Aac = 3 }
+    public enum AudioContentType { Unknown = 0, Speech = 1, Music = 2 }
+
+    public partial class AudioAttributes : Java.Lang.Object
+    {
+        public AudioContentType ContentType { get; private set; }
+        public partial class Builder : Java.Lang.Object
+        {
+            readonly AudioAttributes a = new AudioAttributes();
+            public Builder SetContentType(AudioContentType t) { a.ContentType = t; return this; }
+            public AudioAttributes Build() => a;
+        }
+    }
+
+    /// <summary>A player: keeps its source, position and playing state (no sound is made).</summary>
+    public partial class MediaPlayer : Java.Lang.Object
+    {
+        string source;
+        bool prepared;
+        public bool Looping { get; set; }
+        public bool IsPlaying { get; private set; }
+        public int CurrentPosition { get; private set; }
+        public int Duration { get; private set; }
+        public void SetAudioAttributes(AudioAttributes attributes) { }
+        public void SetDataSource(string path) => source = path;
+        public void SetDataSource(Android.Content.Context context, Android.Net.Uri uri) => source = uri.ToString();
+        public void Prepare()
+        {
+            if (source == null) throw new Java.Lang.IllegalStateException();
+            prepared = true;
+            Duration = File.Exists(source) ? (int)(new FileInfo(source).Length * 8 / 64) : 0;
+        }
+        public void SetVolume(float left, float right) { }
+        public void Start() { if (!prepared) throw new Java.Lang.IllegalStateException(); IsPlaying = true; }
+        public void Pause() => IsPlaying = false;
+        public void Stop() { IsPlaying = false; prepared = false; CurrentPosition = 0; }
+        public void SeekTo(int msec) => CurrentPosition = Math.Clamp(msec, 0, Duration);
+        public void Reset() { Stop(); source = null; }
+        public void Release() { Stop(); source = null; }
+        public event EventHandler Completion;
+    }
+
+    /// <summary>A recorder: writes an empty file at its output path (no microphone here).</summary>
+    public partial class MediaRecorder : Java.Lang.Object
+    {
+        string output;
+        public bool IsRecording { get; private set; }
+        public void SetAudioSource(AudioSource source) { }
+        public void SetOutputFormat(OutputFormat format) { }
+        public void SetOutputFile(string path) => output = path;
+        public void SetAudioEncoder(AudioEncoder encoder) { }
+        public void SetAudioEncodingBitRate(int bitRate) { }
+        public void SetAudioSamplingRate(int rate) { }
+        public void Prepare() { if (output == null) throw new Java.Lang.IllegalStateException(); }
+        public void Start() { File.WriteAllBytes(output, new byte[0]); IsRecording = true; }
+        public void Stop() => IsRecording = false;
+        public void Reset() { IsRecording = false; output = null; }
+        public void Release() => Reset();
+    }
+}
+
+namespace Java.Lang
+{
+    public partial class IllegalStateException : Exception { public IllegalStateException() { } public IllegalStateException(string m) : base(m) { } }
+}
+
+namespace Android.Bluetooth
+{
+    /// <summary>No Bluetooth hardware: DefaultAdapter is null, as on a device without it.</summary>
+    public partial class BluetoothAdapter : Java.Lang.Object
+    {
+        public const string ActionRequestEnable = "android.bluetooth.adapter.action.REQUEST_ENABLE";
+        public static BluetoothAdapter DefaultAdapter => null;
+        public bool IsEnabled => false;
+    }
+}
+
+namespace Android
+{
+    public static partial class Manifest
+    {
+        public static partial class Permission
+        {
+            public const string Camera = "android.permission.CAMERA", RecordAudio = "android.permission.RECORD_AUDIO",
+                ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE", WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE",
+                ReadPhoneState = "android.permission.READ_PHONE_STATE", Internet = "android.permission.INTERNET", AccessNetworkState = "android.permission.ACCESS_NETWORK_STATE";
+        }
+    }
+}
+
+namespace Android.Animation
+{
+    public enum ValueAnimatorRepeatMode { Restart = 1, Reverse = 2 }
+
+    /// <summary>An animation of one property: its end value is set when it starts (no frames).</summary>
+    public partial class ObjectAnimator : Java.Lang.Object
+    {
+        object target; string property; float[] values;
+        public static ObjectAnimator OfFloat(Java.Lang.Object target, string propertyName, params float[] values) => new ObjectAnimator { target = target, property = propertyName, values = values };
+        public ObjectAnimator SetDuration(long duration) { Duration = duration; return this; }
+        public long Duration { get; private set; }
+        public int RepeatCount { get; set; }
+        public ValueAnimatorRepeatMode RepeatMode { get; set; }
+        public void SetInterpolator(Java.Lang.Object interpolator) { }
+        public bool IsRunning { get; private set; }
+        public void Start() => IsRunning = true;
+        public void Cancel() => IsRunning = false;
+        public void End() => IsRunning = false;
+    }
+}
+
+// Namespaces the libraries import and use nothing from.
+namespace Android.OS.Storage { partial class StorageNamespace { } }
+namespace Android.Hardware.Usb { partial class UsbNamespace { } }
+namespace Android.Icu.Util { partial class IcuNamespace { } }
+namespace Android.Text.Format { partial class FormatNamespace { } }
