@@ -49,6 +49,8 @@ namespace AndroidHost
         public static Device Open(Assembly app)
         {
             HttpWatch.Start();
+            // the app's personal folder (Environment.SpecialFolder.Personal): $HOME/Documents on Linux, only when it exists
+            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Documents"));
             LoadReferences(app, new HashSet<string>());
             ResourceTable.AppAssembly = app;
             var device = new Device(app);

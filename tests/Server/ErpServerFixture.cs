@@ -10,16 +10,21 @@ namespace SolmeVik.Tests.Server
     /// Starts the ERP server stand-in in-process on a free loopback port with the tests' own data (Server/data),
     /// sends every call there and sets up the app as a splash screen does (the fresh HOME is TestEnvironment's).
     /// </summary>
-    public sealed class ErpServerFixture : IDisposable
+    public class ErpServerFixture : IDisposable
     {
         public ErpServerHost Server { get; }
 
-        public ErpServerFixture()
+        public ErpServerFixture() : this(Path.Combine(AppContext.BaseDirectory, "Server", "data"), "RetailMobile")
         {
-            Server = ErpServerHost.Start(0, Path.Combine(AppContext.BaseDirectory, "Server", "data"));
+        }
+
+        /// <summary>Another data folder (null: the server's own data) and app.</summary>
+        protected ErpServerFixture(string dataDir, string productName)
+        {
+            Server = ErpServerHost.Start(0, dataDir);
             Environment.SetEnvironmentVariable("SOLMEVIK_SERVER", "127.0.0.1:" + Server.Port);
 
-            ApplicationController.CurrentApplicationConfig = new ApplicationConfig { ApplicationName = "RetailMobile", ProductName = "RetailMobile" };
+            ApplicationController.CurrentApplicationConfig = new ApplicationConfig { ApplicationName = productName, ProductName = productName };
             ApplicationUtils.SetLoginInfo("Тест Трейд ХХК", "TEST", "127.0.0.1", Server.Port, "erpdb", "SolmeVikTest");
         }
 

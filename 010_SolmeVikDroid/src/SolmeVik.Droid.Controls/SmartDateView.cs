@@ -470,6 +470,7 @@ namespace SolmeVik.Droid.Controls
             tr.Add(new ControlModel() { Id = "2023", Name = "2023", ViewOrder = 2 });
             tr.Add(new ControlModel() { Id = "2024", Name = "2024", ViewOrder = 3 });
             tr.Add(new ControlModel() { Id = "2025", Name = "2025", ViewOrder = 4 });
+            for (int year = 2026; year <= System.DateTime.Now.Year + 1; year++) tr.Add(new ControlModel() { Id = year.ToString(), Name = year.ToString(), ViewOrder = year - 2021 });
             return tr;
         }
 

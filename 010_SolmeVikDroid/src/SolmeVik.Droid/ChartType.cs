@@ -4,6 +4,7 @@ namespace SolmeVik.Droid.Controls
     {
         Pie,
         Bar,
-        StackingBar100
+        StackingBar100,
+        BarChart = Bar, MixedBarChart = Bar, Column = Bar, COLUMN = Bar, PieChart = Pie, Arc = Pie, CONE = Pie
     }
 }

@@ -121,6 +121,11 @@ namespace SolmeVik.Droid.Controls.Inherited
 
         }
 
+        public GridColumn AddColumn(string pFieldName, string pCaption, bool pVisible = true, ColumnSizer columnSizer = ColumnSizer.None, GridFieldType gridFieldType = GridFieldType.None, int width = 0, string format = "")
+        {
+            return GridUtils.AddColumn(this, pFieldName, pCaption, pVisible, columnSizer, gridFieldType, width, format);
+        }
+
         #endregion
         private void GridControl_GridLongPressed(object sender, GridLongPressedEventArgs e)
         {

@@ -10,8 +10,6 @@ using ZXing.Mobile;
 using Resource = SolmeVik.Droid.Controls.Resource;
 using String = System.String;
 
-using EnterpriseMobile.Droid.Core.Utils;
-using SolmeVik .FrameWork .Xamarin .Utils ;
 using SolmeVik.Droid.Core;
 
 namespace SolmeVik.Droid.Controls

@@ -14,9 +14,9 @@ namespace SolmeVik.Droid.Controls
             GridControl gridControl,
             string pFieldName,
             string pCaption,
-            bool pVisible,
-            ColumnSizer columnSizer,
-            GridFieldType gridFieldType,
+            bool pVisible = true,
+            ColumnSizer columnSizer = ColumnSizer.None,
+            GridFieldType gridFieldType = GridFieldType.None,
             int width = 0,
             string format = "")
         {

@@ -1,0 +1,8 @@
+using Syncfusion.SfDataGrid;
+
+namespace SolmeVik.Droid.Controls
+{
+    public class GridHyperlinkColumn : GridTextColumn
+    {
+    }
+}

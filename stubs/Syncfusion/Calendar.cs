@@ -1,0 +1,61 @@
+// Stands in for Com.Syncfusion.Calendar of the Syncfusion Xamarin.Android controls (a paid package that is not served):
+// the calendar keeps its settings and the selected range (the host or a test sets SelectedRange as a user would pick it).
+using System.Collections.Generic;
+using Android.Content;
+using Android.Graphics;
+using Android.Util;
+using Android.Views;
+using Com.Syncfusion.Calendar.Enums;
+
+namespace Com.Syncfusion.Calendar.Enums
+{
+    public enum SelectionMode { SingleSelection, RangeSelection }
+    public enum ViewMode { MonthView, YearView }
+    public enum NavigationDirection { Horizontal, Vertical }
+}
+
+namespace Com.Syncfusion.Calendar
+{
+    public partial class SfCalendar : ViewGroup
+    {
+        public SfCalendar(Context context) : base(context) { }
+        public SfCalendar(Context context, IAttributeSet attrs) : base(context, attrs) { }
+
+        public Color HeaderBackgroundColor { get; set; }
+        public int HeaderHeight { get; set; }
+        public float HeaderTextSize { get; set; }
+        public Color HeaderTextColor { get; set; }
+        public int FirstDayOfWeek { get; set; } = 1;
+        public SelectionMode SelectionMode { get; set; }
+        public ViewMode ViewMode { get; set; }
+        public bool ToggleDaySelection { get; set; }
+        public NavigationDirection NavigationDirection { get; set; }
+        public bool ShowLeadingAndTrailingDays { get; set; }
+        public bool EnableDatesInPast { get; set; } = true;
+        public bool ShowNavigationButtons { get; set; }
+        public bool NavigateToMonthOnInActiveDatesSelection { get; set; }
+        public bool NavigationEnable { get; set; } = true;
+        public Java.Util.Calendar MoveToDate { get; set; }
+        public MonthViewSettings MonthViewSettings { get; set; } = new MonthViewSettings();
+        /// <summary>The picked dates, first to last.</summary>
+        public List<Java.Util.Calendar> SelectedRange { get; set; }
+    }
+
+    public partial class MonthViewSettings : Java.Lang.Object
+    {
+        public Color CurrentMonthBackgroundColor { get; set; }
+        public Color SelectedDayTextColor { get; set; }
+        public Color DateSelectionColor { get; set; }
+        public Color TodaySelectionTextColor { get; set; }
+        public Color TodaySelectionBackgroundColor { get; set; }
+        public Color TodayTextColor { get; set; }
+        public Color TodayBorderColor { get; set; }
+    }
+
+    public partial class MonthViewLabelSetting : Java.Lang.Object
+    {
+        public int DayLabelSize { get; set; }
+        public int DateLabelSize { get; set; }
+        public string DayFormat { get; set; }
+    }
+}

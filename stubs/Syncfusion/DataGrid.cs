@@ -1,0 +1,338 @@
+// Stands in for Syncfusion.SfDataGrid of the Syncfusion Xamarin.Android controls (a paid package that is not served).
+// The grid keeps its columns, items source, sort descriptions, table summaries, selection and swipe view; nothing is drawn.
+// Input from the host or a test: PerformTap / PerformDoubleTap / PerformLongPress / PerformSwipe(position), where position
+// is the record's place in View.Records (0 = first record); row indexes in the event arguments count the header row as 0.
+// Cell and summary texts for a screen print: GridColumn.GetDisplayText(record), GetTableSummaryTexts().
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Globalization;
+using System.Linq;
+using Android.Content;
+using Android.Graphics;
+using Android.Util;
+using Android.Views;
+using Syncfusion.Data;
+using Syncfusion.GridCommon.ScrollAxis;
+
+namespace Syncfusion.SfDataGrid
+{
+    public enum SelectionMode { None, Single, SingleDeselect, Multiple }
+    public enum ColumnSizer { None, Auto, Star, SizeToCells, SizeToHeader, LastColumnFill }
+    public enum GridLinesVisibility { Both, Horizontal, None, Vertical }
+    public enum ScrollToPosition { Start, End }
+
+    public partial class SfDataGrid : ViewGroup
+    {
+        object itemsSource, selectedItem;
+        View shownSwipeView;
+
+        public SfDataGrid(Context context) : base(context) { }
+        public SfDataGrid(Context context, IAttributeSet attrs) : base(context, attrs) { }
+
+        public event EventHandler<GridTappedEventArgs> GridTapped;
+        public event EventHandler<GridDoubleTappedEventArgs> GridDoubleTapped;
+        public event EventHandler<GridLongPressedEventArgs> GridLongPressed;
+        public event EventHandler<GridSelectionChangedEventArgs> SelectionChanged;
+        public event EventHandler<SwipeStartedEventArgs> SwipeStarted;
+        public event EventHandler<SwipeEndedEventArgs> SwipeEnded;
+        public event EventHandler<AutoGeneratingColumnEventArgs> AutoGeneratingColumn;
+
+        public DataGridStyle GridStyle { get; set; } = new DataGridStyle();
+        public double RowHeight { get; set; } = 50;
+        public double HeaderRowHeight { get; set; } = 50;
+        public bool AllowPullToRefresh { get; set; }
+        public bool AllowSorting { get; set; }
+        public bool AllowSwiping { get; set; }
+        public int MaxSwipeOffset { get; set; } = 200;
+        public SelectionMode SelectionMode { get; set; }
+        public bool AutoGenerateColumns { get; set; } = true;
+        public SwipeView RightSwipeView { get; set; }
+        public ObservableCollection<GridColumn> Columns { get; } = new ObservableCollection<GridColumn>();
+        public SortColumnDescriptions SortColumnDescriptions { get; set; } = new SortColumnDescriptions();
+        public ObservableCollection<GridTableSummaryRow> TableSummaryRows { get; } = new ObservableCollection<GridTableSummaryRow>();
+        public ObservableCollection<object> SelectedItems { get; } = new ObservableCollection<object>();
+        public object CurrentItem { get; set; }
+        /// <summary>The records as shown; null while there is no items source.</summary>
+        public ICollectionViewAdv View { get; private set; }
+
+        public object ItemsSource
+        {
+            get => itemsSource;
+            set
+            {
+                itemsSource = value;
+                selectedItem = CurrentItem = null;
+                SelectedItems.Clear();
+                View = value == null ? null : new RecordsView(this);
+                if (value != null && AutoGenerateColumns) GenerateColumns();
+            }
+        }
+
+        public object SelectedItem
+        {
+            get => selectedItem;
+            set
+            {
+                selectedItem = value;
+                SelectedItems.Clear();
+                if (value != null) SelectedItems.Add(value);
+            }
+        }
+
+        /// <summary>The selected row's index (the header row is 0, the first record 1); -1 when none.</summary>
+        public int SelectedIndex
+        {
+            get => selectedItem == null ? -1 : RecordIndex(selectedItem) + 1;
+            set
+            {
+                var records = View?.Records;
+                SelectedItem = records != null && value >= 1 && value <= records.Count ? records[value - 1].Data : null;
+            }
+        }
+
+        public void Refresh() { }
+        public void UpdateDataRow(int rowIndex) { }
+        public void ScrollToRowIndex(int rowIndex, ScrollToPosition position) { }
+
+        int RecordIndex(object data) => View?.Records.FindIndex(r => Equals(r.Data, data)) ?? -1;
+
+        void GenerateColumns()
+        {
+            var first = DataValues.Items(itemsSource).FirstOrDefault();
+            if (first == null || Columns.Count > 0) return;
+            foreach (var p in first.GetType().GetProperties().Where(p => p.GetIndexParameters().Length == 0))
+            {
+                var e = new AutoGeneratingColumnEventArgs(new GridTextColumn { MappingName = p.Name, HeaderText = p.Name });
+                AutoGeneratingColumn?.Invoke(this, e);
+                if (!e.Cancel) Columns.Add(e.Column);
+            }
+        }
+
+        RowColumnIndex RowOf(int position) => new RowColumnIndex(position + 1, 0);
+
+        object Select(int position)
+        {
+            var data = View.Records[position].Data;
+            CurrentItem = data;
+            var added = new List<object>();
+            var removed = new List<object>();
+            if (SelectionMode == SelectionMode.Multiple)
+            {
+                if (SelectedItems.Remove(data)) removed.Add(data); else { SelectedItems.Add(data); added.Add(data); }
+                selectedItem = SelectedItems.LastOrDefault();
+            }
+            else if (!Equals(selectedItem, data))
+            {
+                if (selectedItem != null) removed.Add(selectedItem);
+                added.Add(data);
+                SelectedItem = data;
+            }
+            if (added.Count + removed.Count > 0) SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs(added, removed));
+            return data;
+        }
+
+        /// <summary>A tap on a record (host input): selects it, then raises GridTapped.</summary>
+        public void PerformTap(int position)
+        {
+            var data = Select(position);
+            GridTapped?.Invoke(this, new GridTappedEventArgs(RowOf(position), data));
+        }
+
+        /// <summary>A double tap on a record (host input): selects it, then raises GridDoubleTapped.</summary>
+        public void PerformDoubleTap(int position)
+        {
+            var data = Select(position);
+            GridDoubleTapped?.Invoke(this, new GridDoubleTappedEventArgs(RowOf(position), data));
+        }
+
+        /// <summary>A long press on a record (host input): raises GridLongPressed.</summary>
+        public void PerformLongPress(int position) =>
+            GridLongPressed?.Invoke(this, new GridLongPressedEventArgs(RowOf(position), View.Records[position].Data));
+
+        /// <summary>A swipe of a record (host input): raises SwipeStarted/SwipeEnded and shows the right swipe view as a child.</summary>
+        public void PerformSwipe(int position)
+        {
+            var data = View.Records[position].Data;
+            var started = new SwipeStartedEventArgs(position + 1, data);
+            SwipeStarted?.Invoke(this, started);
+            if (started.Cancel) return;
+            ResetSwipeOffset();
+            if (RightSwipeView != null && RightSwipeView.Parent == null) AddView(shownSwipeView = RightSwipeView);
+            SwipeEnded?.Invoke(this, new SwipeEndedEventArgs(position + 1, data, MaxSwipeOffset));
+        }
+
+        /// <summary>Hides a shown swipe view.</summary>
+        public void ResetSwipeOffset()
+        {
+            if (shownSwipeView != null) RemoveView(shownSwipeView);
+            shownSwipeView = null;
+        }
+
+        /// <summary>The table summary rows as text: the title with {Name} replaced, or the title and each summary.</summary>
+        public List<string> GetTableSummaryTexts() => TableSummaryRows.Select(row =>
+        {
+            var values = row.SummaryColumns.ToDictionary(c => c.Name ?? c.MappingName ?? string.Empty, c => DataValues.Summary(c, itemsSource));
+            if (row.ShowSummaryInRow)
+                return values.Aggregate(row.Title ?? string.Empty, (t, v) => t.Replace("{" + v.Key + "}", v.Value));
+            return string.Join(" ", new[] { row.Title }.Concat(values.Values).Where(s => !string.IsNullOrEmpty(s)));
+        }).ToList();
+
+        sealed class RecordsView : ICollectionViewAdv
+        {
+            readonly SfDataGrid grid;
+            public RecordsView(SfDataGrid grid) { this.grid = grid; }
+            public void Refresh() { }
+            public RecordsList Records
+            {
+                get
+                {
+                    var items = DataValues.Items(grid.itemsSource);
+                    IOrderedEnumerable<object> sorted = null;
+                    foreach (var d in grid.SortColumnDescriptions ?? new SortColumnDescriptions())
+                    {
+                        Func<object, object> key = r => DataValues.GetValue(r, d.ColumnName);
+                        bool desc = d.SortDirection == ListSortDirection.Descending;
+                        sorted = sorted == null ? (desc ? items.OrderByDescending(key, Comparer<object>.Default) : items.OrderBy(key, Comparer<object>.Default))
+                            : (desc ? sorted.ThenByDescending(key, Comparer<object>.Default) : sorted.ThenBy(key, Comparer<object>.Default));
+                    }
+                    return new RecordsList((sorted ?? items).Select(r => new RecordEntry(r)));
+                }
+            }
+        }
+    }
+
+    public partial class SwipeView : ViewGroup
+    {
+        public SwipeView(Context context) : base(context) { }
+    }
+
+    public partial class GridColumn : Java.Lang.Object
+    {
+        public string MappingName { get; set; }
+        public string HeaderText { get; set; }
+        public bool IsHidden { get; set; }
+        public string Format { get; set; }
+        public GravityFlags TextAlignment { get; set; }
+        public double Width { get; set; } = double.NaN;
+        public ColumnSizer ColumnSizer { get; set; }
+        public bool AllowEditing { get; set; }
+        public Typeface HeaderFont { get; set; }
+        public Typeface RecordFont { get; set; }
+
+        /// <summary>The cell text of a record in this column, with the column's format.</summary>
+        public virtual string GetDisplayText(object record) => DataValues.Format(DataValues.GetValue(record, MappingName), Format);
+    }
+
+    public partial class GridTextColumn : GridColumn { }
+    public partial class GridDateTimeColumn : GridColumn { }
+    public partial class GridSwitchColumn : GridColumn { }
+
+    public partial class GridImageColumn : GridColumn
+    {
+        public override string GetDisplayText(object record) => DataValues.GetValue(record, MappingName) == null ? string.Empty : "[image]";
+    }
+
+    public partial class GridNumericColumn : GridColumn
+    {
+        public int NumberDecimalDigits { get; set; } = 2;
+        public string NumberDecimalSeparator { get; set; } = ".";
+
+        public override string GetDisplayText(object record)
+        {
+            var value = DataValues.GetValue(record, MappingName);
+            if (!string.IsNullOrEmpty(Format) || !(value is IFormattable)) return base.GetDisplayText(record);
+            var nf = (NumberFormatInfo)CultureInfo.CurrentCulture.NumberFormat.Clone();
+            nf.NumberDecimalSeparator = NumberDecimalSeparator;
+            return ((IFormattable)value).ToString("N" + NumberDecimalDigits, nf);
+        }
+    }
+
+    public partial class SortColumnDescription
+    {
+        public string ColumnName { get; set; }
+        public ListSortDirection SortDirection { get; set; }
+    }
+
+    public partial class SortColumnDescriptions : ObservableCollection<SortColumnDescription> { }
+
+    public partial class GridSummaryColumn : ISummaryColumn
+    {
+        public string Name { get; set; }
+        public string MappingName { get; set; }
+        public string Format { get; set; }
+        public SummaryType SummaryType { get; set; }
+        public ISummaryAggregate CustomAggregate { get; set; }
+    }
+
+    public partial class GridTableSummaryRow
+    {
+        public string Title { get; set; }
+        public bool ShowSummaryInRow { get; set; }
+        public ObservableCollection<ISummaryColumn> SummaryColumns { get; set; } = new ObservableCollection<ISummaryColumn>();
+    }
+
+    /// <summary>The grid's colours; the code overrides them in its own styles.</summary>
+    public partial class DataGridStyle : Java.Lang.Object
+    {
+        public virtual Color GetHeaderBackgroundColor() => Color.Rgb(245, 245, 245);
+        public virtual Color GetHeaderForegroundColor() => Color.Black;
+        public virtual Color GetSelectionBackgroundColor() => Color.Rgb(225, 225, 225);
+        public virtual Color GetSelectionForegroundColor() => Color.Black;
+        public virtual Color GetBorderColor() => Color.Rgb(180, 180, 180);
+        public virtual Color GetAlternatingRowBackgroundColor() => Color.White;
+        public virtual Color GetTableSummaryBackgroundColor() => Color.Rgb(238, 238, 238);
+        public virtual GridLinesVisibility GetGridLinesVisibility() => GridLinesVisibility.Both;
+        public virtual bool GetSummaryVerticalLineVisibility() => true;
+        public virtual TypefaceStyle GetCaptionSummaryFontAttribute() => TypefaceStyle.Normal;
+    }
+
+    public partial class GridTappedEventArgs : EventArgs
+    {
+        public GridTappedEventArgs(RowColumnIndex rowColumnIndex, object rowData) { RowColumnIndex = rowColumnIndex; RowData = rowData; }
+        public RowColumnIndex RowColumnIndex { get; }
+        public object RowData { get; }
+    }
+
+    public partial class GridDoubleTappedEventArgs : GridTappedEventArgs
+    {
+        public GridDoubleTappedEventArgs(RowColumnIndex rowColumnIndex, object rowData) : base(rowColumnIndex, rowData) { }
+    }
+
+    public partial class GridLongPressedEventArgs : GridTappedEventArgs
+    {
+        public GridLongPressedEventArgs(RowColumnIndex rowColumnIndex, object rowData) : base(rowColumnIndex, rowData) { }
+    }
+
+    public partial class GridSelectionChangedEventArgs : EventArgs
+    {
+        public GridSelectionChangedEventArgs(IList<object> addedItems, IList<object> removedItems) { AddedItems = addedItems; RemovedItems = removedItems; }
+        public IList<object> AddedItems { get; }
+        public IList<object> RemovedItems { get; }
+    }
+
+    public partial class SwipeStartedEventArgs : EventArgs
+    {
+        public SwipeStartedEventArgs(int rowIndex, object rowData) { RowIndex = rowIndex; RowData = rowData; }
+        public int RowIndex { get; }
+        public object RowData { get; }
+        public bool Cancel { get; set; }
+    }
+
+    public partial class SwipeEndedEventArgs : EventArgs
+    {
+        public SwipeEndedEventArgs(int rowIndex, object rowData, float swipeOffset) { RowIndex = rowIndex; RowData = rowData; SwipeOffset = swipeOffset; }
+        public int RowIndex { get; }
+        public object RowData { get; }
+        public float SwipeOffset { get; }
+    }
+
+    public partial class AutoGeneratingColumnEventArgs : EventArgs
+    {
+        public AutoGeneratingColumnEventArgs(GridColumn column) { Column = column; }
+        public GridColumn Column { get; set; }
+        public bool Cancel { get; set; }
+    }
+}

@@ -1,0 +1,61 @@
+// Stands in for Syncfusion.Android.TabView of the Syncfusion Xamarin.Android controls (a paid package that is not served):
+// the tab view keeps its items and selection; the selected item's content is its one child view. The host or a test
+// picks a tab by setting SelectedIndex.
+using System.Collections.ObjectModel;
+using Android.Content;
+using Android.Graphics;
+using Android.Util;
+using Android.Views;
+
+namespace Syncfusion.Android.TabView
+{
+    public enum SelectionIndicatorPosition { Top, Bottom, Fill }
+
+    public partial class SfTabView : ViewGroup
+    {
+        int selectedIndex;
+
+        public SfTabView(Context context) : base(context) { Items.CollectionChanged += (s, e) => ShowSelected(); }
+        public SfTabView(Context context, IAttributeSet attrs) : base(context, attrs) { Items.CollectionChanged += (s, e) => ShowSelected(); }
+
+        public double TabHeight { get; set; }
+        public int VisibleHeaderCount { get; set; }
+        public SelectionIndicatorSettings SelectionIndicatorSettings { get; set; } = new SelectionIndicatorSettings();
+        public ObservableCollection<SfTabItem> Items { get; } = new ObservableCollection<SfTabItem>();
+
+        public int SelectedIndex
+        {
+            get => selectedIndex;
+            set
+            {
+                if (selectedIndex == value) return;
+                selectedIndex = value;
+                ShowSelected();
+            }
+        }
+
+        void ShowSelected()
+        {
+            RemoveAllViews();
+            var content = selectedIndex >= 0 && selectedIndex < Items.Count ? Items[selectedIndex].Content : null;
+            if (content == null) return;
+            (content.Parent as ViewGroup)?.RemoveView(content);
+            AddView(content);
+        }
+    }
+
+    public partial class SfTabItem : Java.Lang.Object
+    {
+        public string Title { get; set; }
+        public Color TitleFontColor { get; set; }
+        public Color SelectionColor { get; set; }
+        public View Content { get; set; }
+    }
+
+    public partial class SelectionIndicatorSettings : Java.Lang.Object
+    {
+        public Color Color { get; set; }
+        public double StrokeThickness { get; set; }
+        public SelectionIndicatorPosition Position { get; set; }
+    }
+}
