@@ -82,7 +82,7 @@ namespace AndroidHost
         static void Tap(View view)
         {
             if (!view.Enabled) throw new InvalidOperationException(ResourceTable.IdName(view.Id) + " is disabled");
-            if (view.CallOnClick()) return;
+            if (view.PerformClick()) return;
             for (View v = view; v?.Parent is View p; v = p)
                 if (p is AdapterView list)
                 {
@@ -129,7 +129,7 @@ namespace AndroidHost
         static void Check(View view)
         {
             if (view is not CompoundButton b) throw new InvalidOperationException(view + " is not a check box");
-            b.CallOnClick();
+            b.PerformClick();
         }
 
         void Menu(string name)

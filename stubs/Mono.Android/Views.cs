@@ -92,15 +92,17 @@ namespace Android.Views
         IOnClickListener clickListener;
         public void SetOnClickListener(IOnClickListener l) { clickListener = l; Clickable = true; }
 
-        /// <summary>Raises Click (the listener and the event), as a tap does; false when nothing listens.</summary>
-        public virtual bool CallOnClick()
+        /// <summary>Raises Click (the listener and the event); false when nothing listens.</summary>
+        public virtual bool CallOnClick() => RaiseClick();
+        /// <summary>A tap's click: raises Click without going through CallOnClick, as on Android.</summary>
+        public virtual bool PerformClick() => RaiseClick();
+        bool RaiseClick()
         {
             if (clickListener == null && Click == null) return false;
             clickListener?.OnClick(this);
             Click?.Invoke(this, EventArgs.Empty);
             return true;
         }
-        public virtual bool PerformClick() => CallOnClick();
         public virtual bool PerformLongClick()
         {
             if (LongClick == null) return false;

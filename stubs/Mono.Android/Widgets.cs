@@ -155,7 +155,7 @@ namespace Android.Widget
             }
         }
         public virtual void Toggle() => Checked = !Checked;
-        public override bool CallOnClick() { Toggle(); base.CallOnClick(); return true; }
+        public override bool PerformClick() { Toggle(); base.PerformClick(); return true; }
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
         public partial class CheckedChangeEventArgs : EventArgs
         {
