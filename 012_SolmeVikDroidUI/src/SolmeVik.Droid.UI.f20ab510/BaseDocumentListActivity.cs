@@ -9,7 +9,6 @@ using SolmeVik.Droid.Core;
 using SolmeVik.FENVOTRO.Common;
 using SolmeVik.FENVOTRO.Common.Interfaces;
 using SolmeVik.FENVOTRO.Entity;
-using SolmeVik.FENVOTRO.Entity.Droid.Code;
 using SolmeVik.FENVOTRO.Droid.Utils;
 using System;
 using System.Collections.Generic;
@@ -144,7 +143,7 @@ namespace SolmeVik.Droid.UI
         }
         protected virtual BaseRowAdapter<T> GetRowAdapter<T>(List<T> list)
         {
-            return new BaseRowAdapter<T>(this, list);
+            return new BaseRowAdapter<T>(this, list, null);
         }
 
         public async void Delete(IDocumentListModel selectedRow = null)

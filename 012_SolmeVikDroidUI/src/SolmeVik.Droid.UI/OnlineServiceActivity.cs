@@ -13,7 +13,6 @@ using SolmeVik.FENVOTRO.Droid.Utils;
 using SolmeVik.FENVOTRO.Entity;
 using SolmeVik.FENVOTRO.Utils;
 using Syncfusion.Android.Buttons;
-using Syncfusion.Android.Buttons.Helper;
 using System;
 using System.Collections.Generic;
 using System.Linq;

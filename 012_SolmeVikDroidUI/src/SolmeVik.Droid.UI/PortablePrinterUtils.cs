@@ -10,7 +10,6 @@ using SolmeVik.FENVOTRO.Application;
 using SolmeVik.FENVOTRO.BusinessLogic;
 using SolmeVik.FENVOTRO.Common;
 using SolmeVik.FENVOTRO.Entity;
-using SolmeVik.FENVOTRO.JavaUtils;
 using SolmeVik.FENVOTRO.POS.Model;
 using SolmeVik.FENVOTRO.Utils;
 using Solmevik.Fenvotro.Java;
@@ -19,7 +18,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Reflection;
-using Syncfusion.Pdf.Graphics;
 using SolmeVik.FENVOTRO.POS;
 
 namespace SolmeVik.Droid.UI

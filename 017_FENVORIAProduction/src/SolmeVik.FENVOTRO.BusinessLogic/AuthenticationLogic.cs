@@ -29,6 +29,14 @@ namespace SolmeVik.FENVOTRO.BusinessLogic
                 throw new Exception(response.Message);
         }
 
+        public async Task ChangePassword(string currentPass, string newPass, string repeatPass)
+        {
+            if (newPass != repeatPass)
+                ExceptionUtils.GetWarningException("Шинэ нууц үг давтсантай таарахгүй байна.");
+
+            await ChangePassword(currentPass, newPass);
+        }
+
         public async Task RegisterRequest(string phoneNumber)
         {
             var dataToSend = JsonConvert.SerializeObject(

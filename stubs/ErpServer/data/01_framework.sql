@@ -9,7 +9,7 @@ CREATE TABLE [User] (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, Password TEXT
   PwdFailedCount INTEGER DEFAULT 0, Sequence INTEGER DEFAULT 0,
   CreatedBy TEXT, CreatedDate TEXT, ModifiedBy TEXT, ModifiedDate TEXT);
 INSERT INTO [User] (PkId, Id, Name, Password, Status, Picture, UserGroupPkId, IsLocked, IsNeverExpire, Sequence) VALUES
-  (1, 'admin', 'Administrator', 'admin', 'Y', 'pictures/admin.png', 1, 'N', 'Y', 1),
+  (1, 'admin', 'Administrator', 'admin', 'Y', 'iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGPQytsCAAISAU0+l5JuAAAAAElFTkSuQmCC', 1, 'N', 'Y', 1),
   (2, 'user', 'Bat Dorj', 'user', 'Y', NULL, 2, 'N', 'Y', 2),
   (3, 'locked', 'Locked User', 'locked', 'Y', NULL, 2, 'Y', 'Y', 3);
 

@@ -17,9 +17,7 @@ using SolmeVik.FENVOTRO.Common.Interfaces;
 using SolmeVik.FENVOTRO.Entity;
 using SolmeVik.FENVOTRO.Utils;
 using SolmeVik.FENVOTRO.Common.Validation;
-using SolmeVik.FENVOTRO.Common.Mapping;
 using SolmeVik.Droid.Controls.Inherited;
-using SolmeVik.Droid.UI.Adapter;
 using Android.Graphics;
 using Syncfusion.SfDataGrid;
 

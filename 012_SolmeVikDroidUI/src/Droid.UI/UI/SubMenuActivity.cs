@@ -9,6 +9,7 @@ using SolmeVik.FENVOTRO.Application;
 using SolmeVik.FENVOTRO.Droid.Utils;
 using SolmeVik.FENVOTRO.Entity;
 using SolmeVik.FENVOTRO.Utils;
+using Syncfusion.SfDataGrid;
 using Color = Android.Graphics.Color;
 
 namespace SolmeVik.Droid.UI

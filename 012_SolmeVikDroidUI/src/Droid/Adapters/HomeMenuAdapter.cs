@@ -12,7 +12,6 @@ using SolmeVik.FENVOTRO.Common;
 using SolmeVik.FENVOTRO.Droid.Utils;
 using SolmeVik.FENVOTRO.Entity;
 using SolmeVik.FENVOTRO.Utils;
-using SolmeVik.Utils.EnumValue;
 
 namespace SolmeVik.Droid.UI.Adapters
 {

@@ -133,7 +133,7 @@ namespace SolmeVik.Droid.UI
             this.InitControls();
 
         }
-        public override void OnConfigurationChanged(Configuration newConfig)
+        public override void OnConfigurationChanged(Android.Content.Res.Configuration newConfig)
         {
             base.OnConfigurationChanged(newConfig);
         }
@@ -223,6 +223,10 @@ namespace SolmeVik.Droid.UI
                 result = permissions.Any(e => e.Permission == permission);
             }
             return result;
+        }
+        public T FindViewById<T>(string name) where T : View
+        {
+            return ResourcesUtils.FindViewById<T>(this, name);
         }
         public virtual void InitControls()
         {

@@ -21,7 +21,7 @@ namespace SolmeVik.Droid.UI
     public class PushNotificationActivity : BaseAppCompatActivity
     {
         SmartTextView txtTitle, txtBody, txtLink;
-        Controls.Inherited.SmartImageView imgNotification;
+        SolmeVik.Droid.Controls.Inherited.SmartImageView imgNotification;
         public PushNotificationActivity()
         {
             LayoutName = "ui_notification";
@@ -33,7 +33,7 @@ namespace SolmeVik.Droid.UI
             txtTitle = ResourcesUtils.FindViewById<SmartTextView>(this, "txtTitle");
             txtBody = ResourcesUtils.FindViewById<SmartTextView>(this, "txtBody");
             txtLink = ResourcesUtils.FindViewById<SmartTextView>(this, "txtLink");
-            imgNotification = ResourcesUtils.FindViewById<Controls.Inherited.SmartImageView>(this, "imgNotification");
+            imgNotification = ResourcesUtils.FindViewById<SolmeVik.Droid.Controls.Inherited.SmartImageView>(this, "imgNotification");
 
 
             try

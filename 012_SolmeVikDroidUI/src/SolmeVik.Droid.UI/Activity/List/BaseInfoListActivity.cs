@@ -9,7 +9,6 @@ using Android.Views;
 using Android.Widget;
 using Android.OS;
 using SolmeVik.Droid.Controls;
-using SolmeVik.FENVOTRO.Entity.UI.Inherited;
 using Android.Views.InputMethods;
 using SolmeVik.Droid.Controls.Inherited;
 using SolmeVik.Droid.Core;
@@ -232,7 +231,7 @@ namespace SolmeVik.Droid.UI
 
         protected virtual BaseRowAdapter<T> GetRowAdapter<T>(List<T> list) 
         {
-            return new BaseRowAdapter<T>(this, list);
+            return new BaseRowAdapter<T>(this, list, null);
         }
 
         protected override void InitToolBar(IMenu menu)
@@ -539,10 +538,10 @@ namespace SolmeVik.Droid.UI
             {
                 GridControl.AddColumn("Id", "Код", true,
                     Syncfusion.SfDataGrid.ColumnSizer.None,
-                    Controls.GridFieldType.String, 0, "");
+                    SolmeVik.Droid.Controls.GridFieldType.String, 0, "");
                 GridControl.AddColumn("Name", "Нэр", true,
                     Syncfusion.SfDataGrid.ColumnSizer.LastColumnFill,
-                    Controls.GridFieldType.String, 0, "");
+                    SolmeVik.Droid.Controls.GridFieldType.String, 0, "");
 
                 GridTableSummaryRow row = new GridTableSummaryRow
                 {

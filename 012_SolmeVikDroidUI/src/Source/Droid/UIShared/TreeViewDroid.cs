@@ -9,7 +9,6 @@ using Android.Views;
 using Android.Widget;
 using SolmeVik.FENVOTRO.Common.Interfaces;
 using SolmeVik.FENVOTRO.Common;
-using Syncfusion.Licensing;
 using Syncfusion.TreeView.Engine;
 using Syncfusion.Android.TreeView;
 using Labels;

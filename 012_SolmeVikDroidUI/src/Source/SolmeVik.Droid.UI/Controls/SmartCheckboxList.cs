@@ -18,7 +18,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Com.Syncfusion.Treeview;
 
 namespace SolmeVik.Droid.UI
 {

@@ -5,12 +5,12 @@ using Android.Views;
 using Android.Widget;
 using SolmeVik.Droid.Controls;
 using SolmeVik.FENVOTRO.BusinessLogic;
-using SolmeVik.FENVOTRO.Application.Model;
 using SolmeVik.FENVOTRO.Utils;
 using SolmeVik.FENVOTRO.Entity.Model;
 using System;
 using System.Collections.Generic;
 using SolmeVik.Droid.Core;
+using SolmeVik.Droid.UI.Adapters;
 
 namespace SolmeVik.Droid.UI
 {
@@ -58,7 +58,7 @@ namespace SolmeVik.Droid.UI
 				using (var authLogic = new AuthenticationLogic())
 				{
 					var infolist = await authLogic.GetLoginInfos();
-					CurrentContext.RunOnUiThread(() => lvConnectionList.Adapter = infolist == null ? null : new ConnectionListAdapter(CurrentContext, Converter.ToDictionary<List<CompanyConnectionInfo>>(infolist)));
+					CurrentContext.RunOnUiThread(() => lvConnectionList.Adapter = infolist == null ? null : new ConnectionListAdapter(CurrentContext, Converter.ToDictionary<List<CompanyConnectionInfo>>(infolist), Dismiss));
 				}
 			}
 			catch (Exception ex)

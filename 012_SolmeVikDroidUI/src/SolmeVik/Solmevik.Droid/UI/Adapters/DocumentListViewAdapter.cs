@@ -10,7 +10,7 @@ namespace SolmeVik.Droid.UI.Adapters
 {
     public class DocumentListViewAdapter<T> : BaseListViewRowAdapter<T> where T: IListViewInfo, IDocumentListModel
     {
-        public DocumentListViewAdapter(Context context, List<T> listModels, Action dismiss) : base(context, listModels, dismiss)
+        public DocumentListViewAdapter(Context context, List<T> listModels, Action dismiss = null) : base(context, listModels, dismiss)
         {
         }
 

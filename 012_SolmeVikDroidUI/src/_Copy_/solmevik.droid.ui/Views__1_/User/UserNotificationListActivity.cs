@@ -10,13 +10,10 @@ using System;
 using SolmeVik.FENVOTRO.BusinessLogic;
 using SolmeVik.Droid.Controls.Inherited;
 using SolmeVik.FENVOTRO.Utils;
-using Syncfusion.SfTreeView.Android;
 using SolmeVik.FENVOTRO.Entity;
-using Syncfusion.SfDataGrid.Android;
 using SolmeVik.Droid.Controls;
 using SolmeVik.Droid.Core;
 using Android.Support.V7.Widget;
-using SolmeVik.Droid.Controls.Material;
 using System.Linq;
 using Newtonsoft.Json;
 using System.Collections.Generic;
@@ -24,7 +21,7 @@ using System.Collections.Generic;
 namespace SolmeVik.Droid.UI
 {
     [Activity(Label = "Сонордуулга", ScreenOrientation = ScreenOrientation.Portrait)]
-    public class UserNotificationListActivity : BaseAppCompatActivity, ISwipeMenuCreator, Controls.Inherited.IOnMenuItemClickListener
+    public class UserNotificationListActivity : BaseAppCompatActivity, ISwipeMenuCreator, SolmeVik.Droid.Controls.Inherited.IOnMenuItemClickListener
     {
         private UserNotificationListAdapter mAdapter;
 
