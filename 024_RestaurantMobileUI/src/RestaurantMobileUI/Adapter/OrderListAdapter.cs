@@ -17,7 +17,7 @@ namespace SolmeVik.RestaurantPOSMobile.Adapters
             get { return "order_row"; }
         }
 
-        public override void InitilizeControls(int position, View convertView, ViewGroup parent)
+        public override void InitilizeControls(int position, Android.Views.View convertView, ViewGroup parent)
         {
             SmartTextView txtTableName = ResourcesUtils.FindViewById<SmartTextView>(convertView, "txtTableName");
             SmartTextView txtDocumentDate = ResourcesUtils.FindViewById<SmartTextView>(convertView, "txtDocumentDate");

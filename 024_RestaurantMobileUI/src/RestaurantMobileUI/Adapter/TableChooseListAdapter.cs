@@ -18,7 +18,7 @@ namespace SolmeVik.RestaurantPOSMobile.Adapters
             get { return "room_row"; }
         }
 
-        public override void InitilizeControls(int position, View convertView, ViewGroup parent)
+        public override void InitilizeControls(int position, Android.Views.View convertView, ViewGroup parent)
         {
             LinearLayout llMenu = ResourcesUtils.FindViewById<LinearLayout>(convertView, "llMenu");
             TextView txtName = ResourcesUtils.FindViewById<TextView>(convertView, "txtName");

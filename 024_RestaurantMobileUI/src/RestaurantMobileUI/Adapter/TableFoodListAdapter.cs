@@ -19,7 +19,7 @@ namespace SolmeVik.RestaurantPOSMobile.Adapters
             get { return "table_food_list_row"; }
         }
 
-        public override void InitilizeControls(int position, View convertView, ViewGroup parent)
+        public override void InitilizeControls(int position, Android.Views.View convertView, ViewGroup parent)
         {
             SmartTextView txtName = ResourcesUtils.FindViewById<SmartTextView>(convertView, "txtName");
             SmartTextView txtPrice = ResourcesUtils.FindViewById<SmartTextView>(convertView, "txtPrice");

@@ -18,7 +18,7 @@ namespace SolmeVik.RestaurantPOSMobile.Adapters
             get { return "table_list_row"; }
         }
 
-        public override void InitilizeControls(int position, View convertView, ViewGroup parent)
+        public override void InitilizeControls(int position, Android.Views.View convertView, ViewGroup parent)
         {
             TextView txtName = ResourcesUtils.FindViewById<TextView>(convertView, "txtName");
             ImageView imgTable = ResourcesUtils.FindViewById<ImageView>(convertView, "imgTable");

@@ -17,7 +17,7 @@ namespace SolmeVik.RestaurantPOSMobile.Adapters
             get { return "waiter_row"; }
         }
 
-        public override void InitilizeControls(int position, View convertView, ViewGroup parent)
+        public override void InitilizeControls(int position, Android.Views.View convertView, ViewGroup parent)
         {
             TextView txtName = ResourcesUtils.FindViewById<TextView>(convertView, "txtName");
             TextView txtId = ResourcesUtils.FindViewById<TextView>(convertView, "txtId");

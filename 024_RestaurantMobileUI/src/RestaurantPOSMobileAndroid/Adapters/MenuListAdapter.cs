@@ -26,11 +26,11 @@ namespace SolmeVik.RestaurantPOSMobile.Adapters
             }
         }
 
-        public override void InitilizeControls(int position, View convertView, ViewGroup parent)
+        public override void InitilizeControls(int position, Android.Views.View convertView, ViewGroup parent)
         {
             var txtButton = ResourcesUtils.FindViewById<SmartTextView>(convertView, "txtButton");
-            var cardView = ResourcesUtils.FindViewById<CardView>(convertView, nameof(cardView));
-            var imgButton = ResourcesUtils.FindViewById<SmartImageView>(convertView, nameof(imgButton));
+            CardView cardView = ResourcesUtils.FindViewById<CardView>(convertView, nameof(cardView));
+            SmartImageView imgButton = ResourcesUtils.FindViewById<SmartImageView>(convertView, nameof(imgButton));
 
             var row = this.Datasource[position] as ButtonListModel;
             txtButton.Text = row.Name;

@@ -13,6 +13,7 @@ namespace SolmeVik.RestaurantPOSMobile.View
     using Newtonsoft.Json;
 
     using SolmeVik.Droid.Core;
+    using SolmeVik.Droid.UI;
     using SolmeVik.Droid.Controls;
     using SolmeVik.Droid.Controls.Inherited;
     using SolmeVik.FENVOTRO.Application;
@@ -26,6 +27,7 @@ namespace SolmeVik.RestaurantPOSMobile.View
     using SolmeVik.RestaurantPOSMobile.Entity.BusinessModel;
 
     using Syncfusion.SfDataGrid;
+    using Resource = SolmeVik.RestaurantPOSMobile.Resource;
 
     [Activity(Label = "Захиалга", ScreenOrientation = ScreenOrientation.Portrait, ConfigurationChanges = Android.Content.PM.ConfigChanges.ScreenSize | Android.Content.PM.ConfigChanges.Orientation | Android.Content.PM.ConfigChanges.KeyboardHidden, Theme = "@style/Theme.AppCompat.Light.NoActionBar")]
     public class SaleActivity : DocumentActivity

@@ -14,7 +14,6 @@ using SolmeVik.RestaurantPOSMobile.BusinessLogic;
 using SolmeVik.FENVOTRO.Entity;
 using SolmeVik.Droid.UI;
 using Android.Graphics;
-using SolmeVik.RestaurantPOSMobile.Enum;
 using SolmeVik.FENVOTRO.Application;
 using SolmeVik.RestaurantPOSMobile.Entity;
 using System.Linq;
