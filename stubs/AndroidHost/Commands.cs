@@ -28,6 +28,7 @@ namespace AndroidHost
             "button <text>           click a button by its text (the top dialog first)\n" +
             "back                    the back key\n" +
             "pull <target>           pull to refresh\n" +
+            "swipe <target> <row> [button]   swipe a row: a data grid shows its swipe buttons, a swipe list presses its menu's button\n" +
             "start <Assembly;Class> [key=value ...]   start an activity with string extras\n" +
             "session <userId> <password>              sign in at the server as Login does (no licence check)\n" +
             "wait [ms]               wait for idle (longer)\n" +
@@ -59,6 +60,10 @@ namespace AndroidHost
                     case "button": Run(() => Button(rest)); break;
                     case "back": Run(Back); break;
                     case "pull": Run(() => ((Android.Support.V4.Widget.SwipeRefreshLayout)Locate(rest)).Pull()); break;
+                    case "swipe":
+                        var sw = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                        Run(() => Swipe(Locate(sw[0]), int.Parse(sw[1]), sw.Length > 2 ? int.Parse(sw[2]) : 0));
+                        break;
                     case "start":
                         var s = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                         return Start(s[0], s.Skip(1).ToArray());
@@ -183,6 +188,7 @@ namespace AndroidHost
                 ProxyConfiguration.DefaultServiceIPAddress = server[0];
                 ProxyConfiguration.SERVICE_HTTP_PORT = server.Length > 1 ? int.Parse(server[1]) : 80;
             }
+            ApplicationController.CurrentConnectionInfo ??= new ConnectionInfo { ApplicationServer = server[0], ApplicationPort = server.Length > 1 ? server[1] : "80" };
             ApplicationController.DbConnectionInfo ??= new DbConnectionInfo { Server = server[0], SystemName = ApplicationController.CurrentApplicationConfig?.ProductName };
             ApplicationController.DbConnectionInfo.HardwareId = MobileUtils.GetHardwareId();
             ApplicationController.DbConnectionInfo.PhoneNumber = MobileUtils.GetPhoneNumber();

@@ -4,7 +4,7 @@ using System;
 
 namespace SolmeVik.FENVOTRO.Common
 {
-    public class BaseAuditableEntity : BaseEntity
+    public class BaseAuditableEntity : BaseEntity, IAuditableEntity
     {
         public string CreatedBy { get; set; }
 

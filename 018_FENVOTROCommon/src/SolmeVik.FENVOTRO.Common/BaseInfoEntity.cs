@@ -3,7 +3,7 @@ using SolmeVik.FENVOTRO.Common.Utils;
 
 namespace SolmeVik.FENVOTRO.Common
 {
-    public class BaseInfoEntity : BaseAuditableEntity, IInfoEntity
+    public class BaseInfoEntity : BaseAuditableEntity, IInfoEntity, IListEntity
     {
         public string Id { get; set; }
 

@@ -33,7 +33,7 @@ namespace SolmeVik.FENVOTRO.Common
                 int randomPart1 = new Random().Next(1, 999);
                 string randomPart2 = string.Format("{0:000}", randomPart1);
                 DateTime now = DateTime.Now;
-                long pkId = long.Parse(now.ToString("yyMMddHHmmss") + GetSequence() + randomPart2.Substring(randomPart2.Length - 2, 2));
+                long pkId = long.Parse(now.ToString("yyMMddHHmmssff") + GetSequence() + randomPart2.Substring(randomPart2.Length - 2, 2));
                 return pkId;
             }
         }

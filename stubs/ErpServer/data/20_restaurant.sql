@@ -1,6 +1,6 @@
 -- The Restaurant POS app's tables (named like the 026 entities, columns like the properties the app reads or writes)
 -- and a small restaurant: one restaurant and POS with today's cashier day open, two halls with their tables, a menu,
--- two waiters (the framework's admin and user), printers, reasons for deleting printed lines and two open orders.
+-- two waiters (the framework's admin and user), printers, reasons for deleting printed lines and three open orders.
 -- The company is the framework's Company row.
 
 -- The app's settings, read at login (Configuration rows of its SystemName).
@@ -14,7 +14,42 @@ INSERT INTO Configuration (Id, Name, Value, DefaultValue, SystemName, Status) VA
   ('POSOrderDeleteTime', 'Хэвлэгдсэн захиалгыг устгах хугацаа (минут)', '60', '0', 'RestaurantPOSMobile', 'Y'),
   ('UseKitchen', 'Гал тогооны дэлгэц ашиглах эсэх', 'N', 'N', 'RestaurantPOSMobile', 'Y');
 
--- The app's menus and menu permissions (the main screen MainFragment and its permissions) go here.
+-- The app's menus, kept as 01_framework.sql describes (its own PkIds from 5001, ViewOrder below the shared Home's 80).
+-- In the navigation: MainFragment, the order list, which opens inside the main screen; RefreshInfo, without a
+-- LinkSource, which the app's MainActivity catches to reload the POS data; the item and reason lists. Not shown, only
+-- read for their permissions: Sale (the sale screen's ActivityId) and DelPOSOrderDeleteTime. The item list reads its
+-- permissions by Item, the reason list by Reason (the info lists drop the "List" of their ActivityId).
+INSERT INTO Menu (PkId, Id, Name, LinkSource, MenuType, ShowInNavbar, SortedOrder, SystemName, ViewOrder, HasSeperator, Status, MenuId)
+VALUES
+  (5001, 'MainFragment', 'Захиалга', 'SolmeVik.RestaurantPOSMobile;SolmeVik.RestaurantPOSMobile.MainFragment', 'Form', 'Y', '01', 'RestaurantPOSMobile', 1, 'N', 'Y', 5001),
+  (5002, 'RefreshInfo', 'Лавлах сэргээх', NULL, 'Form', 'Y', '02', 'RestaurantPOSMobile', 2, 'N', 'Y', 5002),
+  (5003, 'Item', 'Бараа', 'SolmeVik.RestaurantPOSMobile;SolmeVik.RestaurantPOSMobile.ItemListActivity', 'Form', 'Y', '03', 'RestaurantPOSMobile', 3, 'N', 'Y', 5003),
+  (5004, 'Reason', 'Устгах шалтгаан', 'SolmeVik.RestaurantPOSMobile;SolmeVik.RestaurantPOSMobile.ReasonListActivity', 'Form', 'Y', '04', 'RestaurantPOSMobile', 4, 'N', 'Y', 5004),
+  (5005, 'Sale', 'Захиалга бүртгэх', 'SolmeVik.RestaurantPOSMobile;SolmeVik.RestaurantPOSMobile.View.SaleActivity', 'Form', 'N', '05', 'RestaurantPOSMobile', 5, 'N', 'Y', 5005),
+  (5006, 'DelPOSOrderDeleteTime', 'Хугацаа хэтэрсэн захиалга устгах', NULL, 'Form', 'N', '06', 'RestaurantPOSMobile', 6, 'N', 'Y', 5006);
+
+-- Their permissions by group (1 Administrators, 2 Users). On the order list (MainFragment) a waiter may work on his own
+-- orders (EditOrder, DeleteSale, ...); the ...Other variants, for other waiters' orders, are the administrators'.
+-- Only administrators may take back a printed line (Sale DeleteSaleItem), also after POSOrderDeleteTime
+-- (DelPOSOrderDeleteTime), and add, edit or delete items and reasons; View shows the other menus to both.
+-- Nobody has NotAddItem (it forbids adding to a line on the sale screen).
+WITH Grant (MenuPkId, Permission, PermissionName, ForUsers) AS (VALUES
+  (5001, 'EditOrder', 'Захиалга засах', 1), (5001, 'EditOrderOther', 'Бусдын захиалга засах', 0),
+  (5001, 'DeleteSale', 'Захиалга устгах', 1), (5001, 'DeleteSaleOther', 'Бусдын захиалга устгах', 0),
+  (5001, 'Payment', 'Төлбөр төлөх', 1), (5001, 'PaymentOther', 'Бусдын захиалгын төлбөр', 0),
+  (5001, 'ChangeTable', 'Ширээ солих', 1), (5001, 'ChangeTableOther', 'Бусдын захиалгын ширээ солих', 0),
+  (5001, 'ChangeCashier', 'Зөөгч шилжүүлэх', 1), (5001, 'ChangeCashierOther', 'Бусдын захиалгын зөөгч шилжүүлэх', 0),
+  (5001, 'SplitGuest', 'Зочдоор салгах', 1), (5001, 'SplitGuestOther', 'Бусдын захиалгыг зочдоор салгах', 0),
+  (5001, 'JoinOrder', 'Захиалга нэгтгэх', 1), (5001, 'JoinOrderOther', 'Бусдын захиалга нэгтгэх', 0),
+  (5001, 'Print', 'Хэвлэх', 1), (5001, 'LockTable', 'Ширээ түгжих', 1),
+  (5002, 'View', 'View', 1),
+  (5003, 'View', 'View', 1), (5003, 'Add', 'New', 0), (5003, 'Edit', 'Edit', 0), (5003, 'Delete', 'Delete', 0),
+  (5004, 'View', 'View', 1), (5004, 'Add', 'New', 0), (5004, 'Edit', 'Edit', 0), (5004, 'Delete', 'Delete', 0),
+  (5005, 'DeleteSaleItem', 'Хэвлэсэн мөр устгах', 0),
+  (5006, 'DelPOSOrderDeleteTime', 'Хугацаа хэтэрсэн захиалга устгах', 0))
+INSERT INTO MenuPermission (UserGroupPkId, MenuPkId, Permission, PermissionName, Status)
+SELECT 1, MenuPkId, Permission, PermissionName, 'Y' FROM Grant
+UNION ALL SELECT 2, MenuPkId, Permission, PermissionName, 'Y' FROM Grant WHERE ForUsers = 1;
 
 CREATE TABLE Restaurant (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, OpenTime TEXT, TaxCalcType TEXT, Status TEXT);
 -- a business day runs from OpenTime to the next day's OpenTime
@@ -142,10 +177,12 @@ CREATE TABLE SaleDeletedLine (PkId INTEGER PRIMARY KEY, DeletedByBill TEXT, Docu
 CREATE TABLE PrintLog (PkId INTEGER PRIMARY KEY, DocumentPkId INTEGER, PrinterPkId INTEGER, Title TEXT, ItemName TEXT,
   Qty DECIMAL, CreatedBy TEXT, CreatedDate TEXT);
 
--- Two open orders of today, their lines already printed to the kitchen.
+-- Three open orders of today, their lines already printed to the kitchen; the user's 1003 was opened longer ago than
+-- POSOrderDeleteTime (60 minutes), so its lines are past the time a printed line may be taken back.
 WITH Day (Today) AS (SELECT CashierDocumentDate FROM CashierDay WHERE CashierStatus = 'Y'),
-     Opened (ByAdmin, ByUser) AS (SELECT strftime('%Y-%m-%dT%H:%M:%S', 'now', 'localtime', '-40 minutes'),
-                                         strftime('%Y-%m-%dT%H:%M:%S', 'now', 'localtime', '-25 minutes'))
+     Opened (ByAdmin, ByUser, Early) AS (SELECT strftime('%Y-%m-%dT%H:%M:%S', 'now', 'localtime', '-40 minutes'),
+                                                strftime('%Y-%m-%dT%H:%M:%S', 'now', 'localtime', '-25 minutes'),
+                                                strftime('%Y-%m-%dT%H:%M:%S', 'now', 'localtime', '-90 minutes'))
 INSERT INTO OrderHeader (PkId, DocumentPkId, DocumentDate, DocumentNumber, DocumentType, DocumentDesc, BillNumber,
   RestaurantPkId, RestaurantName, POSPkId, TablePkId, TableId, TableName, HallPkId, HallName, WaiterPkId, WaiterId,
   WaiterName, GuestQty, GuestAdultQty, GuestAdultWomenQty, GuestChildQty, GuestForeingQty, GuestShowQty, OrderType,
@@ -154,10 +191,14 @@ SELECT 1, 1001, Today, '0001', 'Sale', 'ПОС-ын борлуулалт', 1, 1,
        1, 'admin', 'Administrator', 2, 1, 1, 0, 0, 0, 'I', 'U', 'admin', ByAdmin, 'admin', ByAdmin FROM Day, Opened
 UNION ALL
 SELECT 2, 1002, Today, '0002', 'Sale', 'ПОС-ын борлуулалт', 2, 1, 'Хаан ресторан', 1, 7, 'V01', 'VIP 1', 2, 'VIP танхим',
-       2, 'user', 'Bat Dorj', 4, 2, 1, 1, 0, 0, 'I', 'U', 'user', ByUser, 'user', ByUser FROM Day, Opened;
+       2, 'user', 'Bat Dorj', 4, 2, 1, 1, 0, 0, 'I', 'U', 'user', ByUser, 'user', ByUser FROM Day, Opened
+UNION ALL
+SELECT 3, 1003, Today, '0003', 'Sale', 'ПОС-ын борлуулалт', 3, 1, 'Хаан ресторан', 1, 8, 'V02', 'VIP 2', 2, 'VIP танхим',
+       2, 'user', 'Bat Dorj', 2, 2, 0, 0, 0, 0, 'I', 'U', 'user', Early, 'user', Early FROM Day, Opened;
 
 WITH Line (PkId, DocumentPkId, ItemPkId, Qty) AS (VALUES (1, 1001, 5, 2), (2, 1001, 8, 2),
-                                                          (3, 1002, 4, 4), (4, 1002, 6, 2), (5, 1002, 10, 3))
+                                                          (3, 1002, 4, 4), (4, 1002, 6, 2), (5, 1002, 10, 3),
+                                                          (6, 1003, 9, 2), (7, 1003, 12, 1))
 INSERT INTO OrderLine (PkId, DocumentPkId, DocumentDate, ItemPkId, ItemId, ItemName, ItemPrintName, Measure, Qty, FreeQty,
   PrintedQty, BasePrice, Price, DiscountPercent, DiscountAmount, ItemDiscount, HasVat, HasCityTax, IsUseDiscount,
   IsPrintToKitchen, PrinterPkId, ItemTypes, CookerItemStatus, IsTime, IsTimeEnd, FeeItemPercent, TicketId, GuestId, Status,

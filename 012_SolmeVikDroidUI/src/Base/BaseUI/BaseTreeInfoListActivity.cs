@@ -19,6 +19,7 @@ using SolmeVik.FENVOTRO.Common;
 using SolmeVik.FENVOTRO.Common.Interfaces;
 using SolmeVik.FENVOTRO.Application;
 using System.Collections.ObjectModel;
+using Newtonsoft.Json.Linq;
 
 namespace SolmeVik.Droid.UI
 {
@@ -152,7 +153,7 @@ namespace SolmeVik.Droid.UI
 				
 				using (GenericBusinessLogic businessLogic = new GenericBusinessLogic ()) {
 					List<object> data = await businessLogic.GetAll (ListModelName, Criteria + string.Empty, string.Empty, true);
-                    ModelList = data;
+                    ModelList = data.Select(a => a as ItemGroup ?? JObject.FromObject(a).ToObject<ItemGroup>()).ToList<object>();
                     _itemgroup = ModelList.Cast<ItemGroup>().ToList();
                     bool HasTreeView = false;
                     if (_itemgroup != null)

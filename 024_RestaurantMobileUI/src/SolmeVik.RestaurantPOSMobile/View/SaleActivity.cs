@@ -391,6 +391,14 @@ namespace SolmeVik.RestaurantPOSMobile.View
             this.HallName = saleHeader.HallName;
             this.txtHall.Text = saleHeader.HallName;
 
+            this.OrderType = saleHeader.OrderType;
+            this.GuestQty = saleHeader.GuestQty;
+            this.GuestAdultQty = saleHeader.GuestAdultQty;
+            this.GuestAdultWomenQty = saleHeader.GuestAdultWomenQty;
+            this.GuestChildQty = saleHeader.GuestChildQty;
+            this.GuestForeingQty = saleHeader.GuestForeingQty;
+            this.GuestShowQty = saleHeader.GuestShowQty;
+
             this.TicketId++;
 
             this.RefreshTotal();

@@ -17,6 +17,7 @@ using SolmeVik.Droid.Controls;
 using System.Collections.Generic;
 using SolmeVik.Droid.Controls.Inherited;
 using SolmeVik.FENVOTRO.Common;
+using SolmeVik.FENVOTRO.Application;
 
 namespace SolmeVik.Droid.UI
 {
@@ -90,7 +91,7 @@ namespace SolmeVik.Droid.UI
 
         public override void InitPermissions()
         {
-            base.InitPermissions();
+            permissions = ApplicationUtils.GetPermissions(ActivityId);
         }
 
         protected override void InitToolBar(IMenu menu)

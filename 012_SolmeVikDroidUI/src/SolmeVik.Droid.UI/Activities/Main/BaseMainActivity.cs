@@ -54,11 +54,6 @@ namespace SolmeVik.Droid.UI
                 ActivityUtils.MainActivity = this;
                 ActivityUtils.ShowFragment = ShowFragment;
                 MobileUtils.LogOut = () => RunOnUiThread(LogOut);
-                if (logOutRequested)
-                {
-                    logOutRequested = false;
-                    RunOnUiThread(LogOut);
-                }
 
                 toolbar = this.FindViewById<View>("toolbar");
                 imgLogo = this.FindViewById<ImageView>("imgLogo");
@@ -82,6 +77,13 @@ namespace SolmeVik.Droid.UI
                 Menu first = NavigationMenus.FirstOrDefault(a => GetFrameType(a) != null);
                 if (first != null)
                     ShowFrameMenu(first, GetFrameType(first));
+
+                //Үндсэн цонх нээгдэхээс өмнө ирсэн гарах хүсэлт
+                if (logOutRequested)
+                {
+                    logOutRequested = false;
+                    LogOut();
+                }
             }
             catch (Exception ex)
             {

@@ -158,7 +158,7 @@ namespace Icons
 
 namespace SolmeVik.Droid.UI
 {
-    public class ItemGroup : BaseAuditableEntity, IListEntity, IGroupEntity
+    public class ItemGroup : BaseAuditableEntity, IListEntity, IGroupEntity, IInfoEntity
     {
         public long? ParentPkId { get; set; }
         public string SortedOrder { get; set; }
