@@ -41,7 +41,7 @@ namespace SolmeVik.Tests.Droid
         }
 
         [Fact]
-        public void UserGroupsShowAsATreeAndTheChosenGroupIsDeleted()
+        public void UserGroupsShowAsATreeAreEditedInTheGenericFormAndDeleted()
         {
             using var device = fixture.Open("admin");
 
@@ -50,6 +50,20 @@ namespace SolmeVik.Tests.Droid
             Assert.Contains("NodeLabel \"ALL\"", tree);
             Assert.DoesNotContain("NodeLabel \"ADMIN\"", tree);
 
+            // the list hands its model to the generic entry form
+            device.Input("menu 1");
+            device.Input("type txtId CASH");
+            device.Input("type txtName Кассчин");
+            device.Input("tap btnSave");
+            Assert.Equal("Кассчин", fixture.Row("SELECT Name FROM UserGroup WHERE Id = 'CASH'")["Name"]);
+
+            device.Input("item sfTreeView 0");
+            Assert.Contains("SmartEditText #txtId \"ALL\"", device.Input("menu 2"));
+            device.Input("type txtName Бүгд");
+            device.Input("tap btnSave");
+            Assert.Equal("Бүгд", fixture.Row("SELECT Name FROM UserGroup WHERE Id = 'ALL'")["Name"]);
+
+            device.Input("menu 5");
             device.Input("item sfTreeView 0");
             var rest = device.Input("menu Устгах");
 

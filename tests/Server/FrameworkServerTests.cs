@@ -107,8 +107,8 @@ namespace SolmeVik.Tests.Server
             Assert.Equal("Saraa Bold", ApplicationController.CurrentUser.Name);
             Assert.Equal((long?)2, ApplicationController.DbConnectionInfo.LoggedUserPkId);
             Assert.Equal(new[] { "Sale", "Report", "SaleReport" }, ApplicationController.Menus.Select(m => m.Id));
-            Assert.True(ApplicationController.Permissions.Any(p => p.MenuPkId == 1 && p.Permission == "N"));
-            Assert.False(ApplicationController.Permissions.Any(p => p.Permission == "D"));
+            Assert.Contains(ApplicationController.Permissions, p => p.MenuPkId == 1 && p.Permission == "N");
+            Assert.DoesNotContain(ApplicationController.Permissions, p => p.Permission == "D");
             Assert.Equal(new[] { "VatPercent" }, ApplicationController.Configurations.Select(c => c.Id));
             Assert.False(string.IsNullOrEmpty(ServiceProxy.UserInfoKey));
             Assert.Equal("7012345", (string)JObject.Parse(ApplicationController.AdditionalModel + "")["Company"]["RegistryNumber"]);

@@ -220,6 +220,7 @@ namespace SolmeVik.Droid.UI
 		{
 			try {
 				var intent = new Intent(this, EntryFormType);
+				intent.PutExtra("ModelName", ModelName);
 				
 				bool isEdit = editMode == EntryMode.Edit;
 

@@ -395,6 +395,7 @@ namespace SolmeVik.Droid.UI
             try
             {
                 Intent intent = new Intent(this, EntryFormType);
+                intent.PutExtra("ModelName", ModelName);
                 if (editMode == EntryMode.Edit)
                 {
                     IInfoEntity row = GetSelectedRow();

@@ -78,6 +78,14 @@ namespace SolmeVik.Droid.UI
 
         protected override void OnCreate(Bundle bundle)
         {
+            //Жагсаалтаас дамжуулсан загвар (ерөнхий бүртгэлийн цонх)
+            if (ModelName == null && Intent.HasExtra("ModelName"))
+            {
+                ModelName = Intent.GetStringExtra("ModelName");
+                ActivityId = ModelName;
+                ModelType = new GenericBusinessLogic().GetEntityType(ApplicationController.CurrentApplicationConfig.ApplicationName, ModelName);
+            }
+
             base.OnCreate(bundle);
             LoadData();
         }
