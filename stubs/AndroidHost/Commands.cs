@@ -179,7 +179,8 @@ namespace AndroidHost
             if (error != null) throw new InvalidOperationException("session: " + error.Message, error);
         }
 
-        static async Task Login(string userId, string password)
+        /// <summary>The signing-in of Session, off the UI thread (for tests of business logic without screens).</summary>
+        public static async Task Login(string userId, string password)
         {
             // No connection chosen yet (the login screen's connection profile): the server of SOLMEVIK_SERVER.
             var server = (Environment.GetEnvironmentVariable("SOLMEVIK_SERVER") ?? "127.0.0.1:80").Split(':');

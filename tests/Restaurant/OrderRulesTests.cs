@@ -33,7 +33,7 @@ namespace SolmeVik.Tests.Restaurant
         public async Task InitializeAsync()
         {
             SetCashierDay(0, "Y");
-            await fixture.SignIn("user", "user");
+            await AndroidHost.Device.Login("user", "user");
             GeneralConfiguration.ConfigModel = await logic.GetPOSData();
         }
 
