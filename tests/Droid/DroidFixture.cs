@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using AndroidHost;
 using SolmeVik.Droid.UI;
 using SolmeVik.FENVOTRO.Application;
@@ -19,9 +18,6 @@ namespace SolmeVik.Tests.Droid
 
         public DroidFixture() : base(null, Product)
         {
-            // the list screens' search loops, the licence check and the server-date refresh each keep a pool thread
-            ThreadPool.GetMinThreads(out var workers, out var ports);
-            ThreadPool.SetMinThreads(Math.Max(workers, 64), ports);
         }
 
         /// <summary>A fresh device with the library started as the product's app, signed in (behind the licence check) when a user is given.</summary>
@@ -50,18 +46,6 @@ namespace SolmeVik.Tests.Droid
             foreach (System.Data.DataColumn column in table.Columns)
                 row[column.ColumnName] = table.Rows[0][column] is DBNull ? null : table.Rows[0][column];
             return row;
-        }
-    }
-
-    public static class DroidInput
-    {
-        /// <summary>Performs a command as the host does and returns the screen; a command the screen refuses, or a crash, fails the test.</summary>
-        public static string Input(this Device device, string command)
-        {
-            var screen = device.Send(command);
-            Assert.False(screen.StartsWith("! "), command + ": " + screen);
-            Assert.DoesNotContain("! crash:", screen);
-            return screen;
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using AndroidHost;
 using SolmeVik.RestaurantPOSMobile;
 using SolmeVik.Tests.Server;
@@ -12,9 +11,6 @@ namespace SolmeVik.Tests.Restaurant
     {
         public RestaurantServerFixture() : base(null, "RestaurantPOSMobile")
         {
-            // the list screens' search loops keep a pool thread each
-            ThreadPool.GetMinThreads(out var workers, out var ports);
-            ThreadPool.SetMinThreads(Math.Max(workers, 64), ports);
         }
 
         /// <summary>
@@ -37,20 +33,6 @@ namespace SolmeVik.Tests.Restaurant
         {
             var table = Server.Query(sql);
             return table.Rows.Count == 0 || table.Rows[0][0] is DBNull ? null : table.Rows[0][0];
-        }
-    }
-
-    public static class DeviceInput
-    {
-        /// <summary>Performs the commands as the host does; one the screen refuses (a missing view, a crash) fails the test.</summary>
-        public static void Do(this Device device, params string[] commands)
-        {
-            foreach (var command in commands)
-            {
-                var screen = device.Send(command);
-                Assert.False(screen.StartsWith("! "), command + ": " + screen);
-                Assert.Empty(device.TakeErrors());
-            }
         }
     }
 
