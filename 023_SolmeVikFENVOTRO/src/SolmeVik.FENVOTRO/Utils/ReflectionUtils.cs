@@ -13,8 +13,14 @@ namespace SolmeVik.FENVOTRO.Utils
         public static Type GetType(string assemblyName, string typeName)
         {
             assemblyName = (assemblyName + string.Empty).Replace(".dll", string.Empty);
-            try { Assembly.Load(assemblyName); } catch { }
+            Assembly assembly = null;
+            try { assembly = Assembly.Load(assemblyName); } catch { }
 
+            var type = assembly?.GetType(typeName) ?? assembly?.GetType(assemblyName + "." + typeName);
+            if (type != null)
+                return type;
+
+            // not in the named assembly: search every loaded one
             var simpleName = typeName.Substring(typeName.LastIndexOf('.') + 1);
             var types = AppDomain.CurrentDomain.GetAssemblies().OrderBy(a => a.GetName().Name == assemblyName ? 0 : 1)
                 .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
