@@ -10,6 +10,7 @@ using Android.StandIn;
 using Android.Views;
 using Android.Widget;
 using Newtonsoft.Json;
+using SolmeVik.Droid.UI;
 using SolmeVik.FENVOTRO.Application;
 using SolmeVik.FENVOTRO.Common;
 using SolmeVik.FENVOTRO.Entity;
@@ -30,7 +31,7 @@ namespace AndroidHost
             "pull <target>           pull to refresh\n" +
             "swipe <target> <row> [button]   swipe a row: a data grid shows its swipe buttons, a swipe list presses its menu's button\n" +
             "start <Assembly;Class> [key=value ...]   start an activity with string extras\n" +
-            "session <userId> <password>              sign in at the server as Login does (no licence check)\n" +
+            "session <userId> <password>              sign in at the server as Login does (no licence check), then open the main screen\n" +
             "wait [ms]               wait for idle (longer)\n" +
             "screen                  print the screen";
 
@@ -165,14 +166,19 @@ namespace AndroidHost
 
         /// <summary>
         /// Signs in as AuthenticationLogic.Login does (the same request body; the same logged-in state from the reply),
-        /// without starting its licence check.
+        /// without starting its licence check; then, on the login screen that is showing, goes on as its login button does
+        /// (the local session saved, the app's OnAfterLogin, which opens the main screen).
         /// </summary>
         public void Session(string userId, string password)
         {
             Exception error = null;
             MainThread.Post(async () =>
             {
-                try { await Login(userId, password); }
+                try
+                {
+                    await Login(userId, password);
+                    (Activity as BaseLoginActivity)?.AfterSignIn(null);
+                }
                 catch (Exception e) { error = e; }
             });
             WaitIdle();

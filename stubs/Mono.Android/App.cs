@@ -461,7 +461,7 @@ namespace Android.StandIn
                     next.PerformActivityResult(activity.RequestCode, activity.ResultCode, activity.ResultData);
                 else if (activity.ResultTo != null && !activity.ResultTo.IsDestroyed)
                     activity.ResultTo.PerformActivityResult(activity.RequestCode, activity.ResultCode, activity.ResultData);
-                if (next != null && next.State != 3) { next.PerformRestart(); next.PerformStart(); next.PerformResume(); CreateOptionsMenu(next); }
+                if (next != null && next.State != 3) { next.PerformRestart(); next.PerformStart(); next.PerformResume(); if (next.OptionsMenu == null) CreateOptionsMenu(next); }
                 Destroy(activity);
             });
         }
@@ -481,7 +481,7 @@ namespace Android.StandIn
             foreach (var d in Dialogs.Where(d => d.Context == a).ToList()) d.Leak();
         }
 
-        /// <summary>Creates the activity's options menu (the activity's items, then its fragments').</summary>
+        /// <summary>Creates the activity's options menu (the activity's items, then its fragments'); it is kept until the app invalidates it.</summary>
         public static void CreateOptionsMenu(Android.App.Activity a)
         {
             if (a.IsDestroyed) return;

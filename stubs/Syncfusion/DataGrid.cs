@@ -7,6 +7,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
@@ -63,12 +64,25 @@ namespace Syncfusion.SfDataGrid
             get => itemsSource;
             set
             {
+                if (itemsSource is IBindingList oldList) oldList.ListChanged -= ItemsChanged;
+                if (itemsSource is INotifyCollectionChanged oldItems) oldItems.CollectionChanged -= ItemsChanged;
                 itemsSource = value;
                 selectedItem = CurrentItem = null;
                 SelectedItems.Clear();
                 View = value == null ? null : new RecordsView(this);
+                if (value is IBindingList list) list.ListChanged += ItemsChanged;
+                else if (value is INotifyCollectionChanged items) items.CollectionChanged += ItemsChanged;
                 if (value != null && AutoGenerateColumns) GenerateColumns();
             }
+        }
+
+        /// <summary>A row removed from the items leaves the selection.</summary>
+        void ItemsChanged(object sender, EventArgs e)
+        {
+            var items = DataValues.Items(itemsSource).ToList();
+            foreach (var gone in SelectedItems.Where(s => !items.Contains(s)).ToList()) SelectedItems.Remove(gone);
+            if (selectedItem != null && !items.Contains(selectedItem)) selectedItem = SelectedItems.LastOrDefault();
+            if (CurrentItem != null && !items.Contains(CurrentItem)) CurrentItem = null;
         }
 
         public object SelectedItem

@@ -73,9 +73,9 @@ namespace SolmeVik.Tests.Restaurant
             Assert.Equal(new[] { "VIP 2", "Ширээ 2", "VIP 1" }, Rows("gv_Order", "txtTableName"));
             Assert.Equal(Money(36328), Text("gv_Order/1/txtTotalAmount").TrimEnd('₮'));
 
-            // paid at the cash desk meanwhile
+            // paid at the cash desk meanwhile; the list keeps showing all orders when the screen comes back
             server.Server.Query("UPDATE OrderHeader SET OrderStatus = 'D' WHERE DocumentPkId = 1002");
-            device.Do("menu Сэргээх");
+            device.Do("tap fab_Add", "back", "menu Сэргээх");
             Assert.Equal(new[] { "VIP 2", "Ширээ 2" }, Rows("gv_Order", "txtTableName"));
 
             device.Do("menu Миний захиалга");
@@ -144,8 +144,9 @@ namespace SolmeVik.Tests.Restaurant
                       "tap btnAddRow", "tap btnAddRow", "tap btnMinusRow");
             Assert.Equal(2, SaleLines()[2].Qty);
             device.Do("tap btnNumbering", "type txtQty 4", "tap btnOrder", "tap btnComment", "type txtComment Мөсгүй", "tap btnSearch");
-            // a line not yet printed goes without a reason
-            device.Do("item gridViewItem 1", "item grid 3", "tap btnDeleteRow");
+            // a line not yet printed goes without a reason, and with it the grid's selection
+            device.Do("item gridViewItem 1", "item grid 3", "tap btnDeleteRow", "tap btnNumbering");
+            Assert.Equal("Хоол сонгоогүй байна", device.Toast);
 
             Assert.Equal(new[] { ("F005", 2m), ("D001", 2m), ("D003", 4m) }, SaleLines().Select(l => (l.ItemId, l.Qty)));
             // 50,000 with VAT 10 % inside; city tax 1 % of the 45,455 without VAT, on top of each line
@@ -159,6 +160,19 @@ namespace SolmeVik.Tests.Restaurant
             var order = server.Server.Query("SELECT * FROM OrderHeader WHERE DocumentPkId = 1001").Rows[0];
             // the guests and the order type of the order stay as they were
             Assert.Equal((50455m, 2L, 1L, "I"), ((decimal)order["TotalPayAmount"], (long)order["GuestQty"], (long)order["GuestAdultQty"], (string)order["OrderType"]));
+        }
+
+        [Fact]
+        public void ACategoryOfOnePickGroupShowsItsItemsAndLeavesTheCategoriesToChoose()
+        {
+            Start("admin");
+            device.Do("item gv_Order 0", "button Захиалга сонгох", "item gridViewMenuCategory 2");
+            Assert.Equal(new[] { "Зайрмаг", "Шоколадтай бялуу" }, Rows("gridViewItem", "txtName"));
+            Assert.DoesNotContain("#gridViewMenu ", device.Input("screen"));
+
+            device.Do("item gridViewItem 1", "item gridViewMenuCategory 1");
+            Assert.Equal("S002", SaleLines().Last().ItemId);
+            Assert.Equal(new[] { "Халуун ундаа", "Хүйтэн ундаа" }, Rows("gridViewMenu", "txtName"));
         }
 
         [Fact]
@@ -203,6 +217,18 @@ namespace SolmeVik.Tests.Restaurant
             Assert.Equal("Ширээ амжилттай солигдлоо", device.Toast);
             Assert.Equal("Ширээ 4", Text("gv_Order/0/txtTableName"));
             Assert.Equal(4L, server.Value("SELECT TablePkId FROM OrderHeader WHERE DocumentPkId = 1001"));
+        }
+
+        [Fact]
+        public void AnOrderMovedToAnotherHallPrintsToThatHallsPrinters()
+        {
+            Start("admin");
+            device.Do("item gv_Order 0", "button Ширээ солих", "item grvTableHall 1", "item grvTable 2", "button Тийм");
+            Assert.Equal("2 VIP 3 VIP танхим", string.Join(" ", server.Server.Query(
+                "SELECT HallPkId, TableName, HallName FROM OrderHeader WHERE DocumentPkId = 1001").Rows[0].ItemArray));
+
+            device.Do("item gv_Order 0", "button Хэвлэх");
+            Assert.Equal(new[] { "Гал тогоо", "Бар", "VIP бар", "Төлбөрийн мэдээлэл" }, Rows("grvTable", "txtName"));
         }
 
         [Fact]

@@ -14,17 +14,14 @@ namespace SolmeVik.Tests.Restaurant
         }
 
         /// <summary>
-        /// The app as a waiter starts it on the Android stand-in: launched (Splash → Login), signed in as Login does (behind
-        /// the licence check), the main screen opened and the POS data loaded from its menu "Лавлах сэргээх" as
-        /// LoginActivity.OnAfterLogin does.
+        /// The app as a waiter starts it on the Android stand-in: launched (Splash → Login) and signed in as Login does (behind
+        /// the licence check), so that LoginActivity.OnAfterLogin loads the POS data and opens the main screen.
         /// </summary>
         public Device StartApp(string user)
         {
             var device = Device.Open(typeof(MainActivity).Assembly);
             device.Launch();
             device.Session(user, user);
-            device.Start(typeof(MainActivity));
-            device.Do("item lvMenu 1");
             return device;
         }
 

@@ -285,6 +285,7 @@ namespace SolmeVik.RestaurantPOSMobile.BusinessLogic
                 orders[0].TableId = table.Id;
                 orders[0].TableName = table.Name;
                 orders[0].TablePkId = table.PkId;
+                orders[0].HallPkId = table.HallPkId ?? 0;
                 orders[0].HallName = table.HallName;
                 orders[0].Status = EntityStatus.MODIFIED;
 

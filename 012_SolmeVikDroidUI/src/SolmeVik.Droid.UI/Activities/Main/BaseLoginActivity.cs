@@ -116,16 +116,7 @@ namespace SolmeVik.Droid.UI
                 using (AuthenticationLogic authenticationLogic = new AuthenticationLogic())
                     warning = await authenticationLogic.Login(new User { Id = txtUser.Text.Trim(), Password = txtPassword.Text });
 
-                ApplicationUtils.SaveLocalConfig("LoggedUserId", ApplicationController.CurrentUser.Id);
-                ApplicationUtils.SaveLocalConfig("IsLoggedOut", "N");
-                ApplicationUtils.SaveLocalConfig("UserInfoKey", ServiceProxy.UserInfoKey);
-                SaveLocalSession();
-
-                UserInterfaceUtils.CloseLoading();
-                if (!string.IsNullOrEmpty(warning))
-                    UserInterfaceUtils.ShowNotificationWarning(this, warning, "Анхааруулга");
-
-                OnAfterLogin(ApplicationController.AdditionalModel);
+                AfterSignIn(warning);
             }
             catch (Exception ex)
             {
@@ -136,6 +127,23 @@ namespace SolmeVik.Droid.UI
             {
                 ActionInProgress = false;
             }
+        }
+
+        /// <summary>
+        /// Серверт нэвтэрсний дараа: нэвтэрсэн мэдээллийг хадгалж, үндсэн цонхыг нээнэ
+        /// </summary>
+        public void AfterSignIn(string warning)
+        {
+            ApplicationUtils.SaveLocalConfig("LoggedUserId", ApplicationController.CurrentUser.Id);
+            ApplicationUtils.SaveLocalConfig("IsLoggedOut", "N");
+            ApplicationUtils.SaveLocalConfig("UserInfoKey", ServiceProxy.UserInfoKey);
+            SaveLocalSession();
+
+            UserInterfaceUtils.CloseLoading();
+            if (!string.IsNullOrEmpty(warning))
+                UserInterfaceUtils.ShowNotificationWarning(this, warning, "Анхааруулга");
+
+            OnAfterLogin(ApplicationController.AdditionalModel);
         }
 
         /// <summary>
