@@ -1,6 +1,6 @@
 // Stands in for Android.Widget's adapters and adapter views (ListView, GridView, Spinner) of Mono.Android.
 // An adapter view lays its rows out on the UI thread after its adapter is set or notified: every row through GetView
-// (a spinner only its selected row), kept as its child views.
+// (a spinner only its selected row), kept as its child views. An adapter's Filter publishes its results on the UI thread.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -52,6 +52,27 @@ namespace Android.Widget
         protected BaseAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public abstract T this[int position] { get; }
         public override Java.Lang.Object GetItem(int position) => Java.Lang.Object.Wrap(this[position]);
+    }
+
+    public partial interface IFilterable : Java.Lang.IJavaObject { Filter Filter { get; } }
+
+    /// <summary>An adapter's filter: the filtering is done at once, its results are published later on the UI thread (as Android's Filter.filter).</summary>
+    public abstract partial class Filter : Java.Lang.Object
+    {
+        protected abstract FilterResults PerformFiltering(Java.Lang.ICharSequence constraint);
+        protected abstract void PublishResults(Java.Lang.ICharSequence constraint, FilterResults results);
+        public void InvokeFilter(string constraint) => InvokeFilter(constraint == null ? null : new Java.Lang.String(constraint));
+        public void InvokeFilter(Java.Lang.ICharSequence constraint)
+        {
+            var results = PerformFiltering(constraint);
+            MainThread.Post(() => PublishResults(constraint, results));
+        }
+
+        public partial class FilterResults : Java.Lang.Object
+        {
+            public Java.Lang.Object Values { get; set; }
+            public int Count { get; set; }
+        }
     }
 
     /// <summary>Rows showing each item's text (ToString) in the given layout's text1 view, or the layout itself when it is a TextView.</summary>

@@ -1,5 +1,6 @@
 // Stands in for Android.App of Mono.Android: activities with their lifecycle and back stack (Android.StandIn.ActivityThread
-// plays the system's part), the application object, dialogs and alert dialogs.
+// plays the system's part), the application object, dialogs and alert dialogs, pending intents, and the download
+// service (a request's file is fetched at once into the external storage folder).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -370,6 +371,49 @@ namespace Android.Content
     {
         public DialogClickEventArgs(int which) { Which = which; }
         public int Which { get; }
+    }
+}
+
+namespace Android.App
+{
+    [Flags] public enum DownloadNetwork { Mobile = 1, Wifi = 2 }
+    public enum DownloadVisibility { Visible = 0, VisibleNotifyCompleted = 1, Hidden = 2, VisibleNotifyOnlyCompletion = 3 }
+
+    /// <summary>The download service: a request's file is fetched at once into the external storage folder it names; Downloads lists them.</summary>
+    public partial class DownloadManager : Java.Lang.Object
+    {
+        public static readonly List<string> Downloads = new List<string>();
+        public long Enqueue(Request request)
+        {
+            var path = System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.Path, request.Directory ?? "", request.FileName ?? request.Uri.Path.TrimStart('/').Replace('/', '_'));
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+            using (var http = new System.Net.Http.HttpClient()) System.IO.File.WriteAllBytes(path, http.GetByteArrayAsync(request.Uri.ToString()).GetAwaiter().GetResult());
+            lock (Downloads) { Downloads.Add(path); return Downloads.Count; }
+        }
+
+        public partial class Request : Java.Lang.Object
+        {
+            public Request(Android.Net.Uri uri) { Uri = uri; }
+            public Android.Net.Uri Uri { get; }
+            public string Title { get; private set; }
+            public string Description { get; private set; }
+            internal string Directory, FileName;
+            public Request SetAllowedNetworkTypes(DownloadNetwork flags) => this;
+            public Request SetAllowedOverRoaming(bool allowed) => this;
+            public Request SetTitle(string title) { Title = title; return this; }
+            public Request SetDescription(string description) { Description = description; return this; }
+            public Request SetNotificationVisibility(DownloadVisibility visibility) => this;
+            public Request SetDestinationInExternalPublicDir(string dirType, string subPath) { Directory = dirType; FileName = subPath?.TrimStart('/'); return this; }
+        }
+    }
+
+    /// <summary>An intent handed to the system to start later (a notification's or a foreground dispatch's).</summary>
+    public partial class PendingIntent : Java.Lang.Object
+    {
+        PendingIntent(Intent intent) { Intent = intent; }
+        public Intent Intent { get; }
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, int flags) => new PendingIntent(intent);
+        public void Send() => Application.Context.StartActivity(Intent);
     }
 }
 

@@ -1,4 +1,4 @@
-// Stands in for Android.Content (Context, Intent, shared preferences), Android.Content.Res and Android.Content.PM of Mono.Android.
+// Stands in for Android.Content (Context, Intent, shared preferences, clipboard), Android.Content.Res and Android.Content.PM of Mono.Android.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,7 +27,8 @@ namespace Android.Content
     {
         public const string LayoutInflaterService = "layout_inflater", ConnectivityService = "connectivity", TelephonyService = "phone",
             InputMethodService = "input_method", WindowService = "window", ActivityService = "activity", AudioService = "audio",
-            BluetoothService = "bluetooth", VibratorService = "vibrator", ClipboardService = "clipboard", UsbService = "usb";
+            BluetoothService = "bluetooth", VibratorService = "vibrator", ClipboardService = "clipboard", UsbService = "usb",
+            WifiService = "wifi", LocationService = "location", DownloadService = "download";
 
         public virtual Resources Resources => Resources.Instance;
         public virtual string PackageName => ResourceTable.App?.PackageName ?? "app";
@@ -53,6 +54,10 @@ namespace Android.Content
             ConnectivityService => new Android.Net.ConnectivityManager(),
             TelephonyService => new Android.Telephony.TelephonyManager(),
             InputMethodService => new Android.Views.InputMethods.InputMethodManager(),
+            ClipboardService => ClipboardManager.Instance,
+            WifiService => new Android.Net.Wifi.WifiManager(),
+            LocationService => new Android.Locations.LocationManager(),
+            DownloadService => new Android.App.DownloadManager(),
             _ => null,
         };
         public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferences.Open(name);
@@ -76,7 +81,7 @@ namespace Android.Content
         public const string ActionView = "android.intent.action.VIEW", ActionQuickView = "android.intent.action.QUICK_VIEW",
             ActionSend = "android.intent.action.SEND", ActionMain = "android.intent.action.MAIN", ActionDial = "android.intent.action.DIAL",
             ActionCall = "android.intent.action.CALL", ActionGetContent = "android.intent.action.GET_CONTENT",
-            ActionChooser = "android.intent.action.CHOOSER", ExtraText = "android.intent.extra.TEXT", ExtraIntent = "android.intent.extra.INTENT",
+            ActionChooser = "android.intent.action.CHOOSER", ActionSendto = "android.intent.action.SENDTO", ActionOpenDocument = "android.intent.action.OPEN_DOCUMENT", ExtraText = "android.intent.extra.TEXT", ExtraIntent = "android.intent.extra.INTENT",
             ExtraTitle = "android.intent.extra.TITLE", ExtraStream = "android.intent.extra.STREAM", ExtraSubject = "android.intent.extra.SUBJECT";
 
         public Intent() { }
@@ -115,8 +120,32 @@ namespace Android.Content
         public bool GetBooleanExtra(string name, bool defaultValue) => Extras?.GetBoolean(name, defaultValue) ?? defaultValue;
         public double GetDoubleExtra(string name, double defaultValue) => Extras?.GetDouble(name, defaultValue) ?? defaultValue;
         public string[] GetStringArrayExtra(string name) => Extras?.Get(name) as string[];
+        public Java.Lang.Object GetParcelableExtra(string name) => Extras?.Get(name) as Java.Lang.Object;
+        public Java.Lang.Object[] GetParcelableArrayExtra(string name) => Extras?.Get(name) as Java.Lang.Object[];
         public static Intent CreateChooser(Intent target, string title) => new Intent(ActionChooser).PutExtra(ExtraIntent, target).PutExtra(ExtraTitle, title);
         public override string ToString() => "Intent { " + (ComponentType?.FullName ?? Action) + (Data != null ? " " + Data : "") + " }";
+    }
+
+    /// <summary>The device's clipboard.</summary>
+    public partial class ClipboardManager : Java.Lang.Object
+    {
+        internal static readonly ClipboardManager Instance = new ClipboardManager();
+        public ClipData PrimaryClip { get; set; }
+    }
+
+    public partial class ClipData : Java.Lang.Object
+    {
+        ClipData(string label, string text) { Label = label; Text = text; }
+        public string Label { get; }
+        public string Text { get; }
+        public static ClipData NewPlainText(string label, string text) => new ClipData(label, text);
+    }
+
+    public partial class IntentFilter : Java.Lang.Object
+    {
+        public IntentFilter(string action) { Actions.Add(action); }
+        public List<string> Actions { get; } = new List<string>();
+        public void AddAction(string action) => Actions.Add(action);
     }
 
     public partial interface ISharedPreferences : Java.Lang.IJavaObject
@@ -171,6 +200,8 @@ namespace Android.Content
     public partial class ContentResolver : Java.Lang.Object
     {
         public string GetType(Android.Net.Uri uri) => Android.Webkit.MimeTypeMap.Singleton.GetMimeTypeFromExtension(Path.GetExtension(uri.ToString()).TrimStart('.'));
+        /// <summary>The content of a file: or plain path address.</summary>
+        public Stream OpenInputStream(Android.Net.Uri uri) => File.OpenRead(uri.Scheme == "file" ? uri.Path : uri.ToString());
     }
 }
 

@@ -62,6 +62,9 @@ namespace Android.Graphics
         public static Color WhiteSmoke => Of(0xFFF5F5F5);
         public static Color Yellow => Of(0xFFFFFF00);
         public static Color Orange => Of(0xFFFFA500);
+        public static Color DarkGreen => Of(0xFF006400);
+        public static Color DarkBlue => Of(0xFF00008B);
+        public static Color DarkSlateGray => Of(0xFF2F4F4F);
     }
 
     public enum TypefaceStyle { Normal = 0, Bold = 1, Italic = 2, BoldItalic = 3 }
@@ -79,7 +82,7 @@ namespace Android.Graphics
         public static Typeface CreateFromAsset(Android.Content.Res.AssetManager assets, string path) => new Typeface { Family = path };
     }
 
-    /// <summary>A bitmap's size and encoded bytes (no pixels).</summary>
+    /// <summary>A bitmap's size and encoded bytes; a bitmap made in code keeps its pixels.</summary>
     public partial class Bitmap : Java.Lang.Object
     {
         public enum CompressFormat { Jpeg = 0, Png = 1, Webp = 2 }
@@ -90,7 +93,16 @@ namespace Android.Graphics
         public int Width { get; set; }
         public int Height { get; set; }
         internal byte[] Data;
-        public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap { Width = width, Height = height };
+        public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap { Width = width, Height = height, pixels = new int[width * height] };
+        int[] pixels;
+        public void SetPixels(int[] pixels, int offset, int stride, int x, int y, int width, int height)
+        {
+            for (int row = 0; row < height; row++) Array.Copy(pixels, offset + row * stride, this.pixels, (y + row) * Width + x, width);
+        }
+        public void GetPixels(int[] pixels, int offset, int stride, int x, int y, int width, int height)
+        {
+            for (int row = 0; row < height; row++) Array.Copy(this.pixels ?? new int[Width * Height], (y + row) * Width + x, pixels, offset + row * stride, width);
+        }
         public static Bitmap CreateScaledBitmap(Bitmap src, int width, int height, bool filter) => new Bitmap { Width = width, Height = height, Data = src.Data };
         public bool Compress(CompressFormat format, int quality, System.IO.Stream stream)
         {
@@ -99,6 +111,25 @@ namespace Android.Graphics
             return true;
         }
         public void Recycle() { }
+    }
+
+    /// <summary>Decodes images from content addresses (API 28+).</summary>
+    public static partial class ImageDecoder
+    {
+        public partial class Source : Java.Lang.Object
+        {
+            internal Source(Android.Content.ContentResolver resolver, Android.Net.Uri uri) { Resolver = resolver; Uri = uri; }
+            internal Android.Content.ContentResolver Resolver;
+            internal Android.Net.Uri Uri;
+        }
+        public static Source CreateSource(Android.Content.ContentResolver resolver, Android.Net.Uri uri) => new Source(resolver, uri);
+        public static Bitmap DecodeBitmap(Source source)
+        {
+            using var s = source.Resolver.OpenInputStream(source.Uri);
+            using var m = new System.IO.MemoryStream();
+            s.CopyTo(m);
+            return BitmapFactory.DecodeByteArray(m.ToArray(), 0, (int)m.Length);
+        }
     }
 
     public static partial class BitmapFactory

@@ -21,6 +21,9 @@ namespace Java.Lang
         public override int GetHashCode() => Value?.GetHashCode() ?? base.GetHashCode();
         public static Object Wrap(object value) => value == null ? null : value as Object ?? new Object { Value = value };
         public static object Unwrap(Object value) => value?.Value ?? value;
+        /// <summary>A Java array of the objects; ToArray gives them back.</summary>
+        public static Object FromArray<T>(T[] value) => value == null ? null : new Object { Value = value };
+        public T[] ToArray<T>() => Value is System.Collections.IEnumerable items ? System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Cast<T>(items)) : new T[0];
         public static implicit operator Object(string value) => value == null ? null : new String(value);
         public static implicit operator Object(int value) => new Object { Value = value };
         public static implicit operator Object(long value) => new Object { Value = value };

@@ -1,4 +1,6 @@
-// Stands in for the smaller parts of Mono.Android the libraries call: Android.Net (a Wi-Fi connection is up, Uri),
+// Stands in for the smaller parts of Mono.Android the libraries call: Android.Net (a Wi-Fi connection is up, Uri;
+// Android.Net.Wifi: the access point the device is on), Android.Locations (the device's position, when one is set),
+// Android.Nfc (no NFC adapter),
 // Android.Telephony and Android.Provider.Settings (device identity), Android.Webkit.MimeTypeMap, Android.Media
 // (player/recorder keep their state; no sound), Android.Bluetooth (no adapter), Android.Manifest and Android.Animation.
 using System;
@@ -60,6 +62,81 @@ namespace Android.Net
     }
 }
 
+namespace Android.Net.Wifi
+{
+    /// <summary>The Wi-Fi service: ConnectionInfo is the access point the device is on (Current; the host or a test sets it).</summary>
+    public partial class WifiManager : Java.Lang.Object
+    {
+        /// <summary>As on Android when the app may not see the access point: unknown name, zero address.</summary>
+        public static WifiInfo Current { get; set; } = new WifiInfo();
+        public WifiInfo ConnectionInfo => Current;
+    }
+
+    public partial class WifiInfo : Java.Lang.Object
+    {
+        public string SSID { get; set; } = "<unknown ssid>";
+        public string BSSID { get; set; } = "02:00:00:00:00:00";
+        public int NetworkId { get; set; } = -1;
+    }
+}
+
+namespace Android.Locations
+{
+    public partial class Location : Java.Lang.Object
+    {
+        public Location(string provider) { Provider = provider; }
+        public string Provider { get; }
+        public double Latitude { get; set; }
+        public double Longitude { get; set; }
+        public bool IsFromMockProvider { get; set; }
+    }
+
+    /// <summary>The location service: the device's position is Current (the host or a test sets it); a provider is on while there is one.</summary>
+    public partial class LocationManager : Java.Lang.Object
+    {
+        public const string GpsProvider = "gps", NetworkProvider = "network";
+        public static Location Current { get; set; }
+        public bool IsProviderEnabled(string provider) => Current != null;
+        public Location GetLastKnownLocation(string provider) => Current;
+    }
+}
+
+namespace Android.Nfc
+{
+    /// <summary>No NFC hardware: GetDefaultAdapter is null, as on a device without it.</summary>
+    public partial class NfcAdapter : Java.Lang.Object
+    {
+        public const string ActionNdefDiscovered = "android.nfc.action.NDEF_DISCOVERED", ActionTagDiscovered = "android.nfc.action.TAG_DISCOVERED",
+            ActionAdapterStateChanged = "android.nfc.action.ADAPTER_STATE_CHANGED", ActionTransactionDetected = "android.nfc.action.TRANSACTION_DETECTED",
+            ExtraNdefMessages = "android.nfc.extra.NDEF_MESSAGES", ExtraTag = "android.nfc.extra.TAG";
+        public static NfcAdapter GetDefaultAdapter(Android.Content.Context context) => null;
+        public void EnableForegroundDispatch(Android.App.Activity activity, Android.App.PendingIntent intent, Android.Content.IntentFilter[] filters, string[][] techLists) { }
+    }
+
+    public partial class Tag : Java.Lang.Object
+    {
+        readonly byte[] id;
+        public Tag(byte[] id) { this.id = id; }
+        public byte[] GetId() => id;
+    }
+
+    public partial class NdefRecord : Java.Lang.Object
+    {
+        public const short TnfWellKnown = 1;
+        readonly byte[] payload;
+        public NdefRecord(short tnf, byte[] type, byte[] id, byte[] payload) { Tnf = tnf; this.payload = payload; }
+        public short Tnf { get; }
+        public byte[] GetPayload() => payload;
+    }
+
+    public partial class NdefMessage : Java.Lang.Object
+    {
+        readonly NdefRecord[] records;
+        public NdefMessage(NdefRecord[] records) { this.records = records; }
+        public NdefRecord[] GetRecords() => records;
+    }
+}
+
 namespace Android.Telephony
 {
     /// <summary>The phone service: as on Android 10+, an ordinary app may not read the IMEI or device id.</summary>
@@ -80,7 +157,7 @@ namespace Android.Provider
 {
     public static partial class Settings
     {
-        public const string ActionApplicationDetailsSettings = "android.settings.APPLICATION_DETAILS_SETTINGS";
+        public const string ActionApplicationDetailsSettings = "android.settings.APPLICATION_DETAILS_SETTINGS", ActionLocationSourceSettings = "android.settings.LOCATION_SOURCE_SETTINGS";
         public static partial class Secure
         {
             public const string AndroidId = "android_id";
@@ -91,6 +168,23 @@ namespace Android.Provider
                 var file = System.IO.Path.Combine(AppData.Root, "android_id");
                 if (!File.Exists(file)) File.WriteAllText(file, Guid.NewGuid().ToString("N").Substring(0, 16));
                 return File.ReadAllText(file);
+            }
+        }
+    }
+}
+
+namespace Android.Provider
+{
+    /// <summary>The media store: the camera action and images read from content addresses.</summary>
+    public static partial class MediaStore
+    {
+        public const string ActionImageCapture = "android.media.action.IMAGE_CAPTURE", ExtraOutput = "output";
+        public static partial class Images
+        {
+            public static partial class Media
+            {
+                public static Android.Graphics.Bitmap GetBitmap(Android.Content.ContentResolver resolver, Android.Net.Uri uri) =>
+                    Android.Graphics.ImageDecoder.DecodeBitmap(Android.Graphics.ImageDecoder.CreateSource(resolver, uri));
             }
         }
     }
@@ -207,7 +301,8 @@ namespace Android
         {
             public const string Camera = "android.permission.CAMERA", RecordAudio = "android.permission.RECORD_AUDIO",
                 ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE", WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE",
-                ReadPhoneState = "android.permission.READ_PHONE_STATE", Internet = "android.permission.INTERNET", AccessNetworkState = "android.permission.ACCESS_NETWORK_STATE";
+                ReadPhoneState = "android.permission.READ_PHONE_STATE", Internet = "android.permission.INTERNET", AccessNetworkState = "android.permission.ACCESS_NETWORK_STATE",
+                AccessCoarseLocation = "android.permission.ACCESS_COARSE_LOCATION", AccessFineLocation = "android.permission.ACCESS_FINE_LOCATION";
         }
     }
 }
@@ -215,6 +310,11 @@ namespace Android
 namespace Android.Animation
 {
     public enum ValueAnimatorRepeatMode { Restart = 1, Reverse = 2 }
+
+    public partial class ValueAnimator : Java.Lang.Object
+    {
+        public const int Infinite = -1;
+    }
 
     /// <summary>An animation of one property: its end value is set when it starts (no frames).</summary>
     public partial class ObjectAnimator : Java.Lang.Object
@@ -238,3 +338,4 @@ namespace Android.OS.Storage { partial class StorageNamespace { } }
 namespace Android.Hardware.Usb { partial class UsbNamespace { } }
 namespace Android.Icu.Util { partial class IcuNamespace { } }
 namespace Android.Text.Format { partial class FormatNamespace { } }
+namespace Android.Nfc.Tech { partial class TechNamespace { } }

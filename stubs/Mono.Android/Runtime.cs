@@ -25,6 +25,12 @@ namespace Android.Runtime
     [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue)]
     public partial class GeneratedEnumAttribute : Attribute { }
 
+    /// <summary>Updates library resource ids at start; the ids here are final, so there is nothing to update.</summary>
+    public static partial class ResourceIdManager
+    {
+        public static void UpdateIdValues() { }
+    }
+
     public static partial class Extensions
     {
         public static T JavaCast<T>(this Java.Lang.IJavaObject instance) where T : class => instance as T;

@@ -1,6 +1,7 @@
 // Stands in for the Xamarin.Android Support libraries (Android.Support.V4 / V7 / Design): AppCompatActivity with its
 // action bar, Support fragments hosted through a FragmentManager, ContextCompat and friends, RecyclerView, CardView,
-// SwipeRefreshLayout and FloatingActionButton.
+// SwipeRefreshLayout and FloatingActionButton; and for their AndroidX / Material successors (AndroidX.*,
+// Google.Android.Material.*), the same views under their new names.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -386,3 +387,62 @@ namespace Android.Support.Design.Widget
         public void Show() => Visibility = ViewStates.Visible;
     }
 }
+
+namespace AndroidX.CardView.Widget
+{
+    public partial class CardView : Android.Support.V7.Widget.CardView
+    {
+        public CardView(Context context) : base(context) { }
+        public CardView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+}
+
+namespace AndroidX.SwipeRefreshLayout.Widget
+{
+    public partial class SwipeRefreshLayout : Android.Support.V4.Widget.SwipeRefreshLayout
+    {
+        public SwipeRefreshLayout(Context context) : base(context) { }
+        public SwipeRefreshLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+}
+
+namespace AndroidX.Core.Content
+{
+    public static partial class ContextCompat
+    {
+        public static int GetColor(Context context, int id) => context.Resources.GetColor(id);
+        public static Drawable GetDrawable(Context context, int id) => context.Resources.GetDrawable(id);
+        public static global::Android.Content.PM.Permission CheckSelfPermission(Context context, string permission) => context.CheckSelfPermission(permission);
+    }
+}
+
+namespace AndroidX.Core.Graphics.Drawable
+{
+    public static partial class DrawableCompat
+    {
+        public static void SetTint(global::Android.Graphics.Drawables.Drawable drawable, int tint) => drawable.SetTint(tint);
+    }
+}
+
+namespace Google.Android.Material.FloatingActionButton
+{
+    public partial class FloatingActionButton : global::Android.Support.Design.Widget.FloatingActionButton
+    {
+        public FloatingActionButton(Context context) : base(context) { }
+        public FloatingActionButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+}
+
+namespace Google.Android.Material.TextField
+{
+    public partial class TextInputEditText : EditText
+    {
+        public TextInputEditText(Context context) : base(context) { }
+        public TextInputEditText(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+}
+
+// Namespaces the apps import and use nothing from.
+namespace AndroidX.Core.App { partial class AppNamespace { } }
+namespace AndroidX.Core.View { partial class ViewNamespace { } }
+namespace AndroidX.Fragment.App { partial class AppNamespace { } }

@@ -31,9 +31,9 @@ namespace Android.Views
 
     public enum WindowFeatures { NoTitle = 1, ActionBar = 8 }
 
-    [Flags] public enum WindowManagerFlags { DimBehind = 2, NotFocusable = 8, KeepScreenOn = 128, Fullscreen = 1024, LayoutNoLimits = 512, DrawsSystemBarBackgrounds = unchecked((int)0x80000000), TranslucentStatus = 0x04000000 }
+    [Flags] public enum WindowManagerFlags { DimBehind = 2, NotFocusable = 8, KeepScreenOn = 128, Fullscreen = 1024, LayoutNoLimits = 512, Secure = 8192, DrawsSystemBarBackgrounds = unchecked((int)0x80000000), TranslucentStatus = 0x04000000 }
 
-    [Flags] public enum SoftInput { StateUnspecified = 0, StateHidden = 2, StateAlwaysHidden = 3, StateVisible = 4, StateAlwaysVisible = 5, AdjustResize = 16, AdjustPan = 32 }
+    [Flags] public enum SoftInput { StateUnspecified = 0, StateHidden = 2, StateAlwaysHidden = 3, StateVisible = 4, StateAlwaysVisible = 5, AdjustResize = 16, AdjustPan = 32, AdjustNothing = 48 }
 
     public partial interface IViewParent : Java.Lang.IJavaObject { }
 
@@ -85,6 +85,7 @@ namespace Android.Views
         public View RootView => Parent is View p ? p.RootView : this;
 
         public event EventHandler Click;
+        public bool HasOnClickListeners => clickListener != null || Click != null;
         public event EventHandler<LongClickEventArgs> LongClick;
         public event EventHandler<TouchEventArgs> Touch;
         public event EventHandler<FocusChangeEventArgs> FocusChange;

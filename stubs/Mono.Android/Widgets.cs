@@ -122,6 +122,40 @@ namespace Android.Widget
         public int Length() => Text.Length;
     }
 
+    /// <summary>A search field: setting its query (Text, as the user types) raises QueryTextChange.</summary>
+    public partial class SearchView : View
+    {
+        public SearchView(Context context) : base(context) { Focusable = true; }
+        public SearchView(Context context, IAttributeSet attrs) : base(context, attrs) { Focusable = true; }
+        public string Query { get; private set; } = "";
+        public string QueryHint { get; private set; }
+        public bool Iconified { get; set; } = true;
+        public string Text { get => Query; set => SetQuery(value, false); }
+        public event EventHandler<QueryTextChangeEventArgs> QueryTextChange;
+        public event EventHandler<QueryTextSubmitEventArgs> QueryTextSubmit;
+        public void SetQueryHint(string hint) => QueryHint = hint;
+        public void SetQuery(string query, bool submit)
+        {
+            Query = query ?? "";
+            QueryTextChange?.Invoke(this, new QueryTextChangeEventArgs(false, Query));
+            if (submit) QueryTextSubmit?.Invoke(this, new QueryTextSubmitEventArgs(false, Query));
+        }
+
+        public partial class QueryTextChangeEventArgs : EventArgs
+        {
+            public QueryTextChangeEventArgs(bool handled, string newText) { Handled = handled; NewText = newText; }
+            public bool Handled { get; set; }
+            public string NewText { get; }
+        }
+
+        public partial class QueryTextSubmitEventArgs : EventArgs
+        {
+            public QueryTextSubmitEventArgs(bool handled, string query) { Handled = handled; Query = query; }
+            public bool Handled { get; set; }
+            public string Query { get; }
+        }
+    }
+
     public partial class AutoCompleteTextView : EditText
     {
         public AutoCompleteTextView(Context context) : base(context) { }
@@ -202,6 +236,46 @@ namespace Android.Widget
             public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
             public float Weight { get; set; }
             public GravityFlags Gravity { get; set; }
+        }
+    }
+
+    public partial class TableLayout : LinearLayout
+    {
+        public TableLayout(Context context) : base(context) { Orientation = Orientation.Vertical; }
+        public TableLayout(Context context, IAttributeSet attrs) : base(context, attrs) { Orientation = Orientation.Vertical; }
+    }
+
+    public partial class TableRow : LinearLayout
+    {
+        public TableRow(Context context) : base(context) { Orientation = Orientation.Horizontal; }
+        public TableRow(Context context, IAttributeSet attrs) : base(context, attrs) { Orientation = Orientation.Horizontal; }
+    }
+
+    /// <summary>A number wheel: its value stays within MinValue..MaxValue; the screen print shows it as its text.</summary>
+    public partial class NumberPicker : View
+    {
+        int value;
+        public NumberPicker(Context context) : base(context) { }
+        public NumberPicker(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public int MinValue { get; set; }
+        public int MaxValue { get; set; }
+        public int Value
+        {
+            get => value;
+            set
+            {
+                int old = this.value;
+                this.value = Math.Max(MinValue, Math.Min(MaxValue, value));
+                if (old != this.value) ValueChanged?.Invoke(this, new ValueChangeEventArgs(old, this.value));
+            }
+        }
+        public string Text { get => value.ToString(); set => Value = int.Parse(value); }
+        public event EventHandler<ValueChangeEventArgs> ValueChanged;
+        public partial class ValueChangeEventArgs : EventArgs
+        {
+            public ValueChangeEventArgs(int oldVal, int newVal) { OldVal = oldVal; NewVal = newVal; }
+            public int OldVal { get; }
+            public int NewVal { get; }
         }
     }
 

@@ -24,8 +24,12 @@ namespace Com.Syncfusion.Charts
 
     public partial class SfChart : ViewGroup
     {
-        public SfChart(Context context) : base(context) { Title = new ChartTitle(context); }
-        public SfChart(Context context, IAttributeSet attrs) : base(context, attrs) { Title = new ChartTitle(context); }
+        public SfChart(Context context) : base(context) { Title = new ChartTitle(context); Series.CollectionChanged += (s, e) => Rendered(); }
+        public SfChart(Context context, IAttributeSet attrs) : base(context, attrs) { Title = new ChartTitle(context); Series.CollectionChanged += (s, e) => Rendered(); }
+
+        /// <summary>Raised after the series are drawn (here: once the UI work that changed them is done).</summary>
+        public event EventHandler SeriesRendered;
+        void Rendered() => Android.StandIn.MainThread.Post(() => SeriesRendered?.Invoke(this, EventArgs.Empty));
 
         public ChartTitle Title { get; set; }
         public ChartColorModel ColorModel { get; set; } = new ChartColorModel();
@@ -86,7 +90,14 @@ namespace Com.Syncfusion.Charts
     }
 
     public partial class CategoryAxis : ChartAxis { }
-    public partial class NumericalAxis : ChartAxis { }
+
+    public partial class RangeAxisBase : ChartAxis
+    {
+        public double Minimum { get; set; } = double.NaN;
+        public double Maximum { get; set; } = double.NaN;
+    }
+
+    public partial class NumericalAxis : RangeAxisBase { }
 
     public partial class ChartDataMarkerLabelStyle : Java.Lang.Object
     {
@@ -118,6 +129,7 @@ namespace Com.Syncfusion.Charts
         public bool TooltipEnabled { get; set; }
         public Visibility VisibilityOnLegend { get; set; }
         public ChartDataMarker DataMarker { get; set; } = new ChartDataMarker();
+        public Color Color { get; set; }
 
         /// <summary>The series' points: (XBindingPath, YBindingPath) of each item of ItemsSource.</summary>
         public List<ChartDataPoint> DataPoints => (ItemsSource as IEnumerable)?.Cast<object>()
@@ -135,5 +147,7 @@ namespace Com.Syncfusion.Charts
 
     public partial class PieSeries : ChartSeries { }
     public partial class ColumnSeries : CartesianSeries { }
+    public partial class PolarSeries : ChartSeries { }
+    public partial class RadarSeries : PolarSeries { }
     public partial class StackingBar100Series : CartesianSeries { }
 }

@@ -12,7 +12,7 @@ using Syncfusion.Data;
 
 namespace Syncfusion.Android.ComboBox
 {
-    public enum ComboBoxMode { Suggest, Append, SuggestAppend }
+    public enum ComboBoxMode { Suggest, Append, SuggestAppend, Default = Suggest }
     public enum SuggestionMode { StartsWith, Contains }
     public enum OccurrenceMode { None, FirstOccurrence, MultipleOccurrence }
     public enum SuggestionBoxPlacement { Top, Bottom }
@@ -47,6 +47,10 @@ namespace Syncfusion.Android.ComboBox
         public DropDownButtonSettings DropDownButtonSettings { get; set; }
         public SuggestionBoxPlacement SuggestionBoxPlacement { get; set; }
         public string Watermark { get; set; }
+        public float IndicatorTextSize { get; set; }
+        public double DropDownHeaderViewHeight { get; set; }
+        public double DropDownFooterViewHeight { get; set; }
+        public bool IsDropDownOpen { get; set; }
         public string DisplayMemberPath { get; set; }
         public string SelectedValuePath { get; set; }
         public IEnumerable<object> DataSource { get; set; }

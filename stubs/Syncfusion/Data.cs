@@ -129,3 +129,6 @@ namespace Syncfusion.GridCommon.ScrollAxis
         public int ColumnIndex { get; set; }
     }
 }
+
+// A namespace the apps import and use nothing from.
+namespace Syncfusion.Data.Extensions { partial class ExtensionsNamespace { } }

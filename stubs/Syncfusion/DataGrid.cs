@@ -21,9 +21,14 @@ using Syncfusion.GridCommon.ScrollAxis;
 namespace Syncfusion.SfDataGrid
 {
     public enum SelectionMode { None, Single, SingleDeselect, Multiple }
-    public enum ColumnSizer { None, Auto, Star, SizeToCells, SizeToHeader, LastColumnFill }
+    public enum ColumnSizer { None, Auto, Star, SizeToCells, SizeToHeader, LastColumnFill, AutoWithLastColunmFill = LastColumnFill }
     public enum GridLinesVisibility { Both, Horizontal, None, Vertical }
     public enum ScrollToPosition { Start, End }
+    public enum ScrollingMode { Line, Pixel, PixelLine }
+    public enum VerticalOverScrollMode { None, System, Bounce }
+    public enum AutoGenerateColumnsMode { None, Reset, ResetAll, RetainOld, SmartReset }
+    public enum NavigationMode { Cell, Row }
+    public enum Position { Top, Bottom }
 
     public partial class SfDataGrid : ViewGroup
     {
@@ -40,6 +45,8 @@ namespace Syncfusion.SfDataGrid
         public event EventHandler<SwipeStartedEventArgs> SwipeStarted;
         public event EventHandler<SwipeEndedEventArgs> SwipeEnded;
         public event EventHandler<AutoGeneratingColumnEventArgs> AutoGeneratingColumn;
+        public event EventHandler<QueryRowHeightEventArgs> QueryRowHeight;
+        public event EventHandler<ValueChangedEventArgs> ValueChanged;
 
         public DataGridStyle GridStyle { get; set; } = new DataGridStyle();
         public double RowHeight { get; set; } = 50;
@@ -50,11 +57,28 @@ namespace Syncfusion.SfDataGrid
         public int MaxSwipeOffset { get; set; } = 200;
         public SelectionMode SelectionMode { get; set; }
         public bool AutoGenerateColumns { get; set; } = true;
+        public AutoGenerateColumnsMode AutoGenerateColumnsMode { get; set; } = AutoGenerateColumnsMode.Reset;
+        public ColumnSizer ColumnSizer { get; set; }
+        public GridColumnSizer GridColumnSizer { get; } = new GridColumnSizer();
+        public bool AllowEditing { get; set; }
+        public int AlternationCount { get; set; }
+        public int FrozenColumnsCount { get; set; }
+        public ScrollingMode ScrollingMode { get; set; }
+        public VerticalOverScrollMode VerticalOverScrollMode { get; set; }
+        public NavigationMode NavigationMode { get; set; }
+        public SwipeView LeftSwipeView { get; set; }
+        /// <summary>The grouping (kept; the records are shown ungrouped).</summary>
+        public ObservableCollection<GroupColumnDescription> GroupColumnDescriptions { get; } = new ObservableCollection<GroupColumnDescription>();
+        public string GroupCaptionTextFormat { get; set; }
+        public bool AutoExpandGroups { get; set; } = true;
+        public bool AllowGroupExpandCollapse { get; set; }
         public SwipeView RightSwipeView { get; set; }
         public ObservableCollection<GridColumn> Columns { get; } = new ObservableCollection<GridColumn>();
         public SortColumnDescriptions SortColumnDescriptions { get; set; } = new SortColumnDescriptions();
         public ObservableCollection<GridTableSummaryRow> TableSummaryRows { get; } = new ObservableCollection<GridTableSummaryRow>();
         public ObservableCollection<object> SelectedItems { get; } = new ObservableCollection<object>();
+        /// <summary>The cell renderers by cell kind ("TableSummary", ...); the code may put its own in.</summary>
+        public Dictionary<string, GridCellRenderer> CellRenderers { get; } = new Dictionary<string, GridCellRenderer> { ["TableSummary"] = new GridTableSummaryCellRenderer() };
         public object CurrentItem { get; set; }
         /// <summary>The records as shown; null while there is no items source.</summary>
         public ICollectionViewAdv View { get; private set; }
@@ -108,6 +132,8 @@ namespace Syncfusion.SfDataGrid
         }
 
         public void Refresh() { }
+        /// <summary>The height a row needs: the grid's row height (every row fits one line here).</summary>
+        public double GetRowHeight(int rowIndex, GridRowSizingOptions options) => rowIndex == 0 ? HeaderRowHeight : RowHeight;
         public void UpdateDataRow(int rowIndex) { }
         public void ScrollToRowIndex(int rowIndex, ScrollToPosition position) { }
 
@@ -160,6 +186,16 @@ namespace Syncfusion.SfDataGrid
         {
             var data = Select(position);
             GridDoubleTapped?.Invoke(this, new GridDoubleTappedEventArgs(RowOf(position), data));
+        }
+
+        /// <summary>A tap on a record's switch cell (host input): flips the record's value and raises ValueChanged.</summary>
+        public void PerformSwitch(int position, string mappingName)
+        {
+            var data = View.Records[position].Data;
+            var property = data.GetType().GetProperty(mappingName);
+            bool value = !(bool)property.GetValue(data);
+            property.SetValue(data, value);
+            ValueChanged?.Invoke(this, new ValueChangedEventArgs(Columns.FirstOrDefault(c => c.MappingName == mappingName), data, value));
         }
 
         /// <summary>A long press on a record (host input): raises GridLongPressed.</summary>
@@ -231,6 +267,8 @@ namespace Syncfusion.SfDataGrid
         public string Format { get; set; }
         public GravityFlags TextAlignment { get; set; }
         public double Width { get; set; } = double.NaN;
+        public double MinimumWidth { get; set; }
+        public bool AllowSorting { get; set; }
         public ColumnSizer ColumnSizer { get; set; }
         public bool AllowEditing { get; set; }
         public Typeface HeaderFont { get; set; }
@@ -264,6 +302,34 @@ namespace Syncfusion.SfDataGrid
         }
     }
 
+    /// <summary>The columns left out of a row's height.</summary>
+    public partial class GridRowSizingOptions : Java.Lang.Object
+    {
+        public List<string> ExcludeColumns { get; } = new List<string>();
+    }
+
+    public partial class GridColumnSizer : Java.Lang.Object
+    {
+        public void Refresh(bool updateColumns) { }
+    }
+
+    public partial class GroupColumnDescription : Java.Lang.Object
+    {
+        public string ColumnName { get; set; }
+    }
+
+    public static partial class SfDataGridHelpers
+    {
+        public static double GetRowHeight(SfDataGrid grid, int rowIndex, GridRowSizingOptions options) => grid.GetRowHeight(rowIndex, options);
+    }
+
+    public partial class GridCellRenderer : Java.Lang.Object
+    {
+        protected virtual void OnLayout(RowColumnIndex rowColumnIndex, View view, int left, int top, int right, int bottom) { }
+    }
+
+    public partial class GridTableSummaryCellRenderer : GridCellRenderer { }
+
     public partial class SortColumnDescription
     {
         public string ColumnName { get; set; }
@@ -284,6 +350,7 @@ namespace Syncfusion.SfDataGrid
     public partial class GridTableSummaryRow
     {
         public string Title { get; set; }
+        public Position Position { get; set; } = Position.Bottom;
         public bool ShowSummaryInRow { get; set; }
         public ObservableCollection<ISummaryColumn> SummaryColumns { get; set; } = new ObservableCollection<ISummaryColumn>();
     }
@@ -291,12 +358,13 @@ namespace Syncfusion.SfDataGrid
     /// <summary>The grid's colours; the code overrides them in its own styles.</summary>
     public partial class DataGridStyle : Java.Lang.Object
     {
+        public Color AlternatingRowColor { get; set; } = Color.White;
         public virtual Color GetHeaderBackgroundColor() => Color.Rgb(245, 245, 245);
         public virtual Color GetHeaderForegroundColor() => Color.Black;
         public virtual Color GetSelectionBackgroundColor() => Color.Rgb(225, 225, 225);
         public virtual Color GetSelectionForegroundColor() => Color.Black;
         public virtual Color GetBorderColor() => Color.Rgb(180, 180, 180);
-        public virtual Color GetAlternatingRowBackgroundColor() => Color.White;
+        public virtual Color GetAlternatingRowBackgroundColor() => AlternatingRowColor;
         public virtual Color GetTableSummaryBackgroundColor() => Color.Rgb(238, 238, 238);
         public virtual GridLinesVisibility GetGridLinesVisibility() => GridLinesVisibility.Both;
         public virtual bool GetSummaryVerticalLineVisibility() => true;
@@ -341,6 +409,23 @@ namespace Syncfusion.SfDataGrid
         public int RowIndex { get; }
         public object RowData { get; }
         public float SwipeOffset { get; }
+    }
+
+    public partial class QueryRowHeightEventArgs : EventArgs
+    {
+        public QueryRowHeightEventArgs(int rowIndex, double height) { RowIndex = rowIndex; Height = height; }
+        public int RowIndex { get; }
+        public double Height { get; set; }
+        public bool Handled { get; set; }
+    }
+
+    /// <summary>A switch cell's new value.</summary>
+    public partial class ValueChangedEventArgs : EventArgs
+    {
+        public ValueChangedEventArgs(GridColumn column, object rowData, bool newValue) { Column = column; RowData = rowData; NewValue = newValue; }
+        public GridColumn Column { get; }
+        public object RowData { get; }
+        public bool NewValue { get; }
     }
 
     public partial class AutoGeneratingColumnEventArgs : EventArgs

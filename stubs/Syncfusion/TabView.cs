@@ -20,6 +20,7 @@ namespace Syncfusion.Android.TabView
 
         public double TabHeight { get; set; }
         public int VisibleHeaderCount { get; set; }
+        public bool EnableSwiping { get; set; } = true;
         public SelectionIndicatorSettings SelectionIndicatorSettings { get; set; } = new SelectionIndicatorSettings();
         public ObservableCollection<SfTabItem> Items { get; } = new ObservableCollection<SfTabItem>();
 

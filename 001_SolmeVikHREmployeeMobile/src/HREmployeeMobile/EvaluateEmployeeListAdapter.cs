@@ -6,7 +6,6 @@ using Android.Widget;
 using FFImageLoading;
 using SolmeVik.Droid.Controls;
 using SolmeVik.Droid.Controls.Inherited;
-using SolmeVik.HREmployeeMobile.Context;
 using SolmeVik.HREmployeeMobile.Entity;
 using SolmeVik.FENVOTRO.Application;
 

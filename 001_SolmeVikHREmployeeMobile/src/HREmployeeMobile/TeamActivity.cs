@@ -1,7 +1,6 @@
 using Android.App;
 using Android.Content;
 using SolmeVik.HREmployeeMobile.Entity;
-using SolmeVik.Droid.Core.Inherited;
 using SolmeVik.Droid.UI;
 
 namespace SolmeVik.HREmployeeMobile

@@ -7,7 +7,6 @@ using Android.Widget;
 using FFImageLoading;
 using SolmeVik.Droid.Controls;
 using SolmeVik.Droid.Controls.Inherited;
-using SolmeVik.HREmployeeMobile.API;
 using SolmeVik.HREmployeeMobile.Entity;
 using SolmeVik.FENVOTRO.Application;
 using SolmeVik.FENVOTRO.Utils;

@@ -11,7 +11,7 @@ using System.Diagnostics;
 
 namespace SolmeVik.Droid.Controls
 {
-	public class UserInterfaceUtils
+	public static class UserInterfaceUtils
 	{
 		public static int TimeOut = 500;
 		private static Dialog loadingDialog = null;
@@ -31,7 +31,7 @@ namespace SolmeVik.Droid.Controls
 		/// <param name="context">Context.</param>
 		/// <param name="message">Мессэж</param>
 		/// <param name="title">Гарчиг</param>
-		public static void ShowNotificationWarning(Context context, string message, string title = "Анхааруулга")
+		public static void ShowNotificationWarning(this Context context, string message, string title = "Анхааруулга")
 		{
 			ShowToast(context, MessageType.WARNING, message);
 		}
@@ -50,7 +50,7 @@ namespace SolmeVik.Droid.Controls
 		/// <param name="context">Context.</param>
 		/// <param name="message">Мессэж</param>
 		/// <param name="title">Гарчиг</param>
-		public static void ShowNotificationInfo(Context context, string message, string title = "Амжилттай.")
+		public static void ShowNotificationInfo(this Context context, string message, string title = "Амжилттай.")
 		{
 			ShowToast(context, MessageType.SUCCESS, message);
 		}
@@ -83,7 +83,7 @@ namespace SolmeVik.Droid.Controls
 		/// <param name="context">Context.</param>
 		/// <param name="ex">Exception</param>
 		/// <param name="title">Гарчиг</param>
-		public static void ShowError(Context context, Exception ex, string title = "Алдаа")
+		public static void ShowError(this Context context, Exception ex, string title = "Алдаа")
 		{
 			Show(context, MessageType.ALERT, ex.Message, title, null, ex);
 		}
@@ -267,7 +267,7 @@ namespace SolmeVik.Droid.Controls
 			}
 			catch (Exception) { }
 		}
-		public static bool ShowLoading(Context context)
+		public static bool ShowLoading(this Context context)
 		{
 			bool isSuccess;
 

@@ -16,7 +16,7 @@ using Android.Support.V4.Content;
 
 namespace SolmeVik.Droid.Core
 {
-    public class ActivityUtils
+    public static class ActivityUtils
     {
         public static List<string> ManifestPermissions = new List<string>() {
             Android.Manifest.Permission.WriteExternalStorage,
@@ -50,7 +50,7 @@ namespace SolmeVik.Droid.Core
             activity.StartActivity(intent);
         }
 
-        public static void StartActivity<T>(Android.Content.Context context, Dictionary<string, object> paramaters = null)
+        public static void StartActivity<T>(this Android.Content.Context context, Dictionary<string, object> paramaters = null)
         {
             StartActivity(typeof(T), context, paramaters);
         }

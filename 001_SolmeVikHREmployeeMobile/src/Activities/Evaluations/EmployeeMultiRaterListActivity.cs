@@ -14,7 +14,6 @@ using SolmeVik.Droid.Core;
 using SolmeVik.Droid.UI;
 using SolmeVik.HREmployeeMobile.BusinessLogic;
 using SolmeVik.HREmployeeMobile.Entity;
-using SolmeVik.HREmployeeMobile.Helper;
 using Syncfusion.Android.ComboBox;
 using Syncfusion.SfDataGrid;
 using Syncfusion.SfPdfViewer.Android;

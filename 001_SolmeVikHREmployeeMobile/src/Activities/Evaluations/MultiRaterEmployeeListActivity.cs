@@ -14,7 +14,6 @@ using SolmeVik.Droid.UI;
 using SolmeVik.HREmployeeMobile.Activities;
 using SolmeVik.HREmployeeMobile.BusinessLogic;
 using SolmeVik.HREmployeeMobile.Entity;
-using SolmeVik.HREmployeeMobile.Helper;
 
 namespace SolmeVik.HREmployeeMobile.Activities
 {

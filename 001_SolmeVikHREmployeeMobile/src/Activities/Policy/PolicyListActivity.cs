@@ -15,7 +15,6 @@ using SolmeVik.Droid.UI;
 using SolmeVik.HREmployeeMobile.Adapters;
 using SolmeVik.HREmployeeMobile.BusinessLogic;
 using SolmeVik.HREmployeeMobile.Entity;
-using SolmeVik.HREmployeeMobile.Helper;
 using SolmeVik.FENVOTRO.BusinessLogic;
 
 namespace SolmeVik.HREmployeeMobile.Activities

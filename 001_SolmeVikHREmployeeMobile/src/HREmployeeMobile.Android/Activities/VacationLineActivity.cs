@@ -96,7 +96,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
             }
             else
             {
-                base.SetModel(modelName, model);
+                base.SetModel(modelName, (object)model);
 
             }
         }

@@ -12,6 +12,7 @@ using SolmeVik.HREmployeeMobile.BusinessLogic;
 using SolmeVik.HREmployeeMobile.Entity;
 using SolmeVik.FENVOTRO.Application;
 using SolmeVik.FENVOTRO.Common;
+using SolmeVik.FENVOTRO.Entity;
 using static Android.Views.View;
 
 namespace SolmeVik.HREmployeeMobile.Activities

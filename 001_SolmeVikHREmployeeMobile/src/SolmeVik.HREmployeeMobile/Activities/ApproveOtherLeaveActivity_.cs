@@ -16,7 +16,6 @@ using SolmeVik.HREmployeeMobile.Activities;
 using SolmeVik.HREmployeeMobile.Adapters;
 using SolmeVik.HREmployeeMobile.BusinessLogic;
 using SolmeVik.HREmployeeMobile.Entity;
-using SolmeVik.HREmployeeMobile.Fragments;
 using SolmeVik.FENVOTRO.Application;
 using SolmeVik.FENVOTRO.BusinessLogic;
 using SolmeVik.FENVOTRO.Common;

@@ -20,7 +20,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
     {
         private List<EmployeeVacationLine> vacationLineModel;
         private EmployeeVacation employeeVacation;
-        private Inherited.GridControl gcVacationLine;
+        private Droid.Controls.Inherited.GridControl gcVacationLine;
         private SmartEditText txeEmployeeName;
         private SmartEditText txeHRStatus;
         private SmartEditText txePossibleDay;
@@ -39,7 +39,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
         {
             base.InitControls();
 
-            gcVacationLine = this.FindViewById<Inherited.GridControl>("gcVacationLine");
+            gcVacationLine = this.FindViewById<Droid.Controls.Inherited.GridControl>("gcVacationLine");
             txeEmployeeName = this.FindViewById<SmartEditText>( "txeEmployeeName");
             txeHRStatus = this.FindViewById<SmartEditText>( "txeHRStatus");
             txeDirectorComment = this.FindViewById<SmartEditText>( "txeDirectorComment");

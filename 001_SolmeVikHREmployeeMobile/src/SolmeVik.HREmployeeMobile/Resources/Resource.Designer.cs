@@ -1,7 +1,6 @@
 #pragma warning disable 1591
 
 namespace SolmeVik.HREmployeeMobile {
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.1.0.5")]
     public partial class Resource {
         public partial class Attribute {
             

@@ -20,7 +20,7 @@ namespace SolmeVik.Droid.Controls
         int mMinute;
         public enum TextAlignment
         {
-            LEFT, CENTER, RIGHT
+            LEFT, CENTER, RIGHT, Center = CENTER
         }
 
         public SmartTimePicker(Context context, IAttributeSet attrs) :  base(context, attrs)

@@ -10,7 +10,7 @@ using System.IO;
 
 namespace SolmeVik.Droid.Core
 {
-	public class ResourcesUtils
+	public static class ResourcesUtils
 	{
 		public const string Menu = "menu";
 		public const string Layout = "layout";
@@ -94,13 +94,13 @@ namespace SolmeVik.Droid.Core
 			return context.FindViewById<T>(resourceId);
 		}
 
-		public static Bitmap Base64ToBitmap(string base64String)
+		public static Bitmap Base64ToBitmap(this string base64String)
 		{
 			byte[] _image = Base64.Decode(base64String, Base64Flags.Default);
 			return BitmapFactory.DecodeByteArray(_image, 0, _image.Length);
 		}
 
-		public static string BitmapToBase64(Bitmap imageIn)
+		public static string BitmapToBase64(this Bitmap imageIn)
 		{
 			using (var bytes = new MemoryStream())
 			{

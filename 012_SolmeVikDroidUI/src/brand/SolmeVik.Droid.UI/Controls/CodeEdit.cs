@@ -79,6 +79,8 @@ namespace SolmeVik.Droid.UI
         #region Public Properties
         [Browsable(false)]
         public long PkId { get { return SolmeVik.PkId; } set { SolmeVik.PkId = value; } }
+        public string CodeEditId { get { return SolmeVik.CodeEditId; } set { SolmeVik.CodeEditId = value; } }
+        public object Criteria { get { return SolmeVik.Criteria; } set { SolmeVik.Criteria = value; } }
         public long? GetPkId()
         {
             if (IsExists)

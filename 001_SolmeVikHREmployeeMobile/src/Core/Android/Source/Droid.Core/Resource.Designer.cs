@@ -18,7 +18,7 @@ namespace SolmeVik.HREmployeeMobile {
             }
         }
         
-        public class Drawable {
+        public partial class Drawable {
             
             // aapt resource value: 0x7f080006
             public const int abc_ab_share_pack_mtrl_alpha = 2131230726;

@@ -6,7 +6,6 @@ namespace SolmeVik.HREmployeeMobile {
 	/// <summary>
 	///  Contains references to all resources in the application ( .xml / .axml files )
 	/// </summary>
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.1.0.5")]
 	public partial class Resource {
 		
 		public partial class Color {

@@ -13,7 +13,6 @@ using SolmeVik.HREmployeeMobile.Adapters;
 using SolmeVik.Droid.UI;
 using SolmeVik.Droid.Controls;
 using SolmeVik.Droid.Controls.Inherited;
-using SolmeVik.FENVOTRO.Application.Models;
 using SolmeVik.FENVOTRO.Application;
 using SolmeVik.FENVOTRO.Common;
 using SolmeVik.HREmployeeMobile.BusinessLogic;

@@ -13,7 +13,6 @@ using SolmeVik.Droid.Core;
 using SolmeVik.Droid.UI;
 using SolmeVik.Droid.Controls;
 using SolmeVik.Droid.Controls.Inherited;
-using SolmeVik.Droid.Controls.Syncfusion;
 using SolmeVik.FENVOTRO.BusinessLogic;
 using SolmeVik.FENVOTRO.Common;
 using SolmeVik.FENVOTRO.Droid.Utils;

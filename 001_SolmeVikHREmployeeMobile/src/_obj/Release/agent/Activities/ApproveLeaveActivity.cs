@@ -60,7 +60,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
             llAll = this.FindViewById<LinearLayout>("llAll");
             swipeRefreshLayout1 = this.FindViewById<SwipeRefreshLayout>("swipeRefreshLayout1");
 
-            this.Window.SetSoftInputMode(SoftInput.AlwaysHidden);
+            this.Window.SetSoftInputMode(SoftInput.StateAlwaysHidden);
 
             sgvRequests.ItemClick += SgvRequests_ItemClick;
             sgvRequests.ItemLongClick += SgvRequests_ItemLongClick;

@@ -6,14 +6,11 @@ using Android.OS;
 using AndroidX.Core.View;
 using Android.Views;
 using Android.Widget;
-using SolmeVik.Droid.App;
 using SolmeVik.Droid.Controls;
 using SolmeVik.Droid.Controls.Inherited;
 using SolmeVik.Droid.UI;
 using SolmeVik.HREmployeeMobile.BusinessLogic;
 using SolmeVik.HREmployeeMobile.Entity;
-using SolmeVik.FENVOTRO.Utils.CommonUtils;
-using SolmeVik.FENVOTRO.Utils.UserInterface;
 using System;
 using SolmeVik.Droid.Core;
 

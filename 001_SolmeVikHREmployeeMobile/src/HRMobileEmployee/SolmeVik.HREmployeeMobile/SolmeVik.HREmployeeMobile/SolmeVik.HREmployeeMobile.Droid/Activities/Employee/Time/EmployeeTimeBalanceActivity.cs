@@ -1,5 +1,4 @@
 using Android.App;
-using Android.TextServices;
 using Android.Widget;
 using SolmeVik.Droid.Controls;
 using SolmeVik.Droid.Controls.Inherited;
