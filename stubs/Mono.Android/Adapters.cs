@@ -85,6 +85,7 @@ namespace Android.Widget
         public ArrayAdapter(Context context, int resource, IList<T> objects) : base(context, resource, (IList)(objects as IList ?? objects.ToList())) { }
         public ArrayAdapter(Context context, int resource, T[] objects) : base(context, resource, (IList)objects) { }
         public new T GetItem(int position) => (T)items[position];
+        public int GetPosition(T item) => items.IndexOf(item);
     }
 
     /// <summary>A view showing an adapter's rows; ItemClick/ItemSelected are raised by PerformItemClick/SetSelection.</summary>

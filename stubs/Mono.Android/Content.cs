@@ -109,6 +109,7 @@ namespace Android.Content
         public Intent PutExtra(string name, string[] value) { Ext.Put(name, value); return this; }
         public Intent PutExtras(Bundle extras) { Ext.PutAll(extras); return this; }
         public bool HasExtra(string name) => Extras?.ContainsKey(name) ?? false;
+        public void RemoveExtra(string name) => Extras?.Remove(name);
         public string GetStringExtra(string name) => Extras?.GetString(name);
         public long GetLongExtra(string name, long defaultValue) => Extras?.GetLong(name, defaultValue) ?? defaultValue;
         public int GetIntExtra(string name, int defaultValue) => Extras?.GetInt(name, defaultValue) ?? defaultValue;
@@ -171,6 +172,16 @@ namespace Android.Content
     public partial class ContentResolver : Java.Lang.Object
     {
         public string GetType(Android.Net.Uri uri) => Android.Webkit.MimeTypeMap.Singleton.GetMimeTypeFromExtension(Path.GetExtension(uri.ToString()).TrimStart('.'));
+    }
+}
+
+namespace Android.Preferences
+{
+    public partial class PreferenceManager : Java.Lang.Object
+    {
+        /// <summary>The app's default preferences, "&lt;package&gt;_preferences", as on Android.</summary>
+        public static Android.Content.ISharedPreferences GetDefaultSharedPreferences(Android.Content.Context context) =>
+            context.GetSharedPreferences(context.PackageName + "_preferences", Android.Content.FileCreationMode.Private);
     }
 }
 

@@ -1,6 +1,6 @@
 // Stands in for the smaller parts of Mono.Android the libraries call: Android.Net (a Wi-Fi connection is up, Uri),
 // Android.Telephony and Android.Provider.Settings (device identity), Android.Webkit.MimeTypeMap, Android.Media
-// (player/recorder keep their state; no sound), Android.Bluetooth (no adapter), Android.Manifest and Android.Animation.
+// (player/recorder keep their state; no sound), Android.Bluetooth (the adapter, on, and its paired devices), Android.Manifest and Android.Animation.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -190,12 +190,25 @@ namespace Java.Lang
 
 namespace Android.Bluetooth
 {
-    /// <summary>No Bluetooth hardware: DefaultAdapter is null, as on a device without it.</summary>
+    /// <summary>The phone's Bluetooth, switched on, and the devices paired with it (none until Pair, as in the phone's settings).</summary>
     public partial class BluetoothAdapter : Java.Lang.Object
     {
         public const string ActionRequestEnable = "android.bluetooth.adapter.action.REQUEST_ENABLE";
-        public static BluetoothAdapter DefaultAdapter => null;
-        public bool IsEnabled => false;
+        static readonly List<BluetoothDevice> paired = new List<BluetoothDevice>();
+        public static BluetoothAdapter DefaultAdapter { get; } = new BluetoothAdapter();
+        public bool IsEnabled => true;
+        public ICollection<BluetoothDevice> BondedDevices { get { lock (paired) return paired.ToList(); } }
+        /// <summary>Pairs the phone with a device (a device of the same address is replaced).</summary>
+        public static void Pair(string address, string name)
+        {
+            lock (paired) { paired.RemoveAll(d => d.Address == address); paired.Add(new BluetoothDevice { Address = address, Name = name }); }
+        }
+    }
+
+    public partial class BluetoothDevice : Java.Lang.Object
+    {
+        public string Address { get; internal set; }
+        public string Name { get; internal set; }
     }
 }
 
@@ -238,3 +251,7 @@ namespace Android.OS.Storage { partial class StorageNamespace { } }
 namespace Android.Hardware.Usb { partial class UsbNamespace { } }
 namespace Android.Icu.Util { partial class IcuNamespace { } }
 namespace Android.Text.Format { partial class FormatNamespace { } }
+namespace Android.App.Assist { partial class AssistNamespace { } }
+namespace Android.Hardware.Fingerprints { partial class FingerprintsNamespace { } }
+namespace AndroidX.AppCompat.App { partial class AppCompatNamespace { } }
+namespace AndroidX.Core.Content { partial class CoreContentNamespace { } }

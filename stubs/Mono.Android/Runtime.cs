@@ -296,7 +296,8 @@ namespace Android.StandIn
 
         public static string IdName(int id) => GetName(id)?.Name;
 
-        /// <summary>An embedded res/ file (e.g. "layout/main.xml") for an id, looked up by its name in its own package first.</summary>
+        /// <summary>An embedded res/ file (e.g. "layout/main.xml") for an id, looked up by its name (any case, as the file may keep
+        /// the capitals the Resource class keeps) in its own package first.</summary>
         public static XDocument OpenXml(int id, out Assembly from)
         {
             from = null;
@@ -305,7 +306,7 @@ namespace Android.StandIn
             foreach (var p in Packages.OrderBy(p => p == owner ? 0 : 1))
             {
                 var file = p.Assembly.GetManifestResourceNames().FirstOrDefault(r =>
-                    r.StartsWith("res/" + n.Type, StringComparison.Ordinal) && r.EndsWith("/" + n.Name + ".xml", StringComparison.Ordinal));
+                    r.StartsWith("res/" + n.Type, StringComparison.Ordinal) && r.EndsWith("/" + n.Name + ".xml", StringComparison.OrdinalIgnoreCase));
                 if (file == null) continue;
                 from = p.Assembly;
                 using var s = p.Assembly.GetManifestResourceStream(file);

@@ -12,6 +12,8 @@ using System.Text.RegularExpressions;
 namespace Syncfusion.Data
 {
     public enum SummaryType { CountAggregate, Int32Aggregate, DoubleAggregate, CustomAggregate }
+    /// <summary>Whether a column groups and a summary reads a cell's value or its displayed text (and when it is worked out).</summary>
+    public enum DataReflectionMode { Default, Value, Display, Changes, Deferred }
 
     /// <summary>A summary the code computes itself: the grid calls the action, then reads the property named in the format.</summary>
     public partial interface ISummaryAggregate

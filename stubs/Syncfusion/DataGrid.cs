@@ -1,5 +1,5 @@
 // Stands in for Syncfusion.SfDataGrid of the Syncfusion Xamarin.Android controls (a paid package that is not served).
-// The grid keeps its columns, items source, sort descriptions, table summaries, selection and swipe view; nothing is drawn.
+// The grid keeps its columns, items source, sort and group descriptions, table summaries, selection and swipe view; nothing is drawn.
 // Input from the host or a test: PerformTap / PerformDoubleTap / PerformLongPress / PerformSwipe(position), where position
 // is the record's place in View.Records (0 = first record); row indexes in the event arguments count the header row as 0.
 // Cell and summary texts for a screen print: GridColumn.GetDisplayText(record), GetTableSummaryTexts().
@@ -53,6 +53,8 @@ namespace Syncfusion.SfDataGrid
         public SwipeView RightSwipeView { get; set; }
         public ObservableCollection<GridColumn> Columns { get; } = new ObservableCollection<GridColumn>();
         public SortColumnDescriptions SortColumnDescriptions { get; set; } = new SortColumnDescriptions();
+        /// <summary>The columns the records are grouped by (the records come in their groups' order, before any sort).</summary>
+        public GroupColumnDescriptions GroupColumnDescriptions { get; } = new GroupColumnDescriptions();
         public ObservableCollection<GridTableSummaryRow> TableSummaryRows { get; } = new ObservableCollection<GridTableSummaryRow>();
         public ObservableCollection<object> SelectedItems { get; } = new ObservableCollection<object>();
         public object CurrentItem { get; set; }
@@ -205,7 +207,8 @@ namespace Syncfusion.SfDataGrid
                 {
                     var items = DataValues.Items(grid.itemsSource);
                     IOrderedEnumerable<object> sorted = null;
-                    foreach (var d in grid.SortColumnDescriptions ?? new SortColumnDescriptions())
+                    var groups = grid.GroupColumnDescriptions.Select(g => new SortColumnDescription { ColumnName = g.ColumnName });
+                    foreach (var d in groups.Concat(grid.SortColumnDescriptions ?? new SortColumnDescriptions()))
                     {
                         Func<object, object> key = r => DataValues.GetValue(r, d.ColumnName);
                         bool desc = d.SortDirection == ListSortDirection.Descending;
@@ -235,6 +238,7 @@ namespace Syncfusion.SfDataGrid
         public bool AllowEditing { get; set; }
         public Typeface HeaderFont { get; set; }
         public Typeface RecordFont { get; set; }
+        public DataReflectionMode GroupMode { get; set; }
 
         /// <summary>The cell text of a record in this column, with the column's format.</summary>
         public virtual string GetDisplayText(object record) => DataValues.Format(DataValues.GetValue(record, MappingName), Format);
@@ -272,6 +276,13 @@ namespace Syncfusion.SfDataGrid
 
     public partial class SortColumnDescriptions : ObservableCollection<SortColumnDescription> { }
 
+    public partial class GroupColumnDescription
+    {
+        public string ColumnName { get; set; }
+    }
+
+    public partial class GroupColumnDescriptions : ObservableCollection<GroupColumnDescription> { }
+
     public partial class GridSummaryColumn : ISummaryColumn
     {
         public string Name { get; set; }
@@ -279,6 +290,7 @@ namespace Syncfusion.SfDataGrid
         public string Format { get; set; }
         public SummaryType SummaryType { get; set; }
         public ISummaryAggregate CustomAggregate { get; set; }
+        public DataReflectionMode SummaryMode { get; set; }
     }
 
     public partial class GridTableSummaryRow

@@ -7,7 +7,6 @@ using Android.Views;
 using Android.Widget;
 using SolmeVik.Droid.Controls;
 using SolmeVik.FENVOTRO.Common;
-using SolmeVik.RetailMobile.BusinessLogic.Tasks;
 using SolmeVik.RetailMobile.Entity;
 using SolmeVik.Droid.UI;
 using SolmeVik.Droid.Core;

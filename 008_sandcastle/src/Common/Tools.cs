@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace SolmeVik.RetailMobile.BusinessLogic.Common
 {
-    public class Tools
+    public static class Tools
     {
         public static int CAMERA_REQUEST = 1001;
         public const string DefaultDocumentDesc = "Гар утаснаас үүсгэсэн баримт";
@@ -107,12 +107,12 @@ namespace SolmeVik.RetailMobile.BusinessLogic.Common
             return zeroText;
         }
 
-        public static string QtyToText(decimal value)
+        public static string QtyToText(this decimal value)
         {
             return string.Format("{0:##,##0.######}", value);
         }
 
-        public static string AmountToText(decimal value)
+        public static string AmountToText(this decimal value)
         {
             return string.Format("{0:##,##0.##}", value);
         }

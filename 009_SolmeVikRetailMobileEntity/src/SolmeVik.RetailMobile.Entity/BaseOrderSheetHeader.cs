@@ -1,6 +1,5 @@
 using SolmeVik.FENVOTRO.Common;
 using SolmeVik.FENVOTRO.Common.Interfaces;
-using SolmeVik.FENVOTRO.Common.Utility;
 
 using System;
 

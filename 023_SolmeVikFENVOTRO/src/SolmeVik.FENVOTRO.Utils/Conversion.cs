@@ -5,7 +5,7 @@ using System.Text;
 
 namespace SolmeVik.FENVOTRO.Utils
 {
-    public class Conversion
+    public static class Conversion
     {
         private static Dictionary<string, string[]> unitOfMnt;
         static Conversion()
@@ -343,7 +343,7 @@ namespace SolmeVik.FENVOTRO.Utils
         }
         
         // CurrencyFormat
-        public static string ToCurrencyString(decimal dec, int precision = 2) {
+        public static string ToCurrencyString(this decimal dec, int precision = 2) {
             string str = "";
             str = dec.ToString("#,##0" + ConvertDecimalToPrecisionString(dec, precision));
             return str;

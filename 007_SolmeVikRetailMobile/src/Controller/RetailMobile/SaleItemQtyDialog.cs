@@ -34,7 +34,7 @@ namespace SolmeVik.RetailMobile
         protected override void InitilizeControls()
         {
             base.InitilizeControls();
-            RequestWindowFeature(WindowFeatures.NoTitle);
+            RequestWindowFeature((int)WindowFeatures.NoTitle);
             SetContentView(Resource.Layout.item_qty_dialog);
 
             if (CurrentItem == null) { this.Dismiss(); return; }

@@ -19,7 +19,6 @@ using SolmeVik.RetailMobile.BusinessLogic;
 using SolmeVik.RetailMobile.BusinessLogic.Common;
 using SolmeVik.RetailMobile.Entity;
 using SolmeVik.RetailMobile.Entity.Interfaces;
-using Syncfusion.Linq;
 
 namespace SolmeVik.RetailMobile
 {

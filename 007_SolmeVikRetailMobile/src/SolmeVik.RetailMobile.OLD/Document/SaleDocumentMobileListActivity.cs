@@ -57,12 +57,12 @@ namespace SolmeVik.RetailMobile
             cdeItemCategory = FindViewById<CodeEdit>(Resource.Id.cdeItemCategory);
             cdeItemGroup = FindViewById<CodeEdit>(Resource.Id.cdeItemGroup);
 
-            cdeCashier.CodeEditId = "MobileUser";
-            cdeWarehouse.CodeEditId = "MobileWarehouse";
-            cdeCustomer.CodeEditId = "MobileCustomer";
-            cdeBrand.CodeEditId = "MobileBrand";
-            cdeItemCategory.CodeEditId = "MobileItemCategory";
-            cdeItemGroup.CodeEditId = "MobileItemGroup";
+            cdeCashier.SolmeVik.CodeEditId = "MobileUser";
+            cdeWarehouse.SolmeVik.CodeEditId = "MobileWarehouse";
+            cdeCustomer.SolmeVik.CodeEditId = "MobileCustomer";
+            cdeBrand.SolmeVik.CodeEditId = "MobileBrand";
+            cdeItemCategory.SolmeVik.CodeEditId = "MobileItemCategory";
+            cdeItemGroup.SolmeVik.CodeEditId = "MobileItemGroup";
 
 
             deBeginDate.EditValue = DateTime.Now.AddDays(-7);

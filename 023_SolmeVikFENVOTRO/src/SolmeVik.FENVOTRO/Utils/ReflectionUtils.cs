@@ -65,6 +65,16 @@ namespace SolmeVik.FENVOTRO.Utils
             }
         }
 
+        /// <summary>Copies the property values as CopyPropertyValues does, keeping the destination's own PkId.</summary>
+        public static void CopyPropertyValuesWithoutPkId(object source, object destination)
+        {
+            var pkId = destination.GetType().GetProperty("PkId");
+            var value = pkId?.GetValue(destination, null);
+            CopyPropertyValues(source, destination);
+            if (pkId != null && pkId.CanWrite)
+                pkId.SetValue(destination, value, null);
+        }
+
         public static object InvokeMethod(object obj, string methodName, object[] args)
         {
             return obj.GetType().GetMethod(methodName).Invoke(obj, args);

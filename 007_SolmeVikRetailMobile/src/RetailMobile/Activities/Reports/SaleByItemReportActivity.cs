@@ -54,17 +54,17 @@ namespace SolmeVik.RetailMobile
                 cdeItemGroup = (CodeEdit)FindViewById(Resource.Id.cdeItemGroup);
                 cdeItem = (CodeEdit)FindViewById(Resource.Id.cdeItem);
 
-                cdeCustomer.Criteria = "CustomerType = 'V'";
+                cdeCustomer.SolmeVik.Criteria = "CustomerType = 'V'";
 
                 deBeginDate.EditValue = DateTime.Now.AddDays(-7);
                 deEndDate.EditValue = DateTime.Now;
 
-                cdeWarehouse.CodeEditId = "MobileWarehouse";
-                cdeCustomer.CodeEditId = "MobileCustomer";
-                cdeBrand.CodeEditId = "MobileBrand";
-                cdeItemCategory.CodeEditId = "MobileItemCategory";
-                cdeItemGroup.CodeEditId = "MobileItemGroup";
-                cdeItem.CodeEditId = "MobileItem";
+                cdeWarehouse.SolmeVik.CodeEditId = "MobileWarehouse";
+                cdeCustomer.SolmeVik.CodeEditId = "MobileCustomer";
+                cdeBrand.SolmeVik.CodeEditId = "MobileBrand";
+                cdeItemCategory.SolmeVik.CodeEditId = "MobileItemCategory";
+                cdeItemGroup.SolmeVik.CodeEditId = "MobileItemGroup";
+                cdeItem.SolmeVik.CodeEditId = "MobileItem";
 
                 layout.RemoveView(layoutBody);
                 layoutBody.Visibility = Android.Views.ViewStates.Visible;

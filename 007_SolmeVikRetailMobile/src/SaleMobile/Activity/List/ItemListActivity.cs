@@ -23,7 +23,7 @@ namespace SolmeVik.RetailMobile
         {
             base.InitControls();
 
-            BarcodeSearch.AllowAutoSearch = true;
+            sbeSearch.AllowAutoSearch = true;
         }
 
         protected override void LoadData()

@@ -12,7 +12,6 @@ using SolmeVik.FENVOTRO.Common;
 using SolmeVik.FENVOTRO.Utils;
 using SolmeVik.RetailMobile.BusinessLogic;
 using SolmeVik.RetailMobile.Entity.Interfaces;
-using Syncfusion.LinqtoObjects;
 using Newtonsoft.Json;
 using SolmeVik.Droid.Core;
 

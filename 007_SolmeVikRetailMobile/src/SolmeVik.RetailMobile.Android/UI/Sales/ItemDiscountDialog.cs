@@ -20,24 +20,15 @@ using SolmeVik.FENVOTRO.Common;
 using SolmeVik.FENVOTRO.POS;
 using SolmeVik.FENVOTRO.Utils;
 using SolmeVik.RetailMobile.BusinessLogic.Common;
-using SolmeVik.RetailMobile.Android;
 using SolmeVik.Droid.Core;
-using SolmeVik.Droid.Core.Enums;
 using SolmeVik.RetailMobile.Entity;
 using SolmeVik.RetailMobile.Entity.Interfaces;
-using Syncfusion.SfPicker.Android;
-using SolmeVik.Droid.Controls.Picker.Interface;
 using Android.App.Assist;
 using Android.Content.Res;
 using Android.Telephony;
 using Android.Provider;
-using SolmeVik.RetailMobile.Entity.Item;
-using static Android.Resource;
 using SolmeVik.Droid.UI;
-using SolmeVik.Droid.UI.Picker;
-using SolmeVik.Droid.UI.Inherited;
 using Android.Hardware.Fingerprints;
-using SolmeVik.FENVOTRO.UI;
 
 #endregion
 
@@ -75,7 +66,7 @@ namespace SolmeVik.RetailMobile
 			try
 			{
 				base.InitilizeControls();
-				this.RequestWindowFeature(WindowFeatures.NoTitle);
+				this.RequestWindowFeature((int)WindowFeatures.NoTitle);
 				this.SetContentView(Resource.Layout.DialogItemDiscount);
 
 				this.SetCancelable(false);

@@ -14,14 +14,9 @@ using Android.Support.V4.Widget;
 using SolmeVik.Droid.Controls;
 using SolmeVik.FENVOTRO.POS;
 using SolmeVik.FENVOTRO.Utils;
-using SolmeVik.RetailMobile.Android;
 using SolmeVik.Droid.Core;
-using SolmeVik.Droid.Core.Enums;
 using SolmeVik.RetailMobile.Entity;
 using SolmeVik.RetailMobile.Entity.Interfaces;
-using Syncfusion.SfPicker.Android;
-using SolmeVik.Droid.Controls.Picker.Interface;
-using SolmeVik.RetailMobile.Entity.Item;
 
 namespace SolmeVik.RetailMobile
 {
@@ -44,7 +39,7 @@ namespace SolmeVik.RetailMobile
 			try
 			{
 				base.InitilizeControls();
-				this.RequestWindowFeature(WindowFeatures.NoTitle);
+				this.RequestWindowFeature((int)WindowFeatures.NoTitle);
 				this.SetContentView(Resource.Layout.DialogPicture);
                 this.Window.SetLayout(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
                 this.SetCancelable(false);

@@ -15,18 +15,13 @@ using SolmeVik.Droid.Controls;
 using SolmeVik.FENVOTRO.POS;
 using SolmeVik.FENVOTRO.Utils;
 using SolmeVik.RetailMobile.BusinessLogic.Common;
-using SolmeVik.RetailMobile.Android;
 using SolmeVik.Droid.Core;
-using SolmeVik.Droid.Core.Enums;
 using SolmeVik.RetailMobile.Entity;
 using SolmeVik.RetailMobile.Entity.Interfaces;
-using Syncfusion.SfPicker.Android;
-using SolmeVik.Droid.Controls.Picker.Interface;
 using Android.App.Assist;
 using Android.Content.Res;
 using Android.Telephony;
 using Android.Provider;
-using SolmeVik.RetailMobile.Entity.Item;
 
 namespace SolmeVik.RetailMobile
 {
@@ -56,7 +51,7 @@ namespace SolmeVik.RetailMobile
 			try
 			{
 				base.InitilizeControls();
-				this.RequestWindowFeature(WindowFeatures.NoTitle);
+				this.RequestWindowFeature((int)WindowFeatures.NoTitle);
 				this.SetContentView(Resource.Layout.DialogPaymentCash);
 
 				this.SetCancelable(false);

@@ -16,20 +16,14 @@ using SolmeVik.Droid.Controls;
 using SolmeVik.FENVOTRO.POS;
 using SolmeVik.FENVOTRO.Utils;
 using SolmeVik.RetailMobile.BusinessLogic.Common;
-using SolmeVik.RetailMobile.Android;
 using SolmeVik.Droid.Core;
-using SolmeVik.Droid.Core.Enums;
 using SolmeVik.RetailMobile.Entity;
 using SolmeVik.RetailMobile.Entity.Interfaces;
-using Syncfusion.SfPicker.Android;
-using SolmeVik.Droid.Controls.Picker.Interface;
 using Android.App.Assist;
 using Android.Content.Res;
 using Android.Telephony;
 using Android.Provider;
-using SolmeVik.RetailMobile.Entity.Item;
 using SolmeVik.Droid.UI;
-using SolmeVik.FENVOTRO.UI;
 
 namespace SolmeVik.RetailMobile
 {
@@ -63,7 +57,7 @@ namespace SolmeVik.RetailMobile
 			try
 			{
 				base.InitilizeControls();
-				this.RequestWindowFeature(WindowFeatures.NoTitle);
+				this.RequestWindowFeature((int)WindowFeatures.NoTitle);
 				this.SetContentView(Resource.Layout.DialogPaymentLoan);
 
 				this.SetCancelable(false);
@@ -79,7 +73,7 @@ namespace SolmeVik.RetailMobile
 				loanKeyboard.AddEditText(etLoanAmount, true);
 
 				cdeLoanCustomer = (CodeEdit)FindViewById(Resource.Id.cdeLoanCustomer);
-				cdeLoanCustomer.CodeEditId = "MobileCustomer";
+				cdeLoanCustomer.SolmeVik.CodeEditId = "MobileCustomer";
 
 				Button btnClose = (Button)FindViewById(Resource.Id.btnDiscountClose);
 				Button btnCancel = (Button)FindViewById(Resource.Id.btnDiscountCancel);

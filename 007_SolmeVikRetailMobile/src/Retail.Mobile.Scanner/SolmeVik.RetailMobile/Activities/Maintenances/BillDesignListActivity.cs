@@ -1,7 +1,6 @@
 using Android.App;
 using Android.Content.PM;
 using SolmeVik.Droid.UI;
-using SolmeVik.Droid.WebServiceExtensions;
 using SolmeVik.RetailMobile.Entity;
 
 namespace SolmeVik.RetailMobile

@@ -44,7 +44,7 @@ namespace SolmeVik.RetailMobile
             rbPerson = FindViewById<RadioButton>(Resource.Id.rbPerson);
             rbOrganization = FindViewById<RadioButton>(Resource.Id.rbOrganization);
             cdeCustomerGroup = FindViewById<CodeEdit>(Resource.Id.cdeCustomerGroup);
-            cdeCustomerGroup.CodeEditId = "MobileCustomerGroup";
+            cdeCustomerGroup.SolmeVik.CodeEditId = "MobileCustomerGroup";
         }
 
         public override void ClearControls()

@@ -2,7 +2,6 @@ using Android.App;
 using AndroidX.AppCompat.App;
 using SolmeVik.Droid.Controls;
 using SolmeVik.Droid.Core;
-using SolmeVik.FENVOTRO.Common.Enum;
 using SolmeVik.RetailMobile.BusinessLogic;
 using SolmeVik.RetailMobile.Entity;
 using Syncfusion.SfDataGrid;
@@ -95,7 +94,7 @@ namespace SolmeVik.RetailMobile
             }
             catch (Exception ex)
             {
-                Controls.UserInterfaceUtils.ShowError(this, ex);
+                UserInterfaceUtils.ShowError(this, ex);
             }
         }
         protected override void OnLoadActivity()
@@ -111,24 +110,24 @@ namespace SolmeVik.RetailMobile
         {
             try
             {
-                Controls.UserInterfaceUtils.ShowLoading(this);
+                UserInterfaceUtils.ShowLoading(this);
                 using (ReportBusinessLogic businessLogic = new ReportBusinessLogic())
                 {
                     var models = await businessLogic.GetSaleReport(beginDate: deBeginDate.DateTime,
                         endDate: deEndDate.DateTime, warehousePkId: cdeWarehouse.PkId,
                         customerPkId: cdeCustomer.PkId, brandPkId: cdeBrand.PkId,
                         itemCategoryPkId: cdeItemCategory.PkId, itemGroupPkId: cdeItemGroup.PkId,
-                        itemPkId: cdeItem.PkId, type: "CashBill");
+                        itemPkId: cdeItem.PkId, reportType: "CashBill");
                     gridControl.ItemsSource = models;
                 }
             }
             catch (Exception ex)
             {
-                Controls.UserInterfaceUtils.ShowError(this, ex);
+                UserInterfaceUtils.ShowError(this, ex);
             }
             finally
             {
-                Controls.UserInterfaceUtils.CloseLoading();
+                UserInterfaceUtils.CloseLoading();
             }
         }
     }

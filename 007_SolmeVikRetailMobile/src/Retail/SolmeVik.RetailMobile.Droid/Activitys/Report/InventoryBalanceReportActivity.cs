@@ -2,7 +2,6 @@ using Android.App;
 using SolmeVik.Droid.Controls;
 using AndroidX.AppCompat.App;
 using SolmeVik.Droid.Core;
-using SolmeVik.FENVOTRO.Common.Enum;
 using SolmeVik.RetailMobile.BusinessLogic;
 using SolmeVik.RetailMobile.Entity;
 using Syncfusion.SfDataGrid;
@@ -96,7 +95,7 @@ namespace SolmeVik.RetailMobile
             }
             catch (Exception ex)
             {
-                Controls.UserInterfaceUtils.ShowError(this, ex);
+                UserInterfaceUtils.ShowError(this, ex);
             }
         }
         protected override void OnLoadActivity()
@@ -112,7 +111,7 @@ namespace SolmeVik.RetailMobile
         {
             try
             {
-                Controls.UserInterfaceUtils.ShowLoading(this);
+                UserInterfaceUtils.ShowLoading(this);
                 using (ReportBusinessLogic businessLogic = new ReportBusinessLogic())
                 {
                     var models = await businessLogic.GetInventoryBalanceReport(beginDate: deBeginDate.DateTime,
@@ -125,11 +124,11 @@ namespace SolmeVik.RetailMobile
             }
             catch (Exception ex)
             {
-                Controls.UserInterfaceUtils.ShowError(this, ex);
+                UserInterfaceUtils.ShowError(this, ex);
             }
             finally
             {
-                Controls.UserInterfaceUtils.CloseLoading();
+                UserInterfaceUtils.CloseLoading();
             }
         }
     }

@@ -2,7 +2,6 @@ using Android.App;
 using SolmeVik.Droid.Controls;
 using AndroidX.AppCompat.App;
 using SolmeVik.Droid.Core;
-using SolmeVik.FENVOTRO.Common.Enum;
 using SolmeVik.RetailMobile.BusinessLogic;
 using SolmeVik.RetailMobile.Entity;
 using Syncfusion.SfDataGrid;
@@ -93,7 +92,7 @@ namespace SolmeVik.RetailMobile
             }
             catch (Exception ex)
             {
-                Controls.UserInterfaceUtils.ShowError(this, ex);
+                UserInterfaceUtils.ShowError(this, ex);
             }
         }
         protected override void OnLoadActivity()
@@ -109,24 +108,24 @@ namespace SolmeVik.RetailMobile
         {
             try
             {
-                Controls.UserInterfaceUtils.ShowLoading(this);
+                UserInterfaceUtils.ShowLoading(this);
                 using (ReportBusinessLogic businessLogic = new ReportBusinessLogic())
                 {
                     var models = await businessLogic.GetSaleReport(beginDate: deBeginDate.DateTime,
                         endDate: deEndDate.DateTime, warehousePkId: cdeWarehouse.PkId,
                         customerPkId: cdeCustomer.PkId, brandPkId: cdeBrand.PkId,
                         itemCategoryPkId: cdeItemCategory.PkId, itemGroupPkId: cdeItemGroup.PkId,
-                        itemPkId: cdeItem.PkId, type: "NoSaleItem");
+                        itemPkId: cdeItem.PkId, reportType: "NoSaleItem");
                     gridControl.ItemsSource = models;
                 }
             }
             catch (Exception ex)
             {
-                Controls.UserInterfaceUtils.ShowError(this, ex);
+                UserInterfaceUtils.ShowError(this, ex);
             }
             finally
             {
-                Controls.UserInterfaceUtils.CloseLoading();
+                UserInterfaceUtils.CloseLoading();
             }
         }
     }

@@ -2,12 +2,12 @@ using Android.App;
 using Android.Bluetooth;
 using SolmeVik.Droid.Controls;
 using SolmeVik.Droid.UI;
-using SolmeVik.FENVOTRO.BusinessLogic.Entity;
 using SolmeVik.FENVOTRO.Common;
 using SolmeVik.FENVOTRO.Entity;
 using SolmeVik.FENVOTRO.POS;
 using SolmeVik.FENVOTRO.POS.Model;
 using SolmeVik.FENVOTRO.Utils;
+using SolmeVik.RetailMobile.BusinessLogic;
 using SolmeVik.RetailMobile.BusinessLogic.Common;
 using SolmeVik.RetailMobile.Entity;
 using Solmevik.Fenvotro.Java;
@@ -90,6 +90,7 @@ namespace SolmeVik.RetailMobile
                 , Tools.PrinterModel
                 , portableBillDesigns
                 , billData
+                , false
                 , Tools.PrintCount
                 , Tools.NextRowCount
                 , new List<string>() { "TaxBillNo", "TaxLottery", "VatpsAmount", "TaxQRData" });
@@ -108,7 +109,7 @@ namespace SolmeVik.RetailMobile
 
             printList.Add(new JavaPrintModel()
             {
-                Image = image.ToList<byte>()
+                Image = image
             }); printList.AddRange(AddNextRowCount());
             PortablePrinterUtils.Print(activity, Tools.Printer, Tools.PrinterModel, printList);
             UserInterfaceUtils.ShowNotificationInfo(activity, "Амжилттай хэвлэгдлээ.", "Амжилттай.");

@@ -5,7 +5,6 @@ using Android.Provider;
 using Newtonsoft.Json;
 using SolmeVik.Droid.Controls;
 using SolmeVik.Droid.UI;
-using SolmeVik.FENVOTRO.BusinessLogic.Entity;
 using SolmeVik.FENVOTRO.Common;
 using SolmeVik.FENVOTRO.Entity;
 using SolmeVik.FENVOTRO.POS;
