@@ -15,7 +15,7 @@ namespace Syncfusion.SfPdfViewer.Android
     using global::Android.Content;
     using global::Android.Util;
 
-    public partial class SfPdfViewer : global::Android.Views.ViewGroup
+    public partial class SfPdfViewer : global::Android.Views.View
     {
         public SfPdfViewer(Context context) : base(context) { }
         public SfPdfViewer(Context context, IAttributeSet attrs) : base(context, attrs) { }

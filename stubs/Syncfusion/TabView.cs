@@ -35,8 +35,11 @@ namespace Syncfusion.Android.TabView
             }
         }
 
+        /// <summary>The selected item's content is the one child; the other items' contents leave their layouts too.</summary>
         void ShowSelected()
         {
+            foreach (var item in Items)
+                if (item.Content?.Parent is ViewGroup p && p != this) p.RemoveView(item.Content);
             RemoveAllViews();
             var content = selectedIndex >= 0 && selectedIndex < Items.Count ? Items[selectedIndex].Content : null;
             if (content == null) return;

@@ -17,9 +17,12 @@ namespace SolmeVik.HREmployeeMobile
             return date.ToString("yyyy/MM/dd");
         }
 
+        /// <summary>
+        /// Огноо, цагтай бол цагийг нь хамт
+        /// </summary>
         public static string DateTimeToString(DateTime date)
         {
-            return date.ToString("yyyy/MM/dd HH:mm");
+            return date.TimeOfDay == TimeSpan.Zero ? DateToString(date) : date.ToString("yyyy/MM/dd HH:mm");
         }
 
         /// <summary>

@@ -243,8 +243,8 @@ namespace SolmeVik.HREmployeeMobile.Activities
             LinearLayout btnTakePhoto = (LinearLayout)dialogMenu.FindViewById(Resource.Id.btnTakePhoto);
             LinearLayout btnChooseFromGallary = (LinearLayout)dialogMenu.FindViewById(Resource.Id.btnChooseFromGallary);
             LinearLayout btnDeletePicture = (LinearLayout)dialogMenu.FindViewById(Resource.Id.btnDeletePicture);
-            btnTakePhoto.Click += ChooseAPicture;
-            btnChooseFromGallary.Click += TakeAPicture;
+            btnTakePhoto.Click += TakeAPicture;
+            btnChooseFromGallary.Click += ChooseAPicture;
             if (employeeInfo != null && employeeInfo.EmployeePicturePkId.HasValue)
                 btnDeletePicture.Visibility = ViewStates.Visible;
             else

@@ -70,7 +70,7 @@ namespace SolmeVik.HREmployeeMobile.Adapters
             lblContractTypeName.Text = contract.ContractTypeName;
             lblDocumentDate.Text = contract.DocumentDate.ToString("yyyy/MM/dd");
             lblFileName.Text = contract.FileName;
-            if (contract.HasAttachedFile != "Y")
+            if (contract.HasAttachedFile == "Y")
             {
                 tableRowFileName.Visibility = ViewStates.Visible;
             }

@@ -80,7 +80,7 @@ namespace SolmeVik.HREmployeeMobile.Adapters
             lblDecisionTypeName.Text = decision.DecisionTypeName;
             lblDocumentDate.Text = decision.DocumentDate.ToString("yyyy/MM/dd");
             lblFileName.Text = decision.FileName;
-            if (decision.HasAttachedFile != "Y")
+            if (decision.HasAttachedFile == "Y")
             {
                 tableRowFileName.Visibility = ViewStates.Visible;
             }

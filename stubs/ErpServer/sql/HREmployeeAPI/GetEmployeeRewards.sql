@@ -1,0 +1,3 @@
+-- list
+-- Body {employeePkId}: the employee's rewards, latest first.
+SELECT * FROM EmployeeReward WHERE EmployeePkId = @employeePkId ORDER BY RewardedDate DESC;
