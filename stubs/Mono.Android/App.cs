@@ -149,6 +149,7 @@ namespace Android.App
         public virtual bool OnKeyDown(Keycode keyCode, KeyEvent e) { if (keyCode == Keycode.Back) { OnBackPressed(); return true; } return false; }
         public virtual void OnWindowFocusChanged(bool hasFocus) { }
         public virtual void OnUserInteraction() { }
+        public virtual bool OnTouchEvent(MotionEvent e) => false;
 
         // Called by ActivityThread in the order a phone calls them.
         internal void PerformCreate() { State = 1; OnCreate(null); OnPostCreate(null); DispatchFragments(1); }

@@ -75,7 +75,7 @@ namespace Android.Content
     {
         public const string ActionView = "android.intent.action.VIEW", ActionQuickView = "android.intent.action.QUICK_VIEW",
             ActionSend = "android.intent.action.SEND", ActionMain = "android.intent.action.MAIN", ActionDial = "android.intent.action.DIAL",
-            ActionCall = "android.intent.action.CALL", ActionGetContent = "android.intent.action.GET_CONTENT",
+            ActionCall = "android.intent.action.CALL", ActionGetContent = "android.intent.action.GET_CONTENT", ActionPick = "android.intent.action.PICK",
             ActionChooser = "android.intent.action.CHOOSER", ExtraText = "android.intent.extra.TEXT", ExtraIntent = "android.intent.extra.INTENT",
             ExtraTitle = "android.intent.extra.TITLE", ExtraStream = "android.intent.extra.STREAM", ExtraSubject = "android.intent.extra.SUBJECT";
 

@@ -92,6 +92,14 @@ namespace Android.Graphics
         internal byte[] Data;
         public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap { Width = width, Height = height };
         public static Bitmap CreateScaledBitmap(Bitmap src, int width, int height, bool filter) => new Bitmap { Width = width, Height = height, Data = src.Data };
+        internal int[] Pixels;
+        /// <summary>Keeps the ARGB pixels of a rectangle (row by row, stride apart in the source).</summary>
+        public void SetPixels(int[] pixels, int offset, int stride, int x, int y, int width, int height)
+        {
+            Pixels ??= new int[Width * Height];
+            for (int row = 0; row < height; row++)
+                Array.Copy(pixels, offset + row * stride, Pixels, (y + row) * Width + x, width);
+        }
         public bool Compress(CompressFormat format, int quality, System.IO.Stream stream)
         {
             var bytes = Data ?? new byte[0];
@@ -127,6 +135,15 @@ namespace Android.Graphics
             }
             return (0, 0);
         }
+    }
+
+    /// <summary>Decodes a picture from the file its address names.</summary>
+    public sealed partial class ImageDecoder : Java.Lang.Object
+    {
+        public abstract partial class Source : Java.Lang.Object { internal Android.Net.Uri Uri; }
+        sealed class UriSource : Source { }
+        public static Source CreateSource(Android.Content.ContentResolver cr, Android.Net.Uri uri) => new UriSource { Uri = uri };
+        public static Bitmap DecodeBitmap(Source src) => BitmapFactory.DecodeFile(src.Uri.Path) ?? throw new System.IO.IOException("Unable to decode " + src.Uri);
     }
 
     public partial class Canvas : Java.Lang.Object

@@ -1,6 +1,7 @@
 // Stands in for the smaller parts of Mono.Android the libraries call: Android.Net (a Wi-Fi connection is up, Uri),
 // Android.Telephony and Android.Provider.Settings (device identity), Android.Webkit.MimeTypeMap, Android.Media
-// (player/recorder keep their state; no sound), Android.Bluetooth (no adapter), Android.Manifest and Android.Animation.
+// (player/recorder keep their state; no sound), Android.Bluetooth (no adapter), Android.Manifest and Android.Animation,
+// Android.Provider.MediaStore (pictures read from the file their address names).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -91,6 +92,23 @@ namespace Android.Provider
                 var file = System.IO.Path.Combine(AppData.Root, "android_id");
                 if (!File.Exists(file)) File.WriteAllText(file, Guid.NewGuid().ToString("N").Substring(0, 16));
                 return File.ReadAllText(file);
+            }
+        }
+    }
+}
+
+namespace Android.Provider
+{
+    public static partial class MediaStore
+    {
+        public static partial class Images
+        {
+            /// <summary>The pictures' store: a picture is read from the file its address names.</summary>
+            public static partial class Media
+            {
+                public static Android.Net.Uri ExternalContentUri { get; } = Android.Net.Uri.Parse("content://media/external/images/media");
+                public static Android.Graphics.Bitmap GetBitmap(Android.Content.ContentResolver cr, Android.Net.Uri url) =>
+                    Android.Graphics.BitmapFactory.DecodeFile(url.Path) ?? throw new FileNotFoundException("No content provider: " + url);
             }
         }
     }

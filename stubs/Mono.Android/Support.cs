@@ -385,4 +385,10 @@ namespace Android.Support.Design.Widget
         public void Hide() => Visibility = ViewStates.Gone;
         public void Show() => Visibility = ViewStates.Visible;
     }
+
+    public partial class TextInputEditText : EditText
+    {
+        public TextInputEditText(Context context) : base(context) { }
+        public TextInputEditText(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
 }

@@ -83,6 +83,8 @@ namespace Android.Views
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
         public IViewParent Parent { get; internal set; }
         public View RootView => Parent is View p ? p.RootView : this;
+        /// <summary>The token of the window the view is in: its root's handle.</summary>
+        public IntPtr WindowToken => RootView.Handle;
 
         public event EventHandler Click;
         public event EventHandler<LongClickEventArgs> LongClick;

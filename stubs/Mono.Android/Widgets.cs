@@ -47,12 +47,19 @@ namespace Android.Widget
             var old = text?.ToString() ?? "";
             var now = value ?? new Java.Lang.String("");
             BeforeTextChanged?.Invoke(this, new BeforeTextChangedEventArgs(old, 0, old.Length, now.Length()));
+            foreach (var w in watchers.ToList()) w.BeforeTextChanged(new Java.Lang.String(old), 0, old.Length, now.Length());
             text = this is EditText ? new Editable(now.ToString()) : now;
             if (old == now.ToString() && this is not EditText) return;
             OnTextChanged(text, 0, old.Length, now.Length());
             TextChanged?.Invoke(this, new TextChangedEventArgs(text, 0, old.Length, now.Length()));
+            foreach (var w in watchers.ToList()) w.OnTextChanged(text, 0, old.Length, now.Length());
             AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(text as IEditable ?? new Editable(now.ToString())));
+            foreach (var w in watchers.ToList()) w.AfterTextChanged(text as IEditable ?? new Editable(now.ToString()));
         }
+        readonly List<ITextWatcher> watchers = new List<ITextWatcher>();
+        /// <summary>A watcher hears each change of the text, as the events do.</summary>
+        public void AddTextChangedListener(ITextWatcher watcher) => watchers.Add(watcher);
+        public void RemoveTextChangedListener(ITextWatcher watcher) => watchers.Remove(watcher);
         public void Append(string s) => Text += s;
         protected virtual void OnTextChanged(ICharSequence text, int start, int lengthBefore, int lengthAfter) { }
         public event EventHandler<TextChangedEventArgs> TextChanged;
@@ -76,6 +83,8 @@ namespace Android.Widget
         }
 
         public string Hint { get; set; }
+        /// <summary>The error shown at the field (null: none).</summary>
+        public string Error { get; set; }
         public ICharSequence HintFormatted { get => Hint == null ? null : new Java.Lang.String(Hint); set => Hint = value?.ToString(); }
         public Color CurrentTextColor { get; private set; } = Color.Black;
         public void SetTextColor(Color color) => CurrentTextColor = color;
@@ -469,6 +478,13 @@ namespace Android.Text
     public partial interface ISpanned : ICharSequence { }
     public partial interface ISpannable : ISpanned { void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags); }
     public partial interface IEditable : ICharSequence { }
+    public partial interface INoCopySpan : IJavaObject { }
+    public partial interface ITextWatcher : IJavaObject
+    {
+        void AfterTextChanged(IEditable s);
+        void BeforeTextChanged(ICharSequence s, int start, int count, int after);
+        void OnTextChanged(ICharSequence s, int start, int before, int count);
+    }
 
     /// <summary>Text with spans (kept, not drawn).</summary>
     public partial class SpannableString : Java.Lang.Object, ISpannable

@@ -118,6 +118,7 @@ namespace Com.Syncfusion.Charts
         public bool TooltipEnabled { get; set; }
         public Visibility VisibilityOnLegend { get; set; }
         public ChartDataMarker DataMarker { get; set; } = new ChartDataMarker();
+        public Color Color { get; set; }
 
         /// <summary>The series' points: (XBindingPath, YBindingPath) of each item of ItemsSource.</summary>
         public List<ChartDataPoint> DataPoints => (ItemsSource as IEnumerable)?.Cast<object>()

@@ -20,6 +20,7 @@ namespace Syncfusion.Android.TabView
 
         public double TabHeight { get; set; }
         public int VisibleHeaderCount { get; set; }
+        public bool EnableSwiping { get; set; } = true;
         public SelectionIndicatorSettings SelectionIndicatorSettings { get; set; } = new SelectionIndicatorSettings();
         public ObservableCollection<SfTabItem> Items { get; } = new ObservableCollection<SfTabItem>();
 
@@ -57,5 +58,6 @@ namespace Syncfusion.Android.TabView
         public Color Color { get; set; }
         public double StrokeThickness { get; set; }
         public SelectionIndicatorPosition Position { get; set; }
+        public int AnimationDuration { get; set; }
     }
 }

@@ -14,13 +14,11 @@ using Android.Views;
 using Android.Widget;
 using Android.Net;
 using SolmeVik.Droid.Core;
-using SolmeVik.Droid.Core.Common;
 using SolmeVik.Droid.Core.Services;
 using SolmeVik.Droid.UI;
 using SolmeVik.InvoiceMobile.BusinessLogic;
 using SolmeVik.InvoiceMobile.Entity;
 using SolmeVik.FENVOTRO.Common;
-using SolmeVik.FENVOTRO.Entity.Applications;
 using Android.Views.InputMethods;
 using SolmeVik.Droid.Controls;
 

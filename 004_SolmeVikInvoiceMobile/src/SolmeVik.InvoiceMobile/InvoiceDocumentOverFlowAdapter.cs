@@ -15,7 +15,7 @@ namespace SolmeVik.InvoiceMobile
 	{
 		public override string LayoutName => "invoicedocumentoverflow_row";
 
-		public InvoiceDocumentOverFlowAdapter(Context context, List<InvoiceDocumentListModel> listModels, Action dismiss) : base(context, listModels, dismiss)
+		public InvoiceDocumentOverFlowAdapter(Context context, List<InvoiceDocumentListModel> listModels, Action dismiss = null) : base(context, listModels, dismiss)
 		{
 		}
 

@@ -18,7 +18,7 @@ namespace SolmeVik.InvoiceMobile
 		private static LinearLayout OldllBtn;
 
 
-		public InvoiceDocumentPaidAdapter(Context context, List<InvoiceDocumentListModel> listModels, Action dismiss) : base(context, listModels, dismiss)
+		public InvoiceDocumentPaidAdapter(Context context, List<InvoiceDocumentListModel> listModels, Action dismiss = null) : base(context, listModels, dismiss)
 		{
 		}
 		public override void InitilizeControls(int position, View convertView, ViewGroup parent)

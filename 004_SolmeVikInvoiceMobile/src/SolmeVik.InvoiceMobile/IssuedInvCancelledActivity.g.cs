@@ -7,7 +7,6 @@ using Android.OS;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
-using SolmeVik.Droid.Core.Common;
 using SolmeVik.Droid.Core.Services;
 using SolmeVik.Droid.UI;
 using SolmeVik.InvoiceMobile.BusinessLogic.Common;

@@ -1,3 +1,4 @@
+using SolmeVik.FENVOTRO.Common;
 namespace SolmeVik.InvoiceMobile.Entity
 {
     public class Aimag : BaseInfoEntity

@@ -1,4 +1,5 @@
 using System;
+using SolmeVik.FENVOTRO.Common;
 namespace SolmeVik.InvoiceMobile.Entity
 {
     public class IssuedInvoiceView : BaseEntity

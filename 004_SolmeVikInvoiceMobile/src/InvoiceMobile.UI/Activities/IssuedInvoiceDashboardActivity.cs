@@ -8,7 +8,6 @@ using Android.Widget;
 using Com.Syncfusion.Charts;
 using SolmeVik.Droid.Controls;
 using SolmeVik.Droid.UI;
-using SolmeVik.InvoiceMobile.BusinessLogic.Servers;
 using SolmeVik.InvoiceMobile.Entity;
 
 namespace SolmeVik.InvoiceMobile

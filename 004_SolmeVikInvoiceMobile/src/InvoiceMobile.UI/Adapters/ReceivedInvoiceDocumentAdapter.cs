@@ -13,7 +13,7 @@ namespace SolmeVik.InvoiceMobile
 	{
 		public override string LayoutName => "receivedinvoice_row";
 
-		public ReceivedInvoiceDocumentAdapter(Android.Content.Context context, List<InvoiceDocumentListModel> listModels, Action dismiss) : base(context, listModels, dismiss)
+		public ReceivedInvoiceDocumentAdapter(Android.Content.Context context, List<InvoiceDocumentListModel> listModels, Action dismiss = null) : base(context, listModels, dismiss)
 		{
 		}
 

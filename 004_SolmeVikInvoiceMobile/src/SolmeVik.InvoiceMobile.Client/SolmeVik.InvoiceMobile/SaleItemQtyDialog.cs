@@ -5,7 +5,6 @@ using Android.Widget;
 using SolmeVik.Droid.Controls;
 using SolmeVik.Droid.Core;
 using SolmeVik.InvoiceMobile.BusinessLogic.Common;
-using SolmeVik.InvoiceMobile.BusinessLogic.POS;
 using SolmeVik.InvoiceMobile.Entity;
 using System;
 

@@ -89,7 +89,7 @@ namespace SolmeVik.InvoiceMobile
             }
         }
 
-        public override void OnAfterLogin(object additionalObject)
+        protected override void OnAfterLogin(object additionalObject)
         {
             base.OnAfterLogin(additionalObject);
 

@@ -46,7 +46,7 @@ namespace SolmeVik.InvoiceMobile
             cdeBank = FindViewById<CodeEdit>(Resource.Id.cde_bank);
             cdeBank.CodeEditId = "Bank";
 
-            btnSave = FindViewById<SmartButton>(Resource.Id.btn_save);
+            btnSave = FindViewById<SmartButton>(Resource.Id.btnSave);
             btnSave.SetBackgroundTint("@color/brandColor");
         }
 

@@ -9,18 +9,13 @@ using SolmeVik.FENVOTRO.Entity;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Android.Graphics.Pdf;
 using System.IO;
 using SolmeVik.Droid.UI;
-using SolmeVik.InvoiceMobile.BusinessLogic.Documents;
 using SolmeVik.Droid.Controls.Inherited;
 using SolmeVik.Droid.Controls;
 using SolmeVik.InvoiceMobile.Entity;
 using SolmeVik.InvoiceMobile.Entity.BusinessModel;
 using SolmeVik.InvoiceMobile.BusinessLogic;
-using InvoiceModel = SolmeVik.InvoiceMobile.Entity.Invoice;
-using SolmeVik.InvoiceMobile.Entity.Templates;
-using Android.Speech.Tts;
 
 namespace SolmeVik.InvoiceMobile
 {
@@ -226,7 +221,7 @@ namespace SolmeVik.InvoiceMobile
 
                     using (var businessLogic = new DocumentBusinessLogic())
                     {
-                        await businessLogic.DeleteDocument(selectRow.DocumentPkId, selectRow.DocumentNumber);
+                        await businessLogic.DeleteDocument(selectRow.DocumentPkId, selectRow.DocumentType);
 
                         UserInterfaceUtils.ShowNotificationInfo(this, $"№: {selectRow.DocumentNumber} баримт амжилттай устгагдлаа.", "Амжилттай.");
 

@@ -1,6 +1,5 @@
 using Android.Content;
 using Android.Graphics.Drawables;
-using Android.Graphics.Drawables.Shapes;
 using Android.Views;
 using Android.Widget;
 using SolmeVik.Droid.Controls;

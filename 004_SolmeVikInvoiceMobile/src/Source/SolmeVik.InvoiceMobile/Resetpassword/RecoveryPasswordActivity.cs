@@ -19,7 +19,6 @@ using SolmeVik.Droid.UI;
 using SolmeVik.InvoiceMobile.BusinessLogic;
 using SolmeVik.FENVOTRO.BusinessLogic;
 using Syncfusion.Android.DataForm;
-using Syncfusion.Android.DataForm.Helpers;
 using Syncfusion.Android.TabView;
 
 namespace SolmeVik.InvoiceMobile

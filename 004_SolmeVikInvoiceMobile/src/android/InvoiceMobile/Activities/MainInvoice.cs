@@ -19,11 +19,9 @@ using SolmeVik.InvoiceMobile.BusinessLogic;
 using SolmeVik.InvoiceMobile.BusinessLogic.Common;
 using SolmeVik.InvoiceMobile.Entity;
 using SolmeVik.InvoiceMobile.Entity.Interfaces;
-using SolmeVik.InvoiceMobile.View.Dialog;
 using SolmeVik.FENVOTRO.Application;
 using SolmeVik.FENVOTRO.Common;
 using SolmeVik.FENVOTRO.Entity;
-using SolmeVik.FENVOTRO.Utils.Localization;
 using Exception = System.Exception;
 
 namespace SolmeVik.InvoiceMobile

@@ -79,6 +79,10 @@ namespace SolmeVik.Droid.UI
         #region Public Properties
         [Browsable(false)]
         public long PkId { get { return SolmeVik.PkId; } set { SolmeVik.PkId = value; } }
+        [Browsable(false)]
+        public string CodeEditId { get { return SolmeVik.CodeEditId; } set { SolmeVik.CodeEditId = value; } }
+        [Browsable(false)]
+        public object Criteria { get { return SolmeVik.Criteria; } set { SolmeVik.Criteria = value; } }
         public long? GetPkId()
         {
             if (IsExists)

@@ -23,9 +23,7 @@ using SolmeVik.FENVOTRO.Application;
 using SolmeVik.FENVOTRO.Utils;
 using SolmeVik.FENVOTRO.Entity;
 
-using SolmeVik.Droid.UI.Models;
 using SolmeVik.Droid.UI.Adapters;
-using SolmeVik.Droid.Controls.Column;
 
 namespace SolmeVik.InvoiceMobile
 {

@@ -62,6 +62,7 @@ namespace SolmeVik.InvoiceMobile
         public override void InitControls()
         {
             this.btnSave = this.FindViewById<SmartButton>(Resource.Id.btnSave);
+            this.sbChangePassword = this.FindViewById<SmartButton>(Resource.Id.sbChangePassword);
             this.txtCompany = this.FindViewById<SmartEditText>(Resource.Id.txtCompany);
             this.etMobile = this.FindViewById<SmartEditText>(Resource.Id.etMobile);
             this.txtEmail = this.FindViewById<SmartEditText>(Resource.Id.txtEmail);
