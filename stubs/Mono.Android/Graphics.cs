@@ -82,7 +82,7 @@ namespace Android.Graphics
         public static Typeface CreateFromAsset(Android.Content.Res.AssetManager assets, string path) => new Typeface { Family = path };
     }
 
-    /// <summary>A bitmap's size and encoded bytes; a bitmap made in code keeps its pixels.</summary>
+    /// <summary>A bitmap's size and encoded bytes (no pixels).</summary>
     public partial class Bitmap : Java.Lang.Object
     {
         public enum CompressFormat { Jpeg = 0, Png = 1, Webp = 2 }
@@ -93,17 +93,16 @@ namespace Android.Graphics
         public int Width { get; set; }
         public int Height { get; set; }
         internal byte[] Data;
-        public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap { Width = width, Height = height, pixels = new int[width * height] };
-        int[] pixels;
+        public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap { Width = width, Height = height };
+        public static Bitmap CreateScaledBitmap(Bitmap src, int width, int height, bool filter) => new Bitmap { Width = width, Height = height, Data = src.Data };
+        internal int[] Pixels;
+        /// <summary>Keeps the ARGB pixels of a rectangle (row by row, stride apart in the source).</summary>
         public void SetPixels(int[] pixels, int offset, int stride, int x, int y, int width, int height)
         {
-            for (int row = 0; row < height; row++) Array.Copy(pixels, offset + row * stride, this.pixels, (y + row) * Width + x, width);
+            Pixels ??= new int[Width * Height];
+            for (int row = 0; row < height; row++)
+                Array.Copy(pixels, offset + row * stride, Pixels, (y + row) * Width + x, width);
         }
-        public void GetPixels(int[] pixels, int offset, int stride, int x, int y, int width, int height)
-        {
-            for (int row = 0; row < height; row++) Array.Copy(this.pixels ?? new int[Width * Height], (y + row) * Width + x, pixels, offset + row * stride, width);
-        }
-        public static Bitmap CreateScaledBitmap(Bitmap src, int width, int height, bool filter) => new Bitmap { Width = width, Height = height, Data = src.Data };
         public bool Compress(CompressFormat format, int quality, System.IO.Stream stream)
         {
             var bytes = Data ?? new byte[0];
@@ -111,25 +110,6 @@ namespace Android.Graphics
             return true;
         }
         public void Recycle() { }
-    }
-
-    /// <summary>Decodes images from content addresses (API 28+).</summary>
-    public static partial class ImageDecoder
-    {
-        public partial class Source : Java.Lang.Object
-        {
-            internal Source(Android.Content.ContentResolver resolver, Android.Net.Uri uri) { Resolver = resolver; Uri = uri; }
-            internal Android.Content.ContentResolver Resolver;
-            internal Android.Net.Uri Uri;
-        }
-        public static Source CreateSource(Android.Content.ContentResolver resolver, Android.Net.Uri uri) => new Source(resolver, uri);
-        public static Bitmap DecodeBitmap(Source source)
-        {
-            using var s = source.Resolver.OpenInputStream(source.Uri);
-            using var m = new System.IO.MemoryStream();
-            s.CopyTo(m);
-            return BitmapFactory.DecodeByteArray(m.ToArray(), 0, (int)m.Length);
-        }
     }
 
     public static partial class BitmapFactory
@@ -158,6 +138,15 @@ namespace Android.Graphics
             }
             return (0, 0);
         }
+    }
+
+    /// <summary>Decodes a picture from the file its address names.</summary>
+    public sealed partial class ImageDecoder : Java.Lang.Object
+    {
+        public abstract partial class Source : Java.Lang.Object { internal Android.Net.Uri Uri; }
+        sealed class UriSource : Source { }
+        public static Source CreateSource(Android.Content.ContentResolver cr, Android.Net.Uri uri) => new UriSource { Uri = uri };
+        public static Bitmap DecodeBitmap(Source src) => BitmapFactory.DecodeFile(src.Uri.Path) ?? throw new System.IO.IOException("Unable to decode " + src.Uri);
     }
 
     public partial class Canvas : Java.Lang.Object

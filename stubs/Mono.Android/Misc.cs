@@ -2,7 +2,8 @@
 // Android.Net.Wifi: the access point the device is on), Android.Locations (the device's position, when one is set),
 // Android.Nfc (no NFC adapter),
 // Android.Telephony and Android.Provider.Settings (device identity), Android.Webkit.MimeTypeMap, Android.Media
-// (player/recorder keep their state; no sound), Android.Bluetooth (the adapter, on, and its paired devices), Android.Manifest and Android.Animation.
+// (player/recorder keep their state; no sound), Android.Bluetooth (the adapter, on, and its paired devices), Android.Manifest and Android.Animation,
+// Android.Provider.MediaStore (pictures read from the file their address names).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -175,7 +176,7 @@ namespace Android.Provider
 
 namespace Android.Provider
 {
-    /// <summary>The media store: the camera action and images read from content addresses.</summary>
+    /// <summary>The media store: the camera action; a picture is read from the file its address names.</summary>
     public static partial class MediaStore
     {
         public const string ActionImageCapture = "android.media.action.IMAGE_CAPTURE", ExtraOutput = "output";
@@ -183,8 +184,9 @@ namespace Android.Provider
         {
             public static partial class Media
             {
-                public static Android.Graphics.Bitmap GetBitmap(Android.Content.ContentResolver resolver, Android.Net.Uri uri) =>
-                    Android.Graphics.ImageDecoder.DecodeBitmap(Android.Graphics.ImageDecoder.CreateSource(resolver, uri));
+                public static Android.Net.Uri ExternalContentUri { get; } = Android.Net.Uri.Parse("content://media/external/images/media");
+                public static Android.Graphics.Bitmap GetBitmap(Android.Content.ContentResolver cr, Android.Net.Uri url) =>
+                    Android.Graphics.BitmapFactory.DecodeFile(url.Path) ?? throw new FileNotFoundException("No content provider: " + url);
             }
         }
     }

@@ -60,13 +60,13 @@ namespace Syncfusion.Android.DataForm
         public string Editor { get; set; }
         public bool IsReadOnly { get; set; }
         public bool IsVisible { get; set; } = true;
+        public int Order { get; set; }
         public object Value { get; internal set; }
     }
 
-    public partial class AutoGeneratingDataFormItemEventArgs : EventArgs
+    public partial class AutoGeneratingDataFormItemEventArgs : System.ComponentModel.CancelEventArgs
     {
-        public AutoGeneratingDataFormItemEventArgs(DataFormItem item) { DataFormItem = item; }
-        public DataFormItem DataFormItem { get; }
-        public bool Cancel { get; set; }
+        public AutoGeneratingDataFormItemEventArgs(DataFormItem dataFormItem) { DataFormItem = dataFormItem; }
+        public DataFormItem DataFormItem { get; set; }
     }
 }

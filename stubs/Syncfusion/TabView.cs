@@ -61,5 +61,6 @@ namespace Syncfusion.Android.TabView
         public Color Color { get; set; }
         public double StrokeThickness { get; set; }
         public SelectionIndicatorPosition Position { get; set; }
+        public int AnimationDuration { get; set; }
     }
 }

@@ -7,7 +7,7 @@ namespace SolmeVik.InvoiceMobile.BusinessLogic.Common
     using SolmeVik.FENVOTRO.Common;
     using SolmeVik.FENVOTRO.Entity;
 
-    public class Tools
+    public static class Tools
     {
         public const string DefaultDocumentDesc = "Гар утаснаас үүсгэсэн нэхэмжлэх";
         public static bool Guide { get; set; }
@@ -83,7 +83,7 @@ namespace SolmeVik.InvoiceMobile.BusinessLogic.Common
             };
         }
 
-        public static string AmountToText(decimal value)
+        public static string AmountToText(this decimal value)
         {
             return $"{string.Format("{0:##,##0.##}", value)}";
         }
@@ -98,7 +98,7 @@ namespace SolmeVik.InvoiceMobile.BusinessLogic.Common
             return $"{string.Format("{0:##0.######}", value)}";
         }
 
-        public static string QtyToText(decimal value)
+        public static string QtyToText(this decimal value)
         {
             return $"{string.Format("{0:##,##0.######}", value)}";
         }
