@@ -22,6 +22,7 @@ namespace AndroidHost
     {
         public const string Commands =
             "tap <target>            click a view (target: id, id/row, id/row/childId; a row or its child in a list)\n" +
+            "press <target>          long-press a view (a row of a list: its item long click)\n" +
             "type <target> <text>    enter text (date yyyy-MM-dd, time HH:mm, a seek bar's number)\n" +
             "item <target> <index>   choose an item of a list, grid, spinner or data grid\n" +
             "check <target>          toggle a check box, switch or radio button\n" +
@@ -48,6 +49,7 @@ namespace AndroidHost
                     case "screen": break;
                     case "wait": WaitIdle(int.TryParse(rest, out var ms) ? ms : TimeoutMillis * 4); break;
                     case "tap": Run(() => Tap(Locate(rest))); break;
+                    case "press": Run(() => Press(Locate(rest))); break;
                     case "type":
                         var t = rest.Split(' ', 2);
                         Run(() => Type(Locate(t[0]), t.Length > 1 ? t[1] : ""));
@@ -99,6 +101,19 @@ namespace AndroidHost
             var down = new MotionEvent { Action = MotionEventActions.Down, DownTime = Environment.TickCount64, EventTime = Environment.TickCount64 };
             if (!view.DispatchTouchEvent(down)) return;
             view.DispatchTouchEvent(new MotionEvent { Action = MotionEventActions.Up, DownTime = down.DownTime, EventTime = Environment.TickCount64 });
+        }
+
+        /// <summary>A long press: the view's long click, else its list row's item long click.</summary>
+        static void Press(View view)
+        {
+            if (view.PerformLongClick()) return;
+            for (View v = view; v?.Parent is View p; v = p)
+                if (p is AdapterView list)
+                {
+                    int position = list.IndexOfChild(v);
+                    list.PerformItemLongClick(v, position, list.GetItemIdAtPosition(position));
+                    return;
+                }
         }
 
         static void Type(View view, string text)

@@ -1,0 +1,41 @@
+using System;
+using AndroidHost;
+using SolmeVik.HREmployeeMobile;
+using SolmeVik.Tests.Server;
+
+namespace SolmeVik.Tests.HR
+{
+    /// <summary>The ERP server stand-in with its own data (the HR company among it), for the HR Employee app.</summary>
+    public sealed class HRServerFixture : ErpServerFixture
+    {
+        public HRServerFixture() : base(null, "HREmployeeMobile")
+        {
+        }
+
+        /// <summary>The app launched (Splash → Login), its login screen showing.</summary>
+        public Device Launch()
+        {
+            var device = Device.Open(typeof(SplashActivity).Assembly);
+            device.Launch();
+            return device;
+        }
+
+        /// <summary>
+        /// The app as an employee (user: Бат, employee 2) or a director (admin: Болд, employee 1) starts it: launched and
+        /// signed in as Login does (behind the licence check), so that OnAfterLogin opens the main screen.
+        /// </summary>
+        public Device StartApp(string user)
+        {
+            var device = Launch();
+            device.Session(user, user);
+            return device;
+        }
+
+        /// <summary>The first value of a query on the server's database (null when none).</summary>
+        public object Value(string sql)
+        {
+            var table = Server.Query(sql);
+            return table.Rows.Count == 0 || table.Rows[0][0] is DBNull ? null : table.Rows[0][0];
+        }
+    }
+}
