@@ -1,6 +1,6 @@
 // Stands in for Syncfusion.Android.TabView of the Syncfusion Xamarin.Android controls (a paid package that is not served):
 // the tab view keeps its items and selection; the selected item's content is its one child view. The host or a test
-// picks a tab by setting SelectedIndex.
+// picks a tab by setting SelectedIndex (PerformSelection, the host's "item").
 using System.Collections.ObjectModel;
 using Android.Content;
 using Android.Graphics;
@@ -34,6 +34,8 @@ namespace Syncfusion.Android.TabView
                 ShowSelected();
             }
         }
+
+        public void PerformSelection(int index) => SelectedIndex = index;
 
         /// <summary>The selected item's content is the one child; the other items' contents leave their layouts too.</summary>
         void ShowSelected()
