@@ -1,0 +1,68 @@
+using System;
+using System.Linq;
+using Android.Widget;
+using AndroidHost;
+using Xunit;
+
+namespace SolmeVik.Tests.HR
+{
+    /// <summary>
+    /// J4: leave requests: the employee (user, Бат) asks, edits and deletes; his director (admin, Болд) approves or returns.
+    /// The data: leave 1 approved this month, leave 2 pending in three days.
+    /// </summary>
+    public sealed class HRLeaveTests : IDisposable
+    {
+        private readonly HRServerFixture server = new HRServerFixture();
+        private Device device;
+
+        public void Dispose()
+        {
+            device?.Dispose();
+            server.Dispose();
+        }
+
+        private void Start(string user, string tile)
+        {
+            device?.Dispose();
+            device = server.StartApp(user);
+            device.Do(tile, "item gridControl 0");
+        }
+
+        private string Text(string target) => device.Find<TextView>(target).Text;
+
+        private string[] Rows(string target, string child) =>
+            Enumerable.Range(0, device.Find<AdapterView>(target).Count).Select(i => Text(target + "/" + i + "/" + child)).ToArray();
+
+        [Fact]
+        public void EmployeeAsksAndDeletesDirectorApprovesAndReturns()
+        {
+            Start("user", "item sgvMenu 1");
+            Assert.Equal(("1", "1", "2"), (Text("txtPendingCount"), Text("txtApprovedCount"), Text("txtAllCount")));
+
+            // a new request: the afternoon of a work day is 4 hours (the time table's 09:00-18:00)
+            device.Do("tap btnAdd", "tap tpBeginTime", "type sfTime 14:00", "tap tvSave");
+            Assert.Equal(("4", "00", "Дорж Болд"), (Text("txeTotalTime"), Text("txeTotalMinute"), device.Find<Syncfusion.Android.ComboBox.SfComboBox>("cmbDirectorEmployee").Text));
+            device.Do("type txeDescription Шүдний эмчид үзүүлэх", "tap btnSave");
+            Assert.Equal("Амжилттай илгээгдлээ.", device.Toast);
+            Assert.Equal(new[] { "Хүүхдийн цэцэрлэгийн хурал", "Шүдний эмчид үзүүлэх" }, Rows("sgvRequests", "description").OrderBy(d => d, StringComparer.Ordinal));
+            var leave = server.Server.Query("SELECT TotalTime, BeginTime, DirectorEmployeePkId, DirectorEmployeeStatus FROM EmployeeLeave WHERE Description = 'Шүдний эмчид үзүүлэх'").Rows[0];
+            Assert.Equal(("4:00", "14:00", 1L, "Pending"), ((string)leave[0], (string)leave[1], (long)leave[2], (string)leave[3]));
+            Assert.Equal("SolmeVik.HREmployeeMobile;Activities.ApproveLeaveActivity",
+                server.Value("SELECT ActivityLink FROM UserNotificationLog WHERE UserPkId = 1 AND Title = 'Чөлөөний хүсэлт'"));
+
+            // the pending request of the data is deleted
+            device.Do("item sgvRequests " + Array.IndexOf(Rows("sgvRequests", "description"), "Хүүхдийн цэцэрлэгийн хурал"), "tap btnDelete", "button Тийм");
+            Assert.Null(server.Value("SELECT PkId FROM EmployeeLeave WHERE PkId = 2"));
+
+            // the director approves it with a comment, then returns the approved one of the data to pending
+            Start("admin", "item sgvMenu 2");
+            Assert.Equal(new[] { "Шүдний эмчид үзүүлэх" }, Rows("sgvRequests", "lblDescription"));
+            device.Do("item sgvRequests 0", "type txeDirectorComment Болно", "tap btnApprove");
+            Assert.Equal(("Approved", "Болно"), ((string)server.Value("SELECT DirectorEmployeeStatus FROM EmployeeLeave WHERE BeginTime = '14:00'"),
+                (string)server.Value("SELECT DirectorEmployeeComment FROM EmployeeLeave WHERE BeginTime = '14:00'")));
+            device.Do("tap llApproved");
+            device.Do("press sgvRequests/" + Array.IndexOf(Rows("sgvRequests", "lblDescription"), "Шүдний эмчид үзүүлэх"), "button Тийм");
+            Assert.Equal("Pending", server.Value("SELECT DirectorEmployeeStatus FROM EmployeeLeave WHERE BeginTime = '14:00'"));
+        }
+    }
+}
