@@ -84,7 +84,7 @@ namespace AndroidHost
             return Screen();
         }
 
-        /// <summary>A tap: the view's click; a view that takes no click passes it to its list row (item click) or gets a touch.</summary>
+        /// <summary>A tap: the view's click; a view that takes no click passes it to its list row (item click), else it gets a touch.</summary>
         static void Tap(View view)
         {
             if (!view.Enabled) throw new InvalidOperationException(ResourceTable.IdName(view.Id) + " is disabled");
@@ -93,8 +93,8 @@ namespace AndroidHost
                 if (p is AdapterView list)
                 {
                     int position = list.IndexOfChild(v);
-                    list.PerformItemClick(v, position, list.GetItemIdAtPosition(position));
-                    return;
+                    if (list.PerformItemClick(v, position, list.GetItemIdAtPosition(position))) return;
+                    break;
                 }
             var down = new MotionEvent { Action = MotionEventActions.Down, DownTime = Environment.TickCount64, EventTime = Environment.TickCount64 };
             if (!view.DispatchTouchEvent(down)) return;

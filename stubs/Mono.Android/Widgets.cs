@@ -137,12 +137,13 @@ namespace Android.Widget
         public AutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
+    /// <summary>A button: clickable, with a default background drawable (the theme's, as on Android).</summary>
     public partial class Button : TextView
     {
-        public Button(Context context) : base(context) { Clickable = true; }
-        public Button(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; }
-        public Button(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Clickable = true; }
-        public Button(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr) { Clickable = true; }
+        public Button(Context context) : base(context) { Clickable = true; Background = new Drawable(); }
+        public Button(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; Background = new Drawable(); }
+        public Button(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Clickable = true; Background = new Drawable(); }
+        public Button(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr) { Clickable = true; Background = new Drawable(); }
         protected Button(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 

@@ -1,6 +1,6 @@
 // Stands in for Syncfusion.Android.TabView of the Syncfusion Xamarin.Android controls (a paid package that is not served):
-// the tab view keeps its items and selection; the selected item's content is its one child view. The host or a test
-// picks a tab by setting SelectedIndex.
+// the tab view keeps its items and selection; the items' contents are its child views, the selected one shown, the others
+// gone. The host or a test picks a tab by setting SelectedIndex (PerformSelection, as a tap on its header).
 using System.Collections.ObjectModel;
 using Android.Content;
 using Android.Graphics;
@@ -35,13 +35,21 @@ namespace Syncfusion.Android.TabView
             }
         }
 
+        /// <summary>A tap on a tab's header.</summary>
+        public void PerformSelection(int index) => SelectedIndex = index;
+
         void ShowSelected()
         {
             RemoveAllViews();
-            var content = selectedIndex >= 0 && selectedIndex < Items.Count ? Items[selectedIndex].Content : null;
-            if (content == null) return;
-            (content.Parent as ViewGroup)?.RemoveView(content);
-            AddView(content);
+            // every item's content is a page of the tab view: only the selected one shows
+            for (int i = 0; i < Items.Count; i++)
+            {
+                var content = Items[i].Content;
+                if (content == null) continue;
+                (content.Parent as ViewGroup)?.RemoveView(content);
+                content.Visibility = i == selectedIndex ? ViewStates.Visible : ViewStates.Gone;
+                AddView(content);
+            }
         }
     }
 

@@ -143,13 +143,13 @@ namespace SolmeVik.InvoiceMobile
 		{
 			if (modelName == "IssuedInvoiceHeader")
 			{
-				Models [modelName] = JsonConvert.DeserializeObject<IssuedInvoiceHeader> ((model as List<object>) [0].ToString ());
+				Models [modelName] = JsonConvert.DeserializeObject<IssuedInvoiceHeader> ((model as IEnumerable<object>).First ().ToString ());
 				return;
 			}
 
 			if (modelName == "IssuedInvoiceLine")
 			{
-				List<object> e = model as List<object>;
+				IEnumerable<object> e = model as IEnumerable<object>;
 				Models [modelName] = e.Select (a =>
 					{
 						var q = JsonConvert.DeserializeObject<IssuedInvoiceLine> (a.ToString ());
@@ -445,6 +445,7 @@ namespace SolmeVik.InvoiceMobile
 			{
 				row.Qty += (decimal) EntityValue.ONE;
 				row.Amount += item.SalePrice * (decimal) EntityValue.ONE;
+				row.Status = EntityStatus.ModifyStatus (row.Status);
 			}
 
 			itemAdapter = new ChooseItemAdapter (this, listItemLine, null);
@@ -509,6 +510,7 @@ namespace SolmeVik.InvoiceMobile
 			}
 
 			row.Qty += q;
+			row.Status = EntityStatus.ModifyStatus (row.Status);
 
 			if (row.Qty < 0)
 			{
