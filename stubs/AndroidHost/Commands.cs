@@ -108,6 +108,8 @@ namespace AndroidHost
                 case DatePicker d: d.DateTime = DateTime.ParseExact(text, "yyyy-MM-dd", CultureInfo.InvariantCulture); break;
                 case TimePicker tp: var hm = TimeSpan.Parse(text, CultureInfo.InvariantCulture); tp.Hour = hm.Hours; tp.Minute = hm.Minutes; break;
                 case SeekBar sb: sb.Seek(int.Parse(text)); break;
+                case NumberPicker np: np.Value = int.Parse(text); break;
+
                 case TextView tv: tv.RequestFocus(); tv.Text = text; break;
                 default:
                     var p = view.GetType().GetProperty("Text") ?? throw new InvalidOperationException(view + " takes no text");

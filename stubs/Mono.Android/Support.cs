@@ -276,8 +276,14 @@ namespace Android.Support.V7.Widget
         public string Title { get; set; }
     }
 
+    public static partial class TooltipCompat
+    {
+        public static void SetTooltipText(View view, string tooltipText) => view.TooltipText = tooltipText;
+    }
+
     public partial class CardView : FrameLayout
     {
+
         public CardView(Context context) : base(context) { }
         public CardView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public Color CardBackgroundColor { get; private set; }

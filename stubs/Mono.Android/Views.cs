@@ -77,6 +77,8 @@ namespace Android.Views
         public float Alpha { get; set; } = 1;
         public float Elevation { get; set; }
         public string ContentDescription { get; set; }
+        public string TooltipText { get; set; }
+
         public TextAlignment TextAlignment { get; set; }
         public bool IsTemporarilyDetached => false;
         public bool DrawingCacheEnabled { get; set; }
@@ -196,7 +198,8 @@ namespace Android.Views
         public GravityFlags ForegroundGravity { get; private set; }
         public void SetForegroundGravity(GravityFlags gravity) => ForegroundGravity = gravity;
         public void SetLayerType(LayerType type, Paint paint) { }
-        public virtual void OnDraw(Canvas canvas) { }
+        protected virtual void OnDraw(Canvas canvas) { }
+
         public ViewPropertyAnimator Animate() => new ViewPropertyAnimator();
 
         public static partial class MeasureSpec

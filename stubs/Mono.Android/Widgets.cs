@@ -337,7 +337,19 @@ namespace Android.Widget
         public override string ToString() => base.ToString() + " " + Progress + "/" + Max;
     }
 
+    /// <summary>A number picker: Value kept between MinValue and MaxValue.</summary>
+    public partial class NumberPicker : LinearLayout
+    {
+        int value;
+        public NumberPicker(Context context) : base(context) { }
+        public NumberPicker(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public int MinValue { get; set; }
+        public int MaxValue { get; set; }
+        public int Value { get => value; set => this.value = Math.Max(MinValue, Math.Min(MaxValue, value)); }
+    }
+
     /// <summary>A seek bar: setting Progress raises ProgressChanged and the listener.</summary>
+
     public partial class SeekBar : ProgressBar
     {
         public SeekBar(Context context) : base(context) { }

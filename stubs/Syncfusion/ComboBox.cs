@@ -35,6 +35,8 @@ namespace Syncfusion.Android.ComboBox
         public double MaximumDropDownHeight { get; set; }
         public Color SelectedDropDownItemColor { get; set; }
         public Color DropDownBorderColor { get; set; }
+        public double DropDownCornerRadius { get; set; }
+
         public Color BorderColor { get; set; }
         public bool ShowBorder { get; set; } = true;
         public bool ShowClearButton { get; set; } = true;

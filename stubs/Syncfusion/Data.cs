@@ -12,6 +12,7 @@ using System.Text.RegularExpressions;
 namespace Syncfusion.Data
 {
     public enum SummaryType { CountAggregate, Int32Aggregate, DoubleAggregate, CustomAggregate }
+    public enum DataReflectionMode { Default, Value, DisplayElements, CellValue, CollectionItems, AllRecords, InView, Unbound }
 
     /// <summary>A summary the code computes itself: the grid calls the action, then reads the property named in the format.</summary>
     public partial interface ISummaryAggregate
@@ -39,8 +40,16 @@ namespace Syncfusion.Data
         public RecordsList(IEnumerable<RecordEntry> records) : base(records) { }
     }
 
+    /// <summary>Reads a record's value by its property name, as the grid's cells do.</summary>
+    public partial class PropertyAccessProvider
+    {
+        public object GetValue(object record, string propertyName) => DataValues.GetValue(record, propertyName);
+    }
+
     public partial interface ICollectionViewAdv
     {
+        PropertyAccessProvider GetPropertyAccessProvider();
+
         /// <summary>The records in the order shown (sorted by the grid's sort descriptions).</summary>
         RecordsList Records { get; }
         void Refresh();
@@ -127,5 +136,14 @@ namespace Syncfusion.GridCommon.ScrollAxis
         public RowColumnIndex(int rowIndex, int columnIndex) { RowIndex = rowIndex; ColumnIndex = columnIndex; }
         public int RowIndex { get; set; }
         public int ColumnIndex { get; set; }
+    }
+}
+
+namespace Syncfusion.Data.Extensions
+{
+    public static partial class EnumerableExtensions
+    {
+        /// <summary>The items of a non-generic sequence as a list of T.</summary>
+        public static List<T> ToList<T>(this IEnumerable source) => source.Cast<T>().ToList();
     }
 }

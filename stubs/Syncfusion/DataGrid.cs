@@ -21,8 +21,13 @@ using Syncfusion.GridCommon.ScrollAxis;
 namespace Syncfusion.SfDataGrid
 {
     public enum SelectionMode { None, Single, SingleDeselect, Multiple }
-    public enum ColumnSizer { None, Auto, Star, SizeToCells, SizeToHeader, LastColumnFill }
+    public enum ColumnSizer { None, Auto, Star, SizeToCells, SizeToHeader, LastColumnFill, AutoLastColumnFill }
+
     public enum GridLinesVisibility { Both, Horizontal, None, Vertical }
+    public enum GroupingMode { Single, Multiple }
+    public enum NavigationMode { Row, Cell }
+    public enum ScrollingMode { Line, Pixel }
+    public enum Position { Top, Bottom }
     public enum ScrollToPosition { Start, End }
 
     public partial class SfDataGrid : ViewGroup
@@ -40,6 +45,8 @@ namespace Syncfusion.SfDataGrid
         public event EventHandler<SwipeStartedEventArgs> SwipeStarted;
         public event EventHandler<SwipeEndedEventArgs> SwipeEnded;
         public event EventHandler<AutoGeneratingColumnEventArgs> AutoGeneratingColumn;
+        /// <summary>Asked while rows are laid out; nothing lays rows out here, so it is kept and not raised.</summary>
+        public event EventHandler<QueryRowHeightEventArgs> QueryRowHeight;
 
         public DataGridStyle GridStyle { get; set; } = new DataGridStyle();
         public double RowHeight { get; set; } = 50;
@@ -50,6 +57,13 @@ namespace Syncfusion.SfDataGrid
         public int MaxSwipeOffset { get; set; } = 200;
         public SelectionMode SelectionMode { get; set; }
         public bool AutoGenerateColumns { get; set; } = true;
+        public int FrozenColumnsCount { get; set; }
+        public NavigationMode NavigationMode { get; set; }
+        public ScrollingMode ScrollingMode { get; set; }
+        public GroupingMode GroupingMode { get; set; }
+        public string GroupCaptionTextFormat { get; set; }
+        public bool AllowGroupExpandCollapse { get; set; }
+        public ObservableCollection<GroupColumnDescription> GroupColumnDescriptions { get; } = new ObservableCollection<GroupColumnDescription>();
         public SwipeView RightSwipeView { get; set; }
         public ObservableCollection<GridColumn> Columns { get; } = new ObservableCollection<GridColumn>();
         public SortColumnDescriptions SortColumnDescriptions { get; set; } = new SortColumnDescriptions();
@@ -109,6 +123,16 @@ namespace Syncfusion.SfDataGrid
 
         public void Refresh() { }
         public void UpdateDataRow(int rowIndex) { }
+
+        /// <summary>The record of a row index (the header row is 0, the first record 1); null for the header.</summary>
+        public object GetRecordAtRowIndex(int rowIndex)
+        {
+            var records = View?.Records;
+            return records != null && rowIndex >= 1 && rowIndex <= records.Count ? records[rowIndex - 1].Data : null;
+        }
+
+        /// <summary>A row's height fitted to its cells: nothing is measured here, so the grid's row height.</summary>
+        public double GetRowHeight(int rowIndex, GridRowSizingOptions options) => rowIndex == 0 ? HeaderRowHeight : RowHeight;
         public void ScrollToRowIndex(int rowIndex, ScrollToPosition position) { }
 
         int RecordIndex(object data) => View?.Records.FindIndex(r => Equals(r.Data, data)) ?? -1;
@@ -199,6 +223,7 @@ namespace Syncfusion.SfDataGrid
             readonly SfDataGrid grid;
             public RecordsView(SfDataGrid grid) { this.grid = grid; }
             public void Refresh() { }
+            public PropertyAccessProvider GetPropertyAccessProvider() => new PropertyAccessProvider();
             public RecordsList Records
             {
                 get
@@ -235,6 +260,10 @@ namespace Syncfusion.SfDataGrid
         public bool AllowEditing { get; set; }
         public Typeface HeaderFont { get; set; }
         public Typeface RecordFont { get; set; }
+        public double MinimumWidth { get; set; }
+        public DataReflectionMode GroupMode { get; set; }
+        /// <summary>The code's own cell view (a GridCell); kept, the cell text still comes from GetDisplayText.</summary>
+        public Type UserCellType { get; set; }
 
         /// <summary>The cell text of a record in this column, with the column's format.</summary>
         public virtual string GetDisplayText(object record) => DataValues.Format(DataValues.GetValue(record, MappingName), Format);
@@ -279,12 +308,14 @@ namespace Syncfusion.SfDataGrid
         public string Format { get; set; }
         public SummaryType SummaryType { get; set; }
         public ISummaryAggregate CustomAggregate { get; set; }
+        public DataReflectionMode SummaryMode { get; set; }
     }
 
     public partial class GridTableSummaryRow
     {
         public string Title { get; set; }
         public bool ShowSummaryInRow { get; set; }
+        public Position Position { get; set; }
         public ObservableCollection<ISummaryColumn> SummaryColumns { get; set; } = new ObservableCollection<ISummaryColumn>();
     }
 
@@ -301,7 +332,40 @@ namespace Syncfusion.SfDataGrid
         public virtual GridLinesVisibility GetGridLinesVisibility() => GridLinesVisibility.Both;
         public virtual bool GetSummaryVerticalLineVisibility() => true;
         public virtual TypefaceStyle GetCaptionSummaryFontAttribute() => TypefaceStyle.Normal;
+        public virtual float GetBorderWidth() => 1f;
     }
+
+    /// <summary>A cell view of the code's own (GridColumn.UserCellType), showing its column's value.</summary>
+    public partial class GridCell : ViewGroup
+    {
+        public GridCell(Context context) : base(context) { }
+        public DataColumnBase DataColumn { get; set; } = new DataColumnBase();
+        public bool CanRendererUnload { get; set; } = true;
+    }
+
+    public partial class DataColumnBase
+    {
+        public object CellValue { get; set; }
+    }
+
+    public partial class GroupColumnDescription
+    {
+        public string ColumnName { get; set; }
+    }
+
+    public partial class GridRowSizingOptions
+    {
+        public List<string> ExcludeColumns { get; } = new List<string>();
+    }
+
+    public partial class QueryRowHeightEventArgs : EventArgs
+    {
+        public QueryRowHeightEventArgs(int rowIndex, double height) { RowIndex = rowIndex; Height = height; }
+        public int RowIndex { get; }
+        public double Height { get; set; }
+        public bool Handled { get; set; }
+    }
+
 
     public partial class GridTappedEventArgs : EventArgs
     {

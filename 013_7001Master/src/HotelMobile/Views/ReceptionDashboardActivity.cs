@@ -3,12 +3,10 @@ using Android.App;
 using Android.Content.PM;
 using Android.OS;
 using SolmeVik.Droid.Controls;
-using SolmeVik.Droid.Controls.Common;
 using SolmeVik.Droid.Controls.Inherited;
 using SolmeVik.Droid.UI;
 using SolmeVik.HotelMobile.BusinessLogic;
 using SolmeVik.HotelMobile.Entity.BusinessModel;
-using SolmeVik.FENVOTRO.Common.BusinessModel;
 using SolmeVik.FENVOTRO.Droid.Utils;
 using SolmeVik.FENVOTRO.Utils;
 using Syncfusion.Android.ComboBox;
@@ -56,7 +54,7 @@ namespace SolmeVik.HotelMobile.Views
                 #region Code Edit
 
                 cdeLocation = FindViewById<CodeEdit>(Resource.Id.cdeLocation);
-                cdeLocation.CodeEditId = "MobileLocation";
+                cdeLocation.SolmeVik.CodeEditId = "MobileLocation";
                 cdeLocation.Filled += CdeLocation_Filled;
                 cdeLocation.Cleared += CdeLocation_Cleared;
 
@@ -210,7 +208,8 @@ namespace SolmeVik.HotelMobile.Views
                     gridControl.Columns.Clear();
                 }
 
-                gridControl.AddColumn("RoomId", "Өрөө", true, ColumnSizer.Star, GridFieldType.Text);
+                GridUtils.AddColumn(gridControl, "RoomId", "Өрөө", true, ColumnSizer.Star, GridFieldType.Text);
+
 
                 foreach (var item in dayList)
                 {

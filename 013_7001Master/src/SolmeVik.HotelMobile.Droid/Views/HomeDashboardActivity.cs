@@ -14,7 +14,6 @@ using SolmeVik.Droid.UI;
 using SolmeVik.HotelMobile.BusinessLogic;
 using SolmeVik.HotelMobile.Entity;
 using SolmeVik.HotelMobile.Entity.BusinessModel;
-using SolmeVik.HotelMobile.Utils;
 using SolmeVik.FENVOTRO.Application;
 using System;
 using System.Collections.Generic;

@@ -562,7 +562,8 @@ namespace SolmeVik.HotelMobile.BusinessLogic
         #region GetCheckOutInfo
         public async Task<Dictionary<string, object>> GetCheckOutInfo(long roomPkId, string hasHalfRoomPrice, decimal roomDiscount,
             decimal serviceDiscount, string discountType, decimal cardDiscountPercent, string isCalc, List<SaleVoucherLine> voucherLines,
-            string isExpense, string isFreeVatCheckIn, string vatFreeVatpsCategory)                        
+            string isExpense, string isFreeVatCheckIn = null, string vatFreeVatpsCategory = null)                        
+
         {
             ServiceProxy serviceProxy = new ServiceProxy();
 

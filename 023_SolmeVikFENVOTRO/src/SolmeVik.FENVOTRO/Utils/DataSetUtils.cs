@@ -31,5 +31,21 @@ namespace SolmeVik.FENVOTRO.Utils
             }
             return list;
         }
+
+        /// <summary>
+        /// Reads the tables into lists of the given types, keyed by the type's name: table i into types[i] when byIndex,
+        /// else the table named as the type.
+        /// </summary>
+        public static object ToList(List<Type> types, DataSet dataSet, bool byIndex)
+        {
+            var result = new Dictionary<string, object>();
+            for (int i = 0; i < types.Count; i++)
+            {
+                var table = byIndex ? (i < dataSet.Tables.Count ? dataSet.Tables[i] : null) : dataSet.Tables[types[i].Name];
+                var list = (System.Collections.IEnumerable)typeof(DataSetUtils).GetMethod(nameof(DataTableToList)).MakeGenericMethod(types[i]).Invoke(null, new object[] { table });
+                result[types[i].Name] = new List<object>(System.Linq.Enumerable.Cast<object>(list));
+            }
+            return result;
+        }
     }
 }

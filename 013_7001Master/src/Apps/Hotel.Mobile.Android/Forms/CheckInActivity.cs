@@ -838,7 +838,8 @@ namespace SolmeVik.HotelMobile.Views
             decimal vatAmount = BillUtils.GetVatAmount(amount, hasVat, hasCityTax, 6);
             decimal cityTaxAmount = BillUtils.GetCityTaxAmount(amount, vatAmount, hasCityTax, 6);
 
-            ItemTaxMethod cityTaxMethod = BillUtils.ItemTaxCalcMethod;
+            string cityTaxMethod = BillUtils.ItemTaxCalcMethod;
+
 
             if (cityTaxMethod == ItemTaxMethod.NOTVAT)
             {

@@ -112,8 +112,8 @@ namespace SolmeVik.HotelMobile.Views
                 dteCheckInEndDate = FindViewById<SmartDateEdit>(Resource.Id.dteCheckInEndDate);
                 txtDocumentNumber = FindViewById<SmartEditText>(Resource.Id.txtDocumentNumber);
                 cdeRoom = FindViewById<SolmeVik.Droid.UI.CodeEdit>(Resource.Id.cdeRoom);
-                cdeRoom.CodeEditId = "MobileRoom";
-                cdeRoom.Criteria = "RoomStatus = 'F'";
+                cdeRoom.SolmeVik.CodeEditId = "MobileRoom";
+                cdeRoom.SolmeVik.Criteria = "RoomStatus = 'F'";
                 chkHasHalfRoomPrice = FindViewById<CheckBox>(Resource.Id.chkHasHalfRoomPrice);
                 chkBillToExprense = FindViewById<CheckBox>(Resource.Id.chkBillToExprense);
                 txtRoomPrice = FindViewById<SmartTextView>(Resource.Id.txtRoomPrice);

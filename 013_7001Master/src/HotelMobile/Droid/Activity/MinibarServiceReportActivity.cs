@@ -12,8 +12,6 @@ using Android.Runtime;
 using Android.Support.V7.App;
 using Android.Views;
 using Android.Widget;
-using APContainer;
-using P = SolmeVik.Droid.Core.Preferences;
 using SolmeVik.Droid.Controls.Inherited;
 using Android.Content.PM;
 using SolmeVik.Droid.Core;

@@ -15,7 +15,6 @@ using SolmeVik.HotelMobile.BusinessLogic;
 using SolmeVik.HotelMobile.Entity;
 using SolmeVik.Droid.Core;
 using Android.Widget;
-using P = SolmeVik.Droid.Core.Preferences;
 
 namespace SolmeVik.HotelMobile
 {

@@ -7,7 +7,6 @@ using SolmeVik.Droid.UI;
 using SolmeVik.FENVOTRO.Common;
 using Android.Widget;
 using SolmeVik.Droid.Controls;
-using P = SolmeVik.Droid.Core.Preferences;
 using SolmeVik.HotelMobile.Entity;
 
 namespace SolmeVik.HotelMobile

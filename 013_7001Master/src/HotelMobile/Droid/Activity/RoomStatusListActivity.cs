@@ -5,7 +5,6 @@ using Android.Views;
 using SolmeVik.Droid.Core;
 using SolmeVik.Droid.UI;
 using SolmeVik.FENVOTRO.Common;
-using P = SolmeVik.Droid.Core.Preferences;
 
 namespace SolmeVik.HotelMobile
 {

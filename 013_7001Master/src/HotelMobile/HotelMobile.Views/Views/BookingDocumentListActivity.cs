@@ -69,7 +69,7 @@ namespace SolmeVik.HotelMobile.Views
                 dteFilterCheckOut.BeginDate = new DateTime(DateTime.Now.Year, 1, 1);
                 dteFilterCheckOut.EndDate = DateTime.Now.AddMonths(1);
                 cdeRoom = FindViewById<CodeEdit>(Resource.Id.cde_room);
-                cdeRoom.CodeEditId = "MobileRoom";
+                cdeRoom.SolmeVik.CodeEditId = "MobileRoom";
 
                 formContainer.RemoveView(filterRootLayout);
                 filterRootLayout.Visibility = Android.Views.ViewStates.Visible;

@@ -35,7 +35,8 @@ namespace SolmeVik.HotelMobile.Views.DialogView
         {
             base.InitilizeControls();
 
-            RequestWindowFeature(Android.Views.WindowFeatures.NoTitle);
+            RequestWindowFeature((int)Android.Views.WindowFeatures.NoTitle);
+
             SetContentView(Resource.Layout.dialog_HouseKeepingStatus);
             SetCancelable(false);
             Window.SetLayout(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);

@@ -39,12 +39,12 @@ namespace SolmeVik.HotelMobile
                 txtItemName.Text = hotelService.Name;
 
             if (txtSalePrice != null)
-                txtSalePrice.Text = hotelService.Price.ToCurrencyString(2);
+                txtSalePrice.Text = Conversion.ToCurrencyString(hotelService.Price, 2);
 
             if (linearLayout != null)
             {
-                linearLayout.SetBackgroundResource(Context.GetIdentifier(hotelService.IsClicked ? "click_list_white_selected" : "click_list_white", "Drawable"));
-                AddTouchListener(linearLayout, nameof(ViewClick), position);
+                linearLayout.SetBackgroundResource(ResourcesUtils.GetIdentifier(Context, hotelService.IsClicked ? "click_list_white_selected" : "click_list_white", "Drawable"));
+                AddTouchListener(linearLayout, "ViewClick", position);
             }
         }
     }

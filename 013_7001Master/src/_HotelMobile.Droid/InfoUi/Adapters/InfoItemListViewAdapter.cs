@@ -38,12 +38,12 @@ namespace SolmeVik.HotelMobile
                 txtItemName.Text = item.Name;
 
             if (txtSalePrice != null)
-                txtSalePrice.Text = item.SalePrice.ToCurrencyString(2);
+                txtSalePrice.Text = Conversion.ToCurrencyString(item.SalePrice, 2);
 
             if (linearLayout != null)
             {
-                linearLayout.SetBackgroundResource(Context.GetIdentifier(item.IsClicked ? "click_list_white_selected" : "click_list_white", "Drawable"));
-                AddTouchListener(linearLayout, nameof(ViewClick), position);
+                linearLayout.SetBackgroundResource(ResourcesUtils.GetIdentifier(Context, item.IsClicked ? "click_list_white_selected" : "click_list_white", "Drawable"));
+                AddTouchListener(linearLayout, "ViewClick", position);
             }
         }
     }

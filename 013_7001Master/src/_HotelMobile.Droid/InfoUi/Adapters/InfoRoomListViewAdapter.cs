@@ -56,12 +56,12 @@ namespace SolmeVik.HotelMobile
                 txtFloorName.Text = room.HotelFloorName;
 
             if (txtRoomPrice != null)
-                txtRoomPrice.Text = room.Price.ToCurrencyString(2);
+                txtRoomPrice.Text = Conversion.ToCurrencyString(room.Price, 2);
 
             if (linearLayout != null)
             {
-                linearLayout.SetBackgroundResource(Context.GetIdentifier(room.IsClicked ? "click_list_white_selected" : "click_list_white", "Drawable"));
-                AddTouchListener(linearLayout, nameof(ViewClick), position);
+                linearLayout.SetBackgroundResource(ResourcesUtils.GetIdentifier(Context, room.IsClicked ? "click_list_white_selected" : "click_list_white", "Drawable"));
+                AddTouchListener(linearLayout, "ViewClick", position);
             }
         }
     }

@@ -37,8 +37,8 @@ namespace SolmeVik.HotelMobile
             cdeUser = FindViewById<CodeEdit>(Resource.Id.cdeUser);
             dteFilter = FindViewById<SolmeVik.Droid.Controls.SmartDateView>(Resource.Id.dftRange);
 
-            cdeRoom.CodeEditId = "MobileRoom";
-            cdeUser.CodeEditId = "MobileUser";
+            cdeRoom.SolmeVik.CodeEditId = "MobileRoom";
+            cdeUser.SolmeVik.CodeEditId = "MobileUser";
 
             root.RemoveView(List);
             List.Visibility = Android.Views.ViewStates.Visible;

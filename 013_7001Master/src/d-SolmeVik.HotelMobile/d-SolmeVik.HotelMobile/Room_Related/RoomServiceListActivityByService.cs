@@ -36,9 +36,9 @@ namespace SolmeVik.HotelMobile
             cdeService = FindViewById<CodeEdit>(Resource.Id.cdeProduct);
             dteFilter = FindViewById<SolmeVik.Droid.Controls.SmartDateView>(Resource.Id.dftRange);
 
-            cdeRoom.CodeEditId = "MobileRoom";
-            cdeService.CodeEditId = "MobileHotelService";
-            cdeService.Criteria = "HotelServiceTypePkId != 1 AND HotelServiceTypePkId != 6";
+            cdeRoom.SolmeVik.CodeEditId = "MobileRoom";
+            cdeService.SolmeVik.CodeEditId = "MobileHotelService";
+            cdeService.SolmeVik.Criteria = "HotelServiceTypePkId != 1 AND HotelServiceTypePkId != 6";
             
             root.RemoveView(List);
             List.Visibility = Android.Views.ViewStates.Visible;

@@ -44,8 +44,8 @@ namespace SolmeVik.HotelMobile
             if (txtCustomerName != null) txtCustomerName.Text = row.Name;
             if (txtMobile != null) txtMobile.Text = row.Mobile;
             if (txtRegister != null) txtRegister.Text = row.RegistryNumber;
-            if (txtArAmt != null) txtArAmt.Text = row.ArEndAmt.Value.ToCurrencyString();
-            if (txtApAmt != null) txtApAmt.Text = row.ApEndAmt.Value.ToCurrencyString();
+            if (txtArAmt != null) txtArAmt.Text = Conversion.ToCurrencyString(row.ArEndAmt.Value);
+            if (txtApAmt != null) txtApAmt.Text = Conversion.ToCurrencyString(row.ApEndAmt.Value);
             if (cardView != null)
             {
                 cardView.SetBackgroundResource(ResourcesUtils.GetIdentifier(Context, row.IsClicked ? "click_list_white_selected" : "click_list_white", "Drawable"));

@@ -40,7 +40,7 @@ namespace SolmeVik.HotelMobile
 
             if (txtItemId != null) txtItemId.Text = row.Id;
             if (txtItemName != null) txtItemName.Text = row.Name;
-            if (txtSalePrice != null) txtSalePrice.Text = row.Price.ToCurrencyString();
+            if (txtSalePrice != null) txtSalePrice.Text = Conversion.ToCurrencyString(row.Price);
 
             if (llParent != null)
             {

@@ -58,7 +58,7 @@ namespace SolmeVik.HotelMobile
                 ExpandableControl ecFilter = FindViewById<ExpandableControl>(Resource.Id.ecFilter);
                 SmartButton btnFilter = FindViewById<SmartButton>(Resource.Id.btnFilter);
                 cdeRoom = FindViewById<CodeEdit>(Resource.Id.cdeRoom);
-                cdeRoom.CodeEditId = "MobileRoom";
+                cdeRoom.SolmeVik.CodeEditId = "MobileRoom";
                 dteFilter = FindViewById<SmartDateView>(Resource.Id.dteFilter);
                 dteFilter.BeginDate = DateTime.Now;
                 dteFilter.EndDate = DateTime.Now;

@@ -16,9 +16,7 @@ using SolmeVik.Droid.UI.Adapters;
 using SolmeVik.HotelMobile.BusinessLogic;
 using Syncfusion.SfDataGrid;
 using Syncfusion.Data;
-using Syncfusion.SfPdfViewer.Android;
 using SolmeVik.FENVOTRO.Utils;
-using ZXing.Net.Mobile.Android;
 using ZXing;
 using SolmeVik.HotelMobile.Entity.Business;
 
@@ -45,9 +43,9 @@ namespace SolmeVik.HotelMobile
             cdeHotelService = FindViewById<CodeEdit>(Resource.Id.cdeHotelService);
             cdeLocation = FindViewById<CodeEdit>(Resource.Id.cdeLocation);
 
-            cdeHotelService.CodeEditId = "MobileHotelService";
-            cdeHotelService.Criteria = "HotelServiceTypePkId = 1";
-            cdeLocation.CodeEditId = "MobileLocation";
+            cdeHotelService.SolmeVik.CodeEditId = "MobileHotelService";
+            cdeHotelService.SolmeVik.Criteria = "HotelServiceTypePkId = 1";
+            cdeLocation.SolmeVik.CodeEditId = "MobileLocation";
 
             GridUtils.AddColumn(gridControl, "DocumentDate", "Огноо", true, ColumnSizer.SizeToHeader, GridFieldType.Date);
             GridUtils.AddColumn(gridControl, "HotelServiceName", "Нэр", true, ColumnSizer.Star, GridFieldType.String).MinimumWidth = 80;

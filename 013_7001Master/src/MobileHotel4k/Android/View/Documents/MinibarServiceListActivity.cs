@@ -16,9 +16,7 @@ using SolmeVik.Droid.UI.Adapters;
 using SolmeVik.FENVOTRO.Common;
 using SolmeVik.HotelMobile.BusinessLogic;
 using SolmeVik.FENVOTRO.Utils;
-using SolmeVik.Droid.Core.Pdf;
 using SolmeVik.FENVOTRO.POS;
-using SolmeVik.Droid.Core.Controller;
 using Android.Support.V7.Widget;
 using Android.Text;
 using SolmeVik.HotelMobile.Entity.Business;
@@ -62,7 +60,7 @@ namespace SolmeVik.HotelMobile
             SmartButton btnFilter = FindViewById<SmartButton>(Resource.Id.btnFilter);
 
             cdeRoom = FindViewById<CodeEdit>(Resource.Id.cdeRoom);
-            cdeRoom.CodeEditId = "MobileRoom";
+            cdeRoom.SolmeVik.CodeEditId = "MobileRoom";
 
             dteFilter = FindViewById<SmartDateView>(Resource.Id.dteFilter);
             dteFilter.BeginDate = DateTime.Now;

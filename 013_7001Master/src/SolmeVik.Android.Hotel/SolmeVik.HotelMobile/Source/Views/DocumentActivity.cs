@@ -3,7 +3,6 @@ using SolmeVik.Droid.UI;
 using SolmeVik.HotelMobile.BusinessLogic;
 using SolmeVik.HotelMobile.Entity;
 using SolmeVik.FENVOTRO.Common;
-using SolmeVik.FENVOTRO.POS.Converters;
 using System;
 using System.Collections.Generic;
 using Document = SolmeVik.HotelMobile.Entity.Document;

@@ -3,7 +3,6 @@ using Android.Content.PM;
 using SolmeVik.Droid.Core;
 using SolmeVik.Droid.UI;
 using SolmeVik.FENVOTRO.Common;
-using P = SolmeVik.Droid.Core.Preferences;
 
 namespace SolmeVik.HotelMobile
 {

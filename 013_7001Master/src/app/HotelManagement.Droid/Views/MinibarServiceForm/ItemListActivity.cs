@@ -8,8 +8,6 @@ using SolmeVik.Droid.UI.Interfaces;
 using SolmeVik.HotelMobile.Entity;
 using SolmeVik.FENVOTRO.Common;
 using SolmeVik.FENVOTRO.Entity;
-using SolmeVik.FENVOTRO.Entity.Enums;
-using SolmeVik.FENVOTRO.Entity.Settings;
 using System.Collections.Generic;
 using static Android.Views.View;
 
@@ -27,7 +25,7 @@ namespace SolmeVik.HotelMobile
             EntryFormType = typeof(ItemActivity);
         }
 
-        protected override Adapters.InfoListViewAdapter<Item> GetInfoListViewAdapter(List<Item> list)
+        protected override Droid.UI.Adapters.InfoListViewAdapter<Item> GetInfoListViewAdapter(List<Item> list)
         {
             return new InfoItemListViewAdapter(this, list, null);
         }

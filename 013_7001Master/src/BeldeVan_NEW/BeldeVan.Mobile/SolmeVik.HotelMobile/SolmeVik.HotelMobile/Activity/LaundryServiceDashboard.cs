@@ -97,7 +97,7 @@ namespace SolmeVik.HotelMobile
                     if (resultList != null && resultList.Count > 0)
                     {
                         this.txtTitle.Text = "Нийт дүн : ";
-                        this.txtTotalAmount.Text = resultList.Sum(a => a.Amount).Value.ToCurrencyString(2);
+                        this.txtTotalAmount.Text = Conversion.ToCurrencyString(resultList.Sum(a => a.Amount).Value, 2);
 
                         this.svData.Visibility = Android.Views.ViewStates.Visible;
                         ChartUtils.DrawChart(this.barChartMinibar, ChartType.Bar, "Amount", "ItemName", list, "Үйлчилгээ", "Борлуулалт",

@@ -9,11 +9,8 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.Support.V7.Widget;
-using SolmeVik.Droid.Adapter;
 using SolmeVik.Droid.Controls;
 using SolmeVik.Droid.UI;
-using SolmeVik.Droid.Utils;
-using SolmeVik.Entity.Model.BusinessModel;
 using Com.Syncfusion.Charts;
 using SolmeVik.FENVOTRO.Utils;
 using Com.Syncfusion.Sfdatagrid;
@@ -65,7 +62,7 @@ namespace SolmeVik.HotelMobile
 
             cdeLocation.SolmeVik.CodeEditId = "MobileLocation";
             cdeBlock.SolmeVik.CodeEditId = "MobileHotelBlock";
-            cdeFloor.SolmeVik.CodeEditId = SLParam.Rest.Code.HotelFloor;
+            cdeFloor.SolmeVik.CodeEditId = "MobileHotelFloor";
             cdeRoom.SolmeVik.CodeEditId = "MobileRoom";
             cdeRoomType.SolmeVik.CodeEditId = "MobileRoomType";
 
@@ -117,9 +114,8 @@ namespace SolmeVik.HotelMobile
                                     "Amount",
                                     "Id",
                                     roomModel,
-                                    title: "Өрөө",
-                                    seriesName: "Борлуулалт",
-                                    animation: false);
+                                    primaryTitle: "Өрөө",
+                                    secondaryTitle: "Борлуулалт");
                         }
                         if (blockModel != null && blockModel.Count > 0)
                         {
@@ -128,9 +124,8 @@ namespace SolmeVik.HotelMobile
                                    "Amount",
                                    "Id",
                                    blockModel,
-                                   title: "Блок",
-                                   seriesName: "Борлуулалт",
-                                   animation: false);
+                                   primaryTitle: "Блок",
+                                   secondaryTitle: "Борлуулалт");
                         }
                         if (floorModel != null && floorModel.Count > 0)
                         {
@@ -139,9 +134,8 @@ namespace SolmeVik.HotelMobile
                                    "Amount",
                                    "Id",
                                    floorModel,
-                                   title: "Давхар",
-                                   seriesName: "Борлуулалт",
-                                   animation: false);
+                                   primaryTitle: "Давхар",
+                                   secondaryTitle: "Борлуулалт");
                         }
                         if (roomTypeModel != null && roomTypeModel.Count > 0)
                         {
@@ -150,9 +144,8 @@ namespace SolmeVik.HotelMobile
                                    "Amount",
                                    "Id",
                                    roomTypeModel,
-                                   title: "Өрөөний төрөл",
-                                   seriesName: "Борлуулалт",
-                                   animation: false);
+                                   primaryTitle: "Өрөөний төрөл",
+                                   secondaryTitle: "Борлуулалт");
                         }
                     }
                     else

@@ -9,11 +9,8 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.Support.V7.Widget;
-using SolmeVik.Droid.Adapter;
 using SolmeVik.Droid.Controls;
 using SolmeVik.Droid.UI;
-using SolmeVik.Droid.Utils;
-using SolmeVik.Entity.Model.BusinessModel;
 using Com.Syncfusion.Charts;
 using SolmeVik.FENVOTRO.Utils;
 using Com.Syncfusion.Sfdatagrid;
@@ -100,7 +97,7 @@ namespace SolmeVik.HotelMobile
                     if (serDataModel != null && serDataModel.Count > 0)
                     {
                         txtTitle.Text = "Нийт дүн : ";
-                        txtTotalAmount.Text = serDataModel.Sum(a => a.Amount).Value.ToCurrencyString(2);
+                        txtTotalAmount.Text = Conversion.ToCurrencyString(serDataModel.Sum(a => a.Amount).Value, 2);
                         svData.Visibility = ViewStates.Visible;
 
                         //Миниbar цуврал тайлан
@@ -111,8 +108,7 @@ namespace SolmeVik.HotelMobile
                                 dataServModel,
                                 "Үйлчилгээ",
                                 "Борлуулалт",
-                                animation: false,
-                                colorGroup: "Type");
+                                seriesName: "Type");
                     }
                     if (dashModel != null && dashModel.Count > 0)
                     {
@@ -123,10 +119,9 @@ namespace SolmeVik.HotelMobile
                                     "Amount",
                                     "Month",
                                     dashModel,
-                                    title: "Сар",
-                                    seriesName: "Борлуулалт",
-                                    animation: false,
-                                    colorGroup: "Type");
+                                    primaryTitle: "Сар",
+                                    secondaryTitle: "Борлуулалт",
+                                    seriesName: "Type");
                     }
                     if (dashModel1 != null && dashModel1.Count > 0)
                     {
@@ -137,9 +132,8 @@ namespace SolmeVik.HotelMobile
                                     "Amount",
                                     "Name",
                                     dashModel1,
-                                    title: "Өрөөний төрөл",
-                                    seriesName: "Борлуулалт",
-                                    animation: false);
+                                    primaryTitle: "Өрөөний төрөл",
+                                    secondaryTitle: "Борлуулалт");
                     }
                 }
             }

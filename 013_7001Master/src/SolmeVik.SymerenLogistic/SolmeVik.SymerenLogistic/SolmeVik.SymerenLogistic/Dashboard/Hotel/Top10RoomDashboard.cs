@@ -9,11 +9,8 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.Support.V7.Widget;
-using SolmeVik.Droid.Adapter;
 using SolmeVik.Droid.Controls;
 using SolmeVik.Droid.UI;
-using SolmeVik.Droid.Utils;
-using SolmeVik.Entity.Model.BusinessModel;
 using Com.Syncfusion.Charts;
 using SolmeVik.FENVOTRO.Utils;
 using Com.Syncfusion.Sfdatagrid;
@@ -115,9 +112,8 @@ namespace SolmeVik.HotelMobile
                                     "Amount",
                                     "Id",
                                     modelByAmount,
-                                    title: "Өрөө",
-                                    seriesName: "Борлуулалт",
-                                    animation: false);
+                                    primaryTitle: "Өрөө",
+                                    secondaryTitle: "Борлуулалт");
                         }
 
                         if (modelByQty != null && modelByQty.Count > 0)
@@ -130,9 +126,8 @@ namespace SolmeVik.HotelMobile
                                     "Qty",
                                     "Id",
                                     modelByQty,
-                                    title: "Өрөө",
-                                    seriesName: "Борлуулалт",
-                                    animation: false);
+                                    primaryTitle: "Өрөө",
+                                    secondaryTitle: "Борлуулалт");
                         }
                     }
                     else

@@ -13,7 +13,6 @@ using SolmeVik.FENVOTRO.Common;
 using SolmeVik.Droid.Core;
 using System.Linq;
 using SolmeVik.Droid.Controls;
-using SolmeVik.HotelMobile.Entity.Constant;
 using SolmeVik.Droid.UI.Interfaces;
 using SolmeVik.Droid.Controls.Inherited;
 using SolmeVik.HotelMobile.Entity.Business;

@@ -119,7 +119,8 @@ namespace SolmeVik.HotelMobile
                     filterList = lstData;
                 }
 
-                adapter = new HouseKeepingStatusAdapter(this, filterList);
+                adapter = new HouseKeepingStatusAdapter(this, filterList, null);
+
                 adapter.NotifyDataSetChanged();
 
                 lvRoom.Adapter = adapter;

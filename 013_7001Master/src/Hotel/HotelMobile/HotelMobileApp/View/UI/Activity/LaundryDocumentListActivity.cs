@@ -8,7 +8,6 @@ using SolmeVik.Droid.UI;
 using SolmeVik.HotelMobile.BusinessLogic;
 using SolmeVik.HotelMobile.Entity;
 using SolmeVik.HotelMobile.Entity.Business;
-using SolmeVik.FENVOTRO.Utils.EntityService;
 using System;
 using Syncfusion.Data;
 using Syncfusion.SfDataGrid;

@@ -95,21 +95,21 @@ namespace SolmeVik.HotelMobile
         {
             if (cdeRoom.PkId == 0)
             {
-                this.ShowNotificationWarning("Өрөө тодохойгүй байна.", "Анхааруулга");
+                UserInterfaceUtils.ShowNotificationWarning(this, "Өрөө тодохойгүй байна.", "Анхааруулга");
 
                 return false;
             }
 
             if (checkInHeader == null || checkInHeader.PkId <= 0)
             {
-                this.ShowNotificationWarning("Зочингүй өрөөнд бүртгэх боломжгүй.", "Анхааруулга");
+                UserInterfaceUtils.ShowNotificationWarning(this, "Зочингүй өрөөнд бүртгэх боломжгүй.", "Анхааруулга");
 
                 return false;
             }
 
             if (checkInHeader != null && (checkInHeader.CheckInDate.Date > DocumentDate.Date || checkInHeader.CheckOutDate.Date < DocumentDate.Date))
             {
-                this.ShowNotificationWarning("Баримтын огноо зочин орсон огноо болон гарах огнооны хооронд байх ёстой!", "Анхааруулга");
+                UserInterfaceUtils.ShowNotificationWarning(this, "Баримтын огноо зочин орсон огноо болон гарах огнооны хооронд байх ёстой!", "Анхааруулга");
 
                 return false;
             }
@@ -300,7 +300,7 @@ namespace SolmeVik.HotelMobile
                                                                         Models["ServiceDocument"] as ServiceDocument,
                                                                         Models["RoomServiceLine"] as List<RoomServiceLine>);
 
-                        this.ShowNotificationInfo("Амжилттай хадгаллаа.", "Амжилттай.");
+                        UserInterfaceUtils.ShowNotificationInfo(this, "Амжилттай хадгаллаа.", "Амжилттай.");
 
                         if (RoomServiceListActivity.Load != null)
                         {
@@ -314,7 +314,7 @@ namespace SolmeVik.HotelMobile
             }
             catch (Exception ex)
             {
-                this.ShowError(ex, "Өгөгдлийг татах боломжгүй байна.");
+                UserInterfaceUtils.ShowError(this, ex, "Өгөгдлийг татах боломжгүй байна.");
             }
             finally
             {
@@ -373,7 +373,7 @@ namespace SolmeVik.HotelMobile
             {
                 if (model != null)
                 {
-                    this.ShowQuestion("Сонгогдсон барааг устгахдаа итгэлтэй байна уу?", "Асуулт", () =>
+                    UserInterfaceUtils.ShowQuestion(this, "Сонгогдсон барааг устгахдаа итгэлтэй байна уу?", "Асуулт", () =>
                     {
                         if (model.Status != EntityStatus.ADDED)
                         {
@@ -388,7 +388,7 @@ namespace SolmeVik.HotelMobile
             }
             catch (Exception ex)
             {
-                this.ShowError(ex, "Алдаа");
+                UserInterfaceUtils.ShowError(this, ex, "Алдаа");
             }
         }
 
@@ -409,7 +409,7 @@ namespace SolmeVik.HotelMobile
             }
             catch (Exception ex)
             {
-                this.ShowError(ex, "Алдаа");
+                UserInterfaceUtils.ShowError(this, ex, "Алдаа");
             }
         }
 
@@ -427,7 +427,7 @@ namespace SolmeVik.HotelMobile
             }
             catch (Exception ex)
             {
-                this.ShowError(ex, "Алдаа");
+                UserInterfaceUtils.ShowError(this, ex, "Алдаа");
             }
         }
 
