@@ -109,7 +109,6 @@ namespace AndroidHost
                 case TimePicker tp: var hm = TimeSpan.Parse(text, CultureInfo.InvariantCulture); tp.Hour = hm.Hours; tp.Minute = hm.Minutes; break;
                 case SeekBar sb: sb.Seek(int.Parse(text)); break;
                 case NumberPicker np: np.Value = int.Parse(text); break;
-
                 case TextView tv: tv.RequestFocus(); tv.Text = text; break;
                 default:
                     var p = view.GetType().GetProperty("Text") ?? throw new InvalidOperationException(view + " takes no text");

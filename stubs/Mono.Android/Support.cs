@@ -283,7 +283,6 @@ namespace Android.Support.V7.Widget
 
     public partial class CardView : FrameLayout
     {
-
         public CardView(Context context) : base(context) { }
         public CardView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public Color CardBackgroundColor { get; private set; }

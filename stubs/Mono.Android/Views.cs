@@ -78,13 +78,14 @@ namespace Android.Views
         public float Elevation { get; set; }
         public string ContentDescription { get; set; }
         public string TooltipText { get; set; }
-
         public TextAlignment TextAlignment { get; set; }
         public bool IsTemporarilyDetached => false;
         public bool DrawingCacheEnabled { get; set; }
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
         public IViewParent Parent { get; internal set; }
         public View RootView => Parent is View p ? p.RootView : this;
+        /// <summary>The token of the window the view is in (one window here: the root view's handle).</summary>
+        public IntPtr WindowToken => RootView.Handle;
 
         public event EventHandler Click;
         public event EventHandler<LongClickEventArgs> LongClick;
@@ -199,7 +200,6 @@ namespace Android.Views
         public void SetForegroundGravity(GravityFlags gravity) => ForegroundGravity = gravity;
         public void SetLayerType(LayerType type, Paint paint) { }
         protected virtual void OnDraw(Canvas canvas) { }
-
         public ViewPropertyAnimator Animate() => new ViewPropertyAnimator();
 
         public static partial class MeasureSpec

@@ -349,7 +349,6 @@ namespace Android.Widget
     }
 
     /// <summary>A seek bar: setting Progress raises ProgressChanged and the listener.</summary>
-
     public partial class SeekBar : ProgressBar
     {
         public SeekBar(Context context) : base(context) { }

@@ -1,5 +1,5 @@
 // Stands in for Syncfusion.SfDataGrid of the Syncfusion Xamarin.Android controls (a paid package that is not served).
-// The grid keeps its columns, items source, sort descriptions, table summaries, selection and swipe view; nothing is drawn.
+// The grid keeps its columns, items source, sort and group descriptions, table summaries, selection and swipe view; nothing is drawn.
 // Input from the host or a test: PerformTap / PerformDoubleTap / PerformLongPress / PerformSwipe(position), where position
 // is the record's place in View.Records (0 = first record); row indexes in the event arguments count the header row as 0.
 // Cell and summary texts for a screen print: GridColumn.GetDisplayText(record), GetTableSummaryTexts().
@@ -22,7 +22,6 @@ namespace Syncfusion.SfDataGrid
 {
     public enum SelectionMode { None, Single, SingleDeselect, Multiple }
     public enum ColumnSizer { None, Auto, Star, SizeToCells, SizeToHeader, LastColumnFill, AutoLastColumnFill }
-
     public enum GridLinesVisibility { Both, Horizontal, None, Vertical }
     public enum GroupingMode { Single, Multiple }
     public enum NavigationMode { Row, Cell }
@@ -63,10 +62,11 @@ namespace Syncfusion.SfDataGrid
         public GroupingMode GroupingMode { get; set; }
         public string GroupCaptionTextFormat { get; set; }
         public bool AllowGroupExpandCollapse { get; set; }
-        public ObservableCollection<GroupColumnDescription> GroupColumnDescriptions { get; } = new ObservableCollection<GroupColumnDescription>();
         public SwipeView RightSwipeView { get; set; }
         public ObservableCollection<GridColumn> Columns { get; } = new ObservableCollection<GridColumn>();
         public SortColumnDescriptions SortColumnDescriptions { get; set; } = new SortColumnDescriptions();
+        /// <summary>The columns the records are grouped by (the records come in their groups' order, before any sort).</summary>
+        public GroupColumnDescriptions GroupColumnDescriptions { get; } = new GroupColumnDescriptions();
         public ObservableCollection<GridTableSummaryRow> TableSummaryRows { get; } = new ObservableCollection<GridTableSummaryRow>();
         public ObservableCollection<object> SelectedItems { get; } = new ObservableCollection<object>();
         public object CurrentItem { get; set; }
@@ -230,7 +230,8 @@ namespace Syncfusion.SfDataGrid
                 {
                     var items = DataValues.Items(grid.itemsSource);
                     IOrderedEnumerable<object> sorted = null;
-                    foreach (var d in grid.SortColumnDescriptions ?? new SortColumnDescriptions())
+                    var groups = grid.GroupColumnDescriptions.Select(g => new SortColumnDescription { ColumnName = g.ColumnName });
+                    foreach (var d in groups.Concat(grid.SortColumnDescriptions ?? new SortColumnDescriptions()))
                     {
                         Func<object, object> key = r => DataValues.GetValue(r, d.ColumnName);
                         bool desc = d.SortDirection == ListSortDirection.Descending;
@@ -301,6 +302,13 @@ namespace Syncfusion.SfDataGrid
 
     public partial class SortColumnDescriptions : ObservableCollection<SortColumnDescription> { }
 
+    public partial class GroupColumnDescription
+    {
+        public string ColumnName { get; set; }
+    }
+
+    public partial class GroupColumnDescriptions : ObservableCollection<GroupColumnDescription> { }
+
     public partial class GridSummaryColumn : ISummaryColumn
     {
         public string Name { get; set; }
@@ -346,11 +354,6 @@ namespace Syncfusion.SfDataGrid
     public partial class DataColumnBase
     {
         public object CellValue { get; set; }
-    }
-
-    public partial class GroupColumnDescription
-    {
-        public string ColumnName { get; set; }
     }
 
     public partial class GridRowSizingOptions

@@ -210,7 +210,6 @@ namespace SolmeVik.HotelMobile.Views
 
                 GridUtils.AddColumn(gridControl, "RoomId", "Өрөө", true, ColumnSizer.Star, GridFieldType.Text);
 
-
                 foreach (var item in dayList)
                 {
                     var header1 = new GridTextColumn();

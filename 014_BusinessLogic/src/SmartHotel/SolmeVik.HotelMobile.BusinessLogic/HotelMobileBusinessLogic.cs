@@ -563,7 +563,6 @@ namespace SolmeVik.HotelMobile.BusinessLogic
         public async Task<Dictionary<string, object>> GetCheckOutInfo(long roomPkId, string hasHalfRoomPrice, decimal roomDiscount,
             decimal serviceDiscount, string discountType, decimal cardDiscountPercent, string isCalc, List<SaleVoucherLine> voucherLines,
             string isExpense, string isFreeVatCheckIn = null, string vatFreeVatpsCategory = null)                        
-
         {
             ServiceProxy serviceProxy = new ServiceProxy();
 

@@ -840,7 +840,6 @@ namespace SolmeVik.HotelMobile.Views
 
             string cityTaxMethod = BillUtils.ItemTaxCalcMethod;
 
-
             if (cityTaxMethod == ItemTaxMethod.NOTVAT)
             {
                 return amount + vatAmount + cityTaxAmount;

@@ -36,7 +36,6 @@ namespace SolmeVik.HotelMobile.Views.DialogView
             base.InitilizeControls();
 
             RequestWindowFeature((int)Android.Views.WindowFeatures.NoTitle);
-
             SetContentView(Resource.Layout.dialog_HouseKeepingStatus);
             SetCancelable(false);
             Window.SetLayout(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);

@@ -39,7 +39,7 @@ namespace SolmeVik.HotelMobile
                 txtItemName.Text = hotelService.Name;
 
             if (txtSalePrice != null)
-                txtSalePrice.Text = Conversion.ToCurrencyString(hotelService.Price, 2);
+                txtSalePrice.Text = hotelService.Price.ToCurrencyString(2);
 
             if (linearLayout != null)
             {

@@ -38,7 +38,7 @@ namespace SolmeVik.HotelMobile
                 txtItemName.Text = item.Name;
 
             if (txtSalePrice != null)
-                txtSalePrice.Text = Conversion.ToCurrencyString(item.SalePrice, 2);
+                txtSalePrice.Text = item.SalePrice.ToCurrencyString(2);
 
             if (linearLayout != null)
             {

@@ -56,7 +56,7 @@ namespace SolmeVik.HotelMobile
                 txtFloorName.Text = room.HotelFloorName;
 
             if (txtRoomPrice != null)
-                txtRoomPrice.Text = Conversion.ToCurrencyString(room.Price, 2);
+                txtRoomPrice.Text = room.Price.ToCurrencyString(2);
 
             if (linearLayout != null)
             {

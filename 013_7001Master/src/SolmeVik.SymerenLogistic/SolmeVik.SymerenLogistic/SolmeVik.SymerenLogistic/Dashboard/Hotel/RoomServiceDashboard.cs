@@ -97,7 +97,7 @@ namespace SolmeVik.HotelMobile
                     if (serDataModel != null && serDataModel.Count > 0)
                     {
                         txtTitle.Text = "Нийт дүн : ";
-                        txtTotalAmount.Text = Conversion.ToCurrencyString(serDataModel.Sum(a => a.Amount).Value, 2);
+                        txtTotalAmount.Text = serDataModel.Sum(a => a.Amount).Value.ToCurrencyString(2);
                         svData.Visibility = ViewStates.Visible;
 
                         //Миниbar цуврал тайлан

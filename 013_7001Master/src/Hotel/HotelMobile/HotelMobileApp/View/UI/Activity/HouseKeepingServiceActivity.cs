@@ -120,7 +120,6 @@ namespace SolmeVik.HotelMobile
                 }
 
                 adapter = new HouseKeepingStatusAdapter(this, filterList, null);
-
                 adapter.NotifyDataSetChanged();
 
                 lvRoom.Adapter = adapter;
