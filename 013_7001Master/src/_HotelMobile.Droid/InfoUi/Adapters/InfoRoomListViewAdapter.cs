@@ -60,8 +60,8 @@ namespace SolmeVik.HotelMobile
 
             if (linearLayout != null)
             {
-                linearLayout.SetBackgroundResource(Context.GetIdentifier(room.IsClicked ? "click_list_white_selected" : "click_list_white", "Drawable"));
-                AddTouchListener(linearLayout, nameof(ViewClick), position);
+                linearLayout.SetBackgroundResource(ResourcesUtils.GetIdentifier(Context, room.IsClicked ? "click_list_white_selected" : "click_list_white", "Drawable"));
+                AddTouchListener(linearLayout, "ViewClick", position);
             }
         }
     }
