@@ -276,6 +276,11 @@ namespace Android.Support.V7.Widget
         public string Title { get; set; }
     }
 
+    public static partial class TooltipCompat
+    {
+        public static void SetTooltipText(View view, string tooltipText) => view.TooltipText = tooltipText;
+    }
+
     public partial class CardView : FrameLayout
     {
         public CardView(Context context) : base(context) { }

@@ -13,7 +13,7 @@ namespace Syncfusion.Data
 {
     public enum SummaryType { CountAggregate, Int32Aggregate, DoubleAggregate, CustomAggregate }
     /// <summary>Whether a column groups and a summary reads a cell's value or its displayed text (and when it is worked out).</summary>
-    public enum DataReflectionMode { Default, Value, Display, Changes, Deferred }
+    public enum DataReflectionMode { Default, Value, Display, Changes, Deferred, DisplayElements, CellValue, CollectionItems, AllRecords, InView, Unbound }
 
     /// <summary>A summary the code computes itself: the grid calls the action, then reads the property named in the format.</summary>
     public partial interface ISummaryAggregate
@@ -41,8 +41,16 @@ namespace Syncfusion.Data
         public RecordsList(IEnumerable<RecordEntry> records) : base(records) { }
     }
 
+    /// <summary>Reads a record's value by its property name, as the grid's cells do.</summary>
+    public partial class PropertyAccessProvider
+    {
+        public object GetValue(object record, string propertyName) => DataValues.GetValue(record, propertyName);
+    }
+
     public partial interface ICollectionViewAdv
     {
+        PropertyAccessProvider GetPropertyAccessProvider();
+
         /// <summary>The records in the order shown (sorted by the grid's sort descriptions).</summary>
         RecordsList Records { get; }
         void Refresh();
@@ -129,5 +137,14 @@ namespace Syncfusion.GridCommon.ScrollAxis
         public RowColumnIndex(int rowIndex, int columnIndex) { RowIndex = rowIndex; ColumnIndex = columnIndex; }
         public int RowIndex { get; set; }
         public int ColumnIndex { get; set; }
+    }
+}
+
+namespace Syncfusion.Data.Extensions
+{
+    public static partial class EnumerableExtensions
+    {
+        /// <summary>The items of a non-generic sequence as a list of T.</summary>
+        public static List<T> ToList<T>(this IEnumerable source) => source.Cast<T>().ToList();
     }
 }
