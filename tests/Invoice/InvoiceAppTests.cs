@@ -1,11 +1,19 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
+using Android.StandIn;
 using Android.Widget;
 using AndroidHost;
 using Com.Syncfusion.Charts;
 using SolmeVik.Droid.Controls;
+using Newtonsoft.Json;
 using SolmeVik.InvoiceMobile;
+using SolmeVik.InvoiceMobile.BusinessLogic;
+using SolmeVik.InvoiceMobile.Entity.BusinessModel;
 using Xunit;
 
 namespace SolmeVik.Tests.Invoice
@@ -54,6 +62,10 @@ namespace SolmeVik.Tests.Invoice
         private void NoError() => Assert.DoesNotContain("\"Алдаа\"", device.Screen());
 
         private static string Today(int days = 0) => DateTime.Today.AddDays(days).ToString("yyyy-MM-dd");
+
+        /// <summary>The number Document/GetNextDocumentNumber gives after this year's invoices and n more.</summary>
+        private string Number(int n = 0) => $"IssuedInvoice-{DateTime.Today.Year}-" + ((long)server.Value(
+            "SELECT COUNT(*) FROM Document WHERE DocumentType = 'IssuedInvoice' AND strftime('%Y', DocumentDate) = strftime('%Y', 'now', 'localtime')") + 1 + n).ToString("00000");
 
         [Fact]
         public void LoginOffersSignUpAndRecoveryAndOpensTheDashboardOfSentAndReceivedInvoices()
@@ -124,8 +136,8 @@ namespace SolmeVik.Tests.Invoice
         public void NewInvoiceTakesItsCustomerItemsAndQuantitiesAndIsSavedNumberedWithItsVat()
         {
             Start("admin");
+            var number = Number();
             device.Do("tap btnAdd");
-            var number = $"IssuedInvoice-{DateTime.Today.Year}-00010";
             Assert.Equal(number, Text("txtDocumentNumber"));
 
             device.Do("type txtTaxCustomerId 2765432", "tap btnConfirm");
@@ -154,7 +166,7 @@ namespace SolmeVik.Tests.Invoice
                 $"SELECT l.ItemId || ' ' || l.Qty || ' ' || l.Price FROM IssuedInvoiceLine l JOIN Document d ON d.PkId = l.DocumentPkId WHERE d.DocumentNumber = '{number}'"));
             // the form is cleared for the next invoice, numbered after it
             device.Do("item tabViewMainInvoice 0");
-            Assert.Equal($"IssuedInvoice-{DateTime.Today.Year}-00011", Text("txtDocumentNumber"));
+            Assert.Equal(Number(), Text("txtDocumentNumber"));
         }
 
         [Fact]
@@ -291,6 +303,22 @@ namespace SolmeVik.Tests.Invoice
             device.Do("item lvMenu 7", "check chkIsBillDoc", "tap btnChooseDesign");
             Assert.Equal(1L, server.Value("SELECT COUNT(*) FROM InvoiceReport WHERE OrganizationPkId = 1 AND CreatedBy = 'admin'"));
             Assert.Equal("MainActivity", device.Activity.GetType().Name);
+        }
+
+        [Fact]
+        public async Task AnInvoiceSentAsPdfOpensInTheViewer()
+        {
+            Start("admin");
+            DocumentModel model;
+            using (var logic = new InvoiceMobileBusinessLogic())
+                model = await logic.SendInvoice(101, "IssuedInvoice");
+            var pdf = Encoding.UTF8.GetString(model.File);
+            Assert.StartsWith("%PDF-1.4", pdf);
+            Assert.Contains("(Total 55000.00  VAT 5000.00  Qty 3)", pdf);
+
+            device.Start(typeof(PDFViewerActivity), new Dictionary<string, object> { ["DocumentModel"] = JsonConvert.SerializeObject(model) });
+            var viewer = ActivityThread.ExternalIntents.Last();
+            Assert.Equal(("application/pdf", "invoice.pdf"), (viewer.Type, Path.GetFileName(viewer.Data.Path)));
         }
 
         [Fact]
