@@ -86,7 +86,7 @@ namespace AndroidHost
             return Screen();
         }
 
-        /// <summary>A tap: the view's click; a view that takes no click passes it to its list row (item click) or gets a touch.</summary>
+        /// <summary>A tap: the view's click; a view that takes no click passes it to its list row (item click), else it gets a touch.</summary>
         static void Tap(View view)
         {
             if (!view.Enabled) throw new InvalidOperationException(ResourceTable.IdName(view.Id) + " is disabled");
@@ -95,8 +95,8 @@ namespace AndroidHost
                 if (p is AdapterView list)
                 {
                     int position = list.IndexOfChild(v);
-                    list.PerformItemClick(v, position, list.GetItemIdAtPosition(position));
-                    return;
+                    if (list.PerformItemClick(v, position, list.GetItemIdAtPosition(position))) return;
+                    break;
                 }
             var down = new MotionEvent { Action = MotionEventActions.Down, DownTime = Environment.TickCount64, EventTime = Environment.TickCount64 };
             if (!view.DispatchTouchEvent(down)) return;
@@ -123,6 +123,7 @@ namespace AndroidHost
                 case DatePicker d: d.DateTime = DateTime.ParseExact(text, "yyyy-MM-dd", CultureInfo.InvariantCulture); break;
                 case TimePicker tp: var hm = TimeSpan.Parse(text, CultureInfo.InvariantCulture); tp.Hour = hm.Hours; tp.Minute = hm.Minutes; break;
                 case SeekBar sb: sb.Seek(int.Parse(text)); break;
+                case NumberPicker np: np.Value = int.Parse(text); break;
                 case TextView tv: tv.RequestFocus(); tv.Text = text; break;
                 default:
                     var p = view.GetType().GetProperty("Text") ?? throw new InvalidOperationException(view + " takes no text");

@@ -21,14 +21,15 @@ using Syncfusion.GridCommon.ScrollAxis;
 namespace Syncfusion.SfDataGrid
 {
     public enum SelectionMode { None, Single, SingleDeselect, Multiple }
-    public enum ColumnSizer { None, Auto, Star, SizeToCells, SizeToHeader, LastColumnFill, AutoWithLastColunmFill = LastColumnFill }
+    public enum ColumnSizer { None, Auto, Star, SizeToCells, SizeToHeader, LastColumnFill, AutoLastColumnFill, AutoWithLastColunmFill = AutoLastColumnFill }
     public enum GridLinesVisibility { Both, Horizontal, None, Vertical }
-    public enum ScrollToPosition { Start, End }
+    public enum GroupingMode { Single, Multiple }
+    public enum NavigationMode { Row, Cell }
     public enum ScrollingMode { Line, Pixel, PixelLine }
     public enum VerticalOverScrollMode { None, System, Bounce }
     public enum AutoGenerateColumnsMode { None, Reset, ResetAll, RetainOld, SmartReset }
-    public enum NavigationMode { Cell, Row }
     public enum Position { Top, Bottom }
+    public enum ScrollToPosition { Start, End }
 
     public partial class SfDataGrid : ViewGroup
     {
@@ -45,6 +46,7 @@ namespace Syncfusion.SfDataGrid
         public event EventHandler<SwipeStartedEventArgs> SwipeStarted;
         public event EventHandler<SwipeEndedEventArgs> SwipeEnded;
         public event EventHandler<AutoGeneratingColumnEventArgs> AutoGeneratingColumn;
+        /// <summary>Asked while rows are laid out; nothing lays rows out here, so it is kept and not raised.</summary>
         public event EventHandler<QueryRowHeightEventArgs> QueryRowHeight;
         public event EventHandler<ValueChangedEventArgs> ValueChanged;
 
@@ -62,13 +64,14 @@ namespace Syncfusion.SfDataGrid
         public GridColumnSizer GridColumnSizer { get; } = new GridColumnSizer();
         public bool AllowEditing { get; set; }
         public int AlternationCount { get; set; }
-        public int FrozenColumnsCount { get; set; }
-        public ScrollingMode ScrollingMode { get; set; }
         public VerticalOverScrollMode VerticalOverScrollMode { get; set; }
-        public NavigationMode NavigationMode { get; set; }
         public SwipeView LeftSwipeView { get; set; }
-        public string GroupCaptionTextFormat { get; set; }
         public bool AutoExpandGroups { get; set; } = true;
+        public int FrozenColumnsCount { get; set; }
+        public NavigationMode NavigationMode { get; set; }
+        public ScrollingMode ScrollingMode { get; set; }
+        public GroupingMode GroupingMode { get; set; }
+        public string GroupCaptionTextFormat { get; set; }
         public bool AllowGroupExpandCollapse { get; set; }
         public SwipeView RightSwipeView { get; set; }
         public ObservableCollection<GridColumn> Columns { get; } = new ObservableCollection<GridColumn>();
@@ -132,9 +135,17 @@ namespace Syncfusion.SfDataGrid
         }
 
         public void Refresh() { }
-        /// <summary>The height a row needs: the grid's row height (every row fits one line here).</summary>
-        public double GetRowHeight(int rowIndex, GridRowSizingOptions options) => rowIndex == 0 ? HeaderRowHeight : RowHeight;
         public void UpdateDataRow(int rowIndex) { }
+
+        /// <summary>The record of a row index (the header row is 0, the first record 1); null for the header.</summary>
+        public object GetRecordAtRowIndex(int rowIndex)
+        {
+            var records = View?.Records;
+            return records != null && rowIndex >= 1 && rowIndex <= records.Count ? records[rowIndex - 1].Data : null;
+        }
+
+        /// <summary>A row's height fitted to its cells: nothing is measured here, so the grid's row height.</summary>
+        public double GetRowHeight(int rowIndex, GridRowSizingOptions options) => rowIndex == 0 ? HeaderRowHeight : RowHeight;
         public void ScrollToRowIndex(int rowIndex, ScrollToPosition position) { }
 
         int RecordIndex(object data) => View?.Records.FindIndex(r => Equals(r.Data, data)) ?? -1;
@@ -235,6 +246,7 @@ namespace Syncfusion.SfDataGrid
             readonly SfDataGrid grid;
             public RecordsView(SfDataGrid grid) { this.grid = grid; }
             public void Refresh() { }
+            public PropertyAccessProvider GetPropertyAccessProvider() => new PropertyAccessProvider();
             public RecordsList Records
             {
                 get
@@ -268,13 +280,15 @@ namespace Syncfusion.SfDataGrid
         public string Format { get; set; }
         public GravityFlags TextAlignment { get; set; }
         public double Width { get; set; } = double.NaN;
-        public double MinimumWidth { get; set; }
-        public bool AllowSorting { get; set; }
         public ColumnSizer ColumnSizer { get; set; }
         public bool AllowEditing { get; set; }
         public Typeface HeaderFont { get; set; }
         public Typeface RecordFont { get; set; }
+        public double MinimumWidth { get; set; }
+        public bool AllowSorting { get; set; }
         public DataReflectionMode GroupMode { get; set; }
+        /// <summary>The code's own cell view (a GridCell); kept, the cell text still comes from GetDisplayText.</summary>
+        public Type UserCellType { get; set; }
 
         /// <summary>The cell text of a record in this column, with the column's format.</summary>
         public virtual string GetDisplayText(object record) => DataValues.Format(DataValues.GetValue(record, MappingName), Format);
@@ -304,29 +318,6 @@ namespace Syncfusion.SfDataGrid
         }
     }
 
-    /// <summary>The columns left out of a row's height.</summary>
-    public partial class GridRowSizingOptions : Java.Lang.Object
-    {
-        public List<string> ExcludeColumns { get; } = new List<string>();
-    }
-
-    public partial class GridColumnSizer : Java.Lang.Object
-    {
-        public void Refresh(bool updateColumns) { }
-    }
-
-    public static partial class SfDataGridHelpers
-    {
-        public static double GetRowHeight(SfDataGrid grid, int rowIndex, GridRowSizingOptions options) => grid.GetRowHeight(rowIndex, options);
-    }
-
-    public partial class GridCellRenderer : Java.Lang.Object
-    {
-        protected virtual void OnLayout(RowColumnIndex rowColumnIndex, View view, int left, int top, int right, int bottom) { }
-    }
-
-    public partial class GridTableSummaryCellRenderer : GridCellRenderer { }
-
     public partial class SortColumnDescription
     {
         public string ColumnName { get; set; }
@@ -355,8 +346,8 @@ namespace Syncfusion.SfDataGrid
     public partial class GridTableSummaryRow
     {
         public string Title { get; set; }
-        public Position Position { get; set; } = Position.Bottom;
         public bool ShowSummaryInRow { get; set; }
+        public Position Position { get; set; }
         public ObservableCollection<ISummaryColumn> SummaryColumns { get; set; } = new ObservableCollection<ISummaryColumn>();
     }
 
@@ -374,7 +365,52 @@ namespace Syncfusion.SfDataGrid
         public virtual GridLinesVisibility GetGridLinesVisibility() => GridLinesVisibility.Both;
         public virtual bool GetSummaryVerticalLineVisibility() => true;
         public virtual TypefaceStyle GetCaptionSummaryFontAttribute() => TypefaceStyle.Normal;
+        public virtual float GetBorderWidth() => 1f;
     }
+
+    /// <summary>A cell view of the code's own (GridColumn.UserCellType), showing its column's value.</summary>
+    public partial class GridCell : ViewGroup
+    {
+        public GridCell(Context context) : base(context) { }
+        public DataColumnBase DataColumn { get; set; } = new DataColumnBase();
+        public bool CanRendererUnload { get; set; } = true;
+    }
+
+    public partial class DataColumnBase
+    {
+        public object CellValue { get; set; }
+    }
+
+    public partial class GridCellRenderer : Java.Lang.Object
+    {
+        protected virtual void OnLayout(RowColumnIndex rowColumnIndex, View view, int left, int top, int right, int bottom) { }
+    }
+
+    public partial class GridTableSummaryCellRenderer : GridCellRenderer { }
+
+    public partial class GridRowSizingOptions
+    {
+        public List<string> ExcludeColumns { get; } = new List<string>();
+    }
+
+    public partial class GridColumnSizer : Java.Lang.Object
+    {
+        public void Refresh(bool updateColumns) { }
+    }
+
+    public static partial class SfDataGridHelpers
+    {
+        public static double GetRowHeight(SfDataGrid grid, int rowIndex, GridRowSizingOptions options) => grid.GetRowHeight(rowIndex, options);
+    }
+
+    public partial class QueryRowHeightEventArgs : EventArgs
+    {
+        public QueryRowHeightEventArgs(int rowIndex, double height) { RowIndex = rowIndex; Height = height; }
+        public int RowIndex { get; }
+        public double Height { get; set; }
+        public bool Handled { get; set; }
+    }
+
 
     public partial class GridTappedEventArgs : EventArgs
     {
@@ -414,14 +450,6 @@ namespace Syncfusion.SfDataGrid
         public int RowIndex { get; }
         public object RowData { get; }
         public float SwipeOffset { get; }
-    }
-
-    public partial class QueryRowHeightEventArgs : EventArgs
-    {
-        public QueryRowHeightEventArgs(int rowIndex, double height) { RowIndex = rowIndex; Height = height; }
-        public int RowIndex { get; }
-        public double Height { get; set; }
-        public bool Handled { get; set; }
     }
 
     /// <summary>A switch cell's new value.</summary>

@@ -7,7 +7,7 @@ using Xunit;
 namespace SolmeVik.Tests.HR
 {
     /// <summary>
-    /// J4: leave requests: the employee (user, Бат) asks, edits and deletes; his director (admin, Болд) approves or returns.
+    /// J4: leave requests: the employee (user, Сараа) asks, edits and deletes; her director (admin, Бат) approves or returns.
     /// The data: leave 1 approved this month, leave 2 pending in three days.
     /// </summary>
     public sealed class HRLeaveTests : IDisposable
@@ -41,7 +41,7 @@ namespace SolmeVik.Tests.HR
 
             // a new request: the afternoon of a work day is 4 hours (the time table's 09:00-18:00)
             device.Do("tap btnAdd", "tap tpBeginTime", "type sfTime 14:00", "tap tvSave");
-            Assert.Equal(("4", "00", "Дорж Болд"), (Text("txeTotalTime"), Text("txeTotalMinute"), device.Find<Syncfusion.Android.ComboBox.SfComboBox>("cmbDirectorEmployee").Text));
+            Assert.Equal(("4", "00", "Дорж Бат"), (Text("txeTotalTime"), Text("txeTotalMinute"), device.Find<Syncfusion.Android.ComboBox.SfComboBox>("cmbDirectorEmployee").Text));
             device.Do("type txeDescription Шүдний эмчид үзүүлэх", "tap btnSave");
             Assert.Equal("Амжилттай илгээгдлээ.", device.Toast);
             Assert.Equal(new[] { "Хүүхдийн цэцэрлэгийн хурал", "Шүдний эмчид үзүүлэх" }, Rows("sgvRequests", "description").OrderBy(d => d, StringComparer.Ordinal));

@@ -26,7 +26,7 @@ namespace SolmeVik.Tests.HR
         public void ProfilePersonalDataJobContactsAndQrCode()
         {
             device.Do("menu Хэрэглэгчийн мэдээлэл");
-            Assert.Equal(("Дорж Бат", "Хүний нөөцийн менежер", "2018/09/03", "6 жил"),
+            Assert.Equal(("Ганболд Сараа", "Хүний нөөцийн менежер", "2018/09/03", "6 жил"),
                 (Text("txtEmployeeName"), Text("txtPositionName"), Text("txtHireDate"), Text("txtNdshPaidYear")));
 
             // personal info: a family name found by search, a licence number; saved to the employee's detail

@@ -21,7 +21,7 @@ namespace SolmeVik.Tests.HR
         }
 
         /// <summary>
-        /// The app as an employee (user: Бат, employee 2) or a director (admin: Болд, employee 1) starts it: launched and
+        /// The app as an employee (user: Сараа, employee 2) or a director (admin: Бат, employee 1) starts it: launched and
         /// signed in as Login does (behind the licence check), so that OnAfterLogin opens the main screen.
         /// </summary>
         public Device StartApp(string user)

@@ -41,7 +41,7 @@ namespace SolmeVik.Tests.HR
             Assert.Equal(new[] { "Миний мэдээлэл", "Хүсэлт", "Хүсэлт шийдвэрлэх" }, Tiles().Take(3));
             // the sign-in's own part: the director's departments and his employee row; the company's topic
             Assert.Equal(3, HREmployeeMobileApplicationController.DirectorDepartments.Count);
-            Assert.Equal("Болд", HREmployeeMobileApplicationController.CurrentEmployee.Name);
+            Assert.Equal("Бат", HREmployeeMobileApplicationController.CurrentEmployee.Name);
             Assert.Contains("SOLMEVIKTEST", FirebaseMessaging.Instance.Topics);
 
             device.Do("item sgvMenu 2");

@@ -1,8 +1,9 @@
 -- The HR Employee app's tables (named like the 003 entities, columns like the properties the app reads or writes) and a
--- small company: one organization with three departments, a director (the framework's admin, employee 1) and two
--- employees (the framework's user, employee 2, and Saraa, employee 10, who has no user). A user's PkId is his
--- employee's PkId (the app sends CurrentUser.PkId as employeePkId). Dates are relative to today, so the request lists'
--- default month shows them.
+-- small company: Солмевик ХХК with three departments, its director Бат (the framework's admin, employee 1) and the
+-- employee Сараа (the framework's user, employee 2). A user's PkId is his employee's PkId (the app sends
+-- CurrentUser.PkId as employeePkId). The organizations and employees are the Invoice app's (21_invoice.sql) with the
+-- HR app's columns added; their rows keep what the Invoice app reads. Dates are relative to today, so the request
+-- lists' default month shows them.
 
 -- The app's settings and constants, read at login (rows of its SystemName).
 INSERT INTO Configuration (Id, Name, Value, DefaultValue, SystemName, Status) VALUES
@@ -74,10 +75,17 @@ WHERE m.SystemName = 'HREmployeeMobile' AND m.PkId BETWEEN 1001 AND 1098 AND (g.
 UNION ALL SELECT g.PkId, 1011, 'Edit', 'Edit', 'Y' FROM g
 UNION ALL SELECT g.PkId, 1099, 'ChangePicture', 'Зураг солих', 'Y' FROM g;
 
-CREATE TABLE Organization (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, ShortName TEXT, RegistryNumber TEXT,
-  DirectorName TEXT, Addess TEXT, PhoneNumber TEXT, Email TEXT, Mission TEXT, Goal TEXT, LunchBeginTime TEXT, LunchEndTime TEXT, Status TEXT);
-INSERT INTO Organization VALUES (1, 'SOLMEVIK', 'Солмевик ХХК', 'Солмевик', '5123456', 'Дорж Болд', 'Улаанбаатар, Сүхбаатар дүүрэг',
-  '77001122', 'info@solmevik.mn', 'Үйлчлүүлэгчдээ чанартай программ хүргэх', 'Тэргүүлэгч байх', '12:30', '13:30', 'Y');
+-- The organization: its director, address, goals and lunch time (the work-hour count leaves it out).
+ALTER TABLE Organization ADD COLUMN ShortName TEXT;
+ALTER TABLE Organization ADD COLUMN DirectorName TEXT;
+ALTER TABLE Organization ADD COLUMN Addess TEXT;
+ALTER TABLE Organization ADD COLUMN PhoneNumber TEXT;
+ALTER TABLE Organization ADD COLUMN Mission TEXT;
+ALTER TABLE Organization ADD COLUMN Goal TEXT;
+ALTER TABLE Organization ADD COLUMN LunchBeginTime TEXT;
+ALTER TABLE Organization ADD COLUMN LunchEndTime TEXT;
+UPDATE Organization SET ShortName = 'Солмевик', DirectorName = 'Дорж Бат', Addess = 'Улаанбаатар, Сүхбаатар дүүрэг', PhoneNumber = '77001122',
+  Mission = 'Үйлчлүүлэгчдээ чанартай программ хүргэх', Goal = 'Тэргүүлэгч байх', LunchBeginTime = '12:30', LunchEndTime = '13:30' WHERE PkId = 1;
 
 -- Departments form a tree by SortedOrder (4 characters a level), as the app walks up it to find a request's directors.
 CREATE TABLE Department (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, ParentPkId INTEGER, SortedOrder TEXT, OrganizationPkId INTEGER, Status TEXT);
@@ -87,13 +95,21 @@ INSERT INTO Department VALUES (1, 'ADM', 'Удирдлага', NULL, '0001', 1, 
 CREATE TABLE Position (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, DegreeName TEXT);
 INSERT INTO Position VALUES (1, 'P01', 'Гүйцэтгэх захирал', 'Удирдах'), (2, 'P02', 'Хүний нөөцийн менежер', 'Ахлах'), (3, 'P03', 'Программист', 'Дунд');
 
-CREATE TABLE Employee (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, ParentName TEXT, RegistryNumber TEXT, OrganizationPkId INTEGER,
-  DepartmentPkId INTEGER, PositionPkId INTEGER, EmployeeType TEXT, EmployeeState TEXT, HireDate TEXT, VacationDay INTEGER,
-  WorkPhone TEXT, WorkEmail TEXT, Status TEXT);
-INSERT INTO Employee VALUES
-  (1, 'E001', 'Болд', 'Дорж', 'УБ80010101', 1, 1, 1, 'Main', 'Working', '2010-03-01T00:00:00', 22, '77001123', 'bold@solmevik.mn', 'Y'),
-  (2, 'E002', 'Бат', 'Дорж', 'УБ92020202', 1, 2, 2, 'Main', 'Working', '2018-09-03T00:00:00', 18, '77001124', 'bat@solmevik.mn', 'Y'),
-  (10, 'E010', 'Сараа', 'Ганболд', 'УБ95030303', 1, 3, 3, 'Main', 'Working', '2021-02-15T00:00:00', 15, '77001125', 'saraa@solmevik.mn', 'Y');
+-- Employees: their parent's name, department, position, state, hire date, vacation days a year and work contacts
+-- (Дорж of the other organization has none of Солмевик's).
+ALTER TABLE Employee ADD COLUMN ParentName TEXT;
+ALTER TABLE Employee ADD COLUMN DepartmentPkId INTEGER;
+ALTER TABLE Employee ADD COLUMN PositionPkId INTEGER;
+ALTER TABLE Employee ADD COLUMN EmployeeType TEXT;
+ALTER TABLE Employee ADD COLUMN EmployeeState TEXT;
+ALTER TABLE Employee ADD COLUMN HireDate TEXT;
+ALTER TABLE Employee ADD COLUMN VacationDay INTEGER;
+ALTER TABLE Employee ADD COLUMN WorkPhone TEXT;
+ALTER TABLE Employee ADD COLUMN WorkEmail TEXT;
+UPDATE Employee SET ParentName = 'Дорж', DepartmentPkId = 1, PositionPkId = 1, EmployeeType = 'Main', EmployeeState = 'Working',
+  HireDate = '2010-03-01T00:00:00', VacationDay = 22, WorkPhone = '77001123', WorkEmail = 'bat@solmevik.mn' WHERE PkId = 1;
+UPDATE Employee SET ParentName = 'Ганболд', DepartmentPkId = 2, PositionPkId = 2, EmployeeType = 'Main', EmployeeState = 'Working',
+  HireDate = '2018-09-03T00:00:00', VacationDay = 18, WorkPhone = '77001124', WorkEmail = 'saraa@solmevik.mn' WHERE PkId = 2;
 
 -- An employee with his organization's, department's and position's names (the employee list and filter read it).
 CREATE VIEW EmployeeView AS
@@ -104,10 +120,10 @@ FROM Employee e LEFT JOIN Organization o ON o.PkId = e.OrganizationPkId LEFT JOI
 LEFT JOIN Position p ON p.PkId = e.PositionPkId;
 
 -- Who decides a department's requests: RequestDirector decides all kinds, RequestLeave, RequestOther, RequestVacation
--- one kind. The director Bold decides the three departments.
+-- one kind. The director Бат decides the three departments.
 CREATE TABLE DepartmentLine (PkId INTEGER PRIMARY KEY, DepartmentPkId INTEGER, RequestType TEXT, EmployeePkId INTEGER, EmployeeId TEXT, EmployeeName TEXT);
-INSERT INTO DepartmentLine VALUES (1, 1, 'RequestDirector', 1, 'E001', 'Дорж Болд'), (2, 2, 'RequestDirector', 1, 'E001', 'Дорж Болд'),
-  (3, 3, 'RequestDirector', 1, 'E001', 'Дорж Болд');
+INSERT INTO DepartmentLine VALUES (1, 1, 'RequestDirector', 1, 'Бат', 'Дорж Бат'), (2, 2, 'RequestDirector', 1, 'Бат', 'Дорж Бат'),
+  (3, 3, 'RequestDirector', 1, 'Бат', 'Дорж Бат');
 
 -- Personal data (one row per employee, PkId = the employee's) and its lookups.
 CREATE TABLE SocialOrigin (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT);
@@ -128,8 +144,7 @@ CREATE TABLE EmployeeDetail (PkId INTEGER PRIMARY KEY, BirthDate TEXT, Gender TE
   NationalityPkId INTEGER, SocialOriginPkId INTEGER, HireDate TEXT, NDSHPaidYear INTEGER, ModifiedBy TEXT, ModifiedDate TEXT);
 INSERT INTO EmployeeDetail VALUES
   (1, '1980-01-01T00:00:00', 'M', 'НД800101', 'ЭМ800101', NULL, 'DL1001', 'A+', 'N', 'Married', 1, 1, 1, 'Улаанбаатар', 1, 1, 3, '2010-03-01T00:00:00', 18, NULL, NULL),
-  (2, '1992-02-02T00:00:00', 'M', 'НД920202', 'ЭМ920202', NULL, NULL, 'O+', 'N', 'Single', 1, 1, 2, 'Улаанбаатар', 2, 1, 1, '2018-09-03T00:00:00', 6, NULL, NULL),
-  (10, '1995-03-03T00:00:00', 'F', 'НД950303', 'ЭМ950303', NULL, NULL, 'B+', 'N', 'Single', 1, 2, NULL, 'Дархан', NULL, 2, 3, '2021-02-15T00:00:00', 3, NULL, NULL);
+  (2, '1995-03-03T00:00:00', 'F', 'НД950303', 'ЭМ950303', NULL, NULL, 'O+', 'N', 'Single', 1, 1, 2, 'Улаанбаатар', 2, 1, 1, '2018-09-03T00:00:00', 6, NULL, NULL);
 
 -- The profile photo (kept as base64 text), written by the profile screen.
 CREATE TABLE EmployeePicture (PkId INTEGER PRIMARY KEY, EmployeePkId INTEGER, Picture TEXT, CreatedBy TEXT, CreatedDate TEXT, ModifiedBy TEXT, ModifiedDate TEXT);
@@ -138,7 +153,7 @@ CREATE TABLE EmployeePicture (PkId INTEGER PRIMARY KEY, EmployeePkId INTEGER, Pi
 CREATE TABLE EmployeeCommunication (PkId INTEGER PRIMARY KEY, EmployeePkId INTEGER, CommunicationType TEXT, CommunicationModel TEXT,
   PhoneNumber TEXT, Note TEXT, CreatedBy TEXT, CreatedDate TEXT, ModifiedBy TEXT, ModifiedDate TEXT);
 INSERT INTO EmployeeCommunication (PkId, EmployeePkId, CommunicationType, PhoneNumber) VALUES
-  (1, 2, 'MobileNumber', '99112233'), (2, 2, 'Email', 'bat.dorj@gmail.com'), (3, 1, 'MobileNumber', '99001122');
+  (1, 2, 'MobileNumber', '99112233'), (2, 2, 'Email', 'saraa.g@gmail.com'), (3, 1, 'MobileNumber', '99001122');
 
 -- HR records: decisions (M about the employee, O ones he takes part in) and contracts, their files under docs/hr/.
 CREATE TABLE Decision (PkId INTEGER PRIMARY KEY, DocumentNumber TEXT, DocumentDate TEXT, DocumentDesc TEXT, DecisionTypeName TEXT,
@@ -230,8 +245,3 @@ CREATE TABLE EmployeeVacation (PkId INTEGER PRIMARY KEY, DocumentPkId INTEGER, D
   CreatedBy TEXT, CreatedDate TEXT, ModifiedBy TEXT, ModifiedDate TEXT);
 CREATE TABLE EmployeeVacationLine (PkId INTEGER PRIMARY KEY, EmployeeVacationPkId INTEGER, DocumentPkId INTEGER, BeginDate TEXT, EndDate TEXT,
   VacationDay INTEGER, CreatedBy TEXT, CreatedDate TEXT, ModifiedBy TEXT, ModifiedDate TEXT);
-INSERT INTO Document (PkId, DocumentDate, DocumentType, DocumentNumber, SystemName) VALUES
-  (900001, date('now', 'localtime', 'start of month') || 'T00:00:00', 'Vacation', 'ЭА-0001', 'HREmployeeMobile');
-INSERT INTO EmployeeVacation VALUES (900001, 900001, date('now', 'localtime', 'start of month') || 'T00:00:00', 'ЭА-0001', NULL, 'Vacation', 2, 1, 2,
-  18, 10, 1, 1, 'Pending', 'Pending', NULL, 'N', 'user', NULL, NULL, NULL);
-INSERT INTO EmployeeVacationLine VALUES (900002, 900001, 900001, date('now', 'localtime', '+20 days') || 'T00:00:00', date('now', 'localtime', '+33 days') || 'T00:00:00', 10, NULL, NULL, NULL, NULL);
