@@ -32,7 +32,9 @@ namespace AndroidHost
             "swipe <target> <row> [button]   swipe a row: a data grid shows its swipe buttons, a swipe list presses its menu's button\n" +
             "start <Assembly;Class> [key=value ...]   start an activity with string extras\n" +
             "session <userId> <password>              sign in at the server as Login does (no licence check), then open the main screen\n" +
+            "pair <address> <name>   pair the phone with a Bluetooth device (as in the phone's settings)\n" +
             "wait [ms]               wait for idle (longer)\n" +
+            "sleep <ms>              let time pass (a user's pause), then wait for idle\n" +
             "screen                  print the screen";
 
         /// <summary>Performs one command and returns the screen after it (or the error).</summary>
@@ -47,6 +49,7 @@ namespace AndroidHost
                 {
                     case "screen": break;
                     case "wait": WaitIdle(int.TryParse(rest, out var ms) ? ms : TimeoutMillis * 4); break;
+                    case "sleep": System.Threading.Thread.Sleep(int.Parse(rest)); WaitIdle(); break;
                     case "tap": Run(() => Tap(Locate(rest))); break;
                     case "type":
                         var t = rest.Split(' ', 2);
@@ -72,6 +75,10 @@ namespace AndroidHost
                         var u = rest.Split(' ', 2);
                         Session(u[0], u.Length > 1 ? u[1] : "");
                         return "signed in: " + ApplicationController.CurrentUser?.Name + "\n" + Screen();
+                    case "pair":
+                        var p = rest.Split(' ', 2);
+                        Android.Bluetooth.BluetoothAdapter.Pair(p[0], p.Length > 1 ? p[1] : p[0]);
+                        break;
                     case "help": return Commands;
                     default: return "unknown command: " + verb + "\n" + Commands;
                 }

@@ -1,6 +1,6 @@
 // The screen print: the foreground activity's title and options menu, its visible views as an indented tree
 // (type, #id, text or value; list rows through their adapters, one line a row; a data grid's columns and rows),
-// then the open dialogs, and what happened since the last print: toasts, intents for other apps, crashes.
+// then the open dialogs, and what happened since the last print: toasts, intents for other apps, receipts printed, crashes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,7 +18,7 @@ namespace AndroidHost
         /// <summary>The most rows printed for one list or grid.</summary>
         public int MaxPrintedRows { get; set; } = 50;
         string lastToast;
-        int printedIntents;
+        int printedIntents, printedJobs = Solmevik.Fenvotro.Java.JavaPrintUtils.Printed.Count;
 
         /// <summary>The screen as text.</summary>
         public string Screen()
@@ -46,6 +46,13 @@ namespace AndroidHost
                 {
                     foreach (var i in ActivityThread.ExternalIntents.Skip(printedIntents)) sb.AppendLine("intent: " + Describe(i));
                     printedIntents = ActivityThread.ExternalIntents.Count;
+                }
+                var printed = Solmevik.Fenvotro.Java.JavaPrintUtils.Printed;
+                lock (printed)
+                {
+                    foreach (var job in printed.Skip(printedJobs))
+                        sb.AppendLine("printed on " + job.Printer + ": " + string.Join(" / ", job.Lines.Select(l => l.IsQrCode ? "[QR " + l.LineText + "]" : l.LineText?.Trim())));
+                    printedJobs = printed.Count;
                 }
             });
             foreach (var e in TakeErrors()) sb.AppendLine("! crash: " + e.GetType().Name + ": " + e.Message + At(e));

@@ -128,6 +128,9 @@ namespace ErpServer
                 return Generic(action, request);
             if (controller.Equals("Document", NoCase) && new[] { "GetDocument", "SaveDocument", "DeleteDocument" }.Contains(action, StringComparer.OrdinalIgnoreCase))
                 return Document(action, request);
+            // an ExecQuery runs the stored procedure its request names: sql/<Controller>/ExecQuery/<procedure>.sql
+            if (action.Equals("ExecQuery", NoCase) && Field(request, "pocedureName", "procedureName", "queryName") is JValue procedure)
+                path = controller + "/ExecQuery/" + ErpDatabase.Name((string)procedure);
             if (!actions.Has(path))
                 return Reply.Fail("Unknown action: " + path);
 

@@ -2,6 +2,7 @@
 //
 //   sql/<Controller>/<Action>.sql   answers POST /<Controller>/<Action> (the whole path: sql/api/solmevik/GetOnlineServiceList.sql)
 //   sql/query/<QueryName>.sql       answers genericbr/query and queryById, always as a dataset
+//   sql/<Controller>/ExecQuery/<Procedure>.sql   answers <Controller>/ExecQuery naming that procedure
 //
 // @parameters bind from the request JSON: top-level keys by name (case-insensitive); nested objects flattened with '_'
 // (@CurrentUser_PkId, @DbConnectionInfo_LoggedUserPkId; connInfo and connectionInfo also bind as DbConnectionInfo);

@@ -139,6 +139,11 @@ namespace SolmeVik.RetailMobile
                                                                .Cast<BaseOrderSheetLine>()
                                                                .ToList();
             }
+            else if (modelName == "BaseDocument")
+            {
+                var items = model as List<object>;
+                Models[modelName] = JsonConvert.DeserializeObject<BaseDocument>(items[0].ToString());
+            }
             else
             {
                 base.SetModel(modelName, model);

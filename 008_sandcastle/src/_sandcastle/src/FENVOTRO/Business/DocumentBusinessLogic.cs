@@ -56,6 +56,9 @@ namespace SolmeVik.RetailMobile.BusinessLogic
                 throw new Exception(response.Message);
 
             var res = JsonConvert.DeserializeObject<GenericObjectSet>(response.Content);
+            // each entity's rows come as a JSON array: the list of rows the screens read
+            foreach (var slot in typeof(GenericObjectSet).GetProperties().Where(p => p.Name.StartsWith("Object") && p.GetValue(res) is Newtonsoft.Json.Linq.JArray))
+                slot.SetValue(res, ((Newtonsoft.Json.Linq.JArray)slot.GetValue(res)).ToObject<List<object>>());
             return await Task.Run(() =>
             {
                 return res;
