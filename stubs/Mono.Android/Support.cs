@@ -276,6 +276,11 @@ namespace Android.Support.V7.Widget
         public string Title { get; set; }
     }
 
+    public static partial class TooltipCompat
+    {
+        public static void SetTooltipText(View view, string tooltipText) => view.TooltipText = tooltipText;
+    }
+
     public partial class CardView : FrameLayout
     {
         public CardView(Context context) : base(context) { }
@@ -384,5 +389,11 @@ namespace Android.Support.Design.Widget
         public FloatingActionButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public void Hide() => Visibility = ViewStates.Gone;
         public void Show() => Visibility = ViewStates.Visible;
+    }
+
+    public partial class TextInputEditText : EditText
+    {
+        public TextInputEditText(Context context) : base(context) { }
+        public TextInputEditText(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 }

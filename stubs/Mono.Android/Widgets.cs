@@ -47,12 +47,19 @@ namespace Android.Widget
             var old = text?.ToString() ?? "";
             var now = value ?? new Java.Lang.String("");
             BeforeTextChanged?.Invoke(this, new BeforeTextChangedEventArgs(old, 0, old.Length, now.Length()));
+            foreach (var w in watchers.ToList()) w.BeforeTextChanged(new Java.Lang.String(old), 0, old.Length, now.Length());
             text = this is EditText ? new Editable(now.ToString()) : now;
             if (old == now.ToString() && this is not EditText) return;
             OnTextChanged(text, 0, old.Length, now.Length());
             TextChanged?.Invoke(this, new TextChangedEventArgs(text, 0, old.Length, now.Length()));
+            foreach (var w in watchers.ToList()) w.OnTextChanged(text, 0, old.Length, now.Length());
             AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(text as IEditable ?? new Editable(now.ToString())));
+            foreach (var w in watchers.ToList()) w.AfterTextChanged(text as IEditable ?? new Editable(now.ToString()));
         }
+        readonly List<ITextWatcher> watchers = new List<ITextWatcher>();
+        /// <summary>A watcher hears each change of the text, as the events do.</summary>
+        public void AddTextChangedListener(ITextWatcher watcher) => watchers.Add(watcher);
+        public void RemoveTextChangedListener(ITextWatcher watcher) => watchers.Remove(watcher);
         public void Append(string s) => Text += s;
         protected virtual void OnTextChanged(ICharSequence text, int start, int lengthBefore, int lengthAfter) { }
         public event EventHandler<TextChangedEventArgs> TextChanged;
@@ -76,6 +83,8 @@ namespace Android.Widget
         }
 
         public string Hint { get; set; }
+        /// <summary>The error shown at the field (null: none).</summary>
+        public string Error { get; set; }
         public ICharSequence HintFormatted { get => Hint == null ? null : new Java.Lang.String(Hint); set => Hint = value?.ToString(); }
         public Color CurrentTextColor { get; private set; } = Color.Black;
         public void SetTextColor(Color color) => CurrentTextColor = color;
@@ -128,12 +137,13 @@ namespace Android.Widget
         public AutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
+    /// <summary>A button: clickable, with a default background drawable (the theme's, as on Android).</summary>
     public partial class Button : TextView
     {
-        public Button(Context context) : base(context) { Clickable = true; }
-        public Button(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; }
-        public Button(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Clickable = true; }
-        public Button(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr) { Clickable = true; }
+        public Button(Context context) : base(context) { Clickable = true; Background = new Drawable(); }
+        public Button(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; Background = new Drawable(); }
+        public Button(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Clickable = true; Background = new Drawable(); }
+        public Button(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr) { Clickable = true; Background = new Drawable(); }
         protected Button(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
@@ -337,6 +347,17 @@ namespace Android.Widget
         public override string ToString() => base.ToString() + " " + Progress + "/" + Max;
     }
 
+    /// <summary>A number picker: Value kept between MinValue and MaxValue.</summary>
+    public partial class NumberPicker : LinearLayout
+    {
+        int value;
+        public NumberPicker(Context context) : base(context) { }
+        public NumberPicker(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public int MinValue { get; set; }
+        public int MaxValue { get; set; }
+        public int Value { get => value; set => this.value = Math.Max(MinValue, Math.Min(MaxValue, value)); }
+    }
+
     /// <summary>A seek bar: setting Progress raises ProgressChanged and the listener.</summary>
     public partial class SeekBar : ProgressBar
     {
@@ -469,6 +490,13 @@ namespace Android.Text
     public partial interface ISpanned : ICharSequence { }
     public partial interface ISpannable : ISpanned { void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags); }
     public partial interface IEditable : ICharSequence { }
+    public partial interface INoCopySpan : IJavaObject { }
+    public partial interface ITextWatcher : IJavaObject
+    {
+        void AfterTextChanged(IEditable s);
+        void BeforeTextChanged(ICharSequence s, int start, int count, int after);
+        void OnTextChanged(ICharSequence s, int start, int before, int count);
+    }
 
     /// <summary>Text with spans (kept, not drawn).</summary>
     public partial class SpannableString : Java.Lang.Object, ISpannable

@@ -168,15 +168,15 @@ namespace SolmeVik.Tests.Retail
             Assert.Equal(new[] { "Хаан банк", "Голомт банк" }, Rows("lvBankPayment", "txtBankName"));
             device.Do("type lvBankPayment/0/etBankAmount 4000", "button Батлах", "tap llLoan");
             Assert.Equal(Amount(6000), Text("etLoanPayment"));
-            Pick("cdeLoanCustomer", 1);
+            Pick("cdeLoanCustomer", 5);
             device.Do("button Батлах", "item sfTabView 0", "check chkHasEbarimt", "tap save");
             device.Do("check rgbOrganization", "type txtRegNo 2765432", "tap btnSearch", "tap btnOK");
 
             var pkId = server.Value("SELECT DocumentPkId FROM SaleHeader WHERE BillNumber = 2002");
-            Assert.Equal("user 2 4000 6000 3 2765432", server.Row("SELECT CreatedBy, CustomerPkId, CAST(BankAmount AS INTEGER), CAST(LoanAmount AS INTEGER)," +
+            Assert.Equal("user 12 4000 6000 3 2765432", server.Row("SELECT CreatedBy, CustomerPkId, CAST(BankAmount AS INTEGER), CAST(LoanAmount AS INTEGER)," +
                                                                   $" TaxCustomerType, TaxCustomerId FROM SaleHeader WHERE DocumentPkId = {pkId}"));
             Assert.Matches("^05123456[0-9]{8}002002$", (string)server.Value($"SELECT TaxBillNo FROM SaleHeader WHERE DocumentPkId = {pkId}"));
-            Assert.Equal("BANK 1 - 4000 | LOAN - 2 6000", string.Join(" | ", server.Server.Query(
+            Assert.Equal("BANK 1 - 4000 | LOAN - 12 6000", string.Join(" | ", server.Server.Query(
                 $"SELECT PaymentType, IFNULL(BankPkId, '-'), IFNULL(CustomerPkId, '-'), CAST(Amount AS INTEGER) FROM SalePaymentLine WHERE DocumentPkId = {pkId} ORDER BY PaymentType")
                 .Rows.Cast<System.Data.DataRow>().Select(r => string.Join(" ", r.ItemArray))));
         }
@@ -211,7 +211,7 @@ namespace SolmeVik.Tests.Retail
             Assert.Equal(new[] { "I001 - Талх", "I003 - Алим" }, Rows("lvSaleLine", "txtItem"));
             Assert.DoesNotContain("#save", device.Screen());
             device.Do("item sfTabView 2");
-            Assert.Equal(new[] { Amount(10000), Amount(6800), "Номин Трейд ХХК" }, Rows("lvPaymentLine", "txtPaymentAmount"));
+            Assert.Equal(new[] { Amount(10000), Amount(6800), "Их Дэлгүүр ХХК" }, Rows("lvPaymentLine", "txtPaymentAmount"));
 
             device.Do("back", "item gridControl 0", "menu Устгах", "button Тийм");
             Assert.Equal(new[] { "1002", "2001" }, GridRows<SaleDocumentListModel>("gridControl").Select(s => s.DocumentNumber));
@@ -230,25 +230,29 @@ namespace SolmeVik.Tests.Retail
             Start();
             device.Do("item lvMenu 1", "menu Шинэ");
             Assert.Equal("S01-Төв дэлгүүр", Text("cdeWarehouse/0"));
-            Pick("cdeCustomer", 3);
+            Pick("cdeCustomer", 7);
             device.Do("item sfTabView 1");
-            AddItems("btnAddNew", 1);
+            AddItems("btnAddNew", 1, 0);
             device.Do("type lvData/0/etQty 12", "tap btnSave");
-            Assert.Equal(new[] { 30m, 12m }, GridRows<OrderSheetDocumentListModel>("gridControl").Select(o => o.TotalQty.Value));
-            var pkId = GridRows<OrderSheetDocumentListModel>("gridControl")[1].DocumentPkId;
-            Assert.Equal("1 4 I002 12", server.Row($"SELECT h.WarehousePkId, h.CustomerPkId, l.ItemId, l.Qty FROM BaseOrderSheetHeader h JOIN BaseOrderSheetLine l ON l.DocumentPkId = h.DocumentPkId WHERE h.DocumentPkId = {pkId}"));
+            var pkId = GridRows<OrderSheetDocumentListModel>("gridControl").Single().DocumentPkId;
+            Assert.Equal("1 14 I001 1 | 1 14 I002 12", Lines(pkId));
 
-            // the week's order: one more bread, no milk, chocolate added
+            // one more milk, no bread, chocolate added
             device.Do("item gridControl 0", "menu Засах", "item sfTabView 1", "tap lvData/0/btnPlus", "tap lvData/1/imgReceipt", "button Тийм");
             AddItems("btnAddNew", 7);
             device.Do("tap btnSave");
-            Assert.Equal("I001 21 | I008 1", string.Join(" | ", server.Server.Query("SELECT ItemId, Qty FROM BaseOrderSheetLine WHERE DocumentPkId = 9101 ORDER BY ItemId")
-                .Rows.Cast<System.Data.DataRow>().Select(r => string.Join(" ", r.ItemArray))));
+            Assert.Equal(14m, GridRows<OrderSheetDocumentListModel>("gridControl").Single().TotalQty);
+            Assert.Equal("1 14 I002 13 | 1 14 I008 1", Lines(pkId));
 
-            device.Do("item gridControl 1", "menu Устгах", "button Тийм");
-            Assert.Single(GridRows<OrderSheetDocumentListModel>("gridControl"));
+            device.Do("item gridControl 0", "menu Устгах", "button Тийм");
+            Assert.Empty(GridRows<OrderSheetDocumentListModel>("gridControl"));
             Assert.Equal(0L, server.Value($"SELECT COUNT(*) FROM BaseOrderSheetLine WHERE DocumentPkId = {pkId}"));
         }
+
+        private string Lines(long pkId) => string.Join(" | ", server.Server.Query(
+            "SELECT h.WarehousePkId, h.CustomerPkId, l.ItemId, CAST(l.Qty AS INTEGER) FROM BaseOrderSheetHeader h" +
+            $" JOIN BaseOrderSheetLine l ON l.DocumentPkId = h.DocumentPkId WHERE h.DocumentPkId = {pkId} ORDER BY l.ItemId")
+            .Rows.Cast<System.Data.DataRow>().Select(r => string.Join(" ", r.ItemArray)));
 
         [Fact]
         public void TheReportsSumTheSalesOfTheWeekByTheirKeys()
@@ -350,7 +354,7 @@ namespace SolmeVik.Tests.Retail
             device.Do("tap btnSave");
             Assert.Equal("Дорж P 88001122 1", server.Row("SELECT Name, IsCitizen, Mobile, CustomerGroupPkId FROM Customer WHERE Id = 'C003'"));
 
-            device.Do("menu Сэргээх", "item gridControl 4", "menu Засах", "type txtName Дорж Бат", "check rbOrganization", "tap btnSave");
+            device.Do("menu Сэргээх", "item gridControl 8", "menu Засах", "type txtName Дорж Бат", "check rbOrganization", "tap btnSave");
             Assert.Equal("Дорж Бат O", server.Row("SELECT Name, IsCitizen FROM Customer WHERE Id = 'C003'"));
         }
 

@@ -53,7 +53,7 @@ namespace SolmeVik.Tests.Retail
             Assert.Equal(2L, line.ItemPriceChannelPkId);
             Assert.Equal(2700m, Price(1, Today.AddDays(1)));
             // a customer's own price before everyone's
-            Assert.Equal((4500m, 4300m), (Price(4, Today), Price(4, Today, customerPkId: 2)));
+            Assert.Equal((4500m, 4300m), (Price(4, Today), Price(4, Today, customerPkId: 12)));
             // milk only has a price in the parent channel (BASE); apples none: their own sale price
             Assert.Equal(4000m, Price(2, Today, line: line));
             Assert.Equal(1L, line.ItemPriceChannelPkId);

@@ -1,6 +1,6 @@
 -- The Retail (sale) app's tables (named like the 009 entities, columns like the properties the app reads or writes) and
 -- a small shop: two stores with a POS each and a central warehouse, items with their price channels, prices, discounts
--- and stock, customers, banks, sellers, bill designs, a few sales of the last days and an order sheet. The company is
+-- and stock, customers, banks, sellers, bill designs and a few sales of the last days. The company is
 -- the framework's Company row; the POS table is the restaurant's, with the store a POS belongs to added.
 
 -- The app's settings, read at login (Configuration rows of its SystemName). Prices hold VAT (WITHVAT); city tax is added
@@ -129,11 +129,7 @@ ALTER TABLE POS ADD COLUMN RetailPkId INTEGER;
 INSERT INTO POS (PkId, Id, Name, Status, RetailPkId) VALUES (31, 'RP01', 'Төв дэлгүүр - Касс 1', 'Y', 1),
                                                             (32, 'RP02', 'Зайсан - Касс 1', 'Y', 2);
 
--- The banks and the ones a store takes card payments of.
-CREATE TABLE Bank (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, Status TEXT, CreatedBy TEXT, CreatedDate TEXT,
-  ModifiedBy TEXT, ModifiedDate TEXT);
-INSERT INTO Bank (PkId, Id, Name, Status) VALUES (1, 'KHAN', 'Хаан банк', 'Y'), (2, 'GOLOMT', 'Голомт банк', 'Y'),
-                                                 (3, 'TDB', 'Худалдаа хөгжлийн банк', 'Y');
+-- The banks a store takes card payments of (the banks are the invoice app's Bank rows: Хаан, Голомт, ХХБ).
 CREATE TABLE RetailBank (PkId INTEGER PRIMARY KEY, RetailPkId INTEGER, BankPkId INTEGER, Status TEXT);
 INSERT INTO RetailBank VALUES (1, 1, 1, 'Y'), (2, 1, 2, 'Y'), (3, 2, 1, 'Y');
 
@@ -142,15 +138,13 @@ CREATE TABLE CustomerGroup (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, Parent
 INSERT INTO CustomerGroup (PkId, Id, Name, SortedOrder) VALUES (1, 'PERSON', 'Иргэн', '01'), (2, 'CORP', 'Байгууллага', '02'),
                                                                (3, 'VENDOR', 'Нийлүүлэгч', '03');
 
--- Customers (CustomerType C) and vendors (V); IsCitizen P a person, O an organisation.
-CREATE TABLE Customer (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, IsCitizen TEXT, Mobile TEXT, Address TEXT,
-  RegistryNumber TEXT, PriceChannelPkId INTEGER, CustomerGroupPkId INTEGER, CustomerType TEXT DEFAULT 'C', Status TEXT,
-  CreatedBy TEXT, CreatedDate TEXT, ModifiedBy TEXT, ModifiedDate TEXT);
+-- The shop's customers (CustomerType C) and vendors (V) among the invoice app's Customer rows (of no organization);
+-- IsCitizen P a person, O an organisation.
 INSERT INTO Customer (PkId, Id, Name, IsCitizen, Mobile, Address, RegistryNumber, CustomerGroupPkId, CustomerType, Status) VALUES
-  (1, 'C001', 'Бат-Эрдэнэ', 'P', '99112233', 'БЗД 3-р хороо', 'УБ90010112', 1, 'C', 'Y'),
-  (2, 'C002', 'Номин Трейд ХХК', 'O', '77001122', 'СБД 1-р хороо', '2765432', 2, 'C', 'Y'),
-  (3, 'V001', 'Талх Чихэр ХК', 'O', '70112233', 'ХУД 2-р хороо', '2000011', 3, 'V', 'Y'),
-  (4, 'V002', 'Сүү ХК', 'O', '70113344', 'СХД 5-р хороо', '2000022', 3, 'V', 'Y');
+  (11, 'C001', 'Бат-Эрдэнэ', 'P', '99001133', 'БЗД 3-р хороо', 'УБ85010112', 1, 'C', 'Y'),
+  (12, 'C002', 'Их Дэлгүүр ХХК', 'O', '77001122', 'СБД 1-р хороо', '2911122', 2, 'C', 'Y'),
+  (13, 'V001', 'Талх Чихэр ХК', 'O', '70112233', 'ХУД 2-р хороо', '2000011', 3, 'V', 'Y'),
+  (14, 'V002', 'Сүү ХК', 'O', '70113344', 'СХД 5-р хороо', '2000022', 3, 'V', 'Y');
 
 CREATE TABLE BaseSeller (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, Status TEXT, CreatedBy TEXT, CreatedDate TEXT,
   ModifiedBy TEXT, ModifiedDate TEXT);
@@ -178,14 +172,14 @@ CREATE TABLE RetailItem (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, Barcode T
   ItemGroupPkId INTEGER, ItemCategoryPkId INTEGER, BrandPkId INTEGER, VendorPkId INTEGER, DepartmentPkId INTEGER,
   SalePrice DECIMAL, UnitCost DECIMAL, HasVat TEXT, HasCityTax TEXT, Type TEXT, InventoryAccountPkId INTEGER, ActiveStatus TEXT);
 INSERT INTO RetailItem VALUES
-  (1, 'I001', 'Талх', '8650001000011', 'ш', 1, 1, 1, 1, 3, 1, 2500, 1800, 'Y', 'N', 'Item', 501, 'Y'),
-  (2, 'I002', 'Сүү 1л', '8650001000028', 'ш', 1, 1, 2, 2, 4, 1, 3800, 3000, 'Y', 'N', 'Item', 501, 'Y'),
+  (1, 'I001', 'Талх', '8650001000011', 'ш', 1, 1, 1, 1, 13, 1, 2500, 1800, 'Y', 'N', 'Item', 501, 'Y'),
+  (2, 'I002', 'Сүү 1л', '8650001000028', 'ш', 1, 1, 2, 2, 14, 1, 3800, 3000, 'Y', 'N', 'Item', 501, 'Y'),
   (3, 'I003', 'Алим', '2000003000004', 'кг', 2, 1, 3, NULL, NULL, 1, 6000, 4500, 'Y', 'N', 'Item', 501, 'Y'),
   (4, 'I004', 'Хараа пиво 0.5л', '8650001000042', 'ш', 1, 2, 4, 3, NULL, 2, 4500, 3200, 'Y', 'Y', 'Item', 501, 'Y'),
   (5, 'I005', 'Цэвэр ус 0.5л', '8650001000059', 'ш', 1, 2, 4, NULL, NULL, 2, 1200, 700, 'Y', 'N', 'Item', 501, 'Y'),
   (6, 'I006', 'Хүргэлт', NULL, 'удаа', 3, 3, NULL, NULL, NULL, NULL, 5000, 0, 'Y', 'N', 'Service', NULL, 'Y'),
   (7, 'I007', 'Өглөөний цай багц', '8650001000073', 'ш', 1, 1, 1, 1, NULL, 1, 6000, 4800, 'Y', 'N', 'Product', 501, 'Y'),
-  (8, 'I008', 'Шоколад', '8650001000080', 'ш', 1, 1, 1, 1, 3, 1, 3000, 2000, 'Y', 'N', 'Item', 501, 'Y');
+  (8, 'I008', 'Шоколад', '8650001000080', 'ш', 1, 1, 1, 1, 13, 1, 3000, 2000, 'Y', 'N', 'Item', 501, 'Y');
 
 CREATE TABLE BillOfMaterialLine (PkId INTEGER PRIMARY KEY, ProductPkId INTEGER, ItemPkId INTEGER, Qty DECIMAL, Status TEXT);
 INSERT INTO BillOfMaterialLine VALUES (1, 7, 1, 1, 'Y'), (2, 7, 2, 1, 'Y');
@@ -201,7 +195,7 @@ INSERT INTO ItemPrice VALUES
   (2, date('now', 'localtime', '+1 day') || 'T00:00:00', 1, 1, 2700, 2500, 10, 2, NULL, 'Y'),
   (3, '2024-01-01T00:00:00', 2, 1, 4000, 3800, 12, 1, NULL, 'Y'),
   (4, '2024-01-01T00:00:00', 4, 1, 4500, 4200, 20, 2, NULL, 'Y'),
-  (5, '2024-01-01T00:00:00', 4, 1, 4300, 4300, 0, 2, 2, 'Y'),
+  (5, '2024-01-01T00:00:00', 4, 1, 4300, 4300, 0, 2, 12, 'Y'),
   (6, '2024-01-01T00:00:00', 1, 1, 2550, 2400, 10, 3, NULL, 'Y'),
   (7, '2024-01-01T00:00:00', 5, 1, 1200, 1000, 24, 2, NULL, 'Y');
 
@@ -286,14 +280,16 @@ CREATE TABLE BaseOrderSheetLine (PkId INTEGER PRIMARY KEY, DocumentPkId INTEGER,
   CreatedBy TEXT, CreatedDate TEXT, ModifiedBy TEXT, ModifiedDate TEXT);
 
 -- The sales of the last days at the main store: 1001 and 1002 admin's of yesterday (cash; bank), 2001 user's of today
--- (cash and a loan to Номин Трейд), their bill numbers after each cashier's Sequence; each issued its stock.
-WITH Sale (PkId, Day, At, Number, Cashier, CreatedBy, Seller, Customer) AS (VALUES
-  (9001, '-1 day', 'T10:15:00', '1001', 1, 'admin', 1, NULL),
-  (9002, '-1 day', 'T17:40:00', '1002', 1, 'admin', 2, NULL),
-  (9003, '+0 day', 'T11:05:00', '2001', 2, 'user', 1, 2))
-INSERT INTO Document (PkId, DocumentDate, DocumentDesc, DocumentType, Status, DocumentNumber, BatchId, SystemName, CreatedBy, CreatedDate)
-SELECT PkId, date('now', 'localtime', Day) || 'T00:00:00', 'Гар утаснаас үүсгэсэн баримт', 'Sale', 'U', Number, 'Mobile' || PkId,
-       'RetailMobile', CreatedBy, date('now', 'localtime', Day) || At FROM Sale;
+-- (cash and a loan to Их Дэлгүүр), their bill numbers after each cashier's Sequence; each issued its stock. (No row of
+-- the framework's Document table: the Invoice app numbers its invoices by the year's documents.) No order sheet: the
+-- app writes them.
+CREATE TEMP TABLE Sale AS
+SELECT column1 AS PkId, date('now', 'localtime', column2) || 'T00:00:00' AS DocumentDate,
+       date('now', 'localtime', column2) || column3 AS CreatedDate, column4 AS Number, column5 AS Cashier,
+       column6 AS CreatedBy, column7 AS Seller, column8 AS Customer, column9 AS CustomerName
+FROM (VALUES (9001, '-1 day', 'T10:15:00', 1001, 1, 'admin', 1, NULL, NULL),
+             (9002, '-1 day', 'T17:40:00', 1002, 1, 'admin', 2, NULL, NULL),
+             (9003, '+0 day', 'T11:05:00', 2001, 2, 'user', 1, 12, 'Их Дэлгүүр ХХК'));
 
 WITH Line (PkId, DocumentPkId, ItemPkId, Qty, Price) AS (VALUES
   (1, 9001, 1, 2, 2600), (2, 9001, 2, 1, 4000),
@@ -305,35 +301,31 @@ INSERT INTO SaleLine (PkId, DocumentPkId, DocumentDate, ItemPkId, ItemId, ItemNa
 SELECT l.PkId, l.DocumentPkId, d.DocumentDate, i.PkId, i.Id, i.Name, i.Type, i.Barcode, i.MeasurePkId, i.Measure, i.MeasurePkId,
        1, i.DepartmentPkId, 1, l.Qty, l.Price, l.Price, i.UnitCost, 0, 0, l.Price * l.Qty, l.Price * l.Qty, i.HasVat, i.HasCityTax,
        'U', d.CreatedBy, d.CreatedDate
-FROM Line l JOIN Document d ON d.PkId = l.DocumentPkId JOIN RetailItem i ON i.PkId = l.ItemPkId;
+FROM Line l JOIN temp.Sale d ON d.PkId = l.DocumentPkId JOIN RetailItem i ON i.PkId = l.ItemPkId;
 
 -- the amounts as the app works them out (BillUtils, WITHVAT): VAT inside the price, city tax on top of the net amount
-UPDATE SaleLine SET VatAmount = round(Amount * 10 / 110.0, 2), AmountNonVat = round(Amount - Amount * 10 / 110.0, 2)
-WHERE DocumentPkId BETWEEN 9001 AND 9003;
-UPDATE SaleLine SET CityTaxAmount = CASE HasCityTax WHEN 'Y' THEN round(AmountNonVat / 100.0, 2) ELSE 0 END
-WHERE DocumentPkId BETWEEN 9001 AND 9003;
-UPDATE SaleLine SET PayAmount = Amount + CityTaxAmount, TotalCost = UnitCost * Qty, ProfitAmount = AmountNonVat - UnitCost * Qty
-WHERE DocumentPkId BETWEEN 9001 AND 9003;
+UPDATE SaleLine SET VatAmount = round(Amount * 10 / 110.0, 2), AmountNonVat = round(Amount - Amount * 10 / 110.0, 2);
+UPDATE SaleLine SET CityTaxAmount = CASE HasCityTax WHEN 'Y' THEN round(AmountNonVat / 100.0, 2) ELSE 0 END;
+UPDATE SaleLine SET PayAmount = Amount + CityTaxAmount, TotalCost = UnitCost * Qty, ProfitAmount = AmountNonVat - UnitCost * Qty;
 
-WITH Sale (PkId, Number, Cashier, Seller, Customer, CustomerName) AS (VALUES
-  (9001, 1001, 1, 1, NULL, NULL), (9002, 1002, 1, 2, NULL, NULL), (9003, 2001, 2, 1, 2, 'Номин Трейд ХХК'))
 INSERT INTO SaleHeader (PkId, DocumentPkId, DocumentDate, DocumentNumber, DocumentType, DocumentDesc, BillNumber, CustomerPkId,
   CustomerName, RetailPkId, CashierPkId, POSPkId, SellerPkId, TotalBaseAmount, TotalAmount, TotalPayAmount, TotalAmountNonVat,
   TotalDiscountAmount, TotalItemDiscount, ItemDiscountPercent, VatAmount, CityTaxAmount, CashAmount, BankAmount, LoanAmount,
   VatpsAmount, TotalItemQty, TotalItemCount, Status, CreatedBy, CreatedDate)
-SELECT s.PkId, s.PkId, d.DocumentDate, d.DocumentNumber, 'Sale', d.DocumentDesc, s.Number, s.Customer, s.CustomerName, 1,
+SELECT s.PkId, s.PkId, s.DocumentDate, s.Number, 'Sale', 'Гар утаснаас үүсгэсэн баримт', s.Number, s.Customer, s.CustomerName, 1,
        s.Cashier, 31, s.Seller, t.BaseAmount, t.Amount, t.PayAmount, t.AmountNonVat, 0, 0, 0, t.VatAmount, t.CityTaxAmount,
-       0, 0, 0, t.PayAmount, t.Qty, t.Count, 'U', d.CreatedBy, d.CreatedDate
-FROM Sale s JOIN Document d ON d.PkId = s.PkId
+       0, 0, 0, t.PayAmount, t.Qty, t.Count, 'U', s.CreatedBy, s.CreatedDate
+FROM temp.Sale s
 JOIN (SELECT DocumentPkId, SUM(BaseAmount) AS BaseAmount, SUM(Amount) AS Amount, SUM(PayAmount) AS PayAmount,
              SUM(AmountNonVat) AS AmountNonVat, SUM(VatAmount) AS VatAmount, SUM(CityTaxAmount) AS CityTaxAmount,
              SUM(Qty) AS Qty, COUNT(*) AS Count FROM SaleLine GROUP BY DocumentPkId) t ON t.DocumentPkId = s.PkId;
+DROP TABLE temp.Sale;
 
 INSERT INTO SalePaymentLine (PkId, DocumentPkId, CustomerPkId, BankPkId, BankName, PaymentType, Amount, PayAmount, ChangeAmount, Status)
 SELECT 1, 9001, NULL, NULL, NULL, 'CASH', TotalPayAmount, 10000, 10000 - TotalPayAmount, 'U' FROM SaleHeader WHERE PkId = 9001
 UNION ALL SELECT 2, 9002, NULL, 1, 'Хаан банк', 'BANK', TotalPayAmount, TotalPayAmount, 0, 'U' FROM SaleHeader WHERE PkId = 9002
 UNION ALL SELECT 3, 9003, NULL, NULL, NULL, 'CASH', 10000, 10000, 0, 'U'
-UNION ALL SELECT 4, 9003, 2, NULL, NULL, 'LOAN', TotalPayAmount - 10000, TotalPayAmount - 10000, 0, 'U' FROM SaleHeader WHERE PkId = 9003;
+UNION ALL SELECT 4, 9003, 12, NULL, NULL, 'LOAN', TotalPayAmount - 10000, TotalPayAmount - 10000, 0, 'U' FROM SaleHeader WHERE PkId = 9003;
 UPDATE SaleHeader SET CashAmount = (SELECT IFNULL(SUM(Amount), 0) FROM SalePaymentLine p WHERE p.DocumentPkId = SaleHeader.PkId AND PaymentType = 'CASH'),
   BankAmount = (SELECT IFNULL(SUM(Amount), 0) FROM SalePaymentLine p WHERE p.DocumentPkId = SaleHeader.PkId AND PaymentType = 'BANK'),
   LoanAmount = (SELECT IFNULL(SUM(Amount), 0) FROM SalePaymentLine p WHERE p.DocumentPkId = SaleHeader.PkId AND PaymentType = 'LOAN');
@@ -345,20 +337,6 @@ INSERT INTO InventoryLine (DocumentPkId, DocumentDate, DocumentType, ItemPkId, W
 SELECT l.DocumentPkId, l.DocumentDate, 'Sale', l.ItemPkId, l.WarehousePkId, i.InventoryAccountPkId, 701, l.UnitCost, l.Qty,
        l.UnitCost * l.Qty, 'N', 'U'
 FROM SaleLine l JOIN RetailItem i ON i.PkId = l.ItemPkId;
-
--- An order sheet of two days ago: bread and milk ordered from their vendors for the main store.
-INSERT INTO Document (PkId, DocumentDate, DocumentDesc, DocumentType, Status, DocumentNumber, SystemName, CreatedBy, CreatedDate)
-VALUES (9101, date('now', 'localtime', '-2 day') || 'T00:00:00', 'Долоо хоногийн захиалга', 'OrderSheet', 'U', 'OS-0001',
-        'RetailMobile', 'admin', date('now', 'localtime', '-2 day') || 'T09:00:00');
-INSERT INTO BaseDocument (PkId, DocumentDate, DocumentDesc, DocumentType, DocumentNumber, DocumentStatus, SystemPkId, Status, CreatedBy, CreatedDate)
-SELECT PkId, DocumentDate, DocumentDesc, DocumentType, DocumentNumber, 'Open', 6, 'U', CreatedBy, CreatedDate FROM Document WHERE PkId = 9101;
-INSERT INTO BaseOrderSheetHeader (PkId, DocumentPkId, DocumentDate, DocumentNumber, DocumentDesc, DocumentType, WarehousePkId,
-  CustomerPkId, TotalQty, TotalReceiptQty, OrderStatus, CreatedBy, CreatedDate)
-SELECT PkId, PkId, DocumentDate, DocumentNumber, DocumentDesc, 'OrderSheet', 1, 3, 30, 0, 'Open', CreatedBy, CreatedDate
-FROM Document WHERE PkId = 9101;
-INSERT INTO BaseOrderSheetLine (PkId, DocumentPkId, ItemPkId, ItemId, ItemName, ItemGroupPkId, MeasurePkId, MeasureId, Qty,
-  ReceiptQty, EndQty) VALUES
-  (1, 9101, 1, 'I001', 'Талх', 1, 1, 'ш', 20, 0, 44), (2, 9101, 2, 'I002', 'Сүү 1л', 1, 1, 'ш', 10, 0, 29);
 
 -- Bill designs (BillDesign) and their lines the printer works from (PortableBillDesign, downloaded to the phone): each
 -- line a field of a model (FieldModel = the table of the bill's data set), its width and place; IsList repeats it per row.
