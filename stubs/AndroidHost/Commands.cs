@@ -30,6 +30,7 @@ namespace AndroidHost
             "button <text>           click a button by its text (the top dialog first)\n" +
             "back                    the back key\n" +
             "pull <target>           pull to refresh\n" +
+            "pick <file>             the document picker's next choice (a file of this computer)\n" +
             "swipe <target> <row> [button]   swipe a row: a data grid shows its swipe buttons, a swipe list presses its menu's button\n" +
             "start <Assembly;Class> [key=value ...]   start an activity with string extras\n" +
             "session <userId> <password>              sign in at the server as Login does (no licence check), then open the main screen\n" +
@@ -66,6 +67,7 @@ namespace AndroidHost
                     case "button": Run(() => Button(rest)); break;
                     case "back": Run(Back); break;
                     case "pull": Run(() => ((Android.Support.V4.Widget.SwipeRefreshLayout)Locate(rest)).Pull()); break;
+                    case "pick": ActivityThread.NextDocument = System.IO.Path.GetFullPath(rest); break;
                     case "swipe":
                         var sw = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                         Run(() => Swipe(Locate(sw[0]), int.Parse(sw[1]), sw.Length > 2 ? int.Parse(sw[2]) : 0));
@@ -93,7 +95,7 @@ namespace AndroidHost
             return Screen();
         }
 
-        /// <summary>A tap: the view's click; a view that takes no click passes it to its list row (item click), else it gets a touch.</summary>
+        /// <summary>A tap: the view's click; a view that takes no click passes it to its list row (item click), else it gets a touch, else its nearest parent that takes a click gets it.</summary>
         static void Tap(View view)
         {
             if (!view.Enabled) throw new InvalidOperationException(ResourceTable.IdName(view.Id) + " is disabled");
@@ -106,7 +108,7 @@ namespace AndroidHost
                     break;
                 }
             var down = new MotionEvent { Action = MotionEventActions.Down, DownTime = Environment.TickCount64, EventTime = Environment.TickCount64 };
-            if (!view.DispatchTouchEvent(down)) return;
+            if (!view.DispatchTouchEvent(down)) { for (View p = view.Parent as View; p != null && !p.PerformClick(); p = p.Parent as View) { } return; }
             view.DispatchTouchEvent(new MotionEvent { Action = MotionEventActions.Up, DownTime = down.DownTime, EventTime = Environment.TickCount64 });
         }
 

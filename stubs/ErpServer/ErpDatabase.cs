@@ -179,6 +179,8 @@ namespace ErpServer
             sql = Regex.Replace(sql, @"\bISNULL\s*\(", "IFNULL(", I);
             sql = Regex.Replace(sql, @"(?<![\w'])N'", "'");
             sql = Regex.Replace(sql, @"\bAS\s+N?VARCHAR\b(\s*\(\s*(\d+|MAX)\s*\))?", "AS TEXT", I);
+            // a date the app wrote into a criteria as text ('12/31/2024 00:00:00', as SQL Server reads it) compares as ISO text
+            sql = Regex.Replace(sql, @"'(\d{1,2})/(\d{1,2})/(\d{4}) (\d{1,2}):(\d{2}):(\d{2})'", m => $"'{m.Groups[3].Value}-{int.Parse(m.Groups[1].Value):00}-{int.Parse(m.Groups[2].Value):00}T{int.Parse(m.Groups[4].Value):00}:{m.Groups[5].Value}:{m.Groups[6].Value}'");
             // SELECT TOP n ... -> SELECT ... LIMIT n, at the end of its statement or sub-query
             foreach (Match top in Regex.Matches(sql, @"\bSELECT\s+TOP\s*\(?\s*(\d+)\s*\)?", I).Cast<Match>().Reverse())
             {

@@ -1,6 +1,7 @@
 // Stands in for Android.App of Mono.Android: activities with their lifecycle and back stack (Android.StandIn.ActivityThread
 // plays the system's part), the application object, dialogs and alert dialogs, pending intents, and the download
-// service (a request's file is fetched at once into the external storage folder).
+// service (a request's file is fetched at once into the external storage folder), and the document picker (it picks the
+// file queued in ActivityThread.NextDocument).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -58,10 +59,10 @@ namespace Android.App
         public virtual void OnLowMemory() { }
     }
 
-    /// <summary>A screen: content view, lifecycle callbacks, options menu, results and the back key.</summary>
+    /// <summary>A screen: content view, lifecycle callbacks, options menu, results and the back key; its base context is the application.</summary>
     public partial class Activity : ContextThemeWrapper
     {
-        public Activity() : base(null) { Window = new Window(); }
+        public Activity() : base(ActivityThread.Application) { Window = new Window(); }
         protected Activity(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : this() { }
 
         public Intent Intent { get; set; }
@@ -316,7 +317,7 @@ namespace Android.App
             SetButton(ButtonNegative, "Cancel", null);
             SetButton(ButtonPositive, "OK", (s, e) =>
             {
-                listener?.OnDateSet(DatePicker, DatePicker.Year, DatePicker.Month, DatePicker.DayOfMonth);
+                this.listener?.OnDateSet(DatePicker, DatePicker.Year, DatePicker.Month, DatePicker.DayOfMonth);
                 DateSet?.Invoke(this, new DateSetEventArgs(DatePicker, DatePicker.Year, DatePicker.Month, DatePicker.DayOfMonth));
             });
         }
@@ -452,8 +453,26 @@ namespace Android.StandIn
             LastToast = toast.Text ?? string.Join(" ", toast.View?.Descendants().OfType<TextView>().Select(t => t.Text).Where(t => t != "") ?? new string[0]);
         }
 
+        /// <summary>
+        /// The document picker's next choice: a file of this computer, which the next open-document request (for a result)
+        /// puts in the device's Download folder and answers with its document address. Without one the request stays with
+        /// the external intents, unanswered.
+        /// </summary>
+        public static string NextDocument { get; set; }
+
         public static void StartActivity(Context from, Intent intent, int requestCode)
         {
+            var target = intent.Action == Intent.ActionChooser ? intent.GetParcelableExtra(Intent.ExtraIntent) as Intent : intent;
+            if (intent.ComponentType == null && requestCode >= 0 && NextDocument != null && (target?.Action == Intent.ActionOpenDocument || target?.Action == Intent.ActionGetContent))
+            {
+                var name = "Download/" + System.IO.Path.GetFileName(NextDocument);
+                System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.Path, "Download"));
+                System.IO.File.Copy(NextDocument, System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.Path, name), true);
+                NextDocument = null;
+                var picked = new Intent().SetData(Android.Net.Uri.Parse("content://com.android.externalstorage.documents/document/primary%3A" + Uri.EscapeDataString(name)));
+                MainThread.Post(() => (from as Android.App.Activity)?.PerformActivityResult(requestCode, Android.App.Result.Ok, picked));
+                return;
+            }
             if (intent.ComponentType == null) { lock (ExternalIntents) ExternalIntents.Add(intent); return; }
             MainThread.Post(() => Launch(from as Android.App.Activity, intent, requestCode));
         }

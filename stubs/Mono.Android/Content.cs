@@ -201,8 +201,10 @@ namespace Android.Content
     public partial class ContentResolver : Java.Lang.Object
     {
         public string GetType(Android.Net.Uri uri) => Android.Webkit.MimeTypeMap.Singleton.GetMimeTypeFromExtension(Path.GetExtension(uri.ToString()).TrimStart('.'));
-        /// <summary>The content of a file: or plain path address.</summary>
-        public Stream OpenInputStream(Android.Net.Uri uri) => File.OpenRead(uri.Scheme == "file" ? uri.Path : uri.ToString());
+        /// <summary>The content of a file: address, of a document of the device's storage (content://...externalstorage.documents/document/primary:path), or of a plain path.</summary>
+        public Stream OpenInputStream(Android.Net.Uri uri) => File.OpenRead(uri.Scheme == "file" ? uri.Path
+            : uri.ToString().StartsWith("content://com.android.externalstorage.documents/") ? Path.Combine(Android.OS.Environment.ExternalStorageDirectory.Path, System.Uri.UnescapeDataString(uri.Path).Split("primary:").Last())
+            : uri.ToString());
     }
 }
 

@@ -213,7 +213,7 @@ namespace Syncfusion.SfDataGrid
         public void PerformLongPress(int position) =>
             GridLongPressed?.Invoke(this, new GridLongPressedEventArgs(RowOf(position), View.Records[position].Data));
 
-        /// <summary>A swipe of a record (host input): raises SwipeStarted/SwipeEnded and shows the right swipe view as a child.</summary>
+        /// <summary>A swipe of a record (host input): raises SwipeStarted/SwipeEnded and shows the right swipe view (a grid with a left one only: that one) as a child.</summary>
         public void PerformSwipe(int position)
         {
             var data = View.Records[position].Data;
@@ -221,7 +221,7 @@ namespace Syncfusion.SfDataGrid
             SwipeStarted?.Invoke(this, started);
             if (started.Cancel) return;
             ResetSwipeOffset();
-            if (RightSwipeView != null && RightSwipeView.Parent == null) AddView(shownSwipeView = RightSwipeView);
+            if ((RightSwipeView ?? LeftSwipeView) is { Parent: null } swipeView) AddView(shownSwipeView = swipeView);
             SwipeEnded?.Invoke(this, new SwipeEndedEventArgs(position + 1, data, MaxSwipeOffset));
         }
 

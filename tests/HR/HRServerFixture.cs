@@ -1,5 +1,6 @@
 using System;
 using AndroidHost;
+using SolmeVik.FENVOTRO.Application;
 using SolmeVik.HREmployeeMobile;
 using SolmeVik.Tests.Server;
 
@@ -17,6 +18,8 @@ namespace SolmeVik.Tests.HR
         {
             var device = Device.Open(typeof(SplashActivity).Assembly);
             device.Launch();
+            // the phone's connection is this server's, whatever connections earlier tests saved on it (the app fetches its files from it)
+            ApplicationUtils.SetLoginInfo("Тест Трейд ХХК", "TEST", "127.0.0.1", Server.Port, "erpdb", "SolmeVikTest");
             return device;
         }
 

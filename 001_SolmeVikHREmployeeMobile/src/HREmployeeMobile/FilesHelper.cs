@@ -16,7 +16,7 @@ namespace SolmeVik.HREmployeeMobile
             }
 
             // content://com.android.externalstorage.documents/document/primary:Download/file.pdf
-            string documentId = System.Uri.UnescapeDataString(uri.Path ?? string.Empty).Split('/').LastOrDefault() ?? string.Empty;
+            string documentId = System.Uri.UnescapeDataString(uri.Path ?? string.Empty).Split("/document/").LastOrDefault() ?? string.Empty;
             if (documentId.StartsWith("primary:"))
             {
                 return System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.Path, documentId.Substring("primary:".Length));

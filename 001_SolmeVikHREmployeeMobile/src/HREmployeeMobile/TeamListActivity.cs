@@ -14,6 +14,7 @@ namespace SolmeVik.HREmployeeMobile
             ActivityId = "TeamList";
             ListModelName = "Team";
             ModelName = "Team";
+            EntryFormType = typeof(TeamActivity);
         }
     }
 }

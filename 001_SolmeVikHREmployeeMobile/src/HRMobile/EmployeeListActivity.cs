@@ -24,6 +24,7 @@ namespace SolmeVik.HREmployeeMobile
             ActivityId = "EmployeeList";
             ListModelName = "EmployeeView";
             ModelName = "Employee";
+            EntryFormType = typeof(EmployeeActivity);
         }
     }
 }

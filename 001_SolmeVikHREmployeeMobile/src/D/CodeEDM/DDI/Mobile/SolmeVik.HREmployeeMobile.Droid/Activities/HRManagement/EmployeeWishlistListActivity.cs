@@ -151,6 +151,12 @@ namespace SolmeVik.HREmployeeMobile.Activities
             HRMobileUtils.IsShowEmployeeFilter(llFilterPetition, cdePetition);
         }
 
+        protected override void LoadData()
+        {
+            LoadWishlistData();
+            LoadPetitionData();
+        }
+
         async void LoadWishlistData()
         {
             try

@@ -1,0 +1,61 @@
+using System;
+using System.Linq;
+using Android.Widget;
+using AndroidHost;
+using Xunit;
+
+namespace SolmeVik.Tests.HR
+{
+    /// <summary>
+    /// J19: the employee and team directory (Байгууллага's screens 7..10): the company's employees as cards or a grid with
+    /// search, department and state tags and the contact dialog; the teams; the older generic employee and team lists, whose
+    /// rows the director edits.
+    /// </summary>
+    public sealed class HRDirectoryTests : IDisposable
+    {
+        private readonly HRServerFixture server = new HRServerFixture();
+        private Device device;
+
+        public void Dispose()
+        {
+            device?.Dispose();
+            server.Dispose();
+        }
+
+        private void Start(string user, int screen)
+        {
+            device?.Dispose();
+            device = server.StartApp(user);
+            device.Do("item sgvMenu " + HRCompanyTests.Tile(device, "Байгууллага"), "item gridControl " + screen);
+        }
+
+        private string Text(string target) => device.Find<TextView>(target).Text;
+
+        private string[] Rows(string target, string child) =>
+            Enumerable.Range(0, device.Find<AdapterView>(target).Count).Select(i => Text(target + "/" + i + "/" + child)).ToArray();
+
+        [Fact]
+        public void EmployeesAreSearchedAndShownTeamsListedAndTheGenericRowsEdited()
+        {
+            Start("user", 7);
+            Assert.Equal(new[] { "Бат", "Сараа" }, Rows("sgvEmployee", "txtEmployeeName"));
+            Assert.Contains("SmartTextView #txtName \"Хүний нөөцийн хэлтэс\"\n    SmartTextView #txtCount \"1\"", device.Screen());
+            device.Do("type svEmployee saraa", "tap sgvEmployee/0");
+            Assert.Equal(("Ганболд", "Сараа", "77001124", "Ажиллаж буй"), (Text("txtParentName"), Text("txtName"), Text("txtPhone"), Text("txtEmployeeState")));
+            // the grid groups them by department; a row's swipe opens the same dialog
+            device.Do("tap btnClose", "type svEmployee", "menu Грид", "swipe sdgEmployee 0", "button Дэлгэрэнгүй");
+            Assert.Equal(("Бат", "bat@solmevik.mn"), (Text("txtName"), Text("txtMail")));
+
+            device.Do("tap btnClose", "back", "item gridControl 8");
+            Assert.Equal(new[] { "Бат", "Сараа" }, Rows("sgvEmployee", "txtEmployeeName"));
+            Assert.Contains("SmartTextView #txtName \"Хүний нөөцийн систем\"", device.Screen());
+
+            Start("admin", 9);
+            device.Do("swipe gridControl 1", "button ЗАСАХ", "type txtName Сарантуяа", "tap btnSave");
+            Assert.Equal("Сарантуяа", server.Value("SELECT Name FROM Employee WHERE PkId = 2"));
+            device.Do("back", "item gridControl 10", "menu Засах", "type txtName HR систем", "tap btnSave");
+            Assert.Equal(new[] { "HR систем" }, Rows("listView", "txtName"));
+            Assert.Equal("HR систем", server.Value("SELECT Name FROM Team WHERE PkId = 1201"));
+        }
+    }
+}
