@@ -24,6 +24,7 @@ namespace AndroidHost
             "tap <target>            click a view (target: id, id/row, id/row/childId; a row or its child in a list)\n" +
             "type <target> <text>    enter text (date yyyy-MM-dd, time HH:mm, a seek bar's number)\n" +
             "item <target> <index>   choose an item of a list, grid, spinner or data grid\n" +
+            "double <target> <index> double-tap a row of a data grid\n" +
             "check <target>          toggle a check box, switch or radio button\n" +
             "menu <title|id|home>    select an options-menu item\n" +
             "button <text>           click a button by its text (the top dialog first)\n" +
@@ -56,6 +57,10 @@ namespace AndroidHost
                         var it = rest.Split(' ');
                         Run(() => Item(Locate(it[0]), int.Parse(it[1])));
                         break;
+                    case "double":
+                        var dt = rest.Split(' ');
+                        Run(() => DoubleTap(Locate(dt[0]), int.Parse(dt[1])));
+                        break;
                     case "check": Run(() => Check(Locate(rest))); break;
                     case "menu": Run(() => Menu(rest)); break;
                     case "button": Run(() => Button(rest)); break;
@@ -84,21 +89,27 @@ namespace AndroidHost
             return Screen();
         }
 
-        /// <summary>A tap: the view's click; a view that takes no click passes it to its list row (item click) or gets a touch.</summary>
+        /// <summary>
+        /// A tap: the view's click; a view that takes no click passes it to its list row (a view of the row that listens to
+        /// touches takes them, else the list's item click) or gets a touch.
+        /// </summary>
         static void Tap(View view)
         {
             if (!view.Enabled) throw new InvalidOperationException(ResourceTable.IdName(view.Id) + " is disabled");
             if (view.PerformClick()) return;
+            var down = new MotionEvent { Action = MotionEventActions.Down, DownTime = Environment.TickCount64, EventTime = Environment.TickCount64 };
+            var up = new MotionEvent { Action = MotionEventActions.Up, DownTime = down.DownTime, EventTime = Environment.TickCount64 };
             for (View v = view; v?.Parent is View p; v = p)
                 if (p is AdapterView list)
                 {
+                    for (View r = view; r != list; r = (View)r.Parent)
+                        if (r.DispatchTouchEvent(down)) { r.DispatchTouchEvent(up); return; }
                     int position = list.IndexOfChild(v);
                     list.PerformItemClick(v, position, list.GetItemIdAtPosition(position));
                     return;
                 }
-            var down = new MotionEvent { Action = MotionEventActions.Down, DownTime = Environment.TickCount64, EventTime = Environment.TickCount64 };
             if (!view.DispatchTouchEvent(down)) return;
-            view.DispatchTouchEvent(new MotionEvent { Action = MotionEventActions.Up, DownTime = down.DownTime, EventTime = Environment.TickCount64 });
+            view.DispatchTouchEvent(up);
         }
 
         static void Type(View view, string text)
@@ -130,6 +141,13 @@ namespace AndroidHost
             }
             var m = view.GetType().GetMethod("PerformTap", new[] { typeof(int) }) ?? view.GetType().GetMethod("PerformSelection", new[] { typeof(int) })
                     ?? throw new InvalidOperationException(view + " has no items");
+            m.Invoke(view, new object[] { index });
+        }
+
+        /// <summary>A double tap on a data grid's row (its PerformDoubleTap).</summary>
+        static void DoubleTap(View view, int index)
+        {
+            var m = view.GetType().GetMethod("PerformDoubleTap", new[] { typeof(int) }) ?? throw new InvalidOperationException(view + " takes no double tap");
             m.Invoke(view, new object[] { index });
         }
 

@@ -18,7 +18,8 @@
 //   -- model: A=object, B=list, C=scalar   one object; one result set per member, in order
 //   -- save: OrderHeader, SaleLine    write those request keys (an object or a list) into the same-named tables by each
 //                                     row's Status (A insert, M update, D delete, U nothing; no Status: upsert by PkId),
-//                                     then run the file; "-- save: X, Y; object" names the shape of what the file answers
+//                                     then run the file; "-- save: X, Y; object" names the shape of what the file answers;
+//                                     "key=Table" writes a request key into a table of another name (minibarLines=MinibarLine)
 //   -- none                           no Content
 //   -- raw <shape>                    the Content alone is the reply body, with no GenericResponse envelope
 // A result row with a non-null column named Error refuses the call: Success false, Message = that text, and nothing the
@@ -65,8 +66,8 @@ namespace ErpServer
             if (shape.StartsWith("save:", NoCase))
             {
                 var parts = shape.Substring(5).Split(';');
-                foreach (var key in parts[0].Split(',').Select(k => k.Trim()).Where(k => k.Length > 0))
-                    db.WriteByStatus(key, request.GetValue(key, NoCase));
+                foreach (var key in parts[0].Split(',').Select(k => k.Split('=')).Where(k => k[0].Trim().Length > 0))
+                    db.WriteByStatus(key[key.Length - 1].Trim(), request.GetValue(key[0].Trim(), NoCase));
                 shape = parts.Length > 1 ? parts[1].Trim() : "none";
             }
 

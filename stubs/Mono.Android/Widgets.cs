@@ -128,12 +128,13 @@ namespace Android.Widget
         public AutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
+    /// <summary>A button: clickable, with the theme's background (a shape the code may tint or filter).</summary>
     public partial class Button : TextView
     {
-        public Button(Context context) : base(context) { Clickable = true; }
-        public Button(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; }
-        public Button(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Clickable = true; }
-        public Button(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr) { Clickable = true; }
+        public Button(Context context) : base(context) { Clickable = true; Background = new GradientDrawable(); }
+        public Button(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; Background = new GradientDrawable(); }
+        public Button(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Clickable = true; Background = new GradientDrawable(); }
+        public Button(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr) { Clickable = true; Background = new GradientDrawable(); }
         protected Button(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 

@@ -1,6 +1,6 @@
 // Stands in for Syncfusion.Android.TabView of the Syncfusion Xamarin.Android controls (a paid package that is not served):
 // the tab view keeps its items and selection; the selected item's content is its one child view. The host or a test
-// picks a tab by setting SelectedIndex.
+// picks a tab by setting SelectedIndex (PerformSelection: a tap on a tab's header).
 using System.Collections.ObjectModel;
 using Android.Content;
 using Android.Graphics;
@@ -33,6 +33,9 @@ namespace Syncfusion.Android.TabView
                 ShowSelected();
             }
         }
+
+        /// <summary>A tap on a tab's header (host input).</summary>
+        public void PerformSelection(int index) => SelectedIndex = index;
 
         void ShowSelected()
         {

@@ -182,7 +182,9 @@ namespace SolmeVik.Droid.UI
             foreach (Type modelType in this.ModelTypes)
             {
                 index++;
-                this.SetModel(modelType.Name, genericObjectSet.Get(index));
+                // each entity type's rows come as a JSON array; the screens read them as a List<object>
+                object model = genericObjectSet.Get(index);
+                this.SetModel(modelType.Name, model is Newtonsoft.Json.Linq.JArray rows ? rows.ToObject<List<object>>() : model);
             }
         }
 

@@ -6,6 +6,9 @@ using SolmeVik.Droid.Controls;
 using SolmeVik.Droid.Core;
 using SolmeVik.Droid.UI;
 using SolmeVik.HotelMobile.BusinessLogic;
+using SolmeVik.FENVOTRO.Application;
+using SolmeVik.FENVOTRO.Common;
+using SolmeVik.FENVOTRO.POS;
 using Android.OS;
 using System.Timers;
 
@@ -22,6 +25,17 @@ namespace SolmeVik.HotelMobile
         {
             base.InitControls();
             imgLogo.SetImageResource(ResourcesUtils.GetAppLogoIdentifier(this));
+        }
+
+        protected override void OnAfterLogin(object additionalObject)
+        {
+            BillUtils.IsVatPayer = GeneralConfiguration.IsVatPayer == EntityValue.YES;
+            BillUtils.IsCityTaxPayer = GeneralConfiguration.IsCityTaxPayer == EntityValue.YES;
+            BillUtils.ItemTaxCalcMethod = ApplicationUtils.GetConfigurationValue("ItemTaxMethod");
+            BillUtils.VatPercent = GeneralConfiguration.VatPercent;
+            BillUtils.CityTaxPercent = GeneralConfiguration.CityTaxPercent;
+            BillUtils.IsConfigLoaded = true;
+            base.OnAfterLogin(additionalObject);
         }
     }
 }

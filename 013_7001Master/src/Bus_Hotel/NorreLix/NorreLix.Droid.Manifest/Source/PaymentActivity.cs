@@ -440,6 +440,8 @@ namespace SolmeVik.HotelMobile.Views
             {
                 this.FillPayment("C", decimal.Parse((txtCashAmount.Text == String.Empty ? "0" : txtCashAmount.Text)), decimal.Parse((txtCashAmount.Text == String.Empty ? "0" : txtCashAmount.Text)), null, cdeCashier.GetPkId());
                 this.FillPayment("E", decimal.Parse((txtLoanAmount.Text == String.Empty ? "0" : txtLoanAmount.Text)), decimal.Parse((txtLoanAmount.Text == String.Empty ? "0" : txtLoanAmount.Text)), cdeCustomer.GetPkId());
+                var bank = this.FillPayment("B", this.BankAmount, this.BankAmount);
+                if (bank != null) bank.BankPkId = cdeBank.GetPkId();
 
                 var list = this.Models["PaymentHeader"] as List<PaymentHeader>;
                 list.Where(a => a.Status != EntityStatus.DELETED && a.PaymentType == "B").ToList().ForEach(a =>

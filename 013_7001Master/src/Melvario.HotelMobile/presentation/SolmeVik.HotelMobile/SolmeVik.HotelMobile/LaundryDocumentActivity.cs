@@ -251,7 +251,10 @@ namespace SolmeVik.HotelMobile
                 laundryLines.Add(mLine);
             }
             else
+            {
                 mLine.Qty += FENVOTRO.Common.EntityValue.ONE;
+                mLine.Amount = mLine.Price * mLine.Qty;
+            }
             adapter = new LaundryServiceAdapter(this, laundryLines);
             lvSaleLine.Adapter = adapter;
             adapter.SetActionButtonListener(this);

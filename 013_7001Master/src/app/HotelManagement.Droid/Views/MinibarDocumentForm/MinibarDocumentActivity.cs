@@ -322,7 +322,10 @@ namespace SolmeVik.HotelMobile
                     minibarLines.Add(row);
                 }
                 else
+                {
                     minibarLine.Qty += EntityValue.ONE;
+                    minibarLine.Amount = minibarLine.Price * minibarLine.Qty;
+                }
             });
 
             adapter = new MinibarServiceAdapter(this, minibarLines, null);

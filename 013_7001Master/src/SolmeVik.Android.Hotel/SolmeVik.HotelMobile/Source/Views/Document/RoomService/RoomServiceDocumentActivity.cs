@@ -273,6 +273,7 @@ namespace SolmeVik.HotelMobile
             else
             {
                 item.Qty += EntityValue.ONE;
+                item.Amount = item.Price * item.Qty;
             }
 
             adapter = new RoomServiceAdapter(this, roomServiceLines, null);
