@@ -89,27 +89,21 @@ namespace AndroidHost
             return Screen();
         }
 
-        /// <summary>
-        /// A tap: the view's click; a view that takes no click passes it to its list row (a view of the row that listens to
-        /// touches takes them, else the list's item click) or gets a touch.
-        /// </summary>
+        /// <summary>A tap: the view's click; a view that takes no click passes it to its list row (item click), else it gets a touch.</summary>
         static void Tap(View view)
         {
             if (!view.Enabled) throw new InvalidOperationException(ResourceTable.IdName(view.Id) + " is disabled");
             if (view.PerformClick()) return;
-            var down = new MotionEvent { Action = MotionEventActions.Down, DownTime = Environment.TickCount64, EventTime = Environment.TickCount64 };
-            var up = new MotionEvent { Action = MotionEventActions.Up, DownTime = down.DownTime, EventTime = Environment.TickCount64 };
             for (View v = view; v?.Parent is View p; v = p)
                 if (p is AdapterView list)
                 {
-                    for (View r = view; r != list; r = (View)r.Parent)
-                        if (r.DispatchTouchEvent(down)) { r.DispatchTouchEvent(up); return; }
                     int position = list.IndexOfChild(v);
-                    list.PerformItemClick(v, position, list.GetItemIdAtPosition(position));
-                    return;
+                    if (list.PerformItemClick(v, position, list.GetItemIdAtPosition(position))) return;
+                    break;
                 }
+            var down = new MotionEvent { Action = MotionEventActions.Down, DownTime = Environment.TickCount64, EventTime = Environment.TickCount64 };
             if (!view.DispatchTouchEvent(down)) return;
-            view.DispatchTouchEvent(up);
+            view.DispatchTouchEvent(new MotionEvent { Action = MotionEventActions.Up, DownTime = down.DownTime, EventTime = Environment.TickCount64 });
         }
 
         static void Type(View view, string text)

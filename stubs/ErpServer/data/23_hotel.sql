@@ -187,8 +187,7 @@ CREATE TABLE FinanceCustomerView (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, 
 INSERT INTO FinanceCustomerView VALUES (1, 'C001', 'Номин Трейд ХХК', NULL, '2765432', '99112233', NULL, 'Y', 0, 150000),
                                        (2, 'C002', 'Монгол Тур ХХК', NULL, '5011223', '88001122', NULL, 'Y', 0, 0);
 
-CREATE TABLE Bank (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, Status TEXT);
-INSERT INTO Bank VALUES (1, 'KHAN', 'Хаан банк', 'Y'), (2, 'GOLOMT', 'Голомт банк', 'Y');
+-- Banks: the Bank rows of 21_invoice.sql (1 KHAN, 2 GOLOMT).
 
 -- Hotel services by type: 1 laundry, 2 room service (6, the room itself, is in neither list).
 CREATE TABLE HotelService (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, Price DECIMAL, HotelServiceTypePkId INTEGER,

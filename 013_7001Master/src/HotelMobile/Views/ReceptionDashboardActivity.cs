@@ -54,7 +54,7 @@ namespace SolmeVik.HotelMobile.Views
                 #region Code Edit
 
                 cdeLocation = FindViewById<CodeEdit>(Resource.Id.cdeLocation);
-                cdeLocation.SolmeVik.CodeEditId = "MobileLocation";
+                cdeLocation.CodeEditId = "MobileLocation";
                 cdeLocation.Filled += CdeLocation_Filled;
                 cdeLocation.Cleared += CdeLocation_Cleared;
 
