@@ -19,6 +19,7 @@ INSERT INTO Configuration (Id, Name, Value, DefaultValue, SystemName, Status) VA
 -- The app's menus, kept as 01_framework.sql describes (PkIds from 4001, ViewOrder below the shared Home's 80). In the
 -- navigation: the home dashboard, which opens inside the main screen, then sub menus of the app's screens. A menu's Id is
 -- what its screen reads its permissions by (its ActivityId; the info lists drop the "List" of theirs: RoomList reads Room).
+-- From 4050 the service document screens, which the document lists open by the rows' DocumentType (no tiles of their own).
 WITH m (PkId, Id, Name, Class, Parent) AS (VALUES
   (4001, 'HomeDashboard', 'Нүүр хуудас', 'Views.HomeDashboardActivity', NULL),
   (4002, 'Reception', 'Ресепшн', NULL, NULL),
@@ -68,7 +69,10 @@ WITH m (PkId, Id, Name, Class, Parent) AS (VALUES
   (4046, 'PriceChannel', 'Үнийн суваг', 'PriceChannelListActivity', 4036),
   (4047, 'Customer', 'Харилцагч', 'CustomerListActivity', 4036),
   (4048, 'HotelUser', 'Ажилтан', 'UserListActivity', 4036),
-  (4049, 'Location', 'Салбар', 'LocationListActivity', 4036))
+  (4049, 'Location', 'Салбар', 'LocationListActivity', 4036),
+  (4050, 'RoomServiceDocument', 'Өрөөний үйлчилгээний баримт', 'RoomServiceDocumentActivity', 4010),
+  (4051, 'MinibarDocument', 'Минибарын баримт', 'MinibarDocumentActivity', 4010),
+  (4052, 'LaundryDocument', 'Угаалгын баримт', 'LaundryDocumentActivity', 4010))
 INSERT INTO Menu (PkId, Id, Name, ImageSource, LinkSource, MenuType, ParentPkId, ShowInNavbar, SortedOrder, SystemName,
   ViewOrder, HasSeperator, Status, MenuId)
 SELECT PkId, Id, Name, 'ic_list', CASE WHEN Class IS NULL THEN NULL ELSE 'SolmeVik.HotelMobile;SolmeVik.HotelMobile.' || Class END,
@@ -76,15 +80,16 @@ SELECT PkId, Id, Name, 'ic_list', CASE WHEN Class IS NULL THEN NULL ELSE 'SolmeV
        printf('%02d', PkId - 4000), 'HotelMobile', PkId - 4000, 'N', 'Y', PkId
 FROM m;
 
--- Permissions by group (1 Administrators, 2 Users: the reception staff). Everybody sees every menu (View) and works the
--- documents (N, E, D on the grid lists); only administrators add, edit and delete reference data and export reports.
+-- Permissions by group (1 Administrators, 2 Users: the reception staff). Everybody sees every menu but the document
+-- screens (View) and works the documents (N, E, D on the lists and the document screens); only administrators add,
+-- edit and delete reference data and export reports.
 WITH p (Permission, PermissionName, Kind) AS (VALUES ('View', 'View', 0), ('N', 'New', 1), ('E', 'Edit', 1),
        ('D', 'Delete', 1), ('Add', 'New', 2), ('Edit', 'Edit', 2), ('Delete', 'Delete', 2), ('EX', 'Export', 3)),
      g (PkId) AS (VALUES (1), (2))
 INSERT INTO MenuPermission (UserGroupPkId, MenuPkId, Permission, PermissionName, Status)
 SELECT g.PkId, m.PkId, p.Permission, p.PermissionName, 'Y'
 FROM Menu m
-JOIN p ON p.Kind = 0 OR (p.Kind = 1 AND m.Id LIKE '%DocumentList') OR (p.Kind = 2 AND m.ParentPkId = 4036) OR (p.Kind = 3 AND m.ParentPkId = 4032)
+JOIN p ON (p.Kind = 0 AND m.PkId < 4050) OR (p.Kind = 1 AND (m.Id LIKE '%DocumentList' OR m.PkId >= 4050)) OR (p.Kind = 2 AND m.ParentPkId = 4036) OR (p.Kind = 3 AND m.ParentPkId = 4032)
 JOIN g ON g.PkId = 1 OR p.Kind IN (0, 1)
 WHERE m.SystemName = 'HotelMobile' AND m.PkId BETWEEN 4001 AND 4099;
 

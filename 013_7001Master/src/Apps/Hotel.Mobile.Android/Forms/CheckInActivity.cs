@@ -523,6 +523,12 @@ namespace SolmeVik.HotelMobile.Views
                 checkInHeader.CurrentRoomPkId = cdeRoom.PkId;
                 checkInHeader.Status = EntryMode == EntryMode.Add ? EntityStatus.ADDED : EntityStatus.MODIFIED;
 
+                /* CheckInGuestLine Model: the guests of a booking come with its document */
+                foreach (var checkInGuestLine in CheckInGuestLines)
+                {
+                    checkInGuestLine.DocumentPkId = PkId;
+                }
+
                 /* RoomService Model */
                 var roomServiceLines = Models["RoomServiceLine"] as List<RoomServiceLine>;
                 foreach (var roomServiceLine in roomServiceLines)
