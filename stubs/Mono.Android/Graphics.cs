@@ -62,6 +62,9 @@ namespace Android.Graphics
         public static Color WhiteSmoke => Of(0xFFF5F5F5);
         public static Color Yellow => Of(0xFFFFFF00);
         public static Color Orange => Of(0xFFFFA500);
+        public static Color DarkGreen => Of(0xFF006400);
+        public static Color DarkBlue => Of(0xFF00008B);
+        public static Color DarkSlateGray => Of(0xFF2F4F4F);
     }
 
     public enum TypefaceStyle { Normal = 0, Bold = 1, Italic = 2, BoldItalic = 3 }

@@ -21,11 +21,13 @@ using Syncfusion.GridCommon.ScrollAxis;
 namespace Syncfusion.SfDataGrid
 {
     public enum SelectionMode { None, Single, SingleDeselect, Multiple }
-    public enum ColumnSizer { None, Auto, Star, SizeToCells, SizeToHeader, LastColumnFill, AutoLastColumnFill }
+    public enum ColumnSizer { None, Auto, Star, SizeToCells, SizeToHeader, LastColumnFill, AutoLastColumnFill, AutoWithLastColunmFill = AutoLastColumnFill }
     public enum GridLinesVisibility { Both, Horizontal, None, Vertical }
     public enum GroupingMode { Single, Multiple }
     public enum NavigationMode { Row, Cell }
-    public enum ScrollingMode { Line, Pixel }
+    public enum ScrollingMode { Line, Pixel, PixelLine }
+    public enum VerticalOverScrollMode { None, System, Bounce }
+    public enum AutoGenerateColumnsMode { None, Reset, ResetAll, RetainOld, SmartReset }
     public enum Position { Top, Bottom }
     public enum ScrollToPosition { Start, End }
 
@@ -46,6 +48,7 @@ namespace Syncfusion.SfDataGrid
         public event EventHandler<AutoGeneratingColumnEventArgs> AutoGeneratingColumn;
         /// <summary>Asked while rows are laid out; nothing lays rows out here, so it is kept and not raised.</summary>
         public event EventHandler<QueryRowHeightEventArgs> QueryRowHeight;
+        public event EventHandler<ValueChangedEventArgs> ValueChanged;
 
         public DataGridStyle GridStyle { get; set; } = new DataGridStyle();
         public double RowHeight { get; set; } = 50;
@@ -56,6 +59,14 @@ namespace Syncfusion.SfDataGrid
         public int MaxSwipeOffset { get; set; } = 200;
         public SelectionMode SelectionMode { get; set; }
         public bool AutoGenerateColumns { get; set; } = true;
+        public AutoGenerateColumnsMode AutoGenerateColumnsMode { get; set; } = AutoGenerateColumnsMode.Reset;
+        public ColumnSizer ColumnSizer { get; set; }
+        public GridColumnSizer GridColumnSizer { get; } = new GridColumnSizer();
+        public bool AllowEditing { get; set; }
+        public int AlternationCount { get; set; }
+        public VerticalOverScrollMode VerticalOverScrollMode { get; set; }
+        public SwipeView LeftSwipeView { get; set; }
+        public bool AutoExpandGroups { get; set; } = true;
         public int FrozenColumnsCount { get; set; }
         public NavigationMode NavigationMode { get; set; }
         public ScrollingMode ScrollingMode { get; set; }
@@ -69,6 +80,8 @@ namespace Syncfusion.SfDataGrid
         public GroupColumnDescriptions GroupColumnDescriptions { get; } = new GroupColumnDescriptions();
         public ObservableCollection<GridTableSummaryRow> TableSummaryRows { get; } = new ObservableCollection<GridTableSummaryRow>();
         public ObservableCollection<object> SelectedItems { get; } = new ObservableCollection<object>();
+        /// <summary>The cell renderers by cell kind ("TableSummary", ...); the code may put its own in.</summary>
+        public Dictionary<string, GridCellRenderer> CellRenderers { get; } = new Dictionary<string, GridCellRenderer> { ["TableSummary"] = new GridTableSummaryCellRenderer() };
         public object CurrentItem { get; set; }
         /// <summary>The records as shown; null while there is no items source.</summary>
         public ICollectionViewAdv View { get; private set; }
@@ -186,6 +199,16 @@ namespace Syncfusion.SfDataGrid
             GridDoubleTapped?.Invoke(this, new GridDoubleTappedEventArgs(RowOf(position), data));
         }
 
+        /// <summary>A tap on a record's switch cell (host input): flips the record's value and raises ValueChanged.</summary>
+        public void PerformSwitch(int position, string mappingName)
+        {
+            var data = View.Records[position].Data;
+            var property = data.GetType().GetProperty(mappingName);
+            bool value = !(bool)property.GetValue(data);
+            property.SetValue(data, value);
+            ValueChanged?.Invoke(this, new ValueChangedEventArgs(Columns.FirstOrDefault(c => c.MappingName == mappingName), data, value));
+        }
+
         /// <summary>A long press on a record (host input): raises GridLongPressed.</summary>
         public void PerformLongPress(int position) =>
             GridLongPressed?.Invoke(this, new GridLongPressedEventArgs(RowOf(position), View.Records[position].Data));
@@ -262,6 +285,7 @@ namespace Syncfusion.SfDataGrid
         public Typeface HeaderFont { get; set; }
         public Typeface RecordFont { get; set; }
         public double MinimumWidth { get; set; }
+        public bool AllowSorting { get; set; }
         public DataReflectionMode GroupMode { get; set; }
         /// <summary>The code's own cell view (a GridCell); kept, the cell text still comes from GetDisplayText.</summary>
         public Type UserCellType { get; set; }
@@ -330,12 +354,13 @@ namespace Syncfusion.SfDataGrid
     /// <summary>The grid's colours; the code overrides them in its own styles.</summary>
     public partial class DataGridStyle : Java.Lang.Object
     {
+        public Color AlternatingRowColor { get; set; } = Color.White;
         public virtual Color GetHeaderBackgroundColor() => Color.Rgb(245, 245, 245);
         public virtual Color GetHeaderForegroundColor() => Color.Black;
         public virtual Color GetSelectionBackgroundColor() => Color.Rgb(225, 225, 225);
         public virtual Color GetSelectionForegroundColor() => Color.Black;
         public virtual Color GetBorderColor() => Color.Rgb(180, 180, 180);
-        public virtual Color GetAlternatingRowBackgroundColor() => Color.White;
+        public virtual Color GetAlternatingRowBackgroundColor() => AlternatingRowColor;
         public virtual Color GetTableSummaryBackgroundColor() => Color.Rgb(238, 238, 238);
         public virtual GridLinesVisibility GetGridLinesVisibility() => GridLinesVisibility.Both;
         public virtual bool GetSummaryVerticalLineVisibility() => true;
@@ -356,9 +381,26 @@ namespace Syncfusion.SfDataGrid
         public object CellValue { get; set; }
     }
 
+    public partial class GridCellRenderer : Java.Lang.Object
+    {
+        protected virtual void OnLayout(RowColumnIndex rowColumnIndex, View view, int left, int top, int right, int bottom) { }
+    }
+
+    public partial class GridTableSummaryCellRenderer : GridCellRenderer { }
+
     public partial class GridRowSizingOptions
     {
         public List<string> ExcludeColumns { get; } = new List<string>();
+    }
+
+    public partial class GridColumnSizer : Java.Lang.Object
+    {
+        public void Refresh(bool updateColumns) { }
+    }
+
+    public static partial class SfDataGridHelpers
+    {
+        public static double GetRowHeight(SfDataGrid grid, int rowIndex, GridRowSizingOptions options) => grid.GetRowHeight(rowIndex, options);
     }
 
     public partial class QueryRowHeightEventArgs : EventArgs
@@ -408,6 +450,15 @@ namespace Syncfusion.SfDataGrid
         public int RowIndex { get; }
         public object RowData { get; }
         public float SwipeOffset { get; }
+    }
+
+    /// <summary>A switch cell's new value.</summary>
+    public partial class ValueChangedEventArgs : EventArgs
+    {
+        public ValueChangedEventArgs(GridColumn column, object rowData, bool newValue) { Column = column; RowData = rowData; NewValue = newValue; }
+        public GridColumn Column { get; }
+        public object RowData { get; }
+        public bool NewValue { get; }
     }
 
     public partial class AutoGeneratingColumnEventArgs : EventArgs

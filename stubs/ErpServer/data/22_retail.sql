@@ -163,8 +163,9 @@ CREATE TABLE ItemGroup (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, CreatedBy 
   ModifiedDate TEXT);
 INSERT INTO ItemGroup (PkId, Id, Name) VALUES (1, 'FOOD', 'Хүнс'), (2, 'DRINKS', 'Ундаа'), (3, 'SERVICE', 'Үйлчилгээ');
 
-CREATE TABLE Department (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT);
-INSERT INTO Department VALUES (1, 'D01', 'Хүнсний тасаг'), (2, 'D02', 'Ундааны тасаг');
+-- The organization's departments (the HR app's are its own rows of this table, 24_hr.sql): the shop's sales sections.
+CREATE TABLE Department (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, ParentPkId INTEGER, SortedOrder TEXT, OrganizationPkId INTEGER, Status TEXT);
+INSERT INTO Department (PkId, Id, Name) VALUES (11, 'D01', 'Хүнсний тасаг'), (12, 'D02', 'Ундааны тасаг');
 
 -- The shop's items (the restaurant keeps its menu in Item). A Service has no stock; a Product is made of its materials
 -- (BillOfMaterialLine). Prices hold VAT; HasCityTax adds city tax.
@@ -172,14 +173,14 @@ CREATE TABLE RetailItem (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, Barcode T
   ItemGroupPkId INTEGER, ItemCategoryPkId INTEGER, BrandPkId INTEGER, VendorPkId INTEGER, DepartmentPkId INTEGER,
   SalePrice DECIMAL, UnitCost DECIMAL, HasVat TEXT, HasCityTax TEXT, Type TEXT, InventoryAccountPkId INTEGER, ActiveStatus TEXT);
 INSERT INTO RetailItem VALUES
-  (1, 'I001', 'Талх', '8650001000011', 'ш', 1, 1, 1, 1, 13, 1, 2500, 1800, 'Y', 'N', 'Item', 501, 'Y'),
-  (2, 'I002', 'Сүү 1л', '8650001000028', 'ш', 1, 1, 2, 2, 14, 1, 3800, 3000, 'Y', 'N', 'Item', 501, 'Y'),
-  (3, 'I003', 'Алим', '2000003000004', 'кг', 2, 1, 3, NULL, NULL, 1, 6000, 4500, 'Y', 'N', 'Item', 501, 'Y'),
-  (4, 'I004', 'Хараа пиво 0.5л', '8650001000042', 'ш', 1, 2, 4, 3, NULL, 2, 4500, 3200, 'Y', 'Y', 'Item', 501, 'Y'),
-  (5, 'I005', 'Цэвэр ус 0.5л', '8650001000059', 'ш', 1, 2, 4, NULL, NULL, 2, 1200, 700, 'Y', 'N', 'Item', 501, 'Y'),
+  (1, 'I001', 'Талх', '8650001000011', 'ш', 1, 1, 1, 1, 13, 11, 2500, 1800, 'Y', 'N', 'Item', 501, 'Y'),
+  (2, 'I002', 'Сүү 1л', '8650001000028', 'ш', 1, 1, 2, 2, 14, 11, 3800, 3000, 'Y', 'N', 'Item', 501, 'Y'),
+  (3, 'I003', 'Алим', '2000003000004', 'кг', 2, 1, 3, NULL, NULL, 11, 6000, 4500, 'Y', 'N', 'Item', 501, 'Y'),
+  (4, 'I004', 'Хараа пиво 0.5л', '8650001000042', 'ш', 1, 2, 4, 3, NULL, 12, 4500, 3200, 'Y', 'Y', 'Item', 501, 'Y'),
+  (5, 'I005', 'Цэвэр ус 0.5л', '8650001000059', 'ш', 1, 2, 4, NULL, NULL, 12, 1200, 700, 'Y', 'N', 'Item', 501, 'Y'),
   (6, 'I006', 'Хүргэлт', NULL, 'удаа', 3, 3, NULL, NULL, NULL, NULL, 5000, 0, 'Y', 'N', 'Service', NULL, 'Y'),
-  (7, 'I007', 'Өглөөний цай багц', '8650001000073', 'ш', 1, 1, 1, 1, NULL, 1, 6000, 4800, 'Y', 'N', 'Product', 501, 'Y'),
-  (8, 'I008', 'Шоколад', '8650001000080', 'ш', 1, 1, 1, 1, 13, 1, 3000, 2000, 'Y', 'N', 'Item', 501, 'Y');
+  (7, 'I007', 'Өглөөний цай багц', '8650001000073', 'ш', 1, 1, 1, 1, NULL, 11, 6000, 4800, 'Y', 'N', 'Product', 501, 'Y'),
+  (8, 'I008', 'Шоколад', '8650001000080', 'ш', 1, 1, 1, 1, 13, 11, 3000, 2000, 'Y', 'N', 'Item', 501, 'Y');
 
 CREATE TABLE BillOfMaterialLine (PkId INTEGER PRIMARY KEY, ProductPkId INTEGER, ItemPkId INTEGER, Qty DECIMAL, Status TEXT);
 INSERT INTO BillOfMaterialLine VALUES (1, 7, 1, 1, 'Y'), (2, 7, 2, 1, 'Y');
