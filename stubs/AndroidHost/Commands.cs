@@ -22,6 +22,7 @@ namespace AndroidHost
     {
         public const string Commands =
             "tap <target>            click a view (target: id, id/row, id/row/childId; a row or its child in a list)\n" +
+            "press <target>          long-press a view (a row of a list: its item long click)\n" +
             "type <target> <text>    enter text (date yyyy-MM-dd, time HH:mm, a seek bar's number)\n" +
             "item <target> <index>   choose an item of a list, grid, spinner or data grid\n" +
             "double <target> <index> double-tap a row of a data grid\n" +
@@ -33,7 +34,9 @@ namespace AndroidHost
             "swipe <target> <row> [button]   swipe a row: a data grid shows its swipe buttons, a swipe list presses its menu's button\n" +
             "start <Assembly;Class> [key=value ...]   start an activity with string extras\n" +
             "session <userId> <password>              sign in at the server as Login does (no licence check), then open the main screen\n" +
+            "pair <address> <name>   pair the phone with a Bluetooth device (as in the phone's settings)\n" +
             "wait [ms]               wait for idle (longer)\n" +
+            "sleep <ms>              let time pass (a user's pause), then wait for idle\n" +
             "screen                  print the screen";
 
         /// <summary>Performs one command and returns the screen after it (or the error).</summary>
@@ -48,7 +51,9 @@ namespace AndroidHost
                 {
                     case "screen": break;
                     case "wait": WaitIdle(int.TryParse(rest, out var ms) ? ms : TimeoutMillis * 4); break;
+                    case "sleep": System.Threading.Thread.Sleep(int.Parse(rest)); WaitIdle(); break;
                     case "tap": Run(() => Tap(Locate(rest))); break;
+                    case "press": Run(() => Press(Locate(rest))); break;
                     case "type":
                         var t = rest.Split(' ', 2);
                         Run(() => Type(Locate(t[0]), t.Length > 1 ? t[1] : ""));
@@ -77,6 +82,10 @@ namespace AndroidHost
                         var u = rest.Split(' ', 2);
                         Session(u[0], u.Length > 1 ? u[1] : "");
                         return "signed in: " + ApplicationController.CurrentUser?.Name + "\n" + Screen();
+                    case "pair":
+                        var p = rest.Split(' ', 2);
+                        Android.Bluetooth.BluetoothAdapter.Pair(p[0], p.Length > 1 ? p[1] : p[0]);
+                        break;
                     case "help": return Commands;
                     default: return "unknown command: " + verb + "\n" + Commands;
                 }
@@ -104,6 +113,19 @@ namespace AndroidHost
             var down = new MotionEvent { Action = MotionEventActions.Down, DownTime = Environment.TickCount64, EventTime = Environment.TickCount64 };
             if (!view.DispatchTouchEvent(down)) return;
             view.DispatchTouchEvent(new MotionEvent { Action = MotionEventActions.Up, DownTime = down.DownTime, EventTime = Environment.TickCount64 });
+        }
+
+        /// <summary>A long press: the view's long click, else its list row's item long click.</summary>
+        static void Press(View view)
+        {
+            if (view.PerformLongClick()) return;
+            for (View v = view; v?.Parent is View p; v = p)
+                if (p is AdapterView list)
+                {
+                    int position = list.IndexOfChild(v);
+                    list.PerformItemLongClick(v, position, list.GetItemIdAtPosition(position));
+                    return;
+                }
         }
 
         static void Type(View view, string text)

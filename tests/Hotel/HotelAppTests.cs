@@ -164,8 +164,8 @@ namespace SolmeVik.Tests.Hotel
 
             device.Do("tap btnSave");
             Assert.Equal("Амжилттай хадгаллаа.", device.Toast);
-            Assert.Equal(10500.0, Convert.ToDouble(server.Value("SELECT Amount FROM MinibarLine WHERE DocumentPkId = 9002 AND ItemId = 'D003'")));
-            Assert.Equal(3.0, Convert.ToDouble(server.Value("SELECT SUM(OutQty) FROM InventoryLine WHERE DocumentPkId = 9002 AND ItemPkId = (SELECT PkId FROM Item WHERE Id = 'D003')")));
+            Assert.Equal(10500.0, Convert.ToDouble(server.Value("SELECT Amount FROM MinibarLine WHERE DocumentPkId = 9102 AND ItemId = 'D003'")));
+            Assert.Equal(3.0, Convert.ToDouble(server.Value("SELECT SUM(OutQty) FROM InventoryLine WHERE DocumentPkId = 9102 AND ItemPkId = (SELECT PkId FROM Item WHERE Id = 'D003')")));
         }
 
         [Fact]
@@ -179,7 +179,7 @@ namespace SolmeVik.Tests.Hotel
             Lookup("cdeRoom", 0);
             device.Do("item sfTabView 1", "tap btnAddNew", "tap listView/1", "tap btnSelect", "tap btnSave");
             Assert.Equal("Амжилттай хадгаллаа.", device.Toast);
-            Assert.Equal(8000.0, Convert.ToDouble(server.Value("SELECT SUM(Amount) FROM LaundryLine WHERE RoomPkId = 1 AND HotelServiceId = 'L02' AND DocumentPkId NOT IN (9003, 9004)")));
+            Assert.Equal(8000.0, Convert.ToDouble(server.Value("SELECT SUM(Amount) FROM LaundryLine WHERE RoomPkId = 1 AND HotelServiceId = 'L02' AND DocumentPkId NOT IN (9103, 9104)")));
         }
 
         [Fact]

@@ -220,8 +220,9 @@ SELECT u.PkId, u.Id, u.Name, u.UserGroupPkId, u.Sequence, u.IsLocked, u.IsNeverE
        1 AS LocationPkId, 'Төв салбар' AS LocationName
 FROM [User] u;
 
-CREATE TABLE Country (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT);
-INSERT INTO Country VALUES (1, 'MN', 'Монгол'), (2, 'JP', 'Япон'), (3, 'US', 'АНУ');
+-- The guests' countries: the HR data's Country rows (its table is made after this file; 1 MN) and the foreign guests'.
+CREATE VIEW GuestCountry AS
+SELECT Id, Name FROM Country UNION ALL SELECT 'JP', 'Япон' UNION ALL SELECT 'US', 'АНУ';
 
 -- Bookings (ApproveStatus N new, A approved, U cancelled, C done) and their guests: 0001 waits for today's check-in to
 -- room 102 (two guests, the second an added person), 0002 for tomorrow's to room 202.
@@ -272,14 +273,13 @@ CREATE TABLE LaundryLine (PkId INTEGER PRIMARY KEY, DocumentPkId INTEGER, Docume
   DiscountPercent DECIMAL, DiscountAmount DECIMAL, BaseAmount DECIMAL, Status TEXT, CreatedBy TEXT, CreatedDate TEXT,
   ModifiedBy TEXT, ModifiedDate TEXT);
 -- the minibar's stock out of the room's warehouse
-CREATE TABLE InventoryHeader (PkId INTEGER PRIMARY KEY, DocumentPkId INTEGER, DocumentDate TEXT, DocumentNumber TEXT,
-  DocumentDesc TEXT, DocumentType TEXT, WarehousePkId INTEGER, ToWarehousePkId INTEGER, AccountPkId INTEGER,
-  CheckInHeaderPkId INTEGER, Status TEXT, CreatedBy TEXT, CreatedDate TEXT, ModifiedBy TEXT, ModifiedDate TEXT);
-CREATE TABLE InventoryLine (PkId INTEGER PRIMARY KEY, DocumentPkId INTEGER, DocumentDate TEXT, DocumentType TEXT,
-  ItemPkId INTEGER, MeasurePkId INTEGER, WarehousePkId INTEGER, AccountPkId INTEGER, CostAccountPkId INTEGER,
-  OppAccountPkId INTEGER, UnitCost DECIMAL, IsDebit TEXT, InQty DECIMAL, OutQty DECIMAL, InAmt DECIMAL, OutAmt DECIMAL,
-  SaleAmtNonVat DECIMAL, SaleRefundAmtNonVat DECIMAL, Status TEXT, CreatedBy TEXT, CreatedDate TEXT, ModifiedBy TEXT,
-  ModifiedDate TEXT);
+-- (the retail data's InventoryHeader and InventoryLine, with the columns the minibar writes added; the retail's rows
+-- get the defaults its screens read)
+ALTER TABLE InventoryHeader ADD COLUMN ToWarehousePkId INTEGER;
+ALTER TABLE InventoryHeader ADD COLUMN CheckInHeaderPkId INTEGER;
+ALTER TABLE InventoryLine ADD COLUMN MeasurePkId INTEGER DEFAULT 1;
+ALTER TABLE InventoryLine ADD COLUMN SaleAmtNonVat DECIMAL DEFAULT 0;
+ALTER TABLE InventoryLine ADD COLUMN SaleRefundAmtNonVat DECIMAL DEFAULT 0;
 CREATE TABLE SaleVoucherLine (PkId INTEGER PRIMARY KEY, DocumentPkId INTEGER, DocumentDate TEXT, CheckInHeaderPkId INTEGER,
   ItemPkId INTEGER, ItemId TEXT, ItemName TEXT, Percent DECIMAL, Amount DECIMAL, UsedAmount DECIMAL, VoucherId TEXT,
   VoucherType TEXT, Status TEXT, CreatedBy TEXT, CreatedDate TEXT, ModifiedBy TEXT, ModifiedDate TEXT);
@@ -305,10 +305,10 @@ WITH d (PkId, Day, Type, Number, Description, CreatedBy) AS (VALUES
   (7002, -2, 'CheckInDocument', 'CI-0002', 'Зочин оруулсан', 'admin'),
   (8001, 0, 'PaymentDocument', 'PM-0001', 'Урьдчилгаа төлбөр', 'admin'),
   (8002, -2, 'PaymentDocument', 'PM-0002', 'Банкаар төлсөн', 'admin'),
-  (9001, 0, 'RoomServiceDocument', 'RS-0001', 'Өрөөний үйлчилгээ', 'admin'),
-  (9002, 0, 'MinibarDocument', 'MB-0001', 'Минибар', 'admin'),
-  (9003, 0, 'LaundryDocument', 'LD-0001', 'Угаалга', 'admin'),
-  (9004, 0, 'LaundryDocument', 'LD-0002', 'Угаалга', 'user'))
+  (9101, 0, 'RoomServiceDocument', 'RS-0001', 'Өрөөний үйлчилгээ', 'admin'),
+  (9102, 0, 'MinibarDocument', 'MB-0001', 'Минибар', 'admin'),
+  (9103, 0, 'LaundryDocument', 'LD-0001', 'Угаалга', 'admin'),
+  (9104, 0, 'LaundryDocument', 'LD-0002', 'Угаалга', 'user'))
 INSERT INTO Document (PkId, DocumentDate, DocumentDesc, DocumentType, Status, DocumentNumber, SystemName, CreatedBy, CreatedDate)
 SELECT d.PkId, CASE d.Day WHEN -3 THEN D3 WHEN -2 THEN D2 WHEN -1 THEN D1 ELSE D0 END, d.Description, d.Type, 'U', d.Number,
        'HotelMobile', d.CreatedBy, CASE d.Day WHEN -3 THEN D3 WHEN -2 THEN D2 WHEN -1 THEN D1 ELSE D0 END
@@ -364,7 +364,7 @@ SELECT 802, 8002, 'PM-0002', D2, 'PaymentDocument', 'Банкаар төлсөн
        500000, 500000, 500000, 908181.82, 1, 'N', 'N', 'U', 'admin', D2 FROM Days;
 
 -- Today's services: breakfast to 101 twice, two colas and a water from its minibar, shirts and a suit to the laundry.
-WITH s (PkId, Room) AS (VALUES (9001, 1), (9002, 1), (9003, 3), (9004, 1))
+WITH s (PkId, Room) AS (VALUES (9101, 1), (9102, 1), (9103, 3), (9104, 1))
 INSERT INTO ServiceDocument (PkId, DocumentPkId, DocumentNumber, DocumentDate, DocumentType, DocumentDesc, RoomId, RoomPkId,
   CheckInHeaderPkId, Status, CreatedBy, CreatedDate)
 SELECT d.PkId, d.PkId, d.DocumentNumber, d.DocumentDate, d.DocumentType, d.DocumentDesc, r.Id, r.PkId, c.PkId, 'U', d.CreatedBy, d.CreatedDate
@@ -377,7 +377,7 @@ INSERT INTO RoomServiceLine (PkId, DocumentPkId, DocumentDate, DocumentType, Doc
   DiscountAmount, Status, CreatedBy, CreatedDate)
 SELECT 901, s.DocumentPkId, s.DocumentDate, s.DocumentType, s.DocumentNumber, h.PkId, h.Id, h.Name, h.HotelServiceTypePkId,
        s.RoomPkId, s.CheckInHeaderPkId, h.Price, 2, h.Price * 2, 1, h.Price * 2, 0, 0, 'U', s.CreatedBy, s.CreatedDate
-FROM ServiceDocument s JOIN HotelService h ON h.Id = 'R01' WHERE s.PkId = 9001;
+FROM ServiceDocument s JOIN HotelService h ON h.Id = 'R01' WHERE s.PkId = 9101;
 WITH l (PkId, Item, Qty) AS (VALUES (902, 'D003', 2), (903, 'D004', 1))
 INSERT INTO MinibarLine (PkId, DocumentPkId, DocumentDate, DocumentType, RoomPkId, CheckInHeaderPkId, ItemPkId, ItemId,
   ItemName, Price, Qty, Amount, Rate, BaseAmount, DiscountPercent, DiscountAmount, MeasurePkId, WarehousePkId, AccountPkId,
@@ -385,16 +385,16 @@ INSERT INTO MinibarLine (PkId, DocumentPkId, DocumentDate, DocumentType, RoomPkI
 SELECT l.PkId, s.DocumentPkId, s.DocumentDate, s.DocumentType, s.RoomPkId, s.CheckInHeaderPkId, i.PkId, i.Id, i.Name,
        i.SalePrice, l.Qty, i.SalePrice * l.Qty, 1, i.SalePrice * l.Qty, 0, 0, 1, 1, 1, 1, 'U', s.CreatedBy, s.CreatedDate
 FROM ServiceDocument s, l JOIN Item i ON i.Id = l.Item
-WHERE s.PkId = 9002;
+WHERE s.PkId = 9102;
 INSERT INTO InventoryHeader (PkId, DocumentPkId, DocumentDate, DocumentNumber, DocumentDesc, DocumentType, WarehousePkId,
   ToWarehousePkId, CheckInHeaderPkId, Status, CreatedBy, CreatedDate)
 SELECT 904, DocumentPkId, DocumentDate, DocumentNumber, 'Минибар', DocumentType, 1, 1, CheckInHeaderPkId, 'U', CreatedBy, CreatedDate
-FROM ServiceDocument WHERE PkId = 9002;
+FROM ServiceDocument WHERE PkId = 9102;
 INSERT INTO InventoryLine (DocumentPkId, DocumentDate, DocumentType, ItemPkId, MeasurePkId, WarehousePkId, AccountPkId,
   CostAccountPkId, OppAccountPkId, UnitCost, IsDebit, InQty, OutQty, InAmt, OutAmt, SaleAmtNonVat, SaleRefundAmtNonVat, Status)
 SELECT DocumentPkId, DocumentDate, DocumentType, ItemPkId, 1, 1, 1, 1, 1, Price, 'N', 0, Qty, 0, 0, 0, 0, 'U'
-FROM MinibarLine WHERE DocumentPkId = 9002;
-WITH l (PkId, Doc, Service, Qty) AS (VALUES (905, 9003, 'L01', 3), (906, 9004, 'L02', 1))
+FROM MinibarLine WHERE DocumentPkId = 9102;
+WITH l (PkId, Doc, Service, Qty) AS (VALUES (905, 9103, 'L01', 3), (906, 9104, 'L02', 1))
 INSERT INTO LaundryLine (PkId, DocumentPkId, DocumentDate, DocumentType, DocumentNumber, HotelServicePkId, HotelServiceId,
   Price, Qty, Amount, CheckInHeaderPkId, RoomPkId, Rate, BaseAmount, DiscountPercent, DiscountAmount, Status, CreatedBy, CreatedDate)
 SELECT l.PkId, s.DocumentPkId, s.DocumentDate, s.DocumentType, s.DocumentNumber, h.PkId, h.Id, h.Price, l.Qty, h.Price * l.Qty,

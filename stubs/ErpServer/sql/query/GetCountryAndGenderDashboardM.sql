@@ -14,8 +14,8 @@ WITH RECURSIVE d (D) AS (SELECT date(@beginDate) UNION ALL SELECT date(D, '+1 da
      g AS (SELECT g.*, c.CheckInHeaderPkId FROM CheckInGuestLine g JOIN c ON g.DocumentPkId IN (c.DocumentPkId, c.BookingDocumentPkId))
 SELECT 'SaleByCountries' AS DataType, k.Name AS CountryName, SUM(c.Amount) AS Amount, NULL AS Qty, NULL AS Gender
 FROM c JOIN CheckInGuestLine f ON f.PkId = (SELECT MIN(PkId) FROM g WHERE g.CheckInHeaderPkId = c.CheckInHeaderPkId)
-LEFT JOIN Country k ON k.Id = f.CountryId GROUP BY k.Name
+LEFT JOIN GuestCountry k ON k.Id = f.CountryId GROUP BY k.Name
 UNION ALL
-SELECT 'GuestByCountries', k.Name, NULL, COUNT(*), NULL FROM g LEFT JOIN Country k ON k.Id = g.CountryId GROUP BY k.Name
+SELECT 'GuestByCountries', k.Name, NULL, COUNT(*), NULL FROM g LEFT JOIN GuestCountry k ON k.Id = g.CountryId GROUP BY k.Name
 UNION ALL
 SELECT 'Gender', NULL, NULL, COUNT(*), CASE g.Gender WHEN 'F' THEN 'Эмэгтэй' ELSE 'Эрэгтэй' END FROM g GROUP BY 5;
