@@ -46,6 +46,13 @@ namespace SolmeVik.Tests.Retail
 
         private static string Amount(decimal amount) => string.Format("{0:##,##0.##}", amount);
 
+        /// <summary>Waits for a slow server until a report's grid has its rows.</summary>
+        private void Loaded(string grid)
+        {
+            for (var end = DateTime.Now.AddSeconds(10); device.Find<SfDataGrid>(grid).View == null && DateTime.Now < end;)
+                System.Threading.Thread.Sleep(100);
+        }
+
         /// <summary>Chooses a lookup's row in its list (a user's pause first: the lookup opens once a second).</summary>
         private void Pick(string lookup, int row)
         {
@@ -262,6 +269,7 @@ namespace SolmeVik.Tests.Retail
             string Report(int row, string grid = "gridControl")
             {
                 device.Do("item gridControl " + row);
+                Loaded(grid);
                 var rows = string.Join(" | ", GridRows<SaleReportModel>(grid).Select(r =>
                     (r.DocumentDate != default ? r.DocumentDate.ToString("MM-dd") : "") + r.SellerName + r.CashierName + r.ItemId
                     + r.DepartmentName + r.PaymentType + " " + Amount(r.Qty) + " " + Amount(r.Amount)));
@@ -276,11 +284,23 @@ namespace SolmeVik.Tests.Retail
             Assert.Equal($"I001 5 {Amount(13000)} | I002 1 {Amount(4000)} | I003 {Amount(1.5m)} {Amount(9000)} | I004 6 {Amount(27245.45m)} | I005 2 {Amount(2400)}",
                          Report(6, "gridcontrol"));
             Assert.Equal($"Хүнсний тасаг {Amount(7.5m)} {Amount(26000)} | Ундааны тасаг 8 {Amount(29645.45m)}", Report(9));
+            // by month, hour, customer, store and brand too, each sums the week's sales
+            decimal Total(int row, string grid)
+            {
+                device.Do("item gridControl " + row);
+                Loaded(grid);
+                var total = GridRows<SaleReportModel>(grid).Sum(r => r.Amount);
+                device.Do("back");
+                return Math.Round(total, 2);
+            }
+            Assert.All(new[] { (1, "gridControl"), (3, "gridControl"), (5, "gridcontrol"), (7, "gridcontrol"), (8, "gridControl") },
+                       r => Assert.Equal(55645.45m, Total(r.Item1, r.Item2)));
             // the bills by payment type, and the store's items in stock that did not sell
             Assert.Equal($"{Day(-1)}Банк 0 {Amount(29645.45m)} | {Day(-1)}Бэлэн 0 {Amount(9200)} | {Day(0)}Бэлэн 0 {Amount(10000)} | {Day(0)}Зээл 0 {Amount(6800)}", Report(10));
             Assert.Equal("I008 8 0", Report(11));
 
             device.Do("item gridControl 12");
+            Loaded("gridControl");
             Assert.Contains("Σ Нийт дүн : " + Amount(1143000), device.Screen());
         }
 
