@@ -38,7 +38,6 @@ namespace SolmeVik.Tests.HR
             device.Do("item sgvMenu 0", "item gridControl 4");
             Assert.Equal(new[] { "Б/45", "Б/12" }, Rows("lvDecision", "lblNumber"));
             device.Do("tap lvDecision/1/btnFileDownload");
-            System.Threading.SpinWait.SpinUntil(() => device.Toast != null, 10000); // the download may outlast the host's wait on a busy machine
             Assert.Equal("Файл татагдаж эхэллээ ..", device.Toast);
             Assert.Equal("Б/12 тушаал", File.ReadLines(DownloadManager.Downloads.Last()).First());
             device.Do("tap llRelativeDecisions");

@@ -1,5 +1,6 @@
 using System;
 using AndroidHost;
+using SolmeVik.FENVOTRO.Application;
 using SolmeVik.HREmployeeMobile;
 using SolmeVik.Tests.Server;
 
@@ -17,6 +18,9 @@ namespace SolmeVik.Tests.HR
         {
             var device = Device.Open(typeof(SplashActivity).Assembly);
             device.Launch();
+            // the app's start takes the first connection stored on the device (an earlier test's server): this server's
+            // again, as the app builds its file addresses from it
+            ApplicationUtils.SetLoginInfo("Тест Трейд ХХК", "TEST", "127.0.0.1", Server.Port, "erpdb", "SolmeVikTest");
             return device;
         }
 
