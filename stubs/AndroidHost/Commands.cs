@@ -106,7 +106,13 @@ namespace AndroidHost
                     break;
                 }
             var down = new MotionEvent { Action = MotionEventActions.Down, DownTime = Environment.TickCount64, EventTime = Environment.TickCount64 };
-            if (!view.DispatchTouchEvent(down)) return;
+            if (!view.DispatchTouchEvent(down))
+            {
+                // a touch the view leaves goes up to its parents: the first that listens for clicks takes it
+                for (View p = view.Parent as View; p != null && p is not AdapterView; p = p.Parent as View)
+                    if (p.HasOnClickListeners) { p.PerformClick(); return; }
+                return;
+            }
             view.DispatchTouchEvent(new MotionEvent { Action = MotionEventActions.Up, DownTime = down.DownTime, EventTime = Environment.TickCount64 });
         }
 

@@ -61,7 +61,7 @@ namespace Android.App
     /// <summary>A screen: content view, lifecycle callbacks, options menu, results and the back key.</summary>
     public partial class Activity : ContextThemeWrapper
     {
-        public Activity() : base(null) { Window = new Window(); }
+        public Activity() : base(Android.App.Application.Context) { Window = new Window(); } // the base context: the application's
         protected Activity(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : this() { }
 
         public Intent Intent { get; set; }
@@ -316,7 +316,7 @@ namespace Android.App
             SetButton(ButtonNegative, "Cancel", null);
             SetButton(ButtonPositive, "OK", (s, e) =>
             {
-                listener?.OnDateSet(DatePicker, DatePicker.Year, DatePicker.Month, DatePicker.DayOfMonth);
+                this.listener?.OnDateSet(DatePicker, DatePicker.Year, DatePicker.Month, DatePicker.DayOfMonth);
                 DateSet?.Invoke(this, new DateSetEventArgs(DatePicker, DatePicker.Year, DatePicker.Month, DatePicker.DayOfMonth));
             });
         }
