@@ -25,6 +25,7 @@ namespace AndroidHost
             "press <target>          long-press a view (a row of a list: its item long click)\n" +
             "type <target> <text>    enter text (date yyyy-MM-dd, time HH:mm, a seek bar's number)\n" +
             "item <target> <index>   choose an item of a list, grid, spinner or data grid\n" +
+            "double <target> <index> double-tap a row of a data grid\n" +
             "check <target>          toggle a check box, switch or radio button\n" +
             "menu <title|id|home>    select an options-menu item\n" +
             "button <text>           click a button by its text (the top dialog first)\n" +
@@ -60,6 +61,10 @@ namespace AndroidHost
                     case "item":
                         var it = rest.Split(' ');
                         Run(() => Item(Locate(it[0]), int.Parse(it[1])));
+                        break;
+                    case "double":
+                        var dt = rest.Split(' ');
+                        Run(() => DoubleTap(Locate(dt[0]), int.Parse(dt[1])));
                         break;
                     case "check": Run(() => Check(Locate(rest))); break;
                     case "menu": Run(() => Menu(rest)); break;
@@ -158,6 +163,13 @@ namespace AndroidHost
             }
             var m = view.GetType().GetMethod("PerformTap", new[] { typeof(int) }) ?? view.GetType().GetMethod("PerformSelection", new[] { typeof(int) })
                     ?? throw new InvalidOperationException(view + " has no items");
+            m.Invoke(view, new object[] { index });
+        }
+
+        /// <summary>A double tap on a data grid's row (its PerformDoubleTap).</summary>
+        static void DoubleTap(View view, int index)
+        {
+            var m = view.GetType().GetMethod("PerformDoubleTap", new[] { typeof(int) }) ?? throw new InvalidOperationException(view + " takes no double tap");
             m.Invoke(view, new object[] { index });
         }
 

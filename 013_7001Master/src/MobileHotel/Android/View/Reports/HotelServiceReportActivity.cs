@@ -43,9 +43,9 @@ namespace SolmeVik.HotelMobile
             cdeHotelService = FindViewById<CodeEdit>(Resource.Id.cdeHotelService);
             cdeLocation = FindViewById<CodeEdit>(Resource.Id.cdeLocation);
 
-            cdeHotelService.SolmeVik.CodeEditId = "MobileHotelService";
-            cdeHotelService.SolmeVik.Criteria = "HotelServiceTypePkId != 1 AND HotelServiceTypePkId != 6";
-            cdeLocation.SolmeVik.CodeEditId = "MobileLocation";
+            cdeHotelService.CodeEditId = "MobileHotelService";
+            cdeHotelService.Criteria = "HotelServiceTypePkId != 1 AND HotelServiceTypePkId != 6";
+            cdeLocation.CodeEditId = "MobileLocation";
 
             GridUtils.AddColumn(gridControl, "DocumentDate", "Огноо", true, ColumnSizer.SizeToHeader, GridFieldType.Date);
             GridUtils.AddColumn(gridControl, "HotelServiceName", "Нэр", true, ColumnSizer.Star, GridFieldType.String);

@@ -60,7 +60,7 @@ namespace SolmeVik.HotelMobile
             SmartButton btnFilter = FindViewById<SmartButton>(Resource.Id.btnFilter);
 
             cdeRoom = FindViewById<CodeEdit>(Resource.Id.cdeRoom);
-            cdeRoom.SolmeVik.CodeEditId = "MobileRoom";
+            cdeRoom.CodeEditId = "MobileRoom";
 
             dteFilter = FindViewById<SmartDateView>(Resource.Id.dteFilter);
             dteFilter.BeginDate = DateTime.Now;
