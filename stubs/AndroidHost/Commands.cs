@@ -100,7 +100,7 @@ namespace AndroidHost
             return Screen();
         }
 
-        /// <summary>A tap: the view's click; a view that takes no click passes it to its list row (item click), else it gets a touch, else its nearest parent that takes a click gets it.</summary>
+        /// <summary>A tap: the view's click; a view that takes no click passes it to its list row (item click), else it gets a touch.</summary>
         static void Tap(View view)
         {
             if (!view.Enabled) throw new InvalidOperationException(ResourceTable.IdName(view.Id) + " is disabled");
@@ -113,7 +113,13 @@ namespace AndroidHost
                     break;
                 }
             var down = new MotionEvent { Action = MotionEventActions.Down, DownTime = Environment.TickCount64, EventTime = Environment.TickCount64 };
-            if (!view.DispatchTouchEvent(down)) { for (View p = view.Parent as View; p != null && !p.PerformClick(); p = p.Parent as View) { } return; }
+            if (!view.DispatchTouchEvent(down))
+            {
+                // a touch the view leaves goes up to its parents: the first that listens for clicks takes it
+                for (View p = view.Parent as View; p != null && p is not AdapterView; p = p.Parent as View)
+                    if (p.HasOnClickListeners) { p.PerformClick(); return; }
+                return;
+            }
             view.DispatchTouchEvent(new MotionEvent { Action = MotionEventActions.Up, DownTime = down.DownTime, EventTime = Environment.TickCount64 });
         }
 

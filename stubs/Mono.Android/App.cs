@@ -59,10 +59,10 @@ namespace Android.App
         public virtual void OnLowMemory() { }
     }
 
-    /// <summary>A screen: content view, lifecycle callbacks, options menu, results and the back key; its base context is the application.</summary>
+    /// <summary>A screen: content view, lifecycle callbacks, options menu, results and the back key.</summary>
     public partial class Activity : ContextThemeWrapper
     {
-        public Activity() : base(ActivityThread.Application) { Window = new Window(); }
+        public Activity() : base(Android.App.Application.Context) { Window = new Window(); } // the base context: the application's
         protected Activity(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : this() { }
 
         public Intent Intent { get; set; }

@@ -18,7 +18,8 @@ namespace SolmeVik.Tests.HR
         {
             var device = Device.Open(typeof(SplashActivity).Assembly);
             device.Launch();
-            // the phone's connection is this server's, whatever connections earlier tests saved on it (the app fetches its files from it)
+            // the app's start takes the first connection stored on the device (an earlier test's server): this server's
+            // again, as the app builds its file addresses from it
             ApplicationUtils.SetLoginInfo("Тест Трейд ХХК", "TEST", "127.0.0.1", Server.Port, "erpdb", "SolmeVikTest");
             return device;
         }
