@@ -25,6 +25,7 @@ namespace AndroidHost
             "press <target>          long-press a view (a row of a list: its item long click)\n" +
             "type <target> <text>    enter text (date yyyy-MM-dd, time HH:mm, a seek bar's number)\n" +
             "item <target> <index>   choose an item of a list, grid, spinner or data grid\n" +
+            "double <target> <index> double-tap a row of a data grid\n" +
             "check <target>          toggle a check box, switch or radio button\n" +
             "menu <title|id|home>    select an options-menu item\n" +
             "button <text>           click a button by its text (the top dialog first)\n" +
@@ -33,6 +34,9 @@ namespace AndroidHost
             "swipe <target> <row> [button]   swipe a row: a data grid shows its swipe buttons, a swipe list presses its menu's button\n" +
             "start <Assembly;Class> [key=value ...]   start an activity with string extras\n" +
             "session <userId> <password>              sign in at the server as Login does (no licence check), then open the main screen\n" +
+            "gps <latitude> <longitude>               the device's position (gps off: no position)\n" +
+            "wifi <bssid> [ssid]                      the Wi-Fi access point the device is on\n" +
+            "scan <text>                              the code the camera reads at the next scan\n" +
             "wait [ms]               wait for idle (longer)\n" +
             "screen                  print the screen";
 
@@ -58,6 +62,10 @@ namespace AndroidHost
                         var it = rest.Split(' ');
                         Run(() => Item(Locate(it[0]), int.Parse(it[1])));
                         break;
+                    case "double":
+                        var dt = rest.Split(' ');
+                        Run(() => DoubleTap(Locate(dt[0]), int.Parse(dt[1])));
+                        break;
                     case "check": Run(() => Check(Locate(rest))); break;
                     case "menu": Run(() => Menu(rest)); break;
                     case "button": Run(() => Button(rest)); break;
@@ -74,6 +82,16 @@ namespace AndroidHost
                         var u = rest.Split(' ', 2);
                         Session(u[0], u.Length > 1 ? u[1] : "");
                         return "signed in: " + ApplicationController.CurrentUser?.Name + "\n" + Screen();
+                    case "gps":
+                        var g = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                        Android.Locations.LocationManager.Current = g.Length < 2 ? null : new Android.Locations.Location("gps")
+                        { Latitude = double.Parse(g[0], CultureInfo.InvariantCulture), Longitude = double.Parse(g[1], CultureInfo.InvariantCulture) };
+                        break;
+                    case "wifi":
+                        var w = rest.Split(' ', 2);
+                        Android.Net.Wifi.WifiManager.Current = new Android.Net.Wifi.WifiInfo { BSSID = w[0], SSID = w.Length > 1 ? w[1] : "" };
+                        break;
+                    case "scan": ZXing.Mobile.MobileBarcodeScanner.NextResult = rest; break;
                     case "help": return Commands;
                     default: return "unknown command: " + verb + "\n" + Commands;
                 }
@@ -145,6 +163,13 @@ namespace AndroidHost
             }
             var m = view.GetType().GetMethod("PerformTap", new[] { typeof(int) }) ?? view.GetType().GetMethod("PerformSelection", new[] { typeof(int) })
                     ?? throw new InvalidOperationException(view + " has no items");
+            m.Invoke(view, new object[] { index });
+        }
+
+        /// <summary>A double tap on a data grid's row (its PerformDoubleTap).</summary>
+        static void DoubleTap(View view, int index)
+        {
+            var m = view.GetType().GetMethod("PerformDoubleTap", new[] { typeof(int) }) ?? throw new InvalidOperationException(view + " takes no double tap");
             m.Invoke(view, new object[] { index });
         }
 

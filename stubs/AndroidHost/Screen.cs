@@ -1,6 +1,6 @@
 // The screen print: the foreground activity's title and options menu, its visible views as an indented tree
-// (type, #id, text or value; list rows through their adapters, one line a row; a data grid's columns and rows),
-// then the open dialogs, and what happened since the last print: toasts, intents for other apps, crashes.
+// (type, #id, text or value; list rows through their adapters, one line a row; a data grid's columns and rows; a
+// chart's series and points), then the open dialogs, and what happened since the last print: toasts, intents for other apps, crashes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -84,6 +84,7 @@ namespace AndroidHost
                 return;
             }
             if (Grid(view, inner, sb)) return;
+            if (Chart(view, inner, sb)) return;
             if (view is ViewGroup g)
                 for (int i = 0; i < g.ChildCount; i++) Tree(g.GetChildAt(i), inner, sb);
         }
@@ -144,6 +145,19 @@ namespace AndroidHost
                 return string.IsNullOrEmpty(s) ? null : "\"" + s + "\"";
             }
             return null;
+        }
+
+        /// <summary>A chart (a view with Series, each listing its DataPoints): a line a series, its label and its points.</summary>
+        static bool Chart(View view, int depth, StringBuilder sb)
+        {
+            if (view.GetType().GetProperty("Series")?.GetValue(view) is not IEnumerable series) return false;
+            string Prop(object o, string name) => o.GetType().GetProperty(name)?.GetValue(o)?.ToString();
+            foreach (var s in series)
+            {
+                var points = (s.GetType().GetProperty("DataPoints")?.GetValue(s) as IEnumerable)?.Cast<object>().Select(p => Prop(p, "XValue") + "=" + Prop(p, "YValue"));
+                sb.Append(' ', depth * 2).AppendLine("~ " + (Prop(s, "Label") ?? s.GetType().Name) + ": " + string.Join(", ", points ?? Enumerable.Empty<string>()));
+            }
+            return true;
         }
 
         /// <summary>A data grid (a view with Columns and View.Records): its header and its rows' cell texts.</summary>

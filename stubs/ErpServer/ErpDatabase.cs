@@ -178,6 +178,8 @@ namespace ErpServer
             sql = Regex.Replace(sql, @"\bGETDATE\s*\(\s*\)", "strftime('%Y-%m-%dT%H:%M:%S', 'now', 'localtime')", I);
             sql = Regex.Replace(sql, @"\bISNULL\s*\(", "IFNULL(", I);
             sql = Regex.Replace(sql, @"(?<![\w'])N'", "'");
+            // a date literal 'yyyy/MM/dd' is that day's midnight, compared with the dates kept as local ISO text
+            sql = Regex.Replace(sql, @"'(\d{4})/(\d{2})/(\d{2})'", "'$1-$2-$3T00:00:00'");
             sql = Regex.Replace(sql, @"\bAS\s+N?VARCHAR\b(\s*\(\s*(\d+|MAX)\s*\))?", "AS TEXT", I);
             // SELECT TOP n ... -> SELECT ... LIMIT n, at the end of its statement or sub-query
             foreach (Match top in Regex.Matches(sql, @"\bSELECT\s+TOP\s*\(?\s*(\d+)\s*\)?", I).Cast<Match>().Reverse())

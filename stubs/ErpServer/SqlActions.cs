@@ -8,7 +8,7 @@
 // every object and array also whole as JSON text under its own name (for json_each / json_extract). Booleans bind as
 // 1/0, dates as local ISO text (2024-05-01T10:30:00), a missing key as NULL. genericbr/query binds its Parameters
 // [{Name, Value, TypeName}] by Name. @ServerHost and @ServerPort are this server's own address.
-// SQL Server idioms (CONVERT(DATE, x), GETDATE(), ISNULL, N'..', CAST(x AS VARCHAR), TOP n) are rewritten for SQLite.
+// SQL Server idioms (CONVERT(DATE, x), GETDATE(), ISNULL, N'..', CAST(x AS VARCHAR), TOP n, 'yyyy/MM/dd' dates) are rewritten for SQLite.
 //
 // The first line names the reply's shape (Content is JSON text, except scalar, which is the raw value):
 //   -- list                           the first result set as an array of objects named by column

@@ -1,6 +1,7 @@
 // Stands in for Syncfusion.Android.ComboBox of the Syncfusion Xamarin.Android controls (a paid package that is not served):
-// the combo box keeps its data source, display/value paths, selection and text. Input from the host or a test:
-// PerformSelection(index) picks an item of the drop-down as a user would and raises SelectionChanged.
+// the combo box keeps its data source, display/value paths, selection and text; a newly selected item, by the code or the
+// user, raises SelectionChanged. Input from the host or a test: PerformSelection(index) picks an item of the drop-down
+// as a user would (raising SelectionChanged even for the item already selected).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -60,7 +61,14 @@ namespace Syncfusion.Android.ComboBox
         public object SelectedItem
         {
             get => selectedItem;
-            set { selectedItem = value; if (value != null) Text = DisplayText(value); }
+            set
+            {
+                var old = selectedItem;
+                selectedItem = value;
+                if (value == null) return;
+                Text = DisplayText(value);
+                if (!Equals(old, value)) SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(value));
+            }
         }
 
         public int SelectedIndex
@@ -84,8 +92,8 @@ namespace Syncfusion.Android.ComboBox
         /// <summary>A pick from the drop-down (host input): selects the item at index and raises SelectionChanged.</summary>
         public void PerformSelection(int index)
         {
-            SelectedIndex = index;
-            SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(SelectedItem));
+            if (index == SelectedIndex) SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(SelectedItem));
+            else SelectedIndex = index;
         }
     }
 

@@ -32,6 +32,8 @@ namespace SolmeVik.Tests.Framework
             await logic.DelLoginInfo("branch");
 
             Assert.Equal("Төв", ApplicationController.CurrentConnectionInfo.ConnectionName);
+            // the apps' tests that follow find no saved connection
+            await logic.DelLoginInfo("main");
         }
     }
 }

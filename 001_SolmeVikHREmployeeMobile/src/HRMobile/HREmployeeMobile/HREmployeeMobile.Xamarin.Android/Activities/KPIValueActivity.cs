@@ -207,11 +207,11 @@ namespace SolmeVik.HREmployeeMobile.Activities
         {
             AlertDialog.Builder builder = new AlertDialog.Builder(this);
             LayoutInflater inflater = LayoutInflater;
-            View dialogView = inflater.Inflate(2131558456, null);
+            View dialogView = inflater.Inflate(Resource.Layout.date_picker_layout, null);
 
-            NumberPicker pickerYear = (NumberPicker)dialogView.FindViewById(2131362627);
-            NumberPicker pickerMonth = (NumberPicker)dialogView.FindViewById(2131362626);
-            SmartTextView txtMonthLabel = (SmartTextView)dialogView.FindViewById(2131363103);
+            NumberPicker pickerYear = (NumberPicker)dialogView.FindViewById(Resource.Id.pickerYear);
+            NumberPicker pickerMonth = (NumberPicker)dialogView.FindViewById(Resource.Id.pickerMonth);
+            SmartTextView txtMonthLabel = (SmartTextView)dialogView.FindViewById(Resource.Id.txtMonthLabel);
 
             if (kpiEvaluationType == "Q")
             {
