@@ -37,7 +37,9 @@ namespace AndroidHost
             "gps <latitude> <longitude>               the device's position (gps off: no position)\n" +
             "wifi <bssid> [ssid]                      the Wi-Fi access point the device is on\n" +
             "scan <text>                              the code the camera reads at the next scan\n" +
+            "pair <address> <name>   pair the phone with a Bluetooth device (as in the phone's settings)\n" +
             "wait [ms]               wait for idle (longer)\n" +
+            "sleep <ms>              let time pass (a user's pause), then wait for idle\n" +
             "screen                  print the screen";
 
         /// <summary>Performs one command and returns the screen after it (or the error).</summary>
@@ -52,6 +54,7 @@ namespace AndroidHost
                 {
                     case "screen": break;
                     case "wait": WaitIdle(int.TryParse(rest, out var ms) ? ms : TimeoutMillis * 4); break;
+                    case "sleep": System.Threading.Thread.Sleep(int.Parse(rest)); WaitIdle(); break;
                     case "tap": Run(() => Tap(Locate(rest))); break;
                     case "press": Run(() => Press(Locate(rest))); break;
                     case "type":
@@ -92,6 +95,10 @@ namespace AndroidHost
                         Android.Net.Wifi.WifiManager.Current = new Android.Net.Wifi.WifiInfo { BSSID = w[0], SSID = w.Length > 1 ? w[1] : "" };
                         break;
                     case "scan": ZXing.Mobile.MobileBarcodeScanner.NextResult = rest; break;
+                    case "pair":
+                        var p = rest.Split(' ', 2);
+                        Android.Bluetooth.BluetoothAdapter.Pair(p[0], p.Length > 1 ? p[1] : p[0]);
+                        break;
                     case "help": return Commands;
                     default: return "unknown command: " + verb + "\n" + Commands;
                 }

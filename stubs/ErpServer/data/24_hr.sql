@@ -87,10 +87,15 @@ ALTER TABLE Organization ADD COLUMN LunchEndTime TEXT;
 UPDATE Organization SET ShortName = 'Солмевик', DirectorName = 'Дорж Бат', Addess = 'Улаанбаатар, Сүхбаатар дүүрэг', PhoneNumber = '77001122',
   Mission = 'Үйлчлүүлэгчдээ чанартай программ хүргэх', Goal = 'Тэргүүлэгч байх', LunchBeginTime = '12:30', LunchEndTime = '13:30' WHERE PkId = 1;
 
--- Departments form a tree by SortedOrder (4 characters a level), as the app walks up it to find a request's directors.
-CREATE TABLE Department (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, ParentPkId INTEGER, SortedOrder TEXT, OrganizationPkId INTEGER, Status TEXT);
-INSERT INTO Department VALUES (1, 'ADM', 'Удирдлага', NULL, '0001', 1, 'Y'), (2, 'HR', 'Хүний нөөцийн хэлтэс', 1, '00010001', 1, 'Y'),
-  (3, 'IT', 'Мэдээллийн технологийн хэлтэс', 1, '00010002', 1, 'Y');
+-- Departments form a tree by SortedOrder (4 characters a level), as the app walks up it to find a request's directors:
+-- the organization's three, added to the Retail app's store departments (22_retail.sql) with the columns of a tree.
+ALTER TABLE Department ADD COLUMN ParentPkId INTEGER;
+ALTER TABLE Department ADD COLUMN SortedOrder TEXT;
+ALTER TABLE Department ADD COLUMN OrganizationPkId INTEGER;
+ALTER TABLE Department ADD COLUMN Status TEXT;
+INSERT INTO Department (PkId, Id, Name, ParentPkId, SortedOrder, OrganizationPkId, Status) VALUES
+  (11, 'ADM', 'Удирдлага', NULL, '0001', 1, 'Y'), (12, 'HR', 'Хүний нөөцийн хэлтэс', 11, '00010001', 1, 'Y'),
+  (13, 'IT', 'Мэдээллийн технологийн хэлтэс', 11, '00010002', 1, 'Y');
 
 CREATE TABLE Position (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, DegreeName TEXT);
 INSERT INTO Position VALUES (1, 'P01', 'Гүйцэтгэх захирал', 'Удирдах'), (2, 'P02', 'Хүний нөөцийн менежер', 'Ахлах'), (3, 'P03', 'Программист', 'Дунд');
@@ -106,9 +111,9 @@ ALTER TABLE Employee ADD COLUMN HireDate TEXT;
 ALTER TABLE Employee ADD COLUMN VacationDay INTEGER;
 ALTER TABLE Employee ADD COLUMN WorkPhone TEXT;
 ALTER TABLE Employee ADD COLUMN WorkEmail TEXT;
-UPDATE Employee SET ParentName = 'Дорж', DepartmentPkId = 1, PositionPkId = 1, EmployeeType = 'Main', EmployeeState = 'Working',
+UPDATE Employee SET ParentName = 'Дорж', DepartmentPkId = 11, PositionPkId = 1, EmployeeType = 'Main', EmployeeState = 'Working',
   HireDate = '2010-03-01T00:00:00', VacationDay = 22, WorkPhone = '77001123', WorkEmail = 'bat@solmevik.mn' WHERE PkId = 1;
-UPDATE Employee SET ParentName = 'Ганболд', DepartmentPkId = 2, PositionPkId = 2, EmployeeType = 'Main', EmployeeState = 'Working',
+UPDATE Employee SET ParentName = 'Ганболд', DepartmentPkId = 12, PositionPkId = 2, EmployeeType = 'Main', EmployeeState = 'Working',
   HireDate = '2018-09-03T00:00:00', VacationDay = 18, WorkPhone = '77001124', WorkEmail = 'saraa@solmevik.mn' WHERE PkId = 2;
 
 -- An employee with his organization's, department's and position's names (the employee list and filter read it).
@@ -122,8 +127,8 @@ LEFT JOIN Position p ON p.PkId = e.PositionPkId;
 -- Who decides a department's requests: RequestDirector decides all kinds, RequestLeave, RequestOther, RequestVacation
 -- one kind. The director Бат decides the three departments.
 CREATE TABLE DepartmentLine (PkId INTEGER PRIMARY KEY, DepartmentPkId INTEGER, RequestType TEXT, EmployeePkId INTEGER, EmployeeId TEXT, EmployeeName TEXT);
-INSERT INTO DepartmentLine VALUES (1, 1, 'RequestDirector', 1, 'Бат', 'Дорж Бат'), (2, 2, 'RequestDirector', 1, 'Бат', 'Дорж Бат'),
-  (3, 3, 'RequestDirector', 1, 'Бат', 'Дорж Бат');
+INSERT INTO DepartmentLine VALUES (1, 11, 'RequestDirector', 1, 'Бат', 'Дорж Бат'), (2, 12, 'RequestDirector', 1, 'Бат', 'Дорж Бат'),
+  (3, 13, 'RequestDirector', 1, 'Бат', 'Дорж Бат');
 
 -- Personal data (one row per employee, PkId = the employee's) and its lookups.
 CREATE TABLE SocialOrigin (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT);
