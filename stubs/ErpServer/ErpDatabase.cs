@@ -178,6 +178,8 @@ namespace ErpServer
             sql = Regex.Replace(sql, @"\bGETDATE\s*\(\s*\)", "strftime('%Y-%m-%dT%H:%M:%S', 'now', 'localtime')", I);
             sql = Regex.Replace(sql, @"\bISNULL\s*\(", "IFNULL(", I);
             sql = Regex.Replace(sql, @"(?<![\w'])N'", "'");
+            // a date literal 'yyyy/MM/dd' is that day's midnight, compared with the dates kept as local ISO text
+            sql = Regex.Replace(sql, @"'(\d{4})/(\d{2})/(\d{2})'", "'$1-$2-$3T00:00:00'");
             sql = Regex.Replace(sql, @"\bAS\s+N?VARCHAR\b(\s*\(\s*(\d+|MAX)\s*\))?", "AS TEXT", I);
             // a date the app wrote into a criteria as text ('12/31/2024 00:00:00', as SQL Server reads it) compares as ISO text
             sql = Regex.Replace(sql, @"'(\d{1,2})/(\d{1,2})/(\d{4}) (\d{1,2}):(\d{2}):(\d{2})'", m => $"'{m.Groups[3].Value}-{int.Parse(m.Groups[1].Value):00}-{int.Parse(m.Groups[2].Value):00}T{int.Parse(m.Groups[4].Value):00}:{m.Groups[5].Value}:{m.Groups[6].Value}'");
