@@ -34,6 +34,9 @@ namespace AndroidHost
             "swipe <target> <row> [button]   swipe a row: a data grid shows its swipe buttons, a swipe list presses its menu's button\n" +
             "start <Assembly;Class> [key=value ...]   start an activity with string extras\n" +
             "session <userId> <password>              sign in at the server as Login does (no licence check), then open the main screen\n" +
+            "gps <latitude> <longitude>               the device's position (gps off: no position)\n" +
+            "wifi <bssid> [ssid]                      the Wi-Fi access point the device is on\n" +
+            "scan <text>                              the code the camera reads at the next scan\n" +
             "pair <address> <name>   pair the phone with a Bluetooth device (as in the phone's settings)\n" +
             "wait [ms]               wait for idle (longer)\n" +
             "sleep <ms>              let time pass (a user's pause), then wait for idle\n" +
@@ -82,6 +85,16 @@ namespace AndroidHost
                         var u = rest.Split(' ', 2);
                         Session(u[0], u.Length > 1 ? u[1] : "");
                         return "signed in: " + ApplicationController.CurrentUser?.Name + "\n" + Screen();
+                    case "gps":
+                        var g = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                        Android.Locations.LocationManager.Current = g.Length < 2 ? null : new Android.Locations.Location("gps")
+                        { Latitude = double.Parse(g[0], CultureInfo.InvariantCulture), Longitude = double.Parse(g[1], CultureInfo.InvariantCulture) };
+                        break;
+                    case "wifi":
+                        var w = rest.Split(' ', 2);
+                        Android.Net.Wifi.WifiManager.Current = new Android.Net.Wifi.WifiInfo { BSSID = w[0], SSID = w.Length > 1 ? w[1] : "" };
+                        break;
+                    case "scan": ZXing.Mobile.MobileBarcodeScanner.NextResult = rest; break;
                     case "pair":
                         var p = rest.Split(' ', 2);
                         Android.Bluetooth.BluetoothAdapter.Pair(p[0], p.Length > 1 ? p[1] : p[0]);
