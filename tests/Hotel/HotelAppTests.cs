@@ -14,7 +14,7 @@ namespace SolmeVik.Tests.Hotel
     /// The Hotel app's jobs through its screens, each from the app's start as the reception (HotelServerFixture.StartApp)
     /// against a fresh server stand-in with the default data: room 101 with guests (check-in 701, 420 000, 200 000 paid in
     /// cash today), 103 with guests (702, 900 000, 500 000 paid by bank), 102 booked from today (BK-0001, two guests),
-    /// today's room service RS-0001, minibar MB-0001 and laundry LD-0001 of room 101 and LD-0002 of 103.
+    /// today's room service RS-0001, minibar MB-0001 and laundry LD-0002 of room 101 and laundry LD-0001 of 103.
     /// </summary>
     public sealed class HotelAppTests : IDisposable
     {
