@@ -260,7 +260,7 @@ namespace Android.Media
         public event EventHandler Completion;
     }
 
-    /// <summary>A recorder: writes an empty file at its output path (no microphone here).</summary>
+    /// <summary>A recorder with no microphone: it records silence, its output file holding the recorded time at 64 kbit/s (as the player reads it).</summary>
     public partial class MediaRecorder : Java.Lang.Object
     {
         string output;
@@ -272,8 +272,13 @@ namespace Android.Media
         public void SetAudioEncodingBitRate(int bitRate) { }
         public void SetAudioSamplingRate(int rate) { }
         public void Prepare() { if (output == null) throw new Java.Lang.IllegalStateException(); }
-        public void Start() { File.WriteAllBytes(output, new byte[0]); IsRecording = true; }
-        public void Stop() => IsRecording = false;
+        long started;
+        public void Start() { File.WriteAllBytes(output, new byte[0]); started = Environment.TickCount64; IsRecording = true; }
+        public void Stop()
+        {
+            if (IsRecording) File.WriteAllBytes(output, new byte[(Environment.TickCount64 - started) * 8]);
+            IsRecording = false;
+        }
         public void Reset() { IsRecording = false; output = null; }
         public void Release() => Reset();
     }

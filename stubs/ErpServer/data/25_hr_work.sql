@@ -169,7 +169,7 @@ CREATE TABLE MultiRaterProperty (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, M
 INSERT INTO MultiRaterProperty VALUES (1, 'P01', 'Хамтын ажиллагаа', 1, 'Y'), (2, 'P02', 'Санаачилга', 1, 'Y'), (3, 'P03', 'Харилцаа', 1, 'Y');
 CREATE TABLE MultiRaterEvaluationHeader (PkId INTEGER PRIMARY KEY, DocumentPkId INTEGER, DocumentDate TEXT, DocumentNumber TEXT, DocumentDesc TEXT,
   DocumentType TEXT, OrganizationPkId INTEGER, DepartmentPkId INTEGER, DocumentStatus TEXT);
-INSERT INTO MultiRaterEvaluationHeader VALUES (700, 700, date('now', 'localtime', 'start of month') || 'T00:00:00', '360-01', 'Улирлын 360 үнэлгээ', 'MultiRaterEvaluation', 1, 1, 'Open');
+INSERT INTO MultiRaterEvaluationHeader VALUES (700, 700, date('now', 'localtime', 'start of month') || 'T00:00:00', '360-01', 'Улирлын 360 үнэлгээ', 'MultiRaterEvaluation', 1, 11, 'Open');
 CREATE TABLE MultiRaterEvaluationLine (PkId INTEGER PRIMARY KEY, DocumentPkId INTEGER, EmployeePkId INTEGER, MultiRaterTemplatePkId INTEGER);
 INSERT INTO MultiRaterEvaluationLine VALUES (701, 700, 1, 1), (702, 700, 2, 1);
 CREATE TABLE MultiRaterEvaluationSaveHeader (PkId INTEGER PRIMARY KEY, DocumentPkId INTEGER, DocumentDate TEXT, DocumentNumber TEXT, DocumentDesc TEXT,
@@ -185,3 +185,66 @@ INSERT INTO MultiRaterEvaluationSaveHeader (PkId, DocumentPkId, DocumentDate, Do
 INSERT INTO MultiRaterEvaluationSaveLine (PkId, DocumentPkId, MultiRaterTemplatePkId, MultiRaterPropertyPkId, MultiRaterPropertyName, MultiRaterEvaluationValue) VALUES
   (711, 710, 1, 1, 'Хамтын ажиллагаа', 4), (712, 710, 1, 2, 'Санаачилга', 5), (713, 710, 1, 3, 'Харилцаа', 3);
 
+-- Teams of a department and their members.
+CREATE TABLE Team (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, DepartmentPkId INTEGER, Status TEXT);
+INSERT INTO Team VALUES (1, 'TM01', 'Сонгон шалгаруулалтын баг', 12, 'Y'), (2, 'TM02', 'Мобайл хөгжүүлэлтийн баг', 13, 'Y');
+CREATE TABLE EmployeeTeamConfig (PkId INTEGER PRIMARY KEY, TeamPkId INTEGER, EmployeePkId INTEGER, EmployeeId TEXT, EmployeeName TEXT,
+  PositionPkId INTEGER, PositionName TEXT, PositionId TEXT, CreatedBy TEXT, CreatedDate TEXT, ModifiedBy TEXT, ModifiedDate TEXT);
+INSERT INTO EmployeeTeamConfig (PkId, TeamPkId, EmployeePkId, EmployeeId, EmployeeName, PositionPkId, PositionName, PositionId) VALUES
+  (1, 1, 2, 'Сараа', 'Ганболд Сараа', 2, 'Хүний нөөцийн менежер', 'P02'), (2, 2, 2, 'Сараа', 'Ганболд Сараа', 2, 'Хүний нөөцийн менежер', 'P02');
+
+-- Tasks a director gives an employee or a team (documents DirectorTask): status Pending, Preparing, Completed or
+-- Cancelled, the performance (0-100) the employee reports, the director's rating (0-5), a voice note (base64).
+CREATE TABLE DirectorTask (PkId INTEGER PRIMARY KEY, DocumentPkId INTEGER, DocumentDate TEXT, DocumentNumber TEXT, DocumentDesc TEXT, DocumentType TEXT,
+  OrganizationPkId INTEGER, DepartmentPkId INTEGER, EmployeePkId INTEGER, TeamPkId INTEGER, TaskDescription TEXT, TaskLevel INTEGER, BeginDate TEXT,
+  EndDate TEXT, TaskPerformanceDate TEXT, TaskPerformance INTEGER, Goal TEXT, TaskStatus TEXT, EmployeeDescription TEXT, DirectorEmployeePkId INTEGER,
+  DirectorRate INTEGER, TaskVoice TEXT, CreatedBy TEXT, CreatedDate TEXT, ModifiedBy TEXT, ModifiedDate TEXT);
+WITH t (PkId, DepartmentPkId, EmployeePkId, TeamPkId, TaskDescription, TaskLevel, TaskStatus, TaskPerformance, Goal) AS (VALUES
+  (800, 12, 2, NULL, 'Хүний нөөцийн улирлын тайлан бэлтгэх', 2, 'Pending', 0, 'Тайланг хугацаанд нь өгөх'),
+  (801, 12, 2, NULL, 'Ажлын байрны тодорхойлолтуудыг шинэчлэх', 1, 'Completed', 100, NULL),
+  (802, 13, NULL, 2, 'Мобайл аппын шинэ хувилбар гаргах', 2, 'Preparing', 40, 'Дэлгүүрт байршуулах'))
+INSERT INTO DirectorTask (PkId, DocumentPkId, DocumentDate, DocumentNumber, DocumentType, OrganizationPkId, DepartmentPkId, EmployeePkId, TeamPkId,
+  TaskDescription, TaskLevel, BeginDate, EndDate, TaskPerformanceDate, TaskPerformance, Goal, TaskStatus, DirectorEmployeePkId, DirectorRate)
+SELECT PkId, PkId, date('now', 'localtime', 'start of month') || 'T00:00:00', 'ҮД-' || PkId, 'DirectorTask', 1, DepartmentPkId, EmployeePkId, TeamPkId,
+       TaskDescription, TaskLevel, date('now', 'localtime', 'start of month') || 'T00:00:00', date('now', 'localtime', 'start of month', '+14 days') || 'T00:00:00',
+       CASE WHEN TaskPerformance > 0 THEN date('now', 'localtime', 'start of month', '+1 day') || 'T00:00:00' END, TaskPerformance, Goal, TaskStatus, 1,
+       CASE TaskStatus WHEN 'Completed' THEN 5 ELSE 0 END
+FROM t;
+INSERT INTO Document (PkId, DocumentDate, DocumentType, DocumentNumber, SystemName)
+SELECT PkId, DocumentDate, DocumentType, DocumentNumber, 'HREmployeeMobile' FROM DirectorTask;
+
+-- Work plans of an employee or a team for a period (WorkPlanType Day, Week, Month, Season, HalfYear, Year), the
+-- director who set it and the one who checks its performance; each line a work with its points, the employee's own
+-- percent and status (N new, P in progress, F finished) and the checker's percent. Сараа's and her team's of this
+-- month, and hers of this year.
+CREATE TABLE EmployeeWorkPlan (PkId INTEGER PRIMARY KEY, DepartmentPkId INTEGER, WorkPlanType TEXT, BeginDate TEXT, EndDate TEXT, PlanStatus TEXT,
+  DirectorEmployeePkId INTEGER, CompletionEmployeePkId INTEGER, EmployeePkId INTEGER, TeamPkId INTEGER);
+INSERT INTO EmployeeWorkPlan VALUES
+  (900, 12, 'Month', date('now', 'localtime', 'start of month') || 'T00:00:00', date('now', 'localtime', 'start of month', '+1 month', '-1 day') || 'T00:00:00', 'Approved', 1, 1, 2, NULL),
+  (901, 12, 'Month', date('now', 'localtime', 'start of month') || 'T00:00:00', date('now', 'localtime', 'start of month', '+1 month', '-1 day') || 'T00:00:00', 'Approved', 1, 1, NULL, 1),
+  (902, 12, 'Year', date('now', 'localtime', 'start of year') || 'T00:00:00', date('now', 'localtime', 'start of year', '+1 year', '-1 day') || 'T00:00:00', 'Approved', 1, 1, 2, NULL);
+CREATE TABLE EmployeeWorkPlanLine (PkId INTEGER PRIMARY KEY, EmployeeWorkPlanPkId INTEGER, CompletionEmployeePkId INTEGER, CompletionEmployeeId TEXT,
+  CompletionEmployeeName TEXT, WorkName TEXT, WorkTypePkId INTEGER, WorkTypeId TEXT, WorkTypeName TEXT, WorkDesc TEXT, PlanType TEXT, BeginDate TEXT,
+  EndDate TEXT, ProjectPkId INTEGER, ProjectId TEXT, ProjectName TEXT, Goal TEXT, WorkSequence INTEGER, MainPoint DECIMAL, PersonalPercent DECIMAL,
+  PersonalPoint DECIMAL, PersonalDesc TEXT, CompletionEmployeePercent DECIMAL, CompletionPoint DECIMAL, CompletionEmployeeDesc TEXT, PlanStatus TEXT,
+  EmployeeWorkStatus TEXT, CreatedBy TEXT, CreatedDate TEXT, ModifiedBy TEXT, ModifiedDate TEXT);
+WITH l (PkId, Plan, WorkName, WorkTypeName, ProjectName, Sequence, MainPoint, PersonalPercent, CompletionPercent, Status, PlanStatus) AS (VALUES
+  (9001, 900, 'Сонгон шалгаруулалт зохион байгуулах', 'Үндсэн ажил', 'Ажилд авах', 1, 40, NULL, NULL, 'N', 'Approved'),
+  (9002, 900, 'Сургалтын төлөвлөгөө гаргах', 'Үндсэн ажил', NULL, 2, 30, 50, NULL, 'P', 'Approved'),
+  (9003, 900, 'Сарын тайлан', 'Тайлан', NULL, 3, 30, 100, 90, 'F', 'ApprovedPerformance'),
+  (9011, 901, 'Ярилцлагын асуулт бэлтгэх', 'Үндсэн ажил', 'Ажилд авах', 1, 100, 60, NULL, 'P', 'Approved'),
+  (9021, 902, 'Хүний нөөцийн бодлого шинэчлэх', 'Стратеги', NULL, 1, 100, NULL, NULL, 'N', 'Approved'))
+INSERT INTO EmployeeWorkPlanLine (PkId, EmployeeWorkPlanPkId, CompletionEmployeePkId, CompletionEmployeeId, CompletionEmployeeName, WorkName, WorkTypeName,
+  PlanType, BeginDate, EndDate, ProjectName, WorkSequence, MainPoint, PersonalPercent, PersonalPoint, CompletionEmployeePercent, CompletionPoint, PlanStatus, EmployeeWorkStatus)
+SELECT l.PkId, l.Plan, 1, 'Бат', 'Дорж Бат', l.WorkName, l.WorkTypeName, 'P', p.BeginDate, p.EndDate, l.ProjectName, l.Sequence, l.MainPoint,
+       l.PersonalPercent, l.PersonalPercent * l.MainPoint / 100, l.CompletionPercent, l.CompletionPercent * l.MainPoint / 100, l.PlanStatus, l.Status
+FROM l JOIN EmployeeWorkPlan p ON p.PkId = l.Plan;
+
+-- Daily reports (documents DailyReport): Сараа's of the month's first two days.
+CREATE TABLE EmployeeDailyReport (PkId INTEGER PRIMARY KEY, DocumentPkId INTEGER, DocumentDate TEXT, DocumentNumber TEXT, DocumentDesc TEXT, DocumentType TEXT,
+  EmployeePkId INTEGER, Description TEXT, CreatedBy TEXT, CreatedDate TEXT, ModifiedBy TEXT, ModifiedDate TEXT);
+INSERT INTO EmployeeDailyReport (PkId, DocumentPkId, DocumentDate, DocumentNumber, DocumentType, EmployeePkId, Description) VALUES
+  (950, 950, date('now', 'localtime', 'start of month') || 'T00:00:00', 'ӨТ-950', 'DailyReport', 2, 'Ажил горилогчидтой ярилцлага хийв'),
+  (951, 951, date('now', 'localtime', 'start of month', '+1 day') || 'T00:00:00', 'ӨТ-951', 'DailyReport', 2, 'Сургалтын хөтөлбөр бэлтгэв');
+INSERT INTO Document (PkId, DocumentDate, DocumentType, DocumentNumber, SystemName)
+SELECT PkId, DocumentDate, DocumentType, DocumentNumber, 'HREmployeeMobile' FROM EmployeeDailyReport;

@@ -162,10 +162,10 @@ namespace SolmeVik.HREmployeeMobile.Activities
             builder.SetView(dialogLayout)
                .SetPositiveButton("Сонгох", (sender, e) =>
                {
-                   txtFilter.Text = pickerYear.Value.ToString() + "/" + pickerMonth.Value.ToString();
                    filterYear = pickerYear.Value;
                    filterMonth = pickerMonth.Value;
                    date = new DateTime(pickerYear.Value, pickerMonth.Value, 1);
+                   txtFilter.Text = pickerYear.Value.ToString() + "/" + pickerMonth.Value.ToString();
                    LoadData();
                })
                .SetNegativeButton("Болих", (sender, e) =>
