@@ -66,9 +66,6 @@ namespace SolmeVik.HREmployeeMobile.BusinessLogic
             if (!response.Success) throw new Exception(response.Message);
 
             GenericObjectSet genericObjectSet = JsonConvert.DeserializeObject<GenericObjectSet>(response.Content);
-            // each entity's rows come as a JSON array: the list of rows the screens read
-            foreach (var slot in typeof(GenericObjectSet).GetProperties().Where(p => p.Name.StartsWith("Object") && p.GetValue(genericObjectSet) is Newtonsoft.Json.Linq.JArray))
-                slot.SetValue(genericObjectSet, ((Newtonsoft.Json.Linq.JArray)slot.GetValue(genericObjectSet)).ToObject<List<object>>());
 
             return await Task.Run(() => genericObjectSet);
         }
