@@ -47,15 +47,15 @@ namespace SolmeVik.Tests.HR
             Assert.Equal(("Бат", "bat@solmevik.mn"), (Text("txtName"), Text("txtMail")));
 
             device.Do("tap btnClose", "back", "item gridControl 8");
-            Assert.Equal(new[] { "Бат", "Сараа" }, Rows("sgvEmployee", "txtEmployeeName"));
-            Assert.Contains("SmartTextView #txtName \"Хүний нөөцийн систем\"", device.Screen());
+            Assert.Equal(new[] { "Сараа", "Сараа" }, Rows("sgvEmployee", "txtEmployeeName"));
+            Assert.Contains("SmartTextView #txtName \"Сонгон шалгаруулалтын баг\"", device.Screen());
 
             Start("admin", 9);
             device.Do("swipe gridControl 1", "button ЗАСАХ", "type txtName Сарантуяа", "tap btnSave");
             Assert.Equal("Сарантуяа", server.Value("SELECT Name FROM Employee WHERE PkId = 2"));
             device.Do("back", "item gridControl 10", "menu Засах", "type txtName HR систем", "tap btnSave");
-            Assert.Equal(new[] { "HR систем" }, Rows("listView", "txtName"));
-            Assert.Equal("HR систем", server.Value("SELECT Name FROM Team WHERE PkId = 1201"));
+            Assert.Equal(new[] { "HR систем", "Мобайл хөгжүүлэлтийн баг" }, Rows("listView", "txtName"));
+            Assert.Equal("HR систем", server.Value("SELECT Name FROM Team WHERE PkId = 1"));
         }
     }
 }

@@ -124,15 +124,6 @@ INSERT INTO OfficialNewsHeader (PkId, DocumentPkId, DocumentDate, DocumentType, 
 INSERT INTO OfficialNewsPictureLine (PkId, DocumentPkId, ViewOrder, Description, PictureURL) VALUES
   (1201, 1221, 1, 'Хүлээлгийн танхим', 'pictures/hr/office1.png'), (1202, 1221, 2, 'Хурлын өрөө', 'pictures/hr/office2.png');
 
--- Teams and their members (the tables of the app's task screens, made here unless they are there already).
-CREATE TABLE IF NOT EXISTS Team (PkId INTEGER PRIMARY KEY, Id TEXT, Name TEXT, DepartmentPkId INTEGER, Status TEXT,
-  CreatedBy TEXT, CreatedDate TEXT, ModifiedBy TEXT, ModifiedDate TEXT);
-CREATE TABLE IF NOT EXISTS EmployeeTeamConfig (PkId INTEGER PRIMARY KEY, TeamPkId INTEGER, EmployeePkId INTEGER, EmployeeId TEXT,
-  EmployeeName TEXT, PositionPkId INTEGER, PositionName TEXT, PositionId TEXT, CreatedBy TEXT, CreatedDate TEXT, ModifiedBy TEXT, ModifiedDate TEXT);
-INSERT INTO Team (PkId, Id, Name, DepartmentPkId, Status) VALUES (1201, 'T-HRM', 'Хүний нөөцийн систем', 12, 'Y');
-INSERT INTO EmployeeTeamConfig (PkId, TeamPkId, EmployeePkId, EmployeeId, EmployeeName, PositionPkId) VALUES
-  (1201, 1201, 1, 'Бат', 'Бат', 1), (1202, 1201, 2, 'Сараа', 'Сараа', 2);
-
 -- The honour board: rewards of the year's best (BestEmployee), employee of the year and of the month.
 CREATE TABLE RewardedEmployee (PkId INTEGER PRIMARY KEY, EmployeePkId INTEGER, RewardType TEXT, RewardName TEXT, RewardedDate TEXT, ImageUrl TEXT);
 INSERT INTO RewardedEmployee VALUES
