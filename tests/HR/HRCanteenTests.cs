@@ -10,28 +10,13 @@ namespace SolmeVik.Tests.HR
     /// J22: the canteen: the employee (user, Сараа) orders from today's menu and then shows her QR code; the canteen's
     /// (admin) list of a day's orders.
     /// </summary>
-    public sealed class HRCanteenTests : IDisposable
+    public sealed class HRCanteenTests : HRAppTests
     {
-        private readonly HRServerFixture server = new HRServerFixture();
-        private Device device;
-
-        public void Dispose()
-        {
-            device?.Dispose();
-            server.Dispose();
-        }
-
         private void Start(string user, int screen)
         {
-            device?.Dispose();
-            device = server.StartApp(user);
-            device.Do("item sgvMenu " + HRCompanyTests.Tile(device, "Ажилтны үйлчилгээ"), "item gridControl " + screen);
+            StartApp(user);
+            Open("Ажилтны үйлчилгээ", screen);
         }
-
-        private string Text(string target) => device.Find<TextView>(target).Text;
-
-        private string[] Rows(string target, string child) =>
-            Enumerable.Range(0, device.Find<AdapterView>(target).Count).Select(i => Text(target + "/" + i + "/" + child)).ToArray();
 
         [Fact]
         public void TodaysDishesAreOrderedOnceTheQrShownAndTheCanteenListsTheDaysOrders()

@@ -11,27 +11,9 @@ namespace SolmeVik.Tests.HR
     /// J18: the company's information (Байгууллага's screens 0..6) as the employee (user, Сараа of the HR department) sees
     /// it: policies, news, the organization, its departments, today's anniversaries, the honour board and the videos.
     /// </summary>
-    public sealed class HRCompanyTests : IDisposable
+    public sealed class HRCompanyTests : HRAppTests
     {
-        private readonly HRServerFixture server = new HRServerFixture();
-        private readonly Device device;
-
-        public HRCompanyTests() => device = server.StartApp("user");
-
-        public void Dispose()
-        {
-            device.Dispose();
-            server.Dispose();
-        }
-
-        /// <summary>The place of a Home tile by its name (the tiles a user sees depend on his rights).</summary>
-        internal static int Tile(Device device, string name) =>
-            Enumerable.Range(0, device.Find<AdapterView>("sgvMenu").Count).First(i => device.Find<TextView>("sgvMenu/" + i + "/txtMenuName").Text == name);
-
-        private string Text(string target) => device.Find<TextView>(target).Text;
-
-        private string[] Rows(string target, string child) =>
-            Enumerable.Range(0, device.Find<AdapterView>(target).Count).Select(i => Text(target + "/" + i + "/" + child)).ToArray();
+        public HRCompanyTests() => StartApp("user");
 
         private string Screen(string command)
         {
@@ -42,7 +24,7 @@ namespace SolmeVik.Tests.HR
         [Fact]
         public void PoliciesNewsOrganizationDepartmentsAnniversariesHonourBoardAndVideos()
         {
-            device.Do("item sgvMenu " + Tile(device, "Байгууллага"), "item gridControl 0");
+            Open("Байгууллага", 0);
             // the policies of the whole company and of her department's parent; not the IT department's own
             Assert.Equal(new[] { "Дотоод журам", "Ёс зүйн дүрэм" }, Rows("sgvSeminar", "lblName"));
             device.Do("item sgvSeminar 1");

@@ -11,19 +11,8 @@ namespace SolmeVik.Tests.HR
     /// J11: the dashboards of an employee's months (Сараа's: January and June of last year, January of this year). The
     /// employee sees her own; a director (admin, Бат) picks one of his departments' employees.
     /// </summary>
-    public sealed class HRDashboardTests : IDisposable
+    public sealed class HRDashboardTests : HRAppTests
     {
-        private readonly HRServerFixture server = new HRServerFixture();
-        private Device device;
-
-        public void Dispose()
-        {
-            device?.Dispose();
-            server.Dispose();
-        }
-
-        private string Text(string target) => device.Find<TextView>(target).Text;
-
         private string Points(string chart, int series = 0) =>
             string.Join(", ", device.Find<SfChart>(chart).Series[series].DataPoints.Select(p => p.XValue + "=" + p.YValue));
 
@@ -31,8 +20,8 @@ namespace SolmeVik.Tests.HR
         public void TheEmployeesOwnDashboardsAndTheDirectorsPickOfAnEmployee()
         {
             int year = DateTime.Now.Year;
-            device = server.StartApp("user");
-            HRMenu.Open(device, "Хяналтын самбар", 1);
+            StartApp("user");
+            Open("Хяналтын самбар", 1);
             Assert.Equal(("95 %", "482 цаг", "63 өдөр", "502 цаг"), (Text("txtWorkedPercent"), Text("txtSumWorkedHour"), Text("txtSumWorkedDay"), Text("txtAllWorked")));
             Assert.Equal($"{year - 1}=310, {year}=172", Points("chartWorkedHourByYear"));
             device.Do("back", "item gridControl 2");
@@ -49,9 +38,8 @@ namespace SolmeVik.Tests.HR
             Assert.DoesNotContain("#cdeEmployee", device.Screen());
 
             // the director has no payroll of his own; he picks Сараа
-            device.Dispose();
-            device = server.StartApp("admin");
-            HRMenu.Open(device, "Хяналтын самбар", 0);
+            StartApp("admin");
+            Open("Хяналтын самбар", 0);
             Assert.Contains("#imgNullSalary", device.Screen());
             device.Do("tap cdeEmployee/1/0", "tap cdeEmployee/1/0", "item gridControl 1", "menu Сонгох");
             Assert.Equal(("7,420,000.00", "2,473,333.33", "520,000.00"), (Text("txtSumMonthly"), Text("txtSumAverage"), Text("txtSumExtraSalary")));

@@ -11,28 +11,13 @@ namespace SolmeVik.Tests.HR
     /// search, department and state tags and the contact dialog; the teams; the older generic employee and team lists, whose
     /// rows the director edits.
     /// </summary>
-    public sealed class HRDirectoryTests : IDisposable
+    public sealed class HRDirectoryTests : HRAppTests
     {
-        private readonly HRServerFixture server = new HRServerFixture();
-        private Device device;
-
-        public void Dispose()
-        {
-            device?.Dispose();
-            server.Dispose();
-        }
-
         private void Start(string user, int screen)
         {
-            device?.Dispose();
-            device = server.StartApp(user);
-            device.Do("item sgvMenu " + HRCompanyTests.Tile(device, "Байгууллага"), "item gridControl " + screen);
+            StartApp(user);
+            Open("Байгууллага", screen);
         }
-
-        private string Text(string target) => device.Find<TextView>(target).Text;
-
-        private string[] Rows(string target, string child) =>
-            Enumerable.Range(0, device.Find<AdapterView>(target).Count).Select(i => Text(target + "/" + i + "/" + child)).ToArray();
 
         [Fact]
         public void EmployeesAreSearchedAndShownTeamsListedAndTheGenericRowsEdited()

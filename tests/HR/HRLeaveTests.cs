@@ -10,28 +10,9 @@ namespace SolmeVik.Tests.HR
     /// J4: leave requests: the employee (user, Сараа) asks, edits and deletes; her director (admin, Бат) approves or returns.
     /// The data: leave 1 approved this month, leave 2 pending in three days.
     /// </summary>
-    public sealed class HRLeaveTests : IDisposable
+    public sealed class HRLeaveTests : HRAppTests
     {
-        private readonly HRServerFixture server = new HRServerFixture();
-        private Device device;
-
-        public void Dispose()
-        {
-            device?.Dispose();
-            server.Dispose();
-        }
-
-        private void Start(string user, string tile)
-        {
-            device?.Dispose();
-            device = server.StartApp(user);
-            device.Do(tile, "item gridControl 0");
-        }
-
-        private string Text(string target) => device.Find<TextView>(target).Text;
-
-        private string[] Rows(string target, string child) =>
-            Enumerable.Range(0, device.Find<AdapterView>(target).Count).Select(i => Text(target + "/" + i + "/" + child)).ToArray();
+        private void Start(string user, string tile) => StartApp(user, tile, "item gridControl 0");
 
         [Fact]
         public void EmployeeAsksAndDeletesDirectorApprovesAndReturns()

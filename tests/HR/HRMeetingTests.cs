@@ -12,25 +12,13 @@ namespace SolmeVik.Tests.HR
     /// J16: meetings (Ажилтны үйлчилгээ's first screen): the director (admin, Бат) calls one with a participant and a file
     /// picked on the phone; the participant (user, Сараа) only sees it, beside HR's meeting of the data.
     /// </summary>
-    public sealed class HRMeetingTests : IDisposable
+    public sealed class HRMeetingTests : HRAppTests
     {
-        private readonly HRServerFixture server = new HRServerFixture();
-        private Device device;
-
-        public void Dispose()
-        {
-            device?.Dispose();
-            server.Dispose();
-        }
-
         private void Start(string user)
         {
-            device?.Dispose();
-            device = server.StartApp(user);
-            device.Do("item sgvMenu " + HRCompanyTests.Tile(device, "Ажилтны үйлчилгээ"), "item gridControl 0");
+            StartApp(user);
+            Open("Ажилтны үйлчилгээ", 0);
         }
-
-        private string Text(string target) => device.Find<TextView>(target).Text;
 
         [Fact]
         public void TheDirectorCallsAMeetingWithAFileItsParticipantOnlySeesIt()

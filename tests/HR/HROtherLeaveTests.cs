@@ -10,28 +10,9 @@ namespace SolmeVik.Tests.HR
     /// J5: other-time requests (on duty, training, a missed time registration): the employee asks, her director approves,
     /// cancels or returns. The data: request 1 pending tomorrow 10:00-12:00 on duty.
     /// </summary>
-    public sealed class HROtherLeaveTests : IDisposable
+    public sealed class HROtherLeaveTests : HRAppTests
     {
-        private readonly HRServerFixture server = new HRServerFixture();
-        private Device device;
-
-        public void Dispose()
-        {
-            device?.Dispose();
-            server.Dispose();
-        }
-
-        private void Start(string user, string tile)
-        {
-            device?.Dispose();
-            device = server.StartApp(user);
-            device.Do(tile, "item gridControl 1");
-        }
-
-        private string Text(string target) => device.Find<TextView>(target).Text;
-
-        private string[] Rows(string target, string child) =>
-            Enumerable.Range(0, device.Find<AdapterView>(target).Count).Select(i => Text(target + "/" + i + "/" + child)).ToArray();
+        private void Start(string user, string tile) => StartApp(user, tile, "item gridControl 1");
 
         [Fact]
         public void EmployeeAsksAMissedRegistrationDirectorApprovesCancelsAndReturns()

@@ -10,28 +10,9 @@ namespace SolmeVik.Tests.HR
     /// J6: other requests (a day and a text): the employee asks, her director approves or cancels with a comment, and the
     /// employee reads the answer. The data: request 1 pending today.
     /// </summary>
-    public sealed class HROtherRequestTests : IDisposable
+    public sealed class HROtherRequestTests : HRAppTests
     {
-        private readonly HRServerFixture server = new HRServerFixture();
-        private Device device;
-
-        public void Dispose()
-        {
-            device?.Dispose();
-            server.Dispose();
-        }
-
-        private void Start(string user, string tile)
-        {
-            device?.Dispose();
-            device = server.StartApp(user);
-            device.Do(tile, "item gridControl 2");
-        }
-
-        private string Text(string target) => device.Find<TextView>(target).Text;
-
-        private string[] Rows(string target, string child) =>
-            Enumerable.Range(0, device.Find<AdapterView>(target).Count).Select(i => Text(target + "/" + i + "/" + child)).ToArray();
+        private void Start(string user, string tile) => StartApp(user, tile, "item gridControl 2");
 
         [Fact]
         public void EmployeeAsksDirectorApprovesAndCancelsEmployeeReadsTheAnswer()

@@ -7,20 +7,9 @@ using Xunit;
 namespace SolmeVik.Tests.HR
 {
     /// <summary>J2: the employee's profile and personal data: profile, personal info, job, contacts and QR code.</summary>
-    public sealed class HRProfileTests : IDisposable
+    public sealed class HRProfileTests : HRAppTests
     {
-        private readonly HRServerFixture server = new HRServerFixture();
-        private readonly Device device;
-
-        public HRProfileTests() => device = server.StartApp("user");
-
-        public void Dispose()
-        {
-            device.Dispose();
-            server.Dispose();
-        }
-
-        private string Text(string target) => device.Find<TextView>(target).Text;
+        public HRProfileTests() => StartApp("user");
 
         [Fact]
         public void ProfilePersonalDataJobContactsAndQrCode()

@@ -9,22 +9,8 @@ using Xunit;
 namespace SolmeVik.Tests.HR
 {
     /// <summary>J3: the employee's HR records (Миний мэдээлэл's screens 4..11), and a director's look at another employee's.</summary>
-    public sealed class HRRecordsTests : IDisposable
+    public sealed class HRRecordsTests : HRAppTests
     {
-        private readonly HRServerFixture server = new HRServerFixture();
-        private Device device;
-
-        public void Dispose()
-        {
-            device?.Dispose();
-            server.Dispose();
-        }
-
-        private string Text(string target) => device.Find<TextView>(target).Text;
-
-        private string[] Rows(string target, string child) =>
-            Enumerable.Range(0, device.Find<AdapterView>(target).Count).Select(i => Text(target + "/" + i + "/" + child)).ToArray();
-
         private string Screen(string command)
         {
             device.Do("back", command);
@@ -34,7 +20,7 @@ namespace SolmeVik.Tests.HR
         [Fact]
         public void DecisionsContractsPunishmentsRewardsCoinsCareerPositionAssetsAndStatistics()
         {
-            device = server.StartApp("user");
+            StartApp("user");
             device.Do("item sgvMenu 0", "item gridControl 4");
             Assert.Equal(new[] { "Б/45", "Б/12" }, Rows("lvDecision", "lblNumber"));
             device.Do("tap lvDecision/1/btnFileDownload");
@@ -69,7 +55,7 @@ namespace SolmeVik.Tests.HR
         [Fact]
         public void ADirectorChoosesAnEmployeeOfHisDepartments()
         {
-            device = server.StartApp("admin");
+            StartApp("admin");
             device.Do("item sgvMenu 0", "item gridControl 7");
             Assert.Equal("40.00", Text("txtCoinAmount"));
             // the first tap clears the director himself, the second opens the list

@@ -6,29 +6,15 @@ using Xunit;
 namespace SolmeVik.Tests.HR
 {
     /// <summary>The rules a time request rests on: its hours are the work hours of the time table without lunch, and they are checked before it goes.</summary>
-    public sealed class HRRequestRulesTests : IDisposable
+    public sealed class HRRequestRulesTests : HRAppTests
     {
-        private readonly HRServerFixture server = new HRServerFixture();
-        private Device device;
-
-        public void Dispose()
-        {
-            device?.Dispose();
-            server.Dispose();
-        }
-
-        private string Text(string target) => device.Find<TextView>(target).Text;
-
-        private void PickDate(string target, DateTime date) =>
-            device.Do("tap " + target + "/0", "type DatePicker " + date.ToString("yyyy-MM-dd"), "button OK");
-
         private void PickTime(string target, string time) => device.Do("tap " + target, "type sfTime " + time, "tap tvSave");
 
         [Fact]
         public void HoursLeaveOutLunchAndDaysOffAndAreCheckedBeforeSending()
         {
             var friday = DateTime.Today.AddDays(7 - ((int)DateTime.Today.DayOfWeek + 2) % 7);
-            device = server.StartApp("user");
+            StartApp("user");
             device.Do("item sgvMenu 1", "item gridControl 1", "tap btnAdd", "item cmbReasonType 0");
 
             // Friday 10:15 to Monday 11:00: Friday's 6:45 after lunch is left out, the weekend nothing, Monday's two hours

@@ -11,25 +11,14 @@ namespace SolmeVik.Tests.HR
     /// each account's lines. Her accounts: a loan (600 000 last month, 200 000 repaid this month) and her salary
     /// (2 325 780 due this month, 1 000 000 paid in advance).
     /// </summary>
-    public sealed class HRSalaryTests : IDisposable
+    public sealed class HRSalaryTests : HRAppTests
     {
-        private readonly HRServerFixture server = new HRServerFixture();
-        private readonly Device device;
-
-        public HRSalaryTests() => device = server.StartApp("user");
-
-        public void Dispose()
-        {
-            device.Dispose();
-            server.Dispose();
-        }
-
-        private string Text(string target) => device.Find<TextView>(target).Text;
+        public HRSalaryTests() => StartApp("user");
 
         [Fact]
         public void SalaryCardOfTheChosenMonthAndThePayablesAndReceivablesWithTheirLines()
         {
-            HRMenu.Open(device, "Цалин", 0);
+            Open("Цалин", 0);
             Assert.Contains("[2] Урамшуулал | 300,000.00", device.Screen());
             Assert.Contains("[7] Үлдэгдэл | 1,325,780.00", device.Screen());
 

@@ -9,17 +9,8 @@ using Xunit;
 namespace SolmeVik.Tests.HR
 {
     /// <summary>J1: the start, the password reset from the login screen, the sign-in's own part and the main screen's menus.</summary>
-    public sealed class HRStartTests : IDisposable
+    public sealed class HRStartTests : HRAppTests
     {
-        private readonly HRServerFixture server = new HRServerFixture();
-        private Device device;
-
-        public void Dispose()
-        {
-            device?.Dispose();
-            server.Dispose();
-        }
-
         private string[] Tiles() => Enumerable.Range(0, device.Find<AdapterView>("sgvMenu").Count)
             .Select(i => device.Find<TextView>("sgvMenu/" + i + "/txtMenuName").Text).ToArray();
 

@@ -7,26 +7,14 @@ using Xunit;
 namespace SolmeVik.Tests.HR
 {
     /// <summary>J21: the employee's (user, Сараа) supply items, and the older benefits list of a period and type.</summary>
-    public sealed class HRSupplyTests : IDisposable
+    public sealed class HRSupplyTests : HRAppTests
     {
-        private readonly HRServerFixture server = new HRServerFixture();
-        private readonly Device device;
-
-        public HRSupplyTests() => device = server.StartApp("user");
-
-        public void Dispose()
-        {
-            device.Dispose();
-            server.Dispose();
-        }
-
-        private string[] Rows(string target, string child) =>
-            Enumerable.Range(0, device.Find<AdapterView>(target).Count).Select(i => device.Find<TextView>(target + "/" + i + "/" + child).Text).ToArray();
+        public HRSupplyTests() => StartApp("user");
 
         [Fact]
         public void HerSupplyItemsAndThisMonthsBenefitsByType()
         {
-            device.Do("item sgvMenu " + HRCompanyTests.Tile(device, "Ажилтны үйлчилгээ"), "item gridControl 3");
+            Open("Ажилтны үйлчилгээ", 3);
             Assert.Equal(new[] { "Чихэвч", "Ажлын куртка" }, Rows("sgvData", "txtItemName"));
             Assert.Equal(new[] { "12", "24" }, Rows("sgvData", "txtUsegeNorm"));
 

@@ -10,27 +10,16 @@ namespace SolmeVik.Tests.HR
     /// J13: tasks. The director (admin, Бат) gave the employee (user, Сараа) two tasks (one pending, one completed) and her
     /// team one; he gives her a new one with a voice note, she reports her performance on hers and on her team's.
     /// </summary>
-    public sealed class HRTaskTests : IDisposable
+    public sealed class HRTaskTests : HRAppTests
     {
-        private readonly HRServerFixture server = new HRServerFixture();
-        private Device device;
-
-        public void Dispose()
-        {
-            device?.Dispose();
-            server.Dispose();
-        }
-
-        private string Text(string target) => device.Find<TextView>(target).Text;
-
         private object Notified(long user, string title) =>
             server.Value($"SELECT ActivityLink FROM UserNotificationLog WHERE UserPkId = {user} AND Title = '{title}' ORDER BY PkId DESC");
 
         [Fact]
         public void TheDirectorGivesATaskWithAVoiceNoteAndTheEmployeeReportsOnHersAndHerTeams()
         {
-            device = server.StartApp("admin");
-            HRMenu.Open(device, "Ажил үүрэг", 4);
+            StartApp("admin");
+            Open("Ажил үүрэг", 4);
             Assert.Equal(("Ганболд Сараа", "1/2", "50%"), (Text("sgvTask/0/txt_first_name"), Text("sgvTask/0/txt_task_counts"), Text("sgvTask/0/txt_task_percent")));
             device.Do("item sfTabView 1");
             Assert.Equal(("Мобайл хөгжүүлэлтийн баг", "0/1", "40%"), (Text("sgvTeamTask/0/tvTeamName"), Text("sgvTeamTask/0/tvCompleted"), Text("sgvTeamTask/0/tvCompletedPercent")));
@@ -48,9 +37,8 @@ namespace SolmeVik.Tests.HR
             Assert.Equal("SolmeVik.HREmployeeMobile;Activities.EmployeeTaskListActivity", Notified(2, "Миний үүрэг даалгавар"));
 
             // she is working on the pending one (80 %), and her team on its task (70 %)
-            device.Dispose();
-            device = server.StartApp("user");
-            HRMenu.Open(device, "Ажил үүрэг", 0);
+            StartApp("user");
+            Open("Ажил үүрэг", 0);
             Assert.Equal(("2", "1"), (Text("txtPending"), Text("txtCompleted")));
             var row = Enumerable.Range(0, 2).First(i => Text("sgvTask/" + i + "/tvTaskDescription") == "Хүний нөөцийн улирлын тайлан бэлтгэх");
             device.Do("press sgvTask/" + row, "item cmbStatus 1", "type txtPerformance 80", "type txtDesc Эхний хувилбар бэлэн", "tap btnSave");

@@ -10,22 +10,16 @@ namespace SolmeVik.Tests.HR
     /// J8 and J9: the employee (user, Сараа) registers her time by location, QR code and Wi-Fi, and sees her attendance, time
     /// balance and time control. Her places: the head office (47.9185, 106.9177; 100 m) and the branch (47.9077, 106.8833; 150 m).
     /// </summary>
-    public sealed class HRTimeTests : IDisposable
+    public sealed class HRTimeTests : HRAppTests
     {
-        private readonly HRServerFixture server = new HRServerFixture();
-        private readonly Device device;
+        public HRTimeTests() => StartApp("user");
 
-        public HRTimeTests() => device = server.StartApp("user");
-
-        public void Dispose()
+        public override void Dispose()
         {
             device.Input("gps");
             device.Input("wifi 02:00:00:00:00:00 <unknown ssid>");
-            device.Dispose();
-            server.Dispose();
+            base.Dispose();
         }
-
-        private string Text(string target) => device.Find<TextView>(target).Text;
 
         private object Registered(string type) =>
             server.Value("SELECT InOutMode || ' ' || IFNULL(LocationPkId, '') FROM EmployeeInOutData WHERE EmployeePkId = 2 AND RegisterType = '" + type + "'");
@@ -35,7 +29,7 @@ namespace SolmeVik.Tests.HR
         {
             // at the branch: the nearest of her places; then away from it
             device.Do("gps 47.9080 106.8830");
-            HRMenu.Open(device, "Цаг бүртгэл", 0);
+            Open("Цаг бүртгэл", 0);
             Assert.Equal("Байршил: Салбар", Text("txtLocation"));
             device.Do("tap btnArrive");
             Assert.StartsWith("Цаг бүртгэл амжилттай хадгалагдлаа! \nТаны ирсэн цаг:", device.Toast);
@@ -61,7 +55,7 @@ namespace SolmeVik.Tests.HR
         [Fact]
         public void AttendanceTimeBalanceWithItsVerificationAndTimeControl()
         {
-            HRMenu.Open(device, "Цаг бүртгэл", 3);
+            Open("Цаг бүртгэл", 3);
             Assert.Contains("| Хурууны хээ | Ирсэн | 08:52", device.Screen());
 
             // the summary row: days worked, then the sums of lateness, absence, leave, illness, worked, breach, due and overtime
@@ -85,25 +79,13 @@ namespace SolmeVik.Tests.HR
         {
             // 89 m north of the head office (radius 100 m), then 122 m
             device.Do("gps 47.9193 106.9177");
-            HRMenu.Open(device, "Цаг бүртгэл", 0);
+            Open("Цаг бүртгэл", 0);
             Assert.Equal("Байршил: Төв оффис", Text("txtLocation"));
             device.Do("tap btnArrive");
             Assert.Equal("0 1", Registered("G"));
             device.Do("gps 47.9196 106.9177");
             Assert.Contains("Та бүртгүүлэх байршил дээрээ очоогүй байна!", device.Input("tap btnLeave"));
             Assert.Equal(1L, server.Value("SELECT COUNT(*) FROM EmployeeInOutData WHERE RegisterType = 'G'"));
-        }
-    }
-
-    /// <summary>The screens of this part open from their sub menus on Home's tiles.</summary>
-    internal static class HRMenu
-    {
-        /// <summary>Opens the screen at the given row of the sub menu whose tile is named so.</summary>
-        public static void Open(Device device, string tile, int screen)
-        {
-            var tiles = device.Find<AdapterView>("sgvMenu");
-            var index = Enumerable.Range(0, tiles.Count).First(i => device.Find<TextView>("sgvMenu/" + i + "/txtMenuName").Text == tile);
-            device.Do("item sgvMenu " + index, "item gridControl " + screen);
         }
     }
 }

@@ -8,25 +8,14 @@ using Xunit;
 namespace SolmeVik.Tests.HR
 {
     /// <summary>J20: the employee's (user, Сараа) trainings and the grades she gives a training's lines while its grading is open.</summary>
-    public sealed class HRTrainingTests : IDisposable
+    public sealed class HRTrainingTests : HRAppTests
     {
-        private readonly HRServerFixture server = new HRServerFixture();
-        private readonly Device device;
-
-        public HRTrainingTests() => device = server.StartApp("user");
-
-        public void Dispose()
-        {
-            device.Dispose();
-            server.Dispose();
-        }
-
-        private string Text(string target) => device.Find<TextView>(target).Text;
+        public HRTrainingTests() => StartApp("user");
 
         [Fact]
         public void TrainingsWithTheirCostAndAGradeOfZeroToAHundredSaved()
         {
-            device.Do("item sgvMenu " + HRCompanyTests.Tile(device, "Ажилтны үйлчилгээ"), "item gridControl 2");
+            Open("Ажилтны үйлчилгээ", 2);
             Assert.Equal(("Excel ахисан түвшин", "Тийм", "Нийт төсөв: 400,000"),
                 (Text("sgvSeminar/0/tv_listitem_documentDesc"), Text("sgvSeminar/0/tv_listitem_isHaveCertificate"), Text("txtSum")));
 

@@ -10,28 +10,9 @@ namespace SolmeVik.Tests.HR
     /// J7: vacation requests, a document (Vacation) of parts: the employee asks, edits and deletes; her director approves;
     /// the approved days count as taken. A part's days are the work days of the employee's time table.
     /// </summary>
-    public sealed class HRVacationTests : IDisposable
+    public sealed class HRVacationTests : HRAppTests
     {
-        private readonly HRServerFixture server = new HRServerFixture();
-        private Device device;
-
-        public void Dispose()
-        {
-            device?.Dispose();
-            server.Dispose();
-        }
-
-        private void Start(string user, string tile)
-        {
-            device?.Dispose();
-            device = server.StartApp(user);
-            device.Do(tile, "item gridControl 3");
-        }
-
-        private string Text(string target) => device.Find<TextView>(target).Text;
-
-        private void PickDate(string target, DateTime date) =>
-            device.Do("tap " + target + "/0", "type DatePicker " + date.ToString("yyyy-MM-dd"), "button OK");
+        private void Start(string user, string tile) => StartApp(user, tile, "item gridControl 3");
 
         private object Value(string sql) => server.Value(sql);
 

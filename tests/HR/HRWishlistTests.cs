@@ -12,26 +12,14 @@ namespace SolmeVik.Tests.HR
     /// J17: the employee's (user, Сараа) wishes and petitions: a new wish, changed while it is new, the list showing it
     /// again each time; a petition with a file picked on the phone; a resolved one only read, its file previewed.
     /// </summary>
-    public sealed class HRWishlistTests : IDisposable
+    public sealed class HRWishlistTests : HRAppTests
     {
-        private readonly HRServerFixture server = new HRServerFixture();
-        private readonly Device device;
-
-        public HRWishlistTests() => device = server.StartApp("user");
-
-        public void Dispose()
-        {
-            device.Dispose();
-            server.Dispose();
-        }
-
-        private string[] Rows(string target, string child) =>
-            Enumerable.Range(0, device.Find<AdapterView>(target).Count).Select(i => device.Find<TextView>(target + "/" + i + "/" + child).Text).ToArray();
+        public HRWishlistTests() => StartApp("user");
 
         [Fact]
         public void AWishIsSentAndChangedAPetitionSentWithAFileAndAResolvedOneOnlyRead()
         {
-            device.Do("item sgvMenu " + HRCompanyTests.Tile(device, "Ажилтны үйлчилгээ"), "item gridControl 1");
+            Open("Ажилтны үйлчилгээ", 1);
             Assert.Equal(new[] { "Төлөв: Хянагдаж буй " }, Rows("sgvWishlist", "statusWishlistText"));
             // the wish under review is only read
             device.Do("item sgvWishlist 0");

@@ -9,33 +9,21 @@ namespace SolmeVik.Tests.HR
     /// J14 and J15: work plans and daily reports. The employee (user, Сараа) has this month's plan of three lines (new, in
     /// progress 50 %, finished 100 % checked at 90 %), her team's, and this year's; two daily reports of the month.
     /// </summary>
-    public sealed class HRWorkTests : IDisposable
+    public sealed class HRWorkTests : HRAppTests
     {
-        private readonly HRServerFixture server = new HRServerFixture();
-        private Device device;
-
-        public void Dispose()
-        {
-            device?.Dispose();
-            server.Dispose();
-        }
-
-        private string Text(string target) => device.Find<TextView>(target).Text;
-
         [Fact]
         public void WorkPlansTheirLinesStatusAndTheDefaultPlanTypeKeptOnThePhone()
         {
             // the director checks the finished line
-            device = server.StartApp("admin");
-            HRMenu.Open(device, "Ажил үүрэг", 5);
+            StartApp("admin");
+            Open("Ажил үүрэг", 5);
             Assert.Equal(("Ганболд Сараа", "1/3", "48%"), (Text("sgvTask/0/tvEmpFullName"), Text("sgvTask/0/tvCompleted"), Text("sgvTask/0/tvCompletedPercent")));
             device.Do("item sgvTask 0", "tap llCompleted", "press sgvTask/0", "type txtPerformance 80", "tap btnOk");
             Assert.Equal(80m, Convert.ToDecimal(server.Value("SELECT CompletionEmployeePercent FROM EmployeeWorkPlanLine WHERE PkId = 9003")));
 
             // she starts the new one at 30 %
-            device.Dispose();
-            device = server.StartApp("user");
-            HRMenu.Open(device, "Ажил үүрэг", 2);
+            StartApp("user");
+            Open("Ажил үүрэг", 2);
             Assert.Equal(("Ганболд Сараа", "1/3", "47%"), (Text("sgvTask/0/employeeNameTeamNameText"), Text("sgvTask/0/workPlanCountText"), Text("sgvTask/0/planPercentText")));
             device.Do("item sfTabView 1");
             Assert.Equal("Сонгон шалгаруулалтын баг", Text("sgvTeamTask/0/employeeNameTeamNameText"));
@@ -58,8 +46,8 @@ namespace SolmeVik.Tests.HR
         [Fact]
         public void DailyReportsWrittenByTheEmployeeAndCountedForHerDirector()
         {
-            device = server.StartApp("user");
-            HRMenu.Open(device, "Ажил үүрэг", 3);
+            StartApp("user");
+            Open("Ажил үүрэг", 3);
             device.Do("tap btnAdd", "type txtDescription Ярилцлагын тэмдэглэл бичив", "tap btnSave");
             Assert.Equal("Амжилттай хадгаллаа", device.Toast);
             Assert.Equal(2L, server.Value("SELECT EmployeePkId FROM EmployeeDailyReport WHERE Description = 'Ярилцлагын тэмдэглэл бичив' AND date(DocumentDate) = date('now', 'localtime')"));
@@ -68,9 +56,8 @@ namespace SolmeVik.Tests.HR
             Assert.Equal("Ажил горилогчидтой ярилцлага хийв", Text("txtDescription"));
             Assert.False(device.Find<TextView>("txtDescription").Enabled);
 
-            device.Dispose();
-            device = server.StartApp("admin");
-            HRMenu.Open(device, "Ажил үүрэг", 6);
+            StartApp("admin");
+            Open("Ажил үүрэг", 6);
             Assert.Equal(("Ганболд Сараа", "Нийт: 3"), (Text("sgvData/1/txtEmployeeName"), Text("sgvData/1/txtReportCount")));
             device.Do("item sgvData 1");
             Assert.Equal("Сараа", device.Activity.Title);
