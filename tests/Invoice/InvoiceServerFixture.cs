@@ -29,12 +29,5 @@ namespace SolmeVik.Tests.Invoice
                 device.Session(user, password ?? user);
             return device;
         }
-
-        /// <summary>The first value of a query on the server's database (null when none).</summary>
-        public object Value(string sql)
-        {
-            var table = Server.Query(sql);
-            return table.Rows.Count == 0 || table.Rows[0][0] is DBNull ? null : table.Rows[0][0];
-        }
     }
 }

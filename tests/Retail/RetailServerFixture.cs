@@ -47,13 +47,6 @@ namespace SolmeVik.Tests.Retail
             return device;
         }
 
-        /// <summary>The first value of a query on the server's database (null when none).</summary>
-        public object Value(string sql)
-        {
-            var table = Server.Query(sql);
-            return table.Rows.Count == 0 || table.Rows[0][0] is DBNull ? null : table.Rows[0][0];
-        }
-
         /// <summary>The first row of a query, its values joined by spaces.</summary>
         public string Row(string sql) => string.Join(" ", Server.Query(sql).Rows[0].ItemArray);
     }

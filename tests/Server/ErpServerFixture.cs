@@ -33,6 +33,13 @@ namespace SolmeVik.Tests.Server
             Server.Dispose();
             Environment.SetEnvironmentVariable("SOLMEVIK_SERVER", null);
         }
+
+        /// <summary>The first value of a query on the server's database (null when none).</summary>
+        public object Value(string sql)
+        {
+            var table = Server.Query(sql);
+            return table.Rows.Count == 0 || table.Rows[0][0] is DBNull ? null : table.Rows[0][0];
+        }
     }
 
     [CollectionDefinition("ErpServer")]
