@@ -26,7 +26,7 @@ namespace AndroidHost
             "type <target> <text>    enter text (date yyyy-MM-dd, time HH:mm, a seek bar's number)\n" +
             "item <target> <index>   choose an item of a list, grid, spinner or data grid\n" +
             "double <target> <index> double-tap a row of a data grid\n" +
-            "check <target>          toggle a check box, switch or radio button\n" +
+            "check <target>          toggle a check box, switch or radio button (a data grid's switch cell: grid/row/column)\n" +
             "menu <title|id|home>    select an options-menu item\n" +
             "button <text>           click a button by its text (the top dialog first)\n" +
             "back                    the back key\n" +
@@ -38,6 +38,7 @@ namespace AndroidHost
             "gps <latitude> <longitude>               the device's position (gps off: no position)\n" +
             "wifi <bssid> [ssid]                      the Wi-Fi access point the device is on\n" +
             "scan <text>                              the code the camera reads at the next scan\n" +
+            "photo <file>                             the picture the camera takes next (a file of this computer)\n" +
             "pair <address> <name>   pair the phone with a Bluetooth device (as in the phone's settings)\n" +
             "wait [ms]               wait for idle (longer)\n" +
             "sleep <ms>              let time pass (a user's pause), then wait for idle\n" +
@@ -70,7 +71,7 @@ namespace AndroidHost
                         var dt = rest.Split(' ');
                         Run(() => DoubleTap(Locate(dt[0]), int.Parse(dt[1])));
                         break;
-                    case "check": Run(() => Check(Locate(rest))); break;
+                    case "check": Run(() => Check(rest)); break;
                     case "menu": Run(() => Menu(rest)); break;
                     case "button": Run(() => Button(rest)); break;
                     case "back": Run(Back); break;
@@ -97,6 +98,7 @@ namespace AndroidHost
                         Android.Net.Wifi.WifiManager.Current = new Android.Net.Wifi.WifiInfo { BSSID = w[0], SSID = w.Length > 1 ? w[1] : "" };
                         break;
                     case "scan": ZXing.Mobile.MobileBarcodeScanner.NextResult = rest; break;
+                    case "photo": ActivityThread.NextPhoto = System.IO.Path.GetFullPath(rest); break;
                     case "pair":
                         var p = rest.Split(' ', 2);
                         Android.Bluetooth.BluetoothAdapter.Pair(p[0], p.Length > 1 ? p[1] : p[0]);
@@ -188,8 +190,16 @@ namespace AndroidHost
             m.Invoke(view, new object[] { index });
         }
 
-        static void Check(View view)
+        /// <summary>Toggles a check box, switch or radio button; grid/row/column taps a data grid's switch cell (its PerformSwitch).</summary>
+        void Check(string target)
         {
+            var cell = target.Split('/');
+            if (cell.Length == 3 && Locate(cell[0]) is View grid && grid.GetType().GetMethod("PerformSwitch") is MethodInfo m)
+            {
+                m.Invoke(grid, new object[] { int.Parse(cell[1]), cell[2] });
+                return;
+            }
+            var view = Locate(target);
             if (view is not CompoundButton b) throw new InvalidOperationException(view + " is not a check box");
             b.PerformClick();
         }

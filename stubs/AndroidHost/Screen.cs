@@ -18,8 +18,7 @@ namespace AndroidHost
     {
         /// <summary>The most rows printed for one list or grid.</summary>
         public int MaxPrintedRows { get; set; } = 50;
-        string lastToast;
-        int printedIntents, printedJobs = Solmevik.Fenvotro.Java.JavaPrintUtils.Printed.Count;
+        int printedToasts, printedIntents, printedJobs = Solmevik.Fenvotro.Java.JavaPrintUtils.Printed.Count;
 
         /// <summary>The screen as text.</summary>
         public string Screen()
@@ -41,8 +40,8 @@ namespace AndroidHost
                     sb.AppendLine("-- dialog" + (d.Title != null && d is not AlertDialog ? " \"" + d.Title + "\"" : ""));
                     for (int i = 0; i < (d.Content?.ChildCount ?? 0); i++) Tree(d.Content.GetChildAt(i), 1, sb);
                 }
-                if (ActivityThread.LastToast != null && !ReferenceEquals(ActivityThread.LastToast, lastToast)) sb.AppendLine("toast: " + ActivityThread.LastToast);
-                lastToast = ActivityThread.LastToast;
+                foreach (var t in ActivityThread.Toasts.Skip(printedToasts)) sb.AppendLine("toast: " + t);
+                printedToasts = ActivityThread.Toasts.Count;
                 lock (ActivityThread.ExternalIntents)
                 {
                     foreach (var i in ActivityThread.ExternalIntents.Skip(printedIntents)) sb.AppendLine("intent: " + Describe(i));

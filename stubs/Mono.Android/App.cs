@@ -1,7 +1,7 @@
 // Stands in for Android.App of Mono.Android: activities with their lifecycle and back stack (Android.StandIn.ActivityThread
 // plays the system's part), the application object, dialogs and alert dialogs, pending intents, and the download
-// service (a request's file is fetched at once into the external storage folder), and the document picker (it picks the
-// file queued in ActivityThread.NextDocument).
+// service (a request's file is fetched at once into the external storage folder), the document picker (it picks the
+// file queued in ActivityThread.NextDocument) and the camera (it takes the picture queued in ActivityThread.NextPhoto).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -440,6 +440,8 @@ namespace Android.StandIn
         public static readonly List<Android.App.Dialog> Dialogs = new List<Android.App.Dialog>();
         /// <summary>The last toast shown (its text, or the texts of its custom view).</summary>
         public static string LastToast { get; set; }
+        /// <summary>Every toast shown, in order.</summary>
+        public static readonly List<string> Toasts = new List<string>();
         /// <summary>Intents for other apps (browser, viewer, chooser), in order.</summary>
         public static readonly List<Intent> ExternalIntents = new List<Intent>();
         static Android.App.Application application;
@@ -451,6 +453,7 @@ namespace Android.StandIn
         public static void ShowToast(Toast toast)
         {
             LastToast = toast.Text ?? string.Join(" ", toast.View?.Descendants().OfType<TextView>().Select(t => t.Text).Where(t => t != "") ?? new string[0]);
+            Toasts.Add(LastToast);
         }
 
         /// <summary>
@@ -460,10 +463,16 @@ namespace Android.StandIn
         /// </summary>
         public static string NextDocument { get; set; }
 
+        /// <summary>
+        /// The camera's next picture: a file of this computer, with which the next image-capture request (for a result)
+        /// is answered, as the bitmap in its "data" extra. Without one the request stays with the external intents, unanswered.
+        /// </summary>
+        public static string NextPhoto { get; set; }
+
         public static void StartActivity(Context from, Intent intent, int requestCode)
         {
             var target = intent.Action == Intent.ActionChooser ? intent.GetParcelableExtra(Intent.ExtraIntent) as Intent : intent;
-            if (intent.ComponentType == null && requestCode >= 0 && NextDocument != null && (target?.Action == Intent.ActionOpenDocument || target?.Action == Intent.ActionGetContent))
+            if (intent.ComponentType == null && requestCode >= 0 && NextDocument != null && (target?.Action == Intent.ActionOpenDocument || target?.Action == Intent.ActionGetContent || target?.Action == Intent.ActionPick))
             {
                 var name = "Download/" + System.IO.Path.GetFileName(NextDocument);
                 System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.Path, "Download"));
@@ -471,6 +480,13 @@ namespace Android.StandIn
                 NextDocument = null;
                 var picked = new Intent().SetData(Android.Net.Uri.Parse("content://com.android.externalstorage.documents/document/primary%3A" + Uri.EscapeDataString(name)));
                 MainThread.Post(() => (from as Android.App.Activity)?.PerformActivityResult(requestCode, Android.App.Result.Ok, picked));
+                return;
+            }
+            if (intent.ComponentType == null && requestCode >= 0 && NextPhoto != null && target?.Action == Android.Provider.MediaStore.ActionImageCapture)
+            {
+                var taken = new Intent().PutExtra("data", Android.Graphics.BitmapFactory.DecodeFile(NextPhoto));
+                NextPhoto = null;
+                MainThread.Post(() => (from as Android.App.Activity)?.PerformActivityResult(requestCode, Android.App.Result.Ok, taken));
                 return;
             }
             if (intent.ComponentType == null) { lock (ExternalIntents) ExternalIntents.Add(intent); return; }
@@ -565,6 +581,7 @@ namespace Android.StandIn
             Stack.Clear();
             Dialogs.Clear();
             LastToast = null;
+            Toasts.Clear();
             lock (ExternalIntents) ExternalIntents.Clear();
         }
     }

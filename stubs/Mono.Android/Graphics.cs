@@ -123,6 +123,14 @@ namespace Android.Graphics
             return new Bitmap { Data = bytes, Width = w, Height = h };
         }
         public static Bitmap DecodeFile(string path) => System.IO.File.Exists(path) ? DecodeByteArray(System.IO.File.ReadAllBytes(path), 0, (int)new System.IO.FileInfo(path).Length) : null;
+        /// <summary>A picture read through the content resolver, as an address (file, document, ...) gives it.</summary>
+        internal static Bitmap DecodeContent(Android.Content.ContentResolver cr, Android.Net.Uri uri)
+        {
+            using var stream = cr.OpenInputStream(uri);
+            using var bytes = new System.IO.MemoryStream();
+            stream.CopyTo(bytes);
+            return DecodeByteArray(bytes.ToArray(), 0, (int)bytes.Length);
+        }
 
         /// <summary>The size written in a PNG or JPEG header.</summary>
         static (int, int) ImageSize(byte[] b)
@@ -140,13 +148,13 @@ namespace Android.Graphics
         }
     }
 
-    /// <summary>Decodes a picture from the file its address names.</summary>
+    /// <summary>Decodes a picture that its address names, read through the content resolver.</summary>
     public sealed partial class ImageDecoder : Java.Lang.Object
     {
-        public abstract partial class Source : Java.Lang.Object { internal Android.Net.Uri Uri; }
+        public abstract partial class Source : Java.Lang.Object { internal Android.Content.ContentResolver Resolver; internal Android.Net.Uri Uri; }
         sealed class UriSource : Source { }
-        public static Source CreateSource(Android.Content.ContentResolver cr, Android.Net.Uri uri) => new UriSource { Uri = uri };
-        public static Bitmap DecodeBitmap(Source src) => BitmapFactory.DecodeFile(src.Uri.Path) ?? throw new System.IO.IOException("Unable to decode " + src.Uri);
+        public static Source CreateSource(Android.Content.ContentResolver cr, Android.Net.Uri uri) => new UriSource { Resolver = cr, Uri = uri };
+        public static Bitmap DecodeBitmap(Source src) => BitmapFactory.DecodeContent(src.Resolver, src.Uri) ?? throw new System.IO.IOException("Unable to decode " + src.Uri);
     }
 
     public partial class Canvas : Java.Lang.Object

@@ -176,7 +176,7 @@ namespace Android.Provider
 
 namespace Android.Provider
 {
-    /// <summary>The media store: the camera action; a picture is read from the file its address names.</summary>
+    /// <summary>The media store: the camera action; a picture is read through the content resolver from its address.</summary>
     public static partial class MediaStore
     {
         public const string ActionImageCapture = "android.media.action.IMAGE_CAPTURE", ExtraOutput = "output";
@@ -186,7 +186,7 @@ namespace Android.Provider
             {
                 public static Android.Net.Uri ExternalContentUri { get; } = Android.Net.Uri.Parse("content://media/external/images/media");
                 public static Android.Graphics.Bitmap GetBitmap(Android.Content.ContentResolver cr, Android.Net.Uri url) =>
-                    Android.Graphics.BitmapFactory.DecodeFile(url.Path) ?? throw new FileNotFoundException("No content provider: " + url);
+                    Android.Graphics.BitmapFactory.DecodeContent(cr, url) ?? throw new FileNotFoundException("No content provider: " + url);
             }
         }
     }

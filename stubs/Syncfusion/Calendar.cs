@@ -1,6 +1,9 @@
 // Stands in for Com.Syncfusion.Calendar of the Syncfusion Xamarin.Android controls (a paid package that is not served):
-// the calendar keeps its settings and the selected range (the host or a test sets SelectedRange as a user would pick it).
+// the calendar keeps its settings and the selected range (the host or a test types the dates a user would pick: Text).
+using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using Android.Content;
 using Android.Graphics;
 using Android.Util;
@@ -39,6 +42,13 @@ namespace Com.Syncfusion.Calendar
         public MonthViewSettings MonthViewSettings { get; set; } = new MonthViewSettings();
         /// <summary>The picked dates, first to last.</summary>
         public List<Java.Util.Calendar> SelectedRange { get; set; }
+        /// <summary>The picked dates as typed (host input): one date, or the first and last of a range (yyyy-MM-dd).</summary>
+        public string Text
+        {
+            get => string.Join(" ", SelectedRange?.Select(d => d.DateTime.ToString("yyyy-MM-dd")) ?? new string[0]);
+            set => SelectedRange = value.Split(' ', StringSplitOptions.RemoveEmptyEntries)
+                .Select(d => new Java.Util.Calendar { DateTime = DateTime.ParseExact(d, "yyyy-MM-dd", CultureInfo.InvariantCulture) }).ToList();
+        }
     }
 
     public partial class MonthViewSettings : Java.Lang.Object

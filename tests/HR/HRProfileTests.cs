@@ -1,12 +1,15 @@
 using System;
+using System.IO;
 using System.Linq;
+using Android.Graphics.Drawables;
+using Android.StandIn;
 using Android.Widget;
 using AndroidHost;
 using Xunit;
 
 namespace SolmeVik.Tests.HR
 {
-    /// <summary>J2: the employee's profile and personal data: profile, personal info, job, contacts and QR code.</summary>
+    /// <summary>J2: the employee's profile and personal data: profile and photo, personal info, job, contacts and QR code.</summary>
     public sealed class HRProfileTests : HRAppTests
     {
         public HRProfileTests() => StartApp("user");
@@ -18,8 +21,20 @@ namespace SolmeVik.Tests.HR
             Assert.Equal(("Ганболд Сараа", "Хүний нөөцийн менежер", "2018/09/03", "6 жил"),
                 (Text("txtEmployeeName"), Text("txtPositionName"), Text("txtHireDate"), Text("txtNdshPaidYear")));
 
+            // the photo: one picked on the phone is saved, one taken by its camera replaces it; the main screen shows it
+            var picture = Path.Combine(AppContext.BaseDirectory, "data", "pictures", "admin.png");
+            ActivityThread.NextDocument = picture;
+            device.Do("tap myCardView", "tap btnChooseFromGallary");
+            Assert.Equal("Зураг амжилттай хадгалагдлаа", device.Toast);
+            ActivityThread.NextPhoto = picture;
+            device.Do("tap myCardView", "tap btnTakePhoto");
+            Assert.Equal("Зураг амжилттай солигдлоо", device.Toast);
+            Assert.Equal(File.ReadAllBytes(picture), Convert.FromBase64String((string)server.Value("SELECT Picture FROM EmployeePicture WHERE EmployeePkId = 2")));
+            device.Do("back");
+            Assert.IsType<BitmapDrawable>(device.Find<ImageView>("imgLogo").Drawable);
+
             // personal info: a family name found by search, a licence number; saved to the employee's detail
-            device.Do("back", "item sgvMenu 0", "item gridControl 0");
+            device.Do("item sgvMenu 0", "item gridControl 0");
             Assert.Equal("Хиад", Text("txeFamilyName"));
             device.Do("tap txeFamilyName", "type search_view Бор", "item gcFamilyName 0", "swipe gcFamilyName 0", "button СОНГОХ",
                       "type txeDriverNumber DL2002", "tap btnSave");

@@ -42,6 +42,9 @@ namespace SolmeVik.Tests.Invoice
 
         private string Text(string target) => device.Find<TextView>(target).Text;
 
+        /// <summary>A picture on this computer, for the phone's picker.</summary>
+        private static readonly string Picture = Path.Combine(AppContext.BaseDirectory, "data", "pictures", "admin.png");
+
         private string[] Rows(string target, string child) =>
             Enumerable.Range(0, device.Find<AdapterView>(target).Count).Select(i => Text(target + "/" + i + "/" + child)).ToArray();
 
@@ -212,8 +215,8 @@ namespace SolmeVik.Tests.Invoice
             Start("admin");
             device.Do("tap cvOverFlowIssuedInvoice");
             Assert.Equal(0, device.Find<AdapterView>("lv_document").Count);
-            device.Run(() => ((DocumentListActivity)device.Activity).dteFilterDate.BeginDate = DateTime.Today.AddDays(-30));
-            device.Do("tap exp_Filter/0", "tap btn_filter");
+            device.Do("tap exp_Filter/0", "tap dte_filterDate", "type sfCalendar " + DateTime.Today.AddMonths(-1).ToString("yyyy-MM-dd") + " " + DateTime.Today.ToString("yyyy-MM-dd"),
+                      "tap tvSave", "tap btn_filter");
             Assert.Equal(("3344556 - Говь ХХК", "17 хоног", "44,000"),
                          (Text("lv_document/0/txtCustomer"), Text("lv_document/0/txtOverFlowDate"), Text("lv_document/0/txtAmount")));
 
@@ -265,12 +268,17 @@ namespace SolmeVik.Tests.Invoice
         public void EmployeesBanksAndBankAccountsAreKept()
         {
             Start("admin");
-            device.Do("item lvMenu 2", "tap btnAdd", "type txtName Болор", "tap btnSave");
+            // the employee's signature and the bank's picture are picked on the phone
+            ActivityThread.NextDocument = Picture;
+            device.Do("item lvMenu 2", "tap btnAdd", "type txtName Болор", "tap imgSignature", "tap btnSave");
             Assert.Equal(new[] { "Бат", "Сараа", "Болор" }, Rows("listView", "txtEmployeeName"));
             Assert.Equal(1L, server.Value("SELECT OrganizationPkId FROM Employee WHERE Name = 'Болор'"));
+            Assert.Equal(File.ReadAllBytes(Picture), Convert.FromBase64String((string)server.Value("SELECT Signature FROM Employee WHERE Name = 'Болор'")));
 
-            device.Do("back", "item lvMenu 4", "menu Нэмэх", "type txtId STATE", "type txtName Төрийн банк", "tap btnSave");
+            ActivityThread.NextDocument = Picture;
+            device.Do("back", "item lvMenu 4", "menu Нэмэх", "type txtId STATE", "type txtName Төрийн банк", "tap imgSignature", "tap btnGallery", "tap btnSave");
             Assert.Equal("Төрийн банк", server.Value("SELECT Name FROM Bank WHERE Id = 'STATE'"));
+            Assert.Equal(File.ReadAllBytes(Picture), Convert.FromBase64String((string)server.Value("SELECT Picture FROM Bank WHERE Id = 'STATE'")));
 
             device.Do("back", "item lvMenu 5", "tap fab");
             Lookup("cde_bank");
@@ -288,6 +296,18 @@ namespace SolmeVik.Tests.Invoice
             device.Do("type txtAddress Улаанбаатар, Хан-Уул дүүрэг", "tap btnSave");
             NoError();
             Assert.Equal("Улаанбаатар, Хан-Уул дүүрэг", server.Value("SELECT Address FROM Organization WHERE PkId = 1"));
+
+            // Номин Трейд has no stamp and logo yet: both are picked on the phone before its settings are saved
+            Start("user");
+            device.Do("item lvMenu 6", "tap btnSave");
+            Assert.Contains("Та тамганы зургаа оруулна уу.", device.Screen());
+            ActivityThread.NextDocument = Picture;
+            device.Do("tap btnOk", "tap imgStamp");
+            ActivityThread.NextDocument = Picture;
+            device.Do("tap imgLogo", "tap btnSave");
+            NoError();
+            Assert.Equal(2L, server.Value("SELECT (FinancialStamp IS NOT NULL) + (Logo IS NOT NULL) FROM Organization WHERE PkId = 2"));
+            Start("admin");
 
             device.Do("item lvMenu 6", "tap sbChangePassword", "type etOldPassword wrong", "type etPassword admin3", "type etConfirmPassword admin3", "tap confirmPassword");
             Assert.Contains("Хуучин нууц үг буруу байна.", device.Screen());

@@ -150,7 +150,7 @@ namespace SolmeVik.InvoiceMobile
                     bitmapStamp = scaledBitmap;
                     imgStamp.SetImageBitmap(scaledBitmap);
                 }
-                else if (isImg == 2 && (int)Build.VERSION.SdkInt < 28)
+                else if (isImg == 2)
                 {
                     bitmapLogo = ResizeBitmap(MediaStore.Images.Media.GetBitmap(ContentResolver, data.Data));
                     imgLogo.SetImageBitmap(bitmapLogo);
