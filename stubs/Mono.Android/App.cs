@@ -481,6 +481,8 @@ namespace Android.StandIn
         {
             var prev = Current;
             var type = intent.ComponentType;
+            // SingleTop: the activity already on top takes the intent instead of a new one
+            if ((intent.Flags & ActivityFlags.SingleTop) != 0 && prev != null && prev.GetType() == type) { prev.PerformNewIntent(intent); return; }
             var finish = new List<Android.App.Activity>();
             if ((intent.Flags & ActivityFlags.ClearTask) != 0) finish.AddRange(Stack);
             else if ((intent.Flags & ActivityFlags.ClearTop) != 0)

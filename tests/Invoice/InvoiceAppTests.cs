@@ -92,6 +92,16 @@ namespace SolmeVik.Tests.Invoice
         }
 
         [Fact]
+        public void TheProfileOpensFromTheMenuAndLeavesWithOneBack()
+        {
+            Start("admin");
+            device.Do("menu Хэрэглэгчийн мэдээлэл");
+            Assert.Equal("UserProfileActivity", device.Activity.GetType().Name);
+            device.Do("back");
+            Assert.Equal("MainActivity", device.Activity.GetType().Name);
+        }
+
+        [Fact]
         public void SignUpVerifiesThePhoneAndMakesTheUserAndHisOrganization()
         {
             Start(null);
@@ -164,8 +174,11 @@ namespace SolmeVik.Tests.Invoice
                 $"FROM IssuedInvoiceHeader h JOIN Document d ON d.PkId = h.DocumentPkId WHERE d.DocumentNumber = '{number}'"));
             Assert.Equal("P100 2 12500", server.Value(
                 $"SELECT l.ItemId || ' ' || l.Qty || ' ' || l.Price FROM IssuedInvoiceLine l JOIN Document d ON d.PkId = l.DocumentPkId WHERE d.DocumentNumber = '{number}'"));
-            // the form is cleared for the next invoice, numbered after it
-            device.Do("item tabViewMainInvoice 0");
+            // sent to the customer's e-mail, then the main screen opens; behind it the form is cleared for the next
+            // invoice, numbered after it
+            Assert.Equal("info@gobi.mn", server.Value($"SELECT Email FROM InvoiceSendLog WHERE DocumentNumber = '{number}'"));
+            Assert.Equal("MainActivity", device.Activity.GetType().Name);
+            device.Do("back", "item tabViewMainInvoice 0");
             Assert.Equal(Number(), Text("txtDocumentNumber"));
         }
 
@@ -181,11 +194,24 @@ namespace SolmeVik.Tests.Invoice
             device.Do("tap lvItemLine/0/llDocumentRow", "tap lvItemLine/0/ibQtyPlus", "tap btnSave");
             NoError();
 
+            // sent, the main screen opens over the list
+            Assert.Equal("MainActivity", device.Activity.GetType().Name);
+            device.Do("back");
             Assert.Equal("InvoiceListActivity", device.Activity.GetType().Name.Replace("Issued", ""));
             Assert.Equal("3 45000 70000 6363.64", server.Value(
                 "SELECT l.Qty || ' ' || l.Amount || ' ' || h.TotalAmount || ' ' || h.VatAmount FROM IssuedInvoiceLine l " +
                 "JOIN IssuedInvoiceHeader h ON h.DocumentPkId = l.DocumentPkId WHERE l.PkId = 1"));
             Assert.Equal("70,000", Text("lv_document/1/txtAmount"));
+        }
+
+        [Fact]
+        public void AnInvoiceOfACustomerWithoutAnEmailIsSavedAndItsSendingRefused()
+        {
+            server.Server.Query("UPDATE Customer SET Email = NULL WHERE PkId = 1");
+            Start("admin");
+            device.Do("tap cvPendingIssuedInvoice", "tap lv_document/1/llDocumentRow", "tap lv_document/1/btnEdit", "tap btnSave");
+            Assert.Contains("Харилцагчийн имэйл хаяг бүртгэлгүй байна.", device.Screen());
+            Assert.Equal(0L, server.Value("SELECT COUNT(*) FROM InvoiceSendLog"));
         }
 
         [Fact]
@@ -255,10 +281,13 @@ namespace SolmeVik.Tests.Invoice
 
             device.Do("type txtEmail info@tenger.mn", "type txtPhoneNumber 99443322", "tap btnSave");
             Assert.Equal(new[] { "Номин Трейд ХХК", "Говь ХХК", "Болд Дорж", "Тэнгэр ХХК" }, Rows("listView", "txtCustomerName"));
-            Assert.Equal("9988776 1 C Y", server.Value("SELECT Id || ' ' || OrganizationPkId || ' ' || CustomerType || ' ' || ActiveStatus FROM Customer WHERE Name = 'Тэнгэр ХХК'"));
+            Assert.Equal("9988776 1 C Y O", server.Value("SELECT Id || ' ' || OrganizationPkId || ' ' || CustomerType || ' ' || ActiveStatus || ' ' || IsCitizen FROM Customer WHERE Name = 'Тэнгэр ХХК'"));
 
-            device.Do("tap listView/3", "menu Засах", "type txtPhoneNumber 99440000", "tap btnSave");
-            Assert.Equal("99440000", server.Value("SELECT PhoneNumber FROM Customer WHERE Name = 'Тэнгэр ХХК'"));
+            // a person: the type is kept and reopens so
+            device.Do("tap listView/3", "menu Засах", "type txtPhoneNumber 99440000", "item spIsCitizen 1", "tap btnSave");
+            Assert.Equal("99440000 P", server.Value("SELECT PhoneNumber || ' ' || IsCitizen FROM Customer WHERE Name = 'Тэнгэр ХХК'"));
+            device.Do("tap listView/3", "menu Засах");
+            Assert.Equal(1, device.Find<Spinner>("spIsCitizen").SelectedItemPosition);
         }
 
         [Fact]

@@ -171,10 +171,10 @@ namespace SolmeVik.InvoiceMobile
                 customer.PhoneNumber = txtPhoneNumber.Text;
                 customer.ActiveStatus = "Y";
                 customer.OrganizationPkId = InvoiceUtils.CurrentOrganization.PkId;
-                if (customer.IsCitizen == "O")
-                    spIsCitizen.SetSelection(0);
-                else if (customer.IsCitizen == "P")
-                    spIsCitizen.SetSelection(1);
+                if (spIsCitizen.SelectedItemPosition == 0)
+                    customer.IsCitizen = "O";
+                else if (spIsCitizen.SelectedItemPosition == 1)
+                    customer.IsCitizen = "P";
 
                 customer.CustomerGroupPkId = 3;
 

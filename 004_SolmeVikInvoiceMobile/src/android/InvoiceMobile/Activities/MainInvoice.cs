@@ -401,7 +401,7 @@ namespace SolmeVik.InvoiceMobile
 				UserInterfaceUtils.ShowError (this, ex, "Алдаа");
 			}
 		}
-		protected async Task AfterSaveAsync ()
+		public override async Task AfterSave ()
 		{
 			await base.AfterSave ();
 			UserInterfaceUtils.ShowLoading (this);

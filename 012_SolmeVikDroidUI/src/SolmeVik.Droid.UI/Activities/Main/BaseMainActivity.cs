@@ -128,9 +128,12 @@ namespace SolmeVik.Droid.UI
             }
         }
 
+        /// <summary>
+        /// Хэрэглэгчийн мэдээлэл: override нь өөрөө нээгээд base-ээ дуудвал дахин нээгдэхгүй (SingleTop)
+        /// </summary>
         public virtual void ShowUserProfile()
         {
-            ActivityUtils.StartActivity<UserProfileActivity>(this);
+            StartActivity(new Intent(this, typeof(UserProfileActivity)).AddFlags(ActivityFlags.SingleTop));
         }
 
         /// <summary>
