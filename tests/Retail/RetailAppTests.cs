@@ -157,6 +157,10 @@ namespace SolmeVik.Tests.Retail
             Assert.Equal(3L, server.Value($"SELECT COUNT(*) FROM SaleLine WHERE DocumentPkId = {pkId}"));
             // the stock went out of the store
             Assert.Equal(1m, Convert.ToDecimal(server.Value("SELECT EndQty FROM ItemEndQty WHERE WarehousePkId = 1 AND ItemPkId = 5")));
+            // the cash-bill report counts today's two cash bills
+            device.Do("back", "item lvMenu 2", "item gridControl 10");
+            Loaded("gridControl");
+            Assert.Contains($"Бэлэн | {Amount(18241)} | 0 | 2", device.Screen());
         }
 
         [Fact]

@@ -73,7 +73,7 @@ namespace SolmeVik.RetailMobile
                 GridUtils.AddColumn(gridControl, "PaymentType", "Төлөв", true, ColumnSizer.Auto, GridFieldType.Text);
                 GridUtils.AddColumn(gridControl, "SaleAmount", "Борлуулалт", true, ColumnSizer.Auto, GridFieldType.Decimal);
                 GridUtils.AddColumn(gridControl, "RefundAmount", "Буцаалт", true, ColumnSizer.Auto, GridFieldType.Decimal);
-                GridUtils.AddColumn(gridControl, "PaymentType", "Талоны тоо", true, ColumnSizer.Auto, GridFieldType.Decimal);
+                GridUtils.AddColumn(gridControl, "SaleCount", "Талоны тоо", true, ColumnSizer.Auto, GridFieldType.Decimal);
                 GridDateTimeColumn gridDateTimeColumn = new GridDateTimeColumn() { MappingName = "DocumentDate", HeaderText = "Огноо", GroupMode = Syncfusion.Data.DataReflectionMode.Display, Format = "yyyy-MM-dd", IsHidden = true };
                 gridControl.Columns.Add(gridDateTimeColumn);
                 gridControl.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "DocumentDate" });
