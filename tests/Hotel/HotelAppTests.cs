@@ -119,11 +119,41 @@ namespace SolmeVik.Tests.Hotel
             var row = server.Server.Query("SELECT PaymentType, Amount, BankPkId, CheckInHeaderPkId FROM PaymentHeader WHERE DocumentNumber = 'PAY-0003'").Rows;
             Assert.Equal(new object[] { "B", 150000.0, 2L, 702L }, new[] { row[0][0], Convert.ToDouble(row[0][1]), row[0][2], row[0][3] });
         }
+
+        [Fact]
+        public void PaymentByCashAndBankLeavesTheRestToPayAndTheWholeBalanceCanBePaid()
+        {
+            Start();
+            Open(1, 2);
+            Lookup("cdeRoom", 0);
+            device.Do("tap txtCashAmount", "type txtAmount 100000", "button Оруулах");
+            Assert.Equal("191,427.27", Text("txtPayAmount"));
+            device.Do("tap txtBankAmount", "type txtAmount 50000", "button Оруулах");
+            Assert.Equal("141,427.27", Text("txtPayAmount"));
+            CodeEdit.LastCodeEditShowList = DateTime.MinValue;
+            device.Do("tap cdeCashier/1/0", "item gridControl 0", "menu Сонгох");
+            Lookup("cdeBank", 1);
+            device.Do("type txtDocumentNumber PAY-0003", "type txtDocumentDesc Өрөө 101 төлбөр", "tap btnSave");
+            Assert.Equal("Амжилттай хадгаллаа.", device.Toast);
+
+            device.Do("item gridControl 2");
+            Lookup("cdeRoom", 0);
+            Assert.Equal(new[] { "141,427.27", "350,000" }, Texts("txtPayAmount", "txtPaidAmount"));
+            device.Do("tap txtCashAmount", "type txtAmount 141427.27", "button Оруулах");
+            CodeEdit.LastCodeEditShowList = DateTime.MinValue;
+            device.Do("tap cdeCashier/1/0", "item gridControl 0", "menu Сонгох", "type txtDocumentNumber PAY-0004", "type txtDocumentDesc Өрөө 101 үлдэгдэл", "tap btnSave");
+            Assert.Equal(491427.27, Convert.ToDouble(server.Value("SELECT SUM(Amount) FROM PaymentHeader WHERE CheckInHeaderPkId = 701")));
+        }
+
         [Fact]
         public void PaymentRefusesAnOverpaymentAndMissingDetails()
         {
             Start();
             Open(1, 2);
+            // the empty form: what is missing
+            device.Do("tap btnSave");
+            Assert.Equal("Дүн оруулаагүй байна!\nӨрөө сонгоогүй байна!\nГүйлгээний утга хоосон байж болохгүй!\nБаримтын дугаар оруулна уу!\n", Text("tvMessage"));
+            device.Do("tap btnOk");
             Lookup("cdeRoom", 1);
             device.Do("tap txtCashAmount", "type txtAmount 500000", "button Оруулах", "tap btnSave");
 
@@ -174,12 +204,15 @@ namespace SolmeVik.Tests.Hotel
             Start();
             Open(2, 2);
             Assert.Equal("LD-0001", Text("lvItems/0/txtDocumentNumber"));
+            device.Do("tap lvItems/0", "item sfTabView 1");
+            Assert.Equal("Цамц угаах", Text("lvSaleLine/0/txtName"));
 
-            device.Do("tap btnAdd");
+            device.Do("back", "tap btnAdd");
             Lookup("cdeRoom", 0);
             device.Do("item sfTabView 1", "tap btnAddNew", "tap listView/1", "tap btnSelect", "tap btnSave");
             Assert.Equal("Амжилттай хадгаллаа.", device.Toast);
             Assert.Equal(8000.0, Convert.ToDouble(server.Value("SELECT SUM(Amount) FROM LaundryLine WHERE RoomPkId = 1 AND HotelServiceId = 'L02' AND DocumentPkId NOT IN (9103, 9104)")));
+            Assert.Equal("Костюм цэвэрлэх", server.Value("SELECT HotelServiceName FROM LaundryLine WHERE RoomPkId = 1 AND DocumentPkId NOT IN (9103, 9104)"));
         }
 
         [Fact]
@@ -227,7 +260,7 @@ namespace SolmeVik.Tests.Hotel
             device.Do("double gridControl 1");
             Assert.Equal("3", Text("txtTotalDay"));
             device.Do("item sfTabView 1");
-            Assert.True(Shows("Tanaka Yuki"));
+            Assert.True(Shows("Tanaka Yuki |  | JP"));
             device.Do("item sfTabView 2");
             Assert.True(Shows("[1] Өрөөний үйлчилгээ | 50,000"));
             device.Do("double gridControlService 0");
@@ -296,6 +329,16 @@ namespace SolmeVik.Tests.Hotel
             Assert.Equal("Б блок", server.Value("SELECT Name FROM HotelBlock WHERE Id = 'B'"));
             device.Do("menu Сэргээх");
             Assert.True(Shows("[2] B | Б блок"));
+
+            // an item: the item lists still load, the minibar's picker too
+            device.Do("back", "item gridControl 7", "menu Нэмэх", "type txtId D009", "type txtName Жүүс 1л", "tap btnSave", "menu Сэргээх");
+            Assert.Equal("D009", Text("listView/13/txtItemId"));
+            device.Do("back", "back");
+            Open(2, 4);
+            device.Do("menu Шинэ");
+            Lookup("cdeRoom", 0);
+            device.Do("item sfTabView 1", "tap btnAddNew");
+            Assert.Equal("D009", Text("lvItems/13/txtItemId"));
         }
     }
 }

@@ -268,9 +268,9 @@ CREATE TABLE MinibarLine (PkId INTEGER PRIMARY KEY, DocumentPkId INTEGER, Docume
   MeasurePkId INTEGER, WarehousePkId INTEGER, AccountPkId INTEGER, CostAccountPkId INTEGER, Status TEXT, CreatedBy TEXT,
   CreatedDate TEXT, ModifiedBy TEXT, ModifiedDate TEXT);
 CREATE TABLE LaundryLine (PkId INTEGER PRIMARY KEY, DocumentPkId INTEGER, DocumentDate TEXT, DocumentType TEXT,
-  DocumentNumber TEXT, DocumentDesc TEXT, HotelServicePkId INTEGER, HotelServiceId TEXT, Price DECIMAL, Qty DECIMAL,
-  Amount DECIMAL, Note TEXT, CheckInHeaderPkId INTEGER, RoomPkId INTEGER, Rate DECIMAL, AmountFc DECIMAL,
-  DiscountPercent DECIMAL, DiscountAmount DECIMAL, BaseAmount DECIMAL, Status TEXT, CreatedBy TEXT, CreatedDate TEXT,
+  DocumentNumber TEXT, DocumentDesc TEXT, HotelServicePkId INTEGER, HotelServiceId TEXT, HotelServiceName TEXT,
+  Price DECIMAL, Qty DECIMAL, Amount DECIMAL, Note TEXT, CheckInHeaderPkId INTEGER, RoomPkId INTEGER, Rate DECIMAL,
+  AmountFc DECIMAL, DiscountPercent DECIMAL, DiscountAmount DECIMAL, BaseAmount DECIMAL, Status TEXT, CreatedBy TEXT, CreatedDate TEXT,
   ModifiedBy TEXT, ModifiedDate TEXT);
 -- the minibar's stock out of the room's warehouse
 -- (the retail data's InventoryHeader and InventoryLine, with the columns the minibar writes added; the retail's rows
@@ -396,9 +396,10 @@ SELECT DocumentPkId, DocumentDate, DocumentType, ItemPkId, 1, 1, 1, 1, 1, Price,
 FROM MinibarLine WHERE DocumentPkId = 9102;
 WITH l (PkId, Doc, Service, Qty) AS (VALUES (905, 9103, 'L01', 3), (906, 9104, 'L02', 1))
 INSERT INTO LaundryLine (PkId, DocumentPkId, DocumentDate, DocumentType, DocumentNumber, HotelServicePkId, HotelServiceId,
-  Price, Qty, Amount, CheckInHeaderPkId, RoomPkId, Rate, BaseAmount, DiscountPercent, DiscountAmount, Status, CreatedBy, CreatedDate)
-SELECT l.PkId, s.DocumentPkId, s.DocumentDate, s.DocumentType, s.DocumentNumber, h.PkId, h.Id, h.Price, l.Qty, h.Price * l.Qty,
-       s.CheckInHeaderPkId, s.RoomPkId, 1, h.Price * l.Qty, 0, 0, 'U', s.CreatedBy, s.CreatedDate
+  HotelServiceName, Price, Qty, Amount, CheckInHeaderPkId, RoomPkId, Rate, BaseAmount, DiscountPercent, DiscountAmount, Status,
+  CreatedBy, CreatedDate)
+SELECT l.PkId, s.DocumentPkId, s.DocumentDate, s.DocumentType, s.DocumentNumber, h.PkId, h.Id, h.Name, h.Price, l.Qty,
+       h.Price * l.Qty, s.CheckInHeaderPkId, s.RoomPkId, 1, h.Price * l.Qty, 0, 0, 'U', s.CreatedBy, s.CreatedDate
 FROM ServiceDocument s JOIN l ON l.Doc = s.PkId
 JOIN HotelService h ON h.Id = l.Service;
 

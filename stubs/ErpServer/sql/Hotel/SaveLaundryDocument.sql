@@ -9,11 +9,11 @@ ON CONFLICT (PkId) DO UPDATE SET DocumentDate = excluded.DocumentDate, DocumentD
   DocumentNumber = excluded.DocumentNumber, ModifiedBy = @DbConnectionInfo_LoggedUserId, ModifiedDate = GETDATE();
 DELETE FROM LaundryLine WHERE DocumentPkId = @document_PkId;
 INSERT INTO LaundryLine (PkId, DocumentPkId, DocumentDate, DocumentType, DocumentNumber, DocumentDesc, HotelServicePkId,
-  HotelServiceId, Price, Qty, Amount, Note, CheckInHeaderPkId, RoomPkId, Rate, AmountFc, DiscountPercent, DiscountAmount,
-  BaseAmount, Status, CreatedBy, CreatedDate)
+  HotelServiceId, HotelServiceName, Price, Qty, Amount, Note, CheckInHeaderPkId, RoomPkId, Rate, AmountFc, DiscountPercent,
+  DiscountAmount, BaseAmount, Status, CreatedBy, CreatedDate)
 SELECT value ->> 'PkId', @document_PkId, value ->> 'DocumentDate', value ->> 'DocumentType', value ->> 'DocumentNumber',
-       value ->> 'DocumentDesc', value ->> 'HotelServicePkId', value ->> 'HotelServiceId', value ->> 'Price', value ->> 'Qty',
-       value ->> 'Amount', value ->> 'Note', value ->> 'CheckInHeaderPkId', value ->> 'RoomPkId', value ->> 'Rate',
-       value ->> 'AmountFc', value ->> 'DiscountPercent', value ->> 'DiscountAmount', value ->> 'BaseAmount', 'U',
-       @DbConnectionInfo_LoggedUserId, GETDATE()
+       value ->> 'DocumentDesc', value ->> 'HotelServicePkId', value ->> 'HotelServiceId', value ->> 'HotelServiceName',
+       value ->> 'Price', value ->> 'Qty', value ->> 'Amount', value ->> 'Note', value ->> 'CheckInHeaderPkId',
+       value ->> 'RoomPkId', value ->> 'Rate', value ->> 'AmountFc', value ->> 'DiscountPercent', value ->> 'DiscountAmount',
+       value ->> 'BaseAmount', 'U', @DbConnectionInfo_LoggedUserId, GETDATE()
 FROM json_each(IFNULL(@laundryLines, '[]')) WHERE IFNULL(value ->> 'Status', '') <> 'D';

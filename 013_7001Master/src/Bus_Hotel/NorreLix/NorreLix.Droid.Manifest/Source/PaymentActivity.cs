@@ -49,12 +49,13 @@ namespace SolmeVik.HotelMobile.Views
         public override string DocumentNumber { get { return txtDocumentNumber.Text; } set { txtDocumentNumber.Text = value; } }
         public override string DocumentDesc { get { return txtDocumentDesc.Text; } set { txtDocumentDesc.Text = value; } }
         public long RoomPkId { get { return cdeRoom.PkId; } set { cdeRoom.FillByPkId(value); } }
-        public decimal PaymentBalance { get { return decimal.Parse(txtPayAmount.Text); } set { txtPayAmount.Text = BusinessLogic.Tools.AmountToText(value); } }
+        public decimal PaymentBalance { get { return decimal.Parse((txtPayAmount.Text == String.Empty ? "0" : txtPayAmount.Text)); } set { txtPayAmount.Text = BusinessLogic.Tools.AmountToText(value); } }
         public decimal PaidAmount { get { return decimal.Parse(txtPaidAmount.Text); } set { txtPaidAmount.Text = BusinessLogic.Tools.AmountToText(value); } }
         public decimal CashAmount { get { return decimal.Parse((txtCashAmount.Text == String.Empty ? "0" : txtCashAmount.Text)); } }
         public decimal BankAmount { get { return decimal.Parse((txtBankAmount.Text == String.Empty ? "0" : txtBankAmount.Text)); } }
         public decimal LoanAmount { get { return decimal.Parse((txtLoanAmount.Text == String.Empty ? "0" : txtLoanAmount.Text)); } }
         public long? CheckInHeaderPkId { get; set; }
+        public decimal Balance { get; set; }
         #endregion
 
 
@@ -379,7 +380,7 @@ namespace SolmeVik.HotelMobile.Views
                 this.txtCashAmount.RequestFocus();
             }
             
-            if (PaymentBalance < tempList.Where(a => a.Status != EntityStatus.DELETED).Sum(a => a.Amount))
+            if (Balance < tempList.Where(a => a.Status != EntityStatus.DELETED).Sum(a => a.Amount))
             {
                 errorMessage += $"Төлөх дүнгээс илүү төлөх боломжгүй!\n";
             }
@@ -520,7 +521,7 @@ namespace SolmeVik.HotelMobile.Views
 
         private void CalcAmount()
         {
-            PaymentBalance = PaymentBalance - CashAmount - BankAmount - LoanAmount;
+            PaymentBalance = Balance - CashAmount - BankAmount - LoanAmount;
         }
         #endregion
 
@@ -563,6 +564,7 @@ namespace SolmeVik.HotelMobile.Views
                 var payAmount = await this.GetPayAmount(this.CheckInHeaderPkId, 0);
                 if (payAmount == null) return;
 
+                this.Balance = payAmount.Balance;
                 this.PaymentBalance = payAmount.Balance;
                 this.PaidAmount = payAmount.PaidAmount;
             }

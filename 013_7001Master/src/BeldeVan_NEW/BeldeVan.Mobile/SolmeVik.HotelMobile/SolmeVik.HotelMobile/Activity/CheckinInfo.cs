@@ -53,7 +53,7 @@ namespace SolmeVik.HotelMobile
 
             GridUtils.AddColumn(this.gridControl, "Name", "Нэр", true);
             GridUtils.AddColumn(this.gridControl, "RegisterNumber", "РД", true);
-            GridUtils.AddColumn(this.gridControl, "Country", "Улс", true);
+            GridUtils.AddColumn(this.gridControl, "CountryId", "Улс", true);
             GridUtils.AddColumn(this.gridControl, "PhoneNumber", "Утас", true);
             gridControl.GroupingMode = GroupingMode.Multiple;
 

@@ -13,7 +13,7 @@ namespace SolmeVik.HotelMobile
             ActivityId = "Item";
             LayoutName = "item";
             ModelName = "Item";
-            ModelType = typeof(Room);
+            ModelType = typeof(Item);
         }
     }
 }
