@@ -36,6 +36,8 @@ namespace SolmeVik.Tests.HR
             Assert.Equal(("500,000₮", "300,000₮"), (Text("txtSumSupply"), Text("txtLastYear")));
             Assert.Equal("Ажлын хувцас=380000, Гутал=120000", Points("chartByType"));
             Assert.DoesNotContain("#cdeEmployee", device.Screen());
+            device.Do("back", "item gridControl 4");
+            Assert.Equal($"{year - 1}=8, {year}=0", Points("chartAbsentByYear"));
 
             // the director has no payroll of his own; he picks Сараа
             StartApp("admin");

@@ -1,13 +1,13 @@
 -- dataset
 -- @employeePkId, @dashboardId: the employee's monthly figures for a dashboard (Year, Month, DayCount, Value1, Value2).
 -- WorkedTimeDashboard: hours to work and worked; days worked; overtime; overtime on work days; on weekends; lateness.
--- FurloughDashboard: leave hours; sick hours. LagDashboard, AbsentDashboard: lateness, absence hours. VacationDashboard:
--- vacation days. A dashboard gets only its own result sets.
+-- FurloughDashboard: leave hours; sick hours. LagDashboard: lateness. AbsentDashboard: absence hours, a row a year (its chart
+-- has a column a row). VacationDashboard: vacation days. A dashboard gets only its own result sets.
 WITH b AS (SELECT * FROM EmployeeMonthBalance WHERE EmployeePkId = @employeePkId)
 SELECT Year, Month, WorkDays AS DayCount, MainHour AS Value1, WorkedHour AS Value2 FROM b WHERE @dashboardId = 'WorkedTimeDashboard'
 UNION ALL SELECT Year, Month, 0, FurloughHour, 0 FROM b WHERE @dashboardId = 'FurloughDashboard'
 UNION ALL SELECT Year, Month, 0, LagHour, 0 FROM b WHERE @dashboardId = 'LagDashboard'
-UNION ALL SELECT Year, Month, 0, AbsentHour, 0 FROM b WHERE @dashboardId = 'AbsentDashboard'
+UNION ALL SELECT Year, 0, 0, SUM(AbsentHour), 0 FROM b WHERE @dashboardId = 'AbsentDashboard' GROUP BY Year
 UNION ALL SELECT Year, Month, VacationDays, 0, 0 FROM b WHERE @dashboardId = 'VacationDashboard'
 ORDER BY 1, 2;
 WITH b AS (SELECT * FROM EmployeeMonthBalance WHERE EmployeePkId = @employeePkId)
