@@ -30,6 +30,8 @@ namespace SolmeVik.Tests.HR
             Assert.Equal(new[] { "А/07" }, Rows("lvDecision", "lblNumber"));
             device.Do("item sfTabView 1");
             Assert.Equal(new[] { "ХГ-2018/31" }, Rows("lvContract", "lblNumber"));
+            device.Do("tap lvContract/0/btnFileDownload");
+            Assert.Equal("ХГ-2018/31 Хөдөлмөрийн гэрээ", File.ReadLines(DownloadManager.Downloads.Last()).First());
 
             Assert.Contains("punishmentText \"Ажлын цагийг зөрчсөн\"", Screen("item gridControl 5"));
             Assert.Contains("[0] Мөнгөн | Жилийн урамшуулал | 2024/12/25 | Төлөвлөгөө биелүүлсэн | 300,000", Screen("item gridControl 6"));

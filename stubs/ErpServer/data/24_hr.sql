@@ -160,7 +160,8 @@ CREATE TABLE EmployeeCommunication (PkId INTEGER PRIMARY KEY, EmployeePkId INTEG
 INSERT INTO EmployeeCommunication (PkId, EmployeePkId, CommunicationType, PhoneNumber) VALUES
   (1, 2, 'MobileNumber', '99112233'), (2, 2, 'Email', 'saraa.g@gmail.com'), (3, 1, 'MobileNumber', '99001122');
 
--- HR records: decisions (M about the employee, O ones he takes part in) and contracts, their files under docs/hr/.
+-- HR records: decisions (M about the employee, O ones he takes part in) and contracts, their files under docs/hr/. A
+-- file is asked for by the document's PkId alone, so no contract has a decision's PkId.
 CREATE TABLE Decision (PkId INTEGER PRIMARY KEY, DocumentNumber TEXT, DocumentDate TEXT, DocumentDesc TEXT, DecisionTypeName TEXT,
   BeginDate TEXT, EndDate TEXT, FileName TEXT, FileUrl TEXT);
 INSERT INTO Decision VALUES
@@ -172,8 +173,8 @@ CREATE TABLE DecisionEmployee (PkId INTEGER PRIMARY KEY, DecisionPkId INTEGER, E
 INSERT INTO DecisionEmployee VALUES (1, 1, 2, 'M'), (2, 2, 2, 'M'), (3, 3, 2, 'O'), (4, 3, 1, 'M');
 CREATE TABLE Contract (PkId INTEGER PRIMARY KEY, EmployeePkId INTEGER, DocumentNumber TEXT, DocumentDate TEXT, DocumentDesc TEXT,
   ContractTypeName TEXT, ContractState TEXT, BeginDate TEXT, EndDate TEXT, FileName TEXT, FileUrl TEXT);
-INSERT INTO Contract VALUES (1, 2, 'ХГ-2018/31', '2018-09-03T00:00:00', 'Хөдөлмөрийн гэрээ', 'Хугацаагүй', 'Active', '2018-09-03T00:00:00', NULL, 'hg31.txt', 'docs/hr/hg31.txt'),
-  (2, 1, 'ХГ-2010/02', '2010-03-01T00:00:00', 'Хөдөлмөрийн гэрээ', 'Хугацаагүй', 'Active', '2010-03-01T00:00:00', NULL, NULL, NULL);
+INSERT INTO Contract VALUES (101, 2, 'ХГ-2018/31', '2018-09-03T00:00:00', 'Хөдөлмөрийн гэрээ', 'Хугацаагүй', 'Active', '2018-09-03T00:00:00', NULL, 'hg31.txt', 'docs/hr/hg31.txt'),
+  (102, 1, 'ХГ-2010/02', '2010-03-01T00:00:00', 'Хөдөлмөрийн гэрээ', 'Хугацаагүй', 'Active', '2010-03-01T00:00:00', NULL, NULL, NULL);
 
 -- Punishments (FileData kept as base64 text) and rewards.
 CREATE TABLE EmployeePunishment (PkId INTEGER PRIMARY KEY, EmployeePkId INTEGER, PunishmentTypeName TEXT, PunishedDate TEXT, Punishment TEXT,
