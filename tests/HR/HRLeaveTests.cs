@@ -44,6 +44,7 @@ namespace SolmeVik.Tests.HR
             device.Do("tap llApproved");
             device.Do("press sgvRequests/" + Array.IndexOf(Rows("sgvRequests", "lblDescription"), "Шүдний эмчид үзүүлэх"), "button Тийм");
             Assert.Equal("Pending", server.Value("SELECT DirectorEmployeeStatus FROM EmployeeLeave WHERE BeginTime = '14:00'"));
+            Assert.Equal("Таны хүсэлт буцаагдсан байна", server.Value("SELECT Body FROM UserNotificationLog WHERE UserPkId = 2 ORDER BY PkId DESC"));
         }
     }
 }

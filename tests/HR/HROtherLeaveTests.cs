@@ -46,6 +46,7 @@ namespace SolmeVik.Tests.HR
             device.Do("press sgvRequests/0", "button Тийм");
             Assert.Equal(("Pending", ""), ((string)server.Value("SELECT DirectorEmployeeStatus FROM EmployeeRequest WHERE PkId = 1"),
                 (string)server.Value("SELECT DirectorEmployeeComment FROM EmployeeRequest WHERE PkId = 1")));
+            Assert.Equal("Таны хүсэлт буцаагдсан байна", server.Value("SELECT Body FROM UserNotificationLog WHERE UserPkId = 2 ORDER BY PkId DESC"));
         }
     }
 }

@@ -56,6 +56,11 @@ namespace SolmeVik.Tests.HR
             Start("user", "item sgvMenu 1");
             device.Do("tap btnAdd");
             Assert.Equal(("3", "15"), (Text("txeDayOff"), Text("txeLeftDays")));
+
+            // the director returns the approved request: the employee is told
+            Start("admin", "item sgvMenu 2");
+            device.Do("tap llApproved", "press sgvRequests/0", "button Тийм");
+            Assert.Equal("Таны хүсэлт буцаагдсан байна", Value("SELECT Body FROM UserNotificationLog WHERE UserPkId = 2 ORDER BY PkId DESC"));
         }
 
         [Fact]

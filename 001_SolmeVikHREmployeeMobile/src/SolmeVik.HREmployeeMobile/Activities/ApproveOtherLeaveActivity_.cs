@@ -368,7 +368,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                             await _businessLogic.Update("EmployeeRequest", entity);
 
                             List<long> pkIds = new List<long>();
-                            pkIds.Add(ApplicationController.CurrentUser.PkId);
+                            pkIds.Add(entity.EmployeePkId);
 
                             HRMobileUtils.SendNotificationToUser("Бусад цагийн хүсэлт", "Таны хүсэлт буцаагдсан байна", pkIds, "SolmeVik.HREmployeeMobile.iOS;OtherLeaveRequestListViewController", "SolmeVik.HREmployeeMobile;Activities.OtherLeaveRequestActivity");
 

@@ -357,7 +357,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                             await businessLogic.Update("EmployeeVacation", currentItem);
 
                             List<long> list = new List<long>();
-                            list.Add(ApplicationController.CurrentUser.PkId);
+                            list.Add(currentItem.EmployeePkId);
 
                             HRMobileUtils.SendNotificationToUser("Ээлжийн амралтын хүсэлт", "Таны хүсэлт буцаагдсан байна", list, "SolmeVik.HREmployeeMobile.iOS;VacationRequestListViewController", "SolmeVik.HREmployeeMobile;Activities.VacationRequestActivity");
 

@@ -324,7 +324,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                             employeeLeave.HREmployeeStatus = "Pending";
                             await businessLogic.Update("EmployeeLeave", employeeLeave);
                             var userList = new List<long>();
-                            userList.Add(FENVOTRO.Application.ApplicationController.CurrentUser.PkId);
+                            userList.Add(employeeLeave.EmployeePkId);
                             HRMobileUtils.SendNotificationToUser("Чөлөөний хүсэлт", "Таны хүсэлт буцаагдсан байна", userList, "SolmeVik.HREmployeeMobile.iOS;LeaveRequestListViewController", "SolmeVik.HREmployeeMobile;Activities.LeaveRequestActivity");
                             this.LoadData();
                         }
