@@ -39,7 +39,7 @@ namespace SolmeVik.Tests.HR
             device.Do("tap btnDownload");
             Assert.EndsWith(Path.GetFileName(minutes), ActivityThread.ExternalIntents.Last().Data.ToString());
             Assert.Equal("Төсвийн төсөл", File.ReadAllText(Path.Combine(device.Activity.GetExternalFilesDir(null).AbsolutePath, Path.GetFileName(minutes))));
-            device.Do("tap btnSave");
+            device.Do("type txtNote Төсвийн төслийг хэлэлцэнэ", "tap btnSave");
             Assert.Equal("Амжилттай хадгаллаа", device.Toast);
 
             var meeting = server.Server.Query("SELECT m.BeginTime, m.EndTime, m.MeetingStatus, l.EmployeePkId, l.IsModerator, f.FileName, f.FileData FROM Meeting m " +
@@ -57,6 +57,7 @@ namespace SolmeVik.Tests.HR
             var screen = device.Screen();
             Assert.Contains("SmartEditText #txtDescription \"Төсвийн хурал\" disabled", screen);
             Assert.Contains("SmartTimePicker #tpBeginTime \"15:00\"", screen);
+            Assert.Equal("Төсвийн төслийг хэлэлцэнэ", Text("txtNote"));
             Assert.Equal(Path.GetFileName(minutes), Text("txtFileName"));
             Assert.DoesNotContain("btnSave", screen);
         }

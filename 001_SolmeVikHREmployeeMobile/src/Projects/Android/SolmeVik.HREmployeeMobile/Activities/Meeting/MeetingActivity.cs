@@ -303,6 +303,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 meetingHeader.DocumentNumber = txtDocumentNumber.Text;
                 meetingHeader.DocumentType = DocumentType;
                 meetingHeader.DocumentDesc = txtDescription.Text;
+                meetingHeader.Note = txtNote.Text;
                 meetingHeader.BeginTime = tpBeginTime.Hour.ToString("D2") + ":" + tpBeginTime.Minute.ToString("D2");
                 meetingHeader.EndTime = tpEndTime.Hour.ToString("D2") + ":" + tpEndTime.Minute.ToString("D2");
                 meetingHeader.OrganizationPkId = employee.OrganizationPkId.Value;
