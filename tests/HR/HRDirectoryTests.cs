@@ -34,6 +34,12 @@ namespace SolmeVik.Tests.HR
             device.Do("tap btnClose", "back", "item gridControl 8");
             Assert.Equal(new[] { "Сараа", "Сараа" }, Rows("sgvEmployee", "txtEmployeeName"));
             Assert.Contains("SmartTextView #txtName \"Сонгон шалгаруулалтын баг\"", device.Screen());
+            // a team's tag shows its members alone; a member's card hides the e-mail
+            device.Do("tap smartTagCollection/1");
+            Assert.Single(Rows("sgvEmployee", "txtEmployeeName"));
+            device.Do("tap sgvEmployee/0");
+            Assert.Equal("Сараа", Text("txtName"));
+            Assert.DoesNotContain("#txtMail", device.Screen());
 
             Start("admin", 9);
             device.Do("swipe gridControl 1", "button ЗАСАХ", "type txtName Сарантуяа", "tap btnSave");

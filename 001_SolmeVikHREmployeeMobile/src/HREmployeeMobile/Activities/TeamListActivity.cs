@@ -292,6 +292,9 @@ namespace SolmeVik.HREmployeeMobile.Activities
             {
                 selectedTeam = (sender as SmartTagModel).Id;
                 filteredTeamList = filteredEmployeeList.Where(a => a.TeamPkId == Convert.ToInt64(selectedTeam)).ToList();
+                sdgTeam.ItemsSource = filteredTeamList;
+                this.teamAdapter = new TeamListAdapter(this, filteredTeamList);
+                this.sgvTeam.Adapter = this.teamAdapter;
             }
             catch (Exception ex)
             {
