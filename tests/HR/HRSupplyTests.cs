@@ -28,6 +28,12 @@ namespace SolmeVik.Tests.HR
             Assert.Contains("[0] Фитнессийн эрх | Улирлын эрх", screen);
             Assert.DoesNotContain("[1]", screen);
             Assert.Contains("Σ 90,000.00", screen);
+
+            // her director picks her: her items, not his
+            StartApp("admin");
+            Open("Ажилтны үйлчилгээ", 3);
+            device.Do("tap cdeEmployee/1/0", "tap cdeEmployee/1/0", "item gridControl 1", "menu Сонгох");
+            Assert.Equal(new[] { "Чихэвч", "Ажлын куртка" }, Rows("sgvData", "txtItemName"));
         }
     }
 }

@@ -761,7 +761,7 @@ namespace SolmeVik.HREmployeeMobile.BusinessLogic
 		public async Task<List<EmployeeSupplyModel>> GetEmployeeSupplyList(long employeePkId)
 		{
 			var employee = await GetByPkId("Employee", employeePkId) as Employee;
-			var data = await Query("GetEmployeeSupplyListHM", new FENVOTRODbParameter { Name = "organizationPkId", Value = employee.OrganizationPkId }, new FENVOTRODbParameter { Name = "employeePkId", Value = ApplicationController.CurrentUser.PkId });
+			var data = await Query("GetEmployeeSupplyListHM", new FENVOTRODbParameter { Name = "organizationPkId", Value = employee.OrganizationPkId }, new FENVOTRODbParameter { Name = "employeePkId", Value = employeePkId });
 			var employeeSupplies = DataSetUtils.DataTableToList<EmployeeSupplyModel>(data.Tables[0]).ToList();
 			return await Task.Run(() =>
 			{
