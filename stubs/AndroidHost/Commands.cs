@@ -34,6 +34,7 @@ namespace AndroidHost
             "pick <file>             the document picker's next choice (a file of this computer)\n" +
             "swipe <target> <row> [button]   swipe a row: a data grid shows its swipe buttons, a swipe list presses its menu's button\n" +
             "start <Assembly;Class> [key=value ...]   start an activity with string extras\n" +
+            "shortcut [id]                            list the app's shortcuts, or start one as the launcher does\n" +
             "session <userId> <password>              sign in at the server as Login does (no licence check), then open the main screen\n" +
             "gps <latitude> <longitude>               the device's position (gps off: no position)\n" +
             "wifi <bssid> [ssid]                      the Wi-Fi access point the device is on\n" +
@@ -83,6 +84,7 @@ namespace AndroidHost
                     case "start":
                         var s = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                         return Start(s[0], s.Skip(1).ToArray());
+                    case "shortcut": return rest == "" ? ShortcutList() : StartShortcut(rest);
                     case "session":
                         var u = rest.Split(' ', 2);
                         Session(u[0], u.Length > 1 ? u[1] : "");

@@ -494,7 +494,13 @@ namespace Android.StandIn
             if (prev != null && prev.State == 3) prev.PerformPause();
             Stack.Add(activity);
             activity.PerformCreate();
-            if (activity.IsFinishing) { Stack.Remove(activity); activity.PerformDestroy(); Resume(prev); return; }
+            if (activity.IsFinishing)
+            {
+                // finished in OnCreate: destroyed at once with its dialogs (and the activities of a task it cleared)
+                foreach (var a in finish.Prepend(activity)) { a.IsFinishing = true; Destroy(a); }
+                if (!finish.Contains(prev)) Resume(prev);
+                return;
+            }
             activity.PerformStart();
             activity.PerformResume();
             CreateOptionsMenu(activity);
