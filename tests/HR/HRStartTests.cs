@@ -8,7 +8,7 @@ using Xunit;
 
 namespace SolmeVik.Tests.HR
 {
-    /// <summary>J1: the start, the password reset from the login screen, the sign-in's own part and the main screen's menus.</summary>
+    /// <summary>J1: the start, the password reset from the login screen, the sign-in's own part, the main screen's menus and the app's shortcuts.</summary>
     public sealed class HRStartTests : HRAppTests
     {
         private string[] Tiles() => Enumerable.Range(0, device.Find<AdapterView>("sgvMenu").Count)
@@ -51,6 +51,23 @@ namespace SolmeVik.Tests.HR
             Assert.Equal("MainActivity", device.Activity.GetType().Name);
             Assert.DoesNotContain("Хүсэлт шийдвэрлэх", Tiles());
             Assert.Empty(HREmployeeMobileApplicationController.DirectorDepartments);
+        }
+
+        [Fact]
+        public void EachShortcutOpensItsScreenSignedInAndAfterSigningIn()
+        {
+            StartApp("user");
+            foreach (var (shortcut, screen) in new[] { ("EmployeeLeave", "LeaveLineActivity"), ("EmployeeVacation", "VacationLineActivity"),
+                ("EmployeeOtherLeave", "OtherLeaveLineActivity"), ("EmployeeOtherRequest", "OtherRequestLineActivity"), ("FoodOrder", "FoodOrderActivity") })
+            {
+                device.Do("shortcut " + shortcut);
+                Assert.Equal(screen, device.Activity.GetType().Name);
+                // signed out: the splash, then the login; its screen after signing in
+                device.Do("back", "menu Гарах", "shortcut " + shortcut);
+                Assert.Equal("LoginActivity", device.Activity.GetType().Name);
+                device.Session("user", "user");
+                Assert.Equal((screen, 0), (device.Activity.GetType().Name, device.Dialogs.Count));
+            }
         }
     }
 }

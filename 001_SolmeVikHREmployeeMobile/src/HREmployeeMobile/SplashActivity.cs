@@ -9,7 +9,7 @@ using SolmeVik.FENVOTRO.Common.Enums;
 
 namespace SolmeVik.HREmployeeMobile
 {
-    [Activity(Label = "@string/app_name", Theme = "@style/AppTheme.Splash", MainLauncher = true, NoHistory = true, ScreenOrientation = ScreenOrientation.Portrait)]
+    [Activity(Name = "mn.solmevik.hrmobile.SplashActivity", Label = "@string/app_name", Theme = "@style/AppTheme.Splash", MainLauncher = true, NoHistory = true, ScreenOrientation = ScreenOrientation.Portrait)]
     public class SplashActivity : BaseAppCompatActivity
     {
         /// <summary>
