@@ -438,10 +438,10 @@ namespace Android.StandIn
     {
         public static readonly List<Android.App.Activity> Stack = new List<Android.App.Activity>();
         public static readonly List<Android.App.Dialog> Dialogs = new List<Android.App.Dialog>();
-        /// <summary>The last toast shown (its text, or the texts of its custom view).</summary>
-        public static string LastToast { get; set; }
-        /// <summary>Every toast shown, in order.</summary>
+        /// <summary>Every toast shown (its text, or the texts of its custom view), in order.</summary>
         public static readonly List<string> Toasts = new List<string>();
+        /// <summary>The last toast shown.</summary>
+        public static string LastToast => Toasts.LastOrDefault();
         /// <summary>Intents for other apps (browser, viewer, chooser), in order.</summary>
         public static readonly List<Intent> ExternalIntents = new List<Intent>();
         static Android.App.Application application;
@@ -452,8 +452,7 @@ namespace Android.StandIn
 
         public static void ShowToast(Toast toast)
         {
-            LastToast = toast.Text ?? string.Join(" ", toast.View?.Descendants().OfType<TextView>().Select(t => t.Text).Where(t => t != "") ?? new string[0]);
-            Toasts.Add(LastToast);
+            Toasts.Add(toast.Text ?? string.Join(" ", toast.View?.Descendants().OfType<TextView>().Select(t => t.Text).Where(t => t != "") ?? new string[0]));
         }
 
         /// <summary>
@@ -588,7 +587,6 @@ namespace Android.StandIn
             foreach (var a in Stack.AsEnumerable().Reverse().ToList()) { try { a.IsFinishing = true; Destroy(a); } catch (Exception e) { lock (MainThread.Errors) MainThread.Errors.Add(e); } }
             Stack.Clear();
             Dialogs.Clear();
-            LastToast = null;
             Toasts.Clear();
             lock (ExternalIntents) ExternalIntents.Clear();
         }
