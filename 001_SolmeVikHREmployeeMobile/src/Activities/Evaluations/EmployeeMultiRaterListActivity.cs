@@ -124,9 +124,17 @@ namespace SolmeVik.HREmployeeMobile.Activities
         {
             List<MultiRaterProperty> list = new List<MultiRaterProperty>();
 
-            using (var businessLogic = new HREmployeeMobileBusinessLogic())
+            try
             {
-                list = await businessLogic.GetEmployeeMultiRaterPropertyValues(selectedDocument.DocumentPkId);
+                using (var businessLogic = new HREmployeeMobileBusinessLogic())
+                {
+                    list = await businessLogic.GetEmployeeMultiRaterPropertyValues(selectedDocument.DocumentPkId);
+                }
+            }
+            catch (Exception ex)
+            {
+                UserInterfaceUtils.ShowError(this, ex, "Өгөгдлийг татах боломжгүй байна.");
+                return;
             }
             if (list != null && list.Count > 0)
             {
