@@ -77,7 +77,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
 
                     WebRequest request = WebRequest.Create(path);
 
-                    using (Stream FileStream = request.GetResponse().GetResponseStream())
+                    using (Stream FileStream = (await request.GetResponseAsync()).GetResponseStream())
                     {
                         if (fileDesign.FileUrl.EndsWith(".pdf"))
                         {
@@ -86,7 +86,8 @@ namespace SolmeVik.HREmployeeMobile.Activities
                         else
                         {
                             MemoryStream stream = new MemoryStream();
-                            FileStream.CopyTo(stream);
+                            await FileStream.CopyToAsync(stream);
+                            stream.Position = 0;
 
                             WordDocument document = new WordDocument(stream, Syncfusion.DocIO.FormatType.Doc);
 
@@ -109,6 +110,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                             //Save the PDF file 
                             MemoryStream stream1 = new MemoryStream();
                             pdfDocument.Save(stream1);
+                            stream1.Position = 0;
                             pdfViewer.LoadDocument(stream1);
                             stream.Flush();
                             stream.Close();
