@@ -112,7 +112,7 @@ namespace Android.Widget
     /// <summary>A view showing an adapter's rows; ItemClick/ItemSelected are raised by PerformItemClick/SetSelection.</summary>
     public abstract partial class AdapterView : ViewGroup
     {
-        public const int InvalidPosition = -1;
+        public const int InvalidPosition = -1, ItemViewTypeIgnore = -1;
         protected AdapterView(Context context) : base(context) { }
         protected AdapterView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         protected AdapterView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }

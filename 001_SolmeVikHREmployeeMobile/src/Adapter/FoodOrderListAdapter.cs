@@ -92,7 +92,7 @@ namespace SolmeVik.HREmployeeMobile
                             txtQty.Text = qty.ToCurrencyString(2);
                             txtQty.SetSelection(txtQty.Text.Length);
                     }
-                    catch (Java.Lang.Exception ex)
+                    catch (Exception ex)
                     {
                         UserInterfaceUtils.ShowError(context, ex, "Алдаа");
                     }
@@ -106,7 +106,7 @@ namespace SolmeVik.HREmployeeMobile
                     txtQty.Text = item.Qty.ToCurrencyString(2);
                     txtQty.SetSelection(txtQty.Text.Length);
                 }
-                catch (Java.Lang.Exception ex)
+                catch (Exception ex)
                 {
                     UserInterfaceUtils.ShowError(context, ex, "Алдаа");
                 }
@@ -123,7 +123,7 @@ namespace SolmeVik.HREmployeeMobile
                         txtQty.Text = qty.ToCurrencyString(2);
                         txtQty.SetSelection(txtQty.Text.Length);
                     }
-                    catch (Java.Lang.Exception ex)
+                    catch (Exception ex)
                     {
                         UserInterfaceUtils.ShowError(context, ex, "Алдаа");
                     }
@@ -136,7 +136,7 @@ namespace SolmeVik.HREmployeeMobile
                     item.Qty = Conversion.ConvertObjectToDecimal(txtQty.Text);
                     _refreshButtonListener?.OnRefreshButtonClickListener(position);
                 }
-                catch (Java.Lang.Exception ex)
+                catch (Exception ex)
                 {
                     UserInterfaceUtils.ShowError(context, ex, "Алдаа");
                 }
@@ -146,11 +146,11 @@ namespace SolmeVik.HREmployeeMobile
         }
 
         public override int ViewTypeCount
-            => Count;
+            => 1;
 
         public override int GetItemViewType(int position)
         {
-            return position;
+            return AdapterView.ItemViewTypeIgnore;
         }
 
         public void SetRefreshButtonListener(IRefreshButtonListener listener)
