@@ -81,10 +81,9 @@ namespace SolmeVik.HREmployeeMobile
 
                 if (constraint == null)
                 {
-                    return results;
+                    filteredHolidayCalendarModels.AddRange(_adapter.originalData);
                 }
-
-                if (_adapter.originalData != null && _adapter.originalData.Any())
+                else if (_adapter.originalData != null && _adapter.originalData.Any())
                 {
                     var filterString = constraint.ToString().ToLower();
                     filteredHolidayCalendarModels.AddRange(_adapter.originalData.Where(a => a.Caption.ToLower().Contains(filterString) || a.ShortNotes.ToLower().Contains(filterString)));
@@ -92,7 +91,7 @@ namespace SolmeVik.HREmployeeMobile
 
                 results.Values = Java.Lang.Object.FromArray(filteredHolidayCalendarModels.Select(r => r.ToJavaObject()).ToArray());
                 results.Count  = filteredHolidayCalendarModels.Count;
-                constraint.Dispose();
+                constraint?.Dispose();
                 return results;
             }
 
@@ -102,7 +101,7 @@ namespace SolmeVik.HREmployeeMobile
                     _adapter.items = values.ToArray<Java.Lang.Object>().Select(r => r.ToNetObject<OfficialNewsHeader>()).ToList();
 
                 _adapter.NotifyDataSetChanged();
-                constraint.Dispose();
+                constraint?.Dispose();
                 results.Dispose();
             }
         }
