@@ -214,12 +214,12 @@ namespace SolmeVik.HREmployeeMobile.Activities
 
 
                     var totalTime = string.IsNullOrEmpty(employeeRequest.TotalTime) ? null : employeeRequest.TotalTime.Split(':');
-                    if (totalTime.Count() > 1)
+                    if (totalTime != null && totalTime.Count() > 1)
                     {
                         this.txeTotalTime.Text = totalTime[0];
                         this.txeTotalMinute.Text = totalTime[1];
                     }
-                    else
+                    else if (totalTime != null)
                     {
                         this.txeTotalTime.Text = totalTime[0];
                     }
