@@ -456,7 +456,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
 
         private void SvEmployee_QueryTextChange(object sender, SearchView.QueryTextChangeEventArgs e)
         {
-            directorTaskAdapter.Filter.InvokeFilter(e.NewText);
+            directorTaskAdapter?.Filter.InvokeFilter(e.NewText);
         }
         private void BtnAdd_Click(object sender, EventArgs e)
         {
@@ -517,7 +517,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
 
         private void SvTeam_QueryTextChange(object sender, SearchView.QueryTextChangeEventArgs e)
         {
-            teamTaskAdapter.Filter.InvokeFilter(e.NewText);
+            teamTaskAdapter?.Filter.InvokeFilter(e.NewText);
         }
         #endregion
     }
