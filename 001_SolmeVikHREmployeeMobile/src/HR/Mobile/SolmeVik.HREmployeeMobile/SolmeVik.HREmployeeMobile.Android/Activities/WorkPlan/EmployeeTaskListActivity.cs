@@ -135,7 +135,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                     txtNew.Text = "0";
                     txtPreparing.Text = "0";
                 }
-                RefreshData(employeeWorkPlanLines.Where(a => a.EmployeeWorkStatus == workStatus).ToList());
+                RefreshData(workStatus == "" ? employeeWorkPlanLines : employeeWorkPlanLines.Where(a => a.EmployeeWorkStatus == workStatus).ToList());
 
             }
             catch (Exception ex)
@@ -281,7 +281,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
             var convertValue = 100;
             btnOk.Click += async delegate
             {
-                var inputValue = string.IsNullOrEmpty(txtPerformance.Text) ? 0 : Convert.ToInt32(txtPerformance.Text);
+                var inputValue = string.IsNullOrEmpty(txtPerformance.Text) ? 0 : (int.TryParse(txtPerformance.Text, out var parsedValue) ? parsedValue : -1);
                 if (inputValue > 100 || inputValue < 0)
                 {
                     UserInterfaceUtils.ShowNotificationWarning(this, "0-с 100-ийн хооронд үнэлгээ өгнө үү.", "Анхааруулга");
@@ -336,7 +336,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
             var convertValue = 100;
             btnOk.Click += async delegate
             {
-                var inputValue = string.IsNullOrEmpty(txtPerformance.Text) ? 0 : Convert.ToInt32(txtPerformance.Text);
+                var inputValue = string.IsNullOrEmpty(txtPerformance.Text) ? 0 : (int.TryParse(txtPerformance.Text, out var parsedValue) ? parsedValue : -1);
                 if (inputValue > 100 || inputValue < 0)
                 {
                     UserInterfaceUtils.ShowNotificationWarning(this, "0-с 100-ийн хооронд үнэлгээ өгнө үү.", "Анхааруулга");
