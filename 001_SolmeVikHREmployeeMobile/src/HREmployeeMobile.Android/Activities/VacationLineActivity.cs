@@ -356,7 +356,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 vacation.DocumentNumber = DocumentNumber;
                 vacation.DocumentType = DocumentType;
                 vacation.DirectorEmployeePkId = Convert.ToInt64(cmbDirectorEmployee.SelectedValue);
-                vacation.PossibleVacationDay = employeeInfo.PossibleVacationDay;
+                vacation.PossibleVacationDay = ToInt32(txePossibleDay.Text);
                 vacation.VacationDay = vacationLine.Sum(a => a.VacationDay);
                 vacation.OrganizationPkId = employee.OrganizationPkId;
                 vacation.DepartmentPkId = employee.DepartmentPkId;
@@ -426,6 +426,8 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 txeWorkedYear.Text = employeeInfo.WorkedYear.ToString();
                 txeDayOff.Text = employeeInfo.DayOff.ToString();
                 txeLeftDays.Text = employeeInfo.LeftDays.ToString();
+                if (EntryMode == EntryMode.Add)
+                    txePossibleDay.Text = employeeInfo.PossibleVacationDay.ToString();
 
                 RefreshData();
                 #region auto select employee
@@ -593,7 +595,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 DocumentPkId = PkId,
                 BeginDate = dteBeginDate.DateTime,
                 EndDate = dteEndDate.DateTime,
-                VacationDay = dateDiff,
+                VacationDay = ToInt32(txeVacationDay.Text),
                 Status = EntityStatus.ADDED
             });
             vacationRowDialog.Dismiss();
