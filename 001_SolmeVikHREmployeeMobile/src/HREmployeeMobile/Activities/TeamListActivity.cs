@@ -45,6 +45,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
         SmartTextView txtId;
         ImageView imgImage;
         string selectedTeam = "";
+        int defaultSwipeOffset = -1;
         AndroidX.SwipeRefreshLayout.Widget.SwipeRefreshLayout swipeRefreshLayout1;
         AndroidX.SwipeRefreshLayout.Widget.SwipeRefreshLayout swipeRefreshLayout2;
 
@@ -212,7 +213,8 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 sdgTeam.GroupCaptionTextFormat = "{Key} : {ItemsCount}";
 
                 sdgTeam.AutoGenerateColumnsMode = AutoGenerateColumnsMode.SmartReset;
-                sdgTeam.MaxSwipeOffset = sdgTeam.MaxSwipeOffset * 2;
+                if (defaultSwipeOffset < 0) defaultSwipeOffset = sdgTeam.MaxSwipeOffset;
+                sdgTeam.MaxSwipeOffset = defaultSwipeOffset * 2;
                 sdgTeam.AllowSwiping = true;
 
                 SwipeView swipeLeftView = new SwipeView(BaseContext);
@@ -305,6 +307,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
         {
             GetDialog();
             TeamModel teamInfo = e.RowData as TeamModel;
+            if (teamInfo == null) return;
 
             txtParentName.Text = teamInfo.LastName;
             txtName.Text = teamInfo.EmployeeName;
@@ -409,7 +412,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                     ).ToList();
                 this.SetTeamCount(filteredEmployeeList);
             }
-            teamAdapter.Filter.InvokeFilter(e.NewText);
+            teamAdapter?.Filter.InvokeFilter(e.NewText);
         }
         private void SgvTeam_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
