@@ -46,6 +46,12 @@ namespace SolmeVik.HREmployeeMobile.Adapters
                 TableRowApprovalField.Visibility = ViewStates.Visible;
                 commentTextView.Text = item.DirectorEmployeeComment;
             }
+            else
+            {
+                TableRowApprovalComment.Visibility = ViewStates.Gone;
+                TableRowApprovalField.Visibility = ViewStates.Gone;
+                commentTextView.Text = string.Empty;
+            }
             if (item.DirectorEmployeeStatus == "Pending")
             {
                 directorTextView.SetTextColor(Android.Graphics.Color.Orange);
@@ -123,6 +129,12 @@ namespace SolmeVik.HREmployeeMobile.Adapters
                 TableRowApprovalField.Visibility = ViewStates.Visible;
                 commentTextView.Text = employeeOther.DirectorEmployeeComment;
             }
+            else
+            {
+                TableRowApprovalComment.Visibility = ViewStates.Gone;
+                TableRowApprovalField.Visibility = ViewStates.Gone;
+                commentTextView.Text = string.Empty;
+            }
             if (employeeOther.DirectorEmployeeStatus == "Pending")
             {
                 directorTextView.SetTextColor(Android.Graphics.Color.Orange);
@@ -149,7 +161,7 @@ namespace SolmeVik.HREmployeeMobile.Adapters
             table3.Visibility = ViewStates.Visible;
             table1.Visibility = ViewStates.Visible;
             descriptionTextView.Text = employeeOther.Description;
-            resonTextView.Text = reasonTypeConstant.Name;
+            resonTextView.Text = reasonTypeConstant?.Name;
             timeTextView.Text = employeeOther.ReasonPkId == 10L ? " - " : employeeOther.TotalTime;
             beginTextView.Text = employeeOther.BeginDateTime;
             endOTextView.Text = employeeOther.ReasonPkId == 10L ? " - " : employeeOther.EndDateTime;
@@ -376,6 +388,12 @@ namespace SolmeVik.HREmployeeMobile.Adapters
                 TableRowApprovalField.Visibility = ViewStates.Visible;
                 commentTextView.Text = item.DirectorEmployeeComment;
             }
+            else
+            {
+                TableRowApprovalComment.Visibility = ViewStates.Gone;
+                TableRowApprovalField.Visibility = ViewStates.Gone;
+                commentTextView.Text = string.Empty;
+            }
             if (item.DirectorEmployeeStatus == "Pending")
             {
                 directorTextView.SetTextColor(Android.Graphics.Color.Orange);
@@ -466,6 +484,12 @@ namespace SolmeVik.HREmployeeMobile.Adapters
                 TableRowApprovalComment.Visibility = ViewStates.Visible;
                 TableRowApprovalField.Visibility = ViewStates.Visible;
                 commentTextView.Text = item.DirectorEmployeeComment;
+            }
+            else
+            {
+                TableRowApprovalComment.Visibility = ViewStates.Gone;
+                TableRowApprovalField.Visibility = ViewStates.Gone;
+                commentTextView.Text = string.Empty;
             }
             if (item.DirectorEmployeeStatus == "Pending")
             {
