@@ -8,7 +8,7 @@ using SolmeVik.Droid.Controls;
 using SolmeVik.HREmployeeMobile.Entity;
 using SolmeVik.FENVOTRO.Application;
 using SolmeVik.FENVOTRO.Utils;
-using Exception = Java.Lang.Exception;
+using Exception = System.Exception;
 
 namespace SolmeVik.HREmployeeMobile
 {
@@ -103,6 +103,7 @@ namespace SolmeVik.HREmployeeMobile
                     }
                 };
             }
+            if (convertView == null)
             btnMinus.LongClick += (object sender, View.LongClickEventArgs e) =>
             {
                 try
@@ -143,6 +144,7 @@ namespace SolmeVik.HREmployeeMobile
                 };
             }
 
+            if (convertView == null)
             txtQty.AfterTextChanged += (object sender, Android.Text.AfterTextChangedEventArgs e) =>
             {
                 try
@@ -165,7 +167,7 @@ namespace SolmeVik.HREmployeeMobile
         {
             get
             {
-                return Count;
+                return Math.Max(1, Count);
             }
         }
         public override int GetItemViewType(int position)
