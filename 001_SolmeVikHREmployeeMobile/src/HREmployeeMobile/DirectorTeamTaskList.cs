@@ -83,7 +83,11 @@ namespace SolmeVik.HREmployeeMobile
                     _adapter.originalData = _adapter.items;
 
                 if (constraint == null)
+                {
+                    filterResults.Values = FromArray(_adapter.originalData.Select(r => r.ToJavaObject()).ToArray());
+                    filterResults.Count = _adapter.originalData.Count;
                     return filterResults;
+                }
 
                 if (_adapter.originalData != null && _adapter.originalData.Any())
                 {
@@ -111,7 +115,7 @@ namespace SolmeVik.HREmployeeMobile
                         .Select(r => r.ToNetObject<DirectorTaskModel>()).ToList();
 
                 _adapter.NotifyDataSetChanged();
-                constraint.Dispose();
+                constraint?.Dispose();
                 results.Dispose();
             }
         }
