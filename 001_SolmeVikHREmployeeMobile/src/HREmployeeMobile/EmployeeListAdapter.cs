@@ -107,13 +107,16 @@ namespace SolmeVik.HREmployeeMobile
 
             protected override void PublishResults(ICharSequence constraint, FilterResults results)
             {
-                using (var value = results.Values)
-                    _adapter.items = value.ToArray<Java.Lang.Object>()
-                        .Select(r => r.ToNetObject<Entity.Employees>()).ToList();
+                if (results.Values == null)
+                    _adapter.items = _adapter.originalData ?? _adapter.items;
+                else
+                    using (var value = results.Values)
+                        _adapter.items = value.ToArray<Java.Lang.Object>()
+                            .Select(r => r.ToNetObject<Entity.Employees>()).ToList();
 
                 _adapter.NotifyDataSetChanged();
 
-                constraint.Dispose();
+                constraint?.Dispose();
                 results.Dispose();
             }
         }
