@@ -59,6 +59,11 @@ namespace SolmeVik.HREmployeeMobile
                 tvUpperApproveLabel.Visibility = ViewStates.Gone;
                 tvEmployeeName.Visibility = ViewStates.Gone;
             }
+            else
+            {
+                tvUpperApproveLabel.Visibility = ViewStates.Visible;
+                tvEmployeeName.Visibility = ViewStates.Visible;
+            }
             if (isTeam)
             {
                 tvTeamName.Visibility = ViewStates.Visible;
@@ -75,6 +80,7 @@ namespace SolmeVik.HREmployeeMobile
             }
             else
             {
+                tvDaysRemained.Text = string.Empty;
                 tvDaysRemained.Background.SetColorFilter(new PorterDuffColorFilter(new Color(ContextCompat.GetColor(_context, Resource.Color.colorButton)), PorterDuff.Mode.SrcAtop));
             }
             tvTaskDescription.Text = tasks.TaskDescription;
