@@ -205,6 +205,19 @@ namespace Android.Content
         public Stream OpenInputStream(Android.Net.Uri uri) => File.OpenRead(uri.Scheme == "file" ? uri.Path
             : uri.ToString().StartsWith("content://com.android.externalstorage.documents/") ? Path.Combine(Android.OS.Environment.ExternalStorageDirectory.Path, System.Uri.UnescapeDataString(uri.Path).Split("primary:").Last())
             : uri.ToString());
+        /// <summary>No content provider answers queries here, as with an address whose provider is not installed.</summary>
+        public Android.Database.ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder) => null;
+    }
+}
+
+namespace Android.Database
+{
+    public partial interface ICursor : System.IDisposable
+    {
+        bool MoveToFirst();
+        int GetColumnIndex(string columnName);
+        bool IsNull(int columnIndex);
+        string GetString(int columnIndex);
     }
 }
 

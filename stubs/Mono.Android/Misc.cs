@@ -180,6 +180,10 @@ namespace Android.Provider
     public static partial class MediaStore
     {
         public const string ActionImageCapture = "android.media.action.IMAGE_CAPTURE", ExtraOutput = "output";
+        public static partial class MediaColumns
+        {
+            public const string Data = "_data";
+        }
         public static partial class Images
         {
             public static partial class Media

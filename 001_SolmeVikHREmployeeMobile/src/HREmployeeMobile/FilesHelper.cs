@@ -21,7 +21,29 @@ namespace SolmeVik.HREmployeeMobile
             {
                 return System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.Path, documentId.Substring("primary:".Length));
             }
-            return uri.Path;
+            return QueryDataColumn(uri, context) ?? uri.Path;
+        }
+
+        private static string QueryDataColumn(Android.Net.Uri uri, Context context)
+        {
+            try
+            {
+                using (var cursor = context.ContentResolver?.Query(uri, new[] { Android.Provider.MediaStore.MediaColumns.Data }, null, null, null))
+                {
+                    if (cursor != null && cursor.MoveToFirst())
+                    {
+                        int index = cursor.GetColumnIndex(Android.Provider.MediaStore.MediaColumns.Data);
+                        if (index >= 0 && !cursor.IsNull(index))
+                        {
+                            return cursor.GetString(index);
+                        }
+                    }
+                }
+            }
+            catch (Java.Lang.Exception)
+            {
+            }
+            return null;
         }
     }
 }
