@@ -144,6 +144,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
 			}
 			catch (Exception ex)
 			{
+				isChartRendered = isMonthRendered = true;
 				UserInterfaceUtils.ShowError(this, ex, "Өгөгдлийг татах боломжгүй байна.");
 			}
 			finally { UserInterfaceUtils.CloseLoading(); }
@@ -154,6 +155,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
 			if (EmployeePkId == 0)
 			{
 				UserInterfaceUtils.ShowWarning(this, "Ажилтан сонгогдоогүй байна", "Анхааруулга");
+				isChartRendered = isMonthRendered = true;
 				return;
 			}
 
@@ -195,10 +197,12 @@ namespace SolmeVik.HREmployeeMobile.Activities
 				{
 					svVacation.Visibility = ViewStates.Gone;
 					imgNullVacation.Visibility = ViewStates.Visible;
+					isChartRendered = isMonthRendered = true;
 				}
 			}
 			catch (Exception ex)
 			{
+				isChartRendered = isMonthRendered = true;
 				UserInterfaceUtils.ShowError(this, ex, "Өгөгдлийг татах боломжгүй байна.");
 			}
 			finally { UserInterfaceUtils.CloseLoading(); }
