@@ -128,6 +128,7 @@ public class EmployeeAllListActivity : BaseAppCompatActivity
 		sdgEmployee.Columns.Add(new Syncfusion.SfDataGrid.GridDateTimeColumn { MappingName = "HireDate", HeaderText = "Ажилд орсон огноо", Format = "yyyy/MM/dd", TextAlignment = GravityFlags.Left | GravityFlags.CenterVertical, ColumnSizer = Syncfusion.SfDataGrid.ColumnSizer.Auto });
 		sdgEmployee.Columns.Add(new Syncfusion.SfDataGrid.GridTextColumn() { MappingName = "DepartmentName", Width = 0 });
 		sdgEmployee.GroupColumnDescriptions.Add(new Syncfusion.SfDataGrid.GroupColumnDescription() { ColumnName = "DepartmentName" });
+		sdgEmployee.MaxSwipeOffset *= 2;
 
 		List<Constant> constantsEmployeeState = ApplicationUtils.GetConstant("EmployeeState");
 
@@ -185,7 +186,6 @@ public class EmployeeAllListActivity : BaseAppCompatActivity
 			ImageView imageView = new ImageView(BaseContext);
 			imageView.SetImageResource(Resource.Drawable.Arrow_swipe_blue);
 			imageView.SetBackgroundColor(Color.ParseColor("#009EDA"));
-			sdgEmployee.MaxSwipeOffset *= 2;
 			TextView textView = new TextView(BaseContext);
 			textView.Text = "Дэлгэрэнгүй";
 			textView.Gravity=GravityFlags.Center;
@@ -295,6 +295,10 @@ public class EmployeeAllListActivity : BaseAppCompatActivity
 	{
 		GetDialog();
 		Employees employee = e.RowData as Employees;
+		if (employee == null)
+		{
+			return;
+		}
 		(txtParentName as SmartTextView).Text = employee.LastName;
 		(txtName as SmartTextView).Text = employee.EmployeeName;
 		(txtPosition as SmartTextView).Text = employee.PositionName;
@@ -332,7 +336,7 @@ public class EmployeeAllListActivity : BaseAppCompatActivity
 			filteredListEmployee = employees.Where(t => t.EmployeeName.ToLower().Contains(text) || t.PositionName.ToLower().Contains(text) || t.EmployeeId.ToLower().Contains(text) || t.Contact.ToLower().Contains(text)).ToList();
 			SetDepartmentCount(filteredListEmployee);
 		}
-		employeeAdapter.Filter.InvokeFilter(e.NewText);
+		employeeAdapter?.Filter.InvokeFilter(e.NewText);
 	}
 	private void sgvEmployee_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
 	{
