@@ -387,7 +387,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
 
 			cmbYear.SelectionChanged += (a, b) =>
 			{
-				if (cmbSeason.Visibility != ViewStates.Visible && cmbHalfYear.Visibility != ViewStates.Visible)
+				if (cmbYear.Visibility == ViewStates.Visible)
 				{
 					LoadEmployeeData();
 				}
@@ -395,7 +395,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
 
 			cmbTeamYear.SelectionChanged += (a, b) =>
 			{
-				if (cmbTeamSeason.Visibility != ViewStates.Visible && cmbTeamHalfYear.Visibility != ViewStates.Visible)
+				if (cmbTeamYear.Visibility == ViewStates.Visible)
 				{
 					LoadTeamData();
 				}
@@ -652,7 +652,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
 
 		private void svEmployee_QueryTextChange(object sender, SearchView.QueryTextChangeEventArgs e)
 		{
-			this.employeePlanAdapter.Filter.InvokeFilter(e.NewText);
+			this.employeePlanAdapter?.Filter.InvokeFilter(e.NewText);
 		}
 
 		private void SgvTeamTask_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
@@ -672,7 +672,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
 
 		private void SvTeam_QueryTextChange(object sender, SearchView.QueryTextChangeEventArgs e)
 		{
-			this.teamPlanAdapter.Filter.InvokeFilter(e.NewText);
+			this.teamPlanAdapter?.Filter.InvokeFilter(e.NewText);
 		}
 
 		public Dialog OnCreateDialog()
