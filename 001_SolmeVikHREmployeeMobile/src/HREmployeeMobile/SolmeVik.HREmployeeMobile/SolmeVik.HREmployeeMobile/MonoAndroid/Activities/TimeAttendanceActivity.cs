@@ -104,6 +104,19 @@ namespace SolmeVik.HREmployeeMobile.Activities
             }
         }
 
+        protected override void OnDestroy()
+        {
+            if (timer != null)
+            {
+                timer.Elapsed -= Timer_Elapsed;
+                timer.Stop();
+                timer.Dispose();
+                timer = null;
+            }
+
+            base.OnDestroy();
+        }
+
         protected async override void LoadData()
         {
             try
@@ -138,7 +151,10 @@ namespace SolmeVik.HREmployeeMobile.Activities
 
                         if (employeeTimeModel == null)
                         {
-                            CheckGPSIsEnabled();
+                            if (!IsGpsEnabled() || !IsLocationPermissionGranted())
+                            {
+                                CheckGPSIsEnabled();
+                            }
                             this.llContent.Visibility = Android.Views.ViewStates.Gone;
                             this.txtWarning.Visibility = Android.Views.ViewStates.Visible;
                             return;
