@@ -97,8 +97,12 @@ namespace SolmeVik.HREmployeeMobile
                 if (_adapter.originalData == null)
                     _adapter.originalData = _adapter.items;
 
-                if (constraint == null) 
+                if (constraint == null)
+                {
+                    filterResults.Values = FromArray(_adapter.originalData.Select(r => r.ToJavaObject()).ToArray());
+                    filterResults.Count = _adapter.originalData.Count;
                     return filterResults;
+                }
 
                 if (_adapter.originalData != null && _adapter.originalData.Any())
                 {
@@ -127,7 +131,7 @@ namespace SolmeVik.HREmployeeMobile
                         .Select(r => r.ToNetObject<EmployeeWorkPlanModel>()).ToList();
 
                 _adapter.NotifyDataSetChanged();
-                constraint.Dispose();
+                constraint?.Dispose();
                 results.Dispose();
             }
         }
