@@ -103,7 +103,10 @@ namespace SolmeVik.HREmployeeMobile.Activities
             NdefRecord record = mes.GetRecords()[0];
             if (record != null && record.Tnf == NdefRecord.TnfWellKnown)
             {
-                string text = Encoding.ASCII.GetString(record.GetPayload());
+                byte[] payload = record.GetPayload();
+                int langLength = payload[0] & 0x3F;
+                Encoding textEncoding = (payload[0] & 0x80) == 0 ? Encoding.UTF8 : Encoding.BigEndianUnicode;
+                string text = textEncoding.GetString(payload, 1 + langLength, payload.Length - 1 - langLength);
                 txtResult.Text = text;
             }
         }
