@@ -87,6 +87,8 @@ namespace SolmeVik.HREmployeeMobile
 
                 if (constraint == null)
                 {
+                    results.Values = FromArray(_adapter._originalData.Select(r => r.ToJavaObject()).ToArray());
+                    results.Count = _adapter._originalData.Count;
                     return results;
                 }
 
@@ -113,7 +115,7 @@ namespace SolmeVik.HREmployeeMobile
 
                 _adapter.NotifyDataSetChanged();
 
-                constraint.Dispose();
+                constraint?.Dispose();
                 results.Dispose();
             }
         }
