@@ -150,6 +150,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                     else
                     {
                         txtInTime.Text = txtOutTime.Text = " - ";
+                        txtMainTime.Text = "0:00";
                     }
 
                     if (employeeRequestCountsData != null)
