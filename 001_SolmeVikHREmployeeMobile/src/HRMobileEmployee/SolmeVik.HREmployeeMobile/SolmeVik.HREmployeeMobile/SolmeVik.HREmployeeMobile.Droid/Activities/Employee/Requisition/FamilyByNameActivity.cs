@@ -54,10 +54,17 @@ namespace SolmeVik.HREmployeeMobile.Activities
 
         private async void Search_view_QueryTextChange(object sender, SearchView.QueryTextChangeEventArgs e)
         {
-            using (HREmployeeMobileBusinessLogic businessLogic = new HREmployeeMobileBusinessLogic())
+            try
             {
-                gcFamilyName.ItemsSource = await businessLogic.GetFamilyNameByName(e.NewText);
-                gcFamilyName.Refresh();
+                using (HREmployeeMobileBusinessLogic businessLogic = new HREmployeeMobileBusinessLogic())
+                {
+                    gcFamilyName.ItemsSource = await businessLogic.GetFamilyNameByName(e.NewText);
+                    gcFamilyName.Refresh();
+                }
+            }
+            catch (Exception ex)
+            {
+                UserInterfaceUtils.ShowError(this, ex, "Алдаа");
             }
         }
 
