@@ -188,6 +188,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
             catch (Exception ex)
             {
                 UserInterfaceUtils.ShowError(this, ex, "Өгөгдлийг татах боломжгүй байна.");
+                isYearChartRendered = isMonthChartRendered = true;
             }
             finally
             {
@@ -200,6 +201,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
             if (EmployeePkId == 0)
             {
                 UserInterfaceUtils.ShowWarning(this, "Ажилтан сонгогдоогүй байна", "Анхааруулга");
+                isYearChartRendered = isMonthChartRendered = true;
                 return;
             }
 
@@ -237,7 +239,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                         var thisYearAvg = (thisYearData.Sum(a => a.Value1) / thisYearData.Count); 
                         txtKPIThisYear.Text = string.Format("{0:N0}",thisYearAvg);
 
-                        if (prevYearData != null && prevYearData.Count > 0)
+                        if (prevYearData != null && prevYearData.Count > 0 && prevYearAvg != 0)
                         {
                             txtKPIRatio.Visibility = ViewStates.Visible;
                             var percent = (thisYearAvg * 100 / prevYearAvg) - 100;
@@ -274,11 +276,13 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 {
                     svKPI.Visibility = ViewStates.Gone;
                     imgNullKPI.Visibility = ViewStates.Visible;
+                    isYearChartRendered = isMonthChartRendered = true;
                 }
             }
             catch (Exception ex)
             {
                 UserInterfaceUtils.ShowError(this, ex, "Өгөгдлийг татах боломжгүй байна.");
+                isYearChartRendered = isMonthChartRendered = true;
             }
             finally
             {
