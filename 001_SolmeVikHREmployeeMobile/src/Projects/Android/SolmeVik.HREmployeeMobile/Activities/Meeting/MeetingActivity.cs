@@ -315,7 +315,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 {
                     attachFile.DocumentPkId = PkId;
                     attachFile.DocumentType = DocumentType;
-                    attachFile.Status = attachFile.Status == EntityStatus.ADDED ? EntityStatus.ADDED : EntityStatus.MODIFIED;
+                    attachFile.Status = attachFile.Status == EntityStatus.ADDED || attachFile.Status == EntityStatus.DELETED ? attachFile.Status : EntityStatus.MODIFIED;
                     Models["DocumentAttachFile"] = attachFile;
                 }
             }
