@@ -100,6 +100,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                         this.txtNull.Visibility = ViewStates.Gone;
                         MemoryStream stream = new MemoryStream();
                         stream.Write(this.fileDesign.FileData, 0, this.fileDesign.FileData.Length);
+                        stream.Position = 0;
                         //Load an existing Word document into DocIO instance
                         WordDocument wordDocument = new WordDocument(stream, Syncfusion.DocIO.FormatType.Automatic);
                         wordDocument.EnsureMinimal();
@@ -121,6 +122,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                         //Save the PDF file
                         MemoryStream memoryStream = new MemoryStream();
                         pdfDocument.Save(memoryStream);
+                        memoryStream.Position = 0;
                         this.pdfViewer.LoadDocument(memoryStream);
                     }
                     else
