@@ -244,6 +244,10 @@ namespace SolmeVik.HREmployeeMobile.Activities
         {
             this.lineModel = new EmployeeSeminarGradeLineModel();
             this.lineModel = e.RowData as EmployeeSeminarGradeLineModel;
+            if (this.lineModel == null)
+            {
+                return;
+            }
             this.GetDialog();
             this.gradeLineDialog.Show();
         }
