@@ -136,6 +136,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
             }
             catch (System.Exception exception)
             {
+                isChartRendered = true;
                 UserInterfaceUtils.ShowError(this, exception, "Өгөгдлийг татах боломжгүй байна.");
             }
             finally
@@ -146,8 +147,11 @@ namespace SolmeVik.HREmployeeMobile.Activities
 
         private async void LoadDashboardData()
         {
+            try
+            {
             if (EmployeePkId == 0)
             {
+                isChartRendered = true;
                 UserInterfaceUtils.ShowWarning(this, "Ажилтан сонгогдоогүй байна", "Анхааруулга", null);
                 return;
             }
@@ -171,8 +175,19 @@ namespace SolmeVik.HREmployeeMobile.Activities
             }
             else
             {
+                isChartRendered = true;
                 svAbsent.Visibility = ViewStates.Gone;
                 imgNullAbsent.Visibility = ViewStates.Visible;
+            }
+            }
+            catch (System.Exception exception)
+            {
+                isChartRendered = true;
+                UserInterfaceUtils.ShowError(this, exception, "Өгөгдлийг татах боломжгүй байна.");
+            }
+            finally
+            {
+                UserInterfaceUtils.CloseLoading();
             }
         }
         private void FillChart(string primaryTitle, string secondaryTitle, SfChart chart, List<TimeBalanceDashboardModel> lstData)
@@ -211,11 +226,8 @@ namespace SolmeVik.HREmployeeMobile.Activities
             }
             catch (System.Exception exception)
             {
-                UserInterfaceUtils.ShowError(this, exception, "Өгөгдлийг татах боломжгүй байна.");
-            }
-            finally
-            {
                 UserInterfaceUtils.CloseLoading();
+                UserInterfaceUtils.ShowError(this, exception, "Өгөгдлийг татах боломжгүй байна.");
             }
         }
 
