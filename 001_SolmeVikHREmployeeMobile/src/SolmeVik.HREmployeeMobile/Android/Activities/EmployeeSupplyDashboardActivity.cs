@@ -34,9 +34,9 @@ namespace SolmeVik.HREmployeeMobile.Activities
         private SmartImageView imgNull;
         private CardView llFilter;
         private CodeEdit cdeEmployee;
-        bool isYearChartRendered = false;
+        bool isYearChartRendered = true;
         int loadYearCount = 0;
-        bool isTypeChartRendered = false;
+        bool isTypeChartRendered = true;
         int loadTypeCount = 0;
         public EmployeeSupplyDashboardActivity()
         {
@@ -80,7 +80,6 @@ namespace SolmeVik.HREmployeeMobile.Activities
             if (loadYearCount == 0)
             {
                 loadYearCount = loadYearCount + 1;
-                return;
             }
             isYearChartRendered = true;
         }
@@ -90,7 +89,6 @@ namespace SolmeVik.HREmployeeMobile.Activities
             if (loadTypeCount == 0)
             {
                 loadTypeCount = loadTypeCount + 1;
-                return;
             }
             isTypeChartRendered = true;
         }
@@ -193,6 +191,8 @@ namespace SolmeVik.HREmployeeMobile.Activities
                     txtAverage.Text = $"{ Conversion.ToCurrencyString(modelAverage == null ? 0 : modelAverage.Amount, 0)}₮";
                     txtLastYear.Text = $"{ Conversion.ToCurrencyString(modelLastYear == null ? 0 : modelLastYear.Amount, 0)}₮";
                     txtThisYear.Text = $"{ Conversion.ToCurrencyString(modelThisYear == null ? 0 : modelThisYear.Amount, 0)}₮";
+                    isYearChartRendered = false;
+                    isTypeChartRendered = false;
                     ChartUtils.DrawChart(this.chartByYear, ChartType.Column, "Amount", "Year", data.Where(a => a.DashboardType == "ByYear").ToList(), "Year", "", "");
                     ChartUtils.DrawChart(this.chartByType, ChartType.Pie, "Amount", "SupplyTypeName", data.Where(a => a.DashboardType == "ByType").ToList(), "SupplyTypeName", "", "");
                 }
@@ -204,6 +204,8 @@ namespace SolmeVik.HREmployeeMobile.Activities
             }
             catch (System.Exception exception)
             {
+                isYearChartRendered = true;
+                isTypeChartRendered = true;
                 UserInterfaceUtils.ShowError(this, exception, "Өгөгдлийг татах боломжгүй байна.");
             }
             finally
