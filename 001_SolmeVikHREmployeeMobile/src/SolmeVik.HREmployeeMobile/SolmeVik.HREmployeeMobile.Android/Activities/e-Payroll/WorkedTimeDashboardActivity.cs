@@ -127,6 +127,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
         private bool isOvertimeMonthRendered = false;
         private bool isWorkOvertimeRendered = false;
         private bool isWeekendOvertimeRendered = false;
+        private bool isChartsFilled = false;
         private int workedHourCount = 0;
         private int workedDayCount = 0;
         private int overtimeCount = 0;
@@ -207,11 +208,12 @@ namespace SolmeVik.HREmployeeMobile.Activities
 
         public override void OnBackPressed()
         {
-            if (!isWorkedHourRendered
+            if (isChartsFilled
+                && (!isWorkedHourRendered
                 || !isOvertimeMonthRendered
                 || !isOvertimeRendered
                 || !isWorkedDayMonthRendered
-                || !isWorkedDayRendered)
+                || !isWorkedDayRendered))
                 return;
 
             base.OnBackPressed();
@@ -408,6 +410,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                     .OrderBy(a => a.Month).ToList();
 
                 FillOverTimeComparableChart("Сар", "Илүү цаг", chartWeekendOvertime, weekendOverTimeData, weekendOverTimeDataMinus1);
+                isChartsFilled = true;
                 #endregion
             }
             catch (Exception ex)
