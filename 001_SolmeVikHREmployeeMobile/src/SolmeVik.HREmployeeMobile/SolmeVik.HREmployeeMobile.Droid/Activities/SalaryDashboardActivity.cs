@@ -64,6 +64,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
         private int extraYearCount;
         private int rewardMonthCount;
         private int extraMonthCount;
+        private bool isChartsFilled;
         #endregion
         #region Properties
         public SalaryDashboardActivity()
@@ -180,7 +181,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
 
         public override void OnBackPressed()
         {
-            if (!isExtraMonthRendered || !isExtraYearRendered || !isMonthlyMonthRendered || !isMonthlyRendered || !isOfficialMonthRendered || !isOfficialYearRendered || !isRewardMonthRendered || !isRewardYearRendered)
+            if (isChartsFilled && (!isExtraMonthRendered || !isExtraYearRendered || !isMonthlyMonthRendered || !isMonthlyRendered || !isOfficialMonthRendered || !isOfficialYearRendered || !isRewardMonthRendered || !isRewardYearRendered))
             { return; }
             base.OnBackPressed();
         }
@@ -253,13 +254,14 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 {
                     response = await businessLogic.GetEmployeeSalaryDataHM(EmployeePkId);
                 }
-                var msalarys = response["MonthlySalary"] as List<SalaryDashboardModel>;
-                var rewards = response["RewardSalary"] as List<SalaryDashboardModel>;
-                var offciaSalary = response["OfficialSalary"] as List<SalaryDashboardModel>;
-                var extraTime = response["ExtraTimeSalary"] as List<SalaryDashboardModel>;
-                var extraSal = response["ExtraSalary"] as List<SalaryDashboardModel>;
-                if (msalarys.Count > 0 && rewards.Count > 0 && offciaSalary.Count > 0 && extraTime.Count > 0 && extraSal.Count > 0) 
+                var msalarys = response["MonthlySalary"] as List<SalaryDashboardModel> ?? new List<SalaryDashboardModel>();
+                var rewards = response["RewardSalary"] as List<SalaryDashboardModel> ?? new List<SalaryDashboardModel>();
+                var offciaSalary = response["OfficialSalary"] as List<SalaryDashboardModel> ?? new List<SalaryDashboardModel>();
+                var extraTime = response["ExtraTimeSalary"] as List<SalaryDashboardModel> ?? new List<SalaryDashboardModel>();
+                var extraSal = response["ExtraSalary"] as List<SalaryDashboardModel> ?? new List<SalaryDashboardModel>();
+                if (msalarys.Count > 0 || rewards.Count > 0 || offciaSalary.Count > 0 || extraTime.Count > 0 || extraSal.Count > 0) 
                 {
+                    isChartsFilled = true;
                     svSalary.Visibility = ViewStates.Visible;
                     imgNullSalary.Visibility = ViewStates.Gone;
                     if (msalarys != null && msalarys.Count > 0)
@@ -317,6 +319,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 }
                 else
                 {
+                    isChartsFilled = false;
                     svSalary.Visibility = ViewStates.Gone;
                     imgNullSalary.Visibility = ViewStates.Visible;
                 }
