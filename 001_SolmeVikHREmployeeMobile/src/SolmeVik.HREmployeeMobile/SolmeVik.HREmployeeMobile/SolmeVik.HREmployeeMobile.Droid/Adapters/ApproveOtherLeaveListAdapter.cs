@@ -53,7 +53,7 @@ namespace SolmeVik.HREmployeeMobile.Adapters
             employeeName.Text = employeeRequest.EmployeeName;
             position_.Text = employeeRequest.PositionName;
             description.Text = employeeRequest.Description;
-            reason.Text = val.Name;
+            reason.Text = val?.Name;
             countTime.Text = employeeRequest.ReasonPkId == 10 ? " - " : employeeRequest.TotalTime;
             fromDate.Text = employeeRequest.BeginDateTime;
             toDate.Text = employeeRequest.ReasonPkId == 10 ? " - " : employeeRequest.EndDateTime;
