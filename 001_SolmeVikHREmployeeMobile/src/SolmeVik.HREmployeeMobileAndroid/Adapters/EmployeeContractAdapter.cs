@@ -74,14 +74,18 @@ namespace SolmeVik.HREmployeeMobile.Adapters
             {
                 tableRowFileName.Visibility = ViewStates.Visible;
             }
-            btnFileDownload.Click += (a, b) =>
+            btnFileDownload.Tag = contract.DocumentPkId;
+            if (convertView == null)
             {
-                DownloadFile(contract.DocumentPkId);
-            };
+                btnFileDownload.Click += (a, b) =>
+                {
+                    DownloadFile((long)btnFileDownload.Tag);
+                };
+            }
             return view;
         }
 
-        public override int ViewTypeCount => Count;
+        public override int ViewTypeCount => Math.Max(1, Count);
 
         public override int GetItemViewType(int position)
         {
