@@ -38,7 +38,7 @@ namespace SolmeVik.HREmployeeMobile.Adapters
             return position;
         }
 
-        public override int ViewTypeCount => Count;
+        public override int ViewTypeCount => Math.Max(1, Count);
 
         public override int GetItemViewType(int position)
         {
@@ -84,10 +84,14 @@ namespace SolmeVik.HREmployeeMobile.Adapters
             {
                 tableRowFileName.Visibility = ViewStates.Visible;
             }
-            btnFileDownload.Click += (a, b) =>
+            btnFileDownload.Tag = position;
+            if (convertView == null)
             {
-                DownloadFile(decision.DocumentPkId);
-            };
+                btnFileDownload.Click += (a, b) =>
+                {
+                    DownloadFile(items[(int)((View)a).Tag].DocumentPkId);
+                };
+            }
             return view;
         }
 
