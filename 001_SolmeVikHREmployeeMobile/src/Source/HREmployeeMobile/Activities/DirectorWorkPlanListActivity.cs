@@ -363,13 +363,13 @@ namespace SolmeVik.HREmployeeMobile.Activities
 
             cmbYear.SelectionChanged += delegate
             {
-                if (cmbSeason.Visibility == ViewStates.Visible || cmbHalfYear.Visibility == ViewStates.Visible)
+                if (cmbYear.Visibility != ViewStates.Visible)
                     return;
                 LoadEmployeeData();
             };
             cmbTeamYear.SelectionChanged += delegate
             {
-                if (cmbTeamSeason.Visibility == ViewStates.Visible || cmbTeamHalfYear.Visibility == ViewStates.Visible)
+                if (cmbTeamYear.Visibility != ViewStates.Visible)
                     return;
                 LoadTeamData();
             };
