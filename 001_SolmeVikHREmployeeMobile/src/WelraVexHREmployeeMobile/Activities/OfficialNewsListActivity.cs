@@ -89,7 +89,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
 
         private void SvAsset_QueryTextChange(object sender, SearchView.QueryTextChangeEventArgs e)
         {
-            newsListAdapter.Filter.InvokeFilter(e.NewText);
+            newsListAdapter?.Filter.InvokeFilter(e.NewText);
         }
 
         private void SgvAsset_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
