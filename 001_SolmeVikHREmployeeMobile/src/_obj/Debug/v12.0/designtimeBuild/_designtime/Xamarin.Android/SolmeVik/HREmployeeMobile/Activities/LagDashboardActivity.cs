@@ -39,9 +39,9 @@ namespace SolmeVik.HREmployeeMobile.Activities
 
         #region Properties
 
-        private bool isYearChartRendered = false;
+        private bool isYearChartRendered = true;
         private int loadYearCount = 0;
-        private bool isMonthChartRendered = false;
+        private bool isMonthChartRendered = true;
         private int loadMonthCount = 0;
         private long EmployeePkId
         {
@@ -199,6 +199,8 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 {
                     svLag.Visibility = ViewStates.Visible;
                     imgNullLag.Visibility = ViewStates.Gone;
+                    isYearChartRendered = false;
+                    isMonthChartRendered = false;
 
                     txtSumLag.Text = string.Format("{0:N0} цаг", (lstData.Sum(a => a.Value1)));
                     txtAverageLag.Text = string.Format("{0:N0} цаг", ((lstData.Sum(a => a.Value1) / lstData.Count)));
