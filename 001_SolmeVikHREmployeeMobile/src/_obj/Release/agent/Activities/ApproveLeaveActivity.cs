@@ -182,7 +182,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 }
                 else
                 {
-                     count = countList.Where(a => a.DirectorEmployeeStatus != "Pending" && ((a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate))).ToList().Count();
+                     count = countList.Where(a => a.DirectorEmployeeStatus != "Pending" && (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate)).ToList().Count();
                     pendingCount = countList.Where(a => a.DirectorEmployeeStatus == "Pending").ToList().Count();
                     control.Text = (count + pendingCount).ToString();
                 }
@@ -190,7 +190,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
             }
             if (id == "Approved")
             {
-                int count = countList.Count(a => a.DirectorEmployeeStatus == id && ((a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate)));
+                int count = countList.Count(a => a.DirectorEmployeeStatus == id && (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate));
                 control.Text = count.ToString();
                 return;
 
@@ -203,7 +203,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
             }
             if (id == "Cancelled")
             {
-                int count = countList.Count(a => a.DirectorEmployeeStatus == id && ((a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate)));
+                int count = countList.Count(a => a.DirectorEmployeeStatus == id && (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate));
                 control.Text = count.ToString();
             }
         }
@@ -215,7 +215,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 llCancelled.SetBackgroundResource(Resource.Drawable.rounded_border);
                 llPending.SetBackgroundResource(Resource.Drawable.rounded_border);
                 llAll.SetBackgroundResource(Resource.Drawable.rounded_border);
-                filteredEmployeeLeaves = dateFilteredList.Where(t => t.DirectorEmployeeStatus == "Approved" && ((t.BeginDate >= dateFilter.BeginDate && t.BeginDate <= dateFilter.EndDate) || (t.EndDate >= dateFilter.BeginDate && t.EndDate <= dateFilter.EndDate))).ToList();
+                filteredEmployeeLeaves = dateFilteredList.Where(t => t.DirectorEmployeeStatus == "Approved" && (t.BeginDate <= dateFilter.EndDate && t.EndDate >= dateFilter.BeginDate)).ToList();
                 return;
             }
             if (directorStatus == "Pending")
@@ -233,7 +233,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 llApproved.SetBackgroundResource(Resource.Drawable.rounded_border);
                 llPending.SetBackgroundResource(Resource.Drawable.rounded_border);
                 llAll.SetBackgroundResource(Resource.Drawable.rounded_border);
-                filteredEmployeeLeaves = dateFilteredList.Where(t => t.DirectorEmployeeStatus == "Cancelled" && ((t.BeginDate >= dateFilter.BeginDate && t.BeginDate <= dateFilter.EndDate) || (t.EndDate >= dateFilter.BeginDate && t.EndDate <= dateFilter.EndDate))).ToList();
+                filteredEmployeeLeaves = dateFilteredList.Where(t => t.DirectorEmployeeStatus == "Cancelled" && (t.BeginDate <= dateFilter.EndDate && t.EndDate >= dateFilter.BeginDate)).ToList();
                 return;
             }
 
@@ -247,7 +247,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
             }
             else
             {
-                List<EmployeeLeave> isActiveList = dateFilteredList.Where(a => a.DirectorEmployeeStatus != "Pending" && ((a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate))).ToList();
+                List<EmployeeLeave> isActiveList = dateFilteredList.Where(a => a.DirectorEmployeeStatus != "Pending" && (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate)).ToList();
                 List<EmployeeLeave> pendingList = dateFilteredList.Where(a => a.DirectorEmployeeStatus == "Pending").ToList();
                 foreach (var item in pendingList)
                 {
@@ -274,10 +274,8 @@ namespace SolmeVik.HREmployeeMobile.Activities
         private void DateFilterChanged()
         {
             this.isDateFilterChanged = true;
-            this.dateFilteredList = employeeLeavesList.Where(a => ((a.BeginDate >= dateFilter.BeginDate &&
-                      a.BeginDate <= dateFilter.EndDate))
-                      || (a.EndDate >= dateFilter.BeginDate &&
-                      a.EndDate <= dateFilter.EndDate)).ToList();
+            this.dateFilteredList = employeeLeavesList.Where(a => (a.BeginDate <= dateFilter.EndDate &&
+                      a.EndDate >= dateFilter.BeginDate)).ToList();
             FillData(dateFilteredList, "All", txtAllCount);
             FillData(dateFilteredList, "Approved", txtApprovedCount);
             FillData(dateFilteredList, "Cancelled", txtCancelledCount);
