@@ -118,7 +118,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
 
         public override void OnBackPressed()
         {
-            if (!isYearChartRendered || !isMonthChartRendered)
+            if (chartFurloughByMonth.Series.Count > 0 && (!isYearChartRendered || !isMonthChartRendered))
                 return;
 
             base.OnBackPressed();
