@@ -287,12 +287,12 @@ namespace SolmeVik.HREmployeeMobile.Activities
                     TimeSpan endTime = endTimes != null ? new TimeSpan(Convert.ToInt32(endTimes[0]), Convert.ToInt32(endTimes[1]), 0) : default;
 
                     var difTimes = string.IsNullOrEmpty(employeeLeave.TotalTime) ? null : employeeLeave.TotalTime.Split(':');
-                    if (difTimes.Count() > 1)
+                    if (difTimes != null && difTimes.Count() > 1)
                     {
                         txeTotalTime.Text = difTimes[0];
                         txeTotalMinute.Text = difTimes[1];
                     }
-                    else
+                    else if (difTimes != null)
                     {
                         txeTotalTime.Text = difTimes[0];
                     }
@@ -364,7 +364,12 @@ namespace SolmeVik.HREmployeeMobile.Activities
             string succesMsg = string.Empty;
             TimeSpan beginTime = new TimeSpan(tpBeginTime.Hour, tpBeginTime.Minute, 0);
             TimeSpan endTime = new TimeSpan(tpEndTime.Hour, tpEndTime.Minute, 0);
-            TimeSpan totalTime = new TimeSpan(Convert.ToInt32(txeTotalTime.Text), Convert.ToInt32(txeTotalMinute.Text), 0);
+            if (!int.TryParse(txeTotalTime.Text, out int totalHour) || !int.TryParse(txeTotalMinute.Text, out int totalMinute))
+            {
+                UserInterfaceUtils.ShowNotificationWarning(this, "Нийт цаг, минутын утгыг зөв оруулна уу.", "Анхааруулга");
+                return;
+            }
+            TimeSpan totalTime = new TimeSpan(totalHour, totalMinute, 0);
             DateTime beginDateTime = dteBeginDate.DateTime + beginTime;
             DateTime endDateTime = dteEndDate.DateTime + endTime;
             TimeSpan validDifTime = endDateTime.Subtract(beginDateTime);
