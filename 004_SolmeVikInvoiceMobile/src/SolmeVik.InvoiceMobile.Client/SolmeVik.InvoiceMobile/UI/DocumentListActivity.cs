@@ -161,6 +161,10 @@ namespace SolmeVik.InvoiceMobile
             {
                 ex.ShowError(this);
             }
+            finally
+            {
+                UserInterfaceUtils.CloseLoading();
+            }
         }
 
         protected virtual async Task CancelDocument(IDocumentListModel selectRow)
@@ -184,6 +188,10 @@ namespace SolmeVik.InvoiceMobile
             catch (Exception ex)
             {
                 ex.ShowError(this);
+            }
+            finally
+            {
+                UserInterfaceUtils.CloseLoading();
             }
         }
                 
