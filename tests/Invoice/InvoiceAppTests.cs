@@ -376,8 +376,9 @@ namespace SolmeVik.Tests.Invoice
             Start("admin");
             device.Do("item lvMenu 8");
             NoError();
-            var years = device.Find<SfChart>("columnChart").Series.Select(s => s.DataPoints.Select(p => (Convert.ToInt32(p.XValue), p.YValue)).Single()).ToArray();
-            Assert.Equal(new[] { (5, 33000.0), (11, 22000.0) }, years);
+            var years = device.Find<SfChart>("columnChart").Series.Select(s => s.DataPoints.Select(p => (Convert.ToInt32(p.XValue), p.YValue)).ToArray()).ToArray();
+            Assert.Contains(years[0], p => p.Item1 == DateTime.Today.Month);
+            Assert.Contains((5, 33000.0), years[1]);
             Assert.Contains(("Хугацаандаа байгаа", 91000.0), device.Find<SfChart>("pieChart").Series.Single().DataPoints.Select(p => ((string)p.XValue, p.YValue)));
         }
     }

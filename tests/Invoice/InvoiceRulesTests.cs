@@ -76,7 +76,7 @@ namespace SolmeVik.Tests.Invoice
             using var logic = new DocumentBusinessLogic();
             var thisYear = (long)server.Value("SELECT COUNT(*) FROM Document WHERE DocumentType = 'IssuedInvoice' AND strftime('%Y', DocumentDate) = strftime('%Y', 'now', 'localtime')");
             Assert.Equal($"IssuedInvoice-{DateTime.Today.Year}-{thisYear + 1:00000}", await logic.GetNextDocumentNumber("IssuedInvoice", DateTime.Today));
-            Assert.Equal("IssuedInvoice-2023-00002", await logic.GetNextDocumentNumber("IssuedInvoice", new DateTime(2023, 8, 1)));
+            Assert.Equal($"IssuedInvoice-{DateTime.Today.Year - 1}-00002", await logic.GetNextDocumentNumber("IssuedInvoice", new DateTime(DateTime.Today.Year - 1, 8, 1)));
             Assert.Equal("ReceivedInvoice-2023-00001", await logic.GetNextDocumentNumber("ReceivedInvoice", new DateTime(2023, 8, 1)));
         }
 

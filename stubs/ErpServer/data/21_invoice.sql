@@ -223,15 +223,16 @@ SELECT l.DocumentPkId, l.DocumentDate, l.DocumentNumber, l.DocumentDesc, l.Docum
   l.CreatedBy, l.CreatedDate, l.ModifiedBy, l.ModifiedDate
 FROM InvoiceDocumentList l;
 
--- The invoices: Солмевик's to its customers (one of each state today, one overdue, two paid in 2022 and 2023 for the
--- yearly chart) and Номин Трейд's to Солмевик (Солмевик's received ones). Numbers as Document/GetNextDocumentNumber
+-- The invoices: Солмевик's to its customers (one of each state today, one overdue, two paid a year and two years ago for
+-- the yearly chart) and Номин Трейд's to Солмевик (Солмевик's received ones). Numbers as Document/GetNextDocumentNumber
 -- gives them: IssuedInvoice-<year>-<n>.
 CREATE TEMP TABLE InvoiceSeed (PkId INTEGER, Days INTEGER, Due INTEGER, Org INTEGER, Customer INTEGER, Employee INTEGER,
   Account INTEGER, Payment TEXT, Day TEXT);
 INSERT INTO InvoiceSeed (PkId, Days, Due, Org, Customer, Employee, Account, Payment, Day) VALUES
   (101, 0, 3, 1, 1, 1, 1, 'S', NULL), (102, 0, 3, 1, 2, 2, 2, 'S', NULL), (103, -20, -17, 1, 2, 1, 1, 'S', NULL),
   (104, 0, 3, 1, 3, 1, 1, 'P', NULL), (105, 0, 3, 1, 1, 2, 1, 'C', NULL),
-  (106, 0, 3, 1, 2, 1, 1, 'P', '2023-05-10'), (107, 0, 3, 1, 2, 1, 1, 'P', '2022-11-15'),
+  (106, 0, 3, 1, 2, 1, 1, 'P', (strftime('%Y', 'now', 'localtime') - 1) || '-05-10'),
+  (107, 0, 3, 1, 2, 1, 1, 'P', (strftime('%Y', 'now', 'localtime') - 2) || '-11-15'),
   (201, 0, 5, 2, 4, 3, 3, 'S', NULL), (202, -30, -25, 2, 4, 3, 3, 'S', NULL), (203, 0, 5, 2, 4, 3, 3, 'P', NULL),
   (204, 0, 5, 2, 4, 3, 3, 'C', NULL);
 UPDATE InvoiceSeed SET Day = date('now', 'localtime', Days || ' days') WHERE Day IS NULL;

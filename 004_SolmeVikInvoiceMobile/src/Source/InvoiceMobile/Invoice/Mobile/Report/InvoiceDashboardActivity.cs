@@ -87,12 +87,13 @@ namespace SolmeVik.InvoiceMobile
                     var yearData = DataSetUtils.DataTableToList<ChartData>(dataSet.Tables[0]);
                     if (yearData != null && yearData.Count > 0)
                     {
+                        var currentYear = DateTime.Now.Year;
                         var year23 = yearData
-                            .Where(t => t.Type == "2023")
+                            .Where(t => t.Type == currentYear.ToString())
                             .ToList();
 
                         var year22 = yearData
-                            .Where(t => t.Type == "2022")
+                            .Where(t => t.Type == (currentYear - 1).ToString())
                             .ToList();
 
                         if (year23 != null && year22 != null && yearData.Count > 0)
