@@ -20,7 +20,7 @@ namespace SolmeVik.InvoiceMobile
         {
             get
             {
-                return "itemdetail_row)";
+                return "itemdetail_row";
             }
         }
 
