@@ -118,6 +118,7 @@ namespace SolmeVik.InvoiceMobile
                         var response = await businessLogic.CheckExistsPhone(txtPhone.Text);
                         if (!response.Success)
                         {
+                            UserInterfaceUtils.CloseLoading();
                             UserInterfaceUtils.ShowNotificationWarning(this, response.Message, "Анхааруулга");
                             return;
                         }
@@ -149,6 +150,7 @@ namespace SolmeVik.InvoiceMobile
             }
             catch (Exception ex)
             {
+                UserInterfaceUtils.CloseLoading();
                 UserInterfaceUtils.ShowNotificationError(this, ex);
             }
         }
@@ -167,9 +169,9 @@ namespace SolmeVik.InvoiceMobile
             {
                 btnPasswordReveal.SetImageResource(Resource.Drawable.ic_eye_off);
                 btnPasswordReveal.SetColorFilter(new PorterDuffColorFilter(new Color(ContextCompat.GetColor(this, Resource.Color.colorPrimaryDark)), PorterDuff.Mode.SrcAtop));
-                txtPasswordOld.InputType = Android.Text.InputTypes.TextVariationVisiblePassword;
-                txtPasswordNew.InputType = Android.Text.InputTypes.TextVariationVisiblePassword;
-                txtPasswordConfirm.InputType = Android.Text.InputTypes.TextVariationVisiblePassword;
+                txtPasswordOld.InputType = Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationVisiblePassword;
+                txtPasswordNew.InputType = Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationVisiblePassword;
+                txtPasswordConfirm.InputType = Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationVisiblePassword;
             }
 
             txtPasswordConfirm.SetSelection(txtPasswordConfirm.Text.Length);
@@ -197,11 +199,13 @@ namespace SolmeVik.InvoiceMobile
                 using (var businessLogic = new InvoiceMobileBusinessLogic())
                     await businessLogic.ChangePassword(txtPhone.Text, string.Empty, txtPasswordNew.Text, string.Empty);
 
+                UserInterfaceUtils.CloseLoading();
                 UserInterfaceUtils.ShowNotificationInfo(this, "Нууц үг амжилттай солигдлоо.", "Амжилттай.");
                 Finish();
             }
             catch (Exception ex)
             {
+                UserInterfaceUtils.CloseLoading();
                 UserInterfaceUtils.ShowNotificationError(this, ex);
             }
         }
