@@ -91,7 +91,7 @@ namespace SolmeVik.InvoiceMobile
 
 		public DateTime DueDate
 		{
-			get { return DocumentDate.AddDays (3); }
+			get { return dteDueDate.DateTime; }
 			set { dteDueDate.EditValue = value; }
 		}
 
@@ -278,7 +278,7 @@ namespace SolmeVik.InvoiceMobile
 			{
 				base.ClearControls ();
 
-				DueDate = DateTime.Now;
+				DueDate = DocumentDate.AddDays (3);
 
 				cdeCustomer.Clear ();
 				cdeEmployee.Clear ();
