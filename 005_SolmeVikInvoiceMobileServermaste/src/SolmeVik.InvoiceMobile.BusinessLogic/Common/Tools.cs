@@ -105,7 +105,7 @@ namespace SolmeVik.InvoiceMobile.BusinessLogic.Common
 
         public static string BarcodeToText(decimal value)
         {
-            return $"{string.Format("{0:##,##0.##}", value)}";
+            return $"{string.Format("{0:0.############################}", value)}";
         }
     }
 }
