@@ -42,7 +42,7 @@ namespace SolmeVik.InvoiceMobile.BusinessLogic
             }
             if (fieldName.ToUpper() == "AMOUNT")
             {
-                basePrice = ApplicationUtils.Round(amount / qty, 6);
+                basePrice = qty != 0 ? ApplicationUtils.Round(amount / qty, 6) : basePrice;
                 discountPercent = 0;
                 discountAmount = 0;
             }
