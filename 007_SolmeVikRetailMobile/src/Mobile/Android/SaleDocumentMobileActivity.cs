@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Content.PM;
 using Android.Views;
@@ -547,10 +548,10 @@ namespace SolmeVik.RetailMobile
         /// Орц материал татах
         /// </summary>
         /// <param name="itemPkId"></param>
-        private async void GetMaterials(long? itemPkId)
+        private void GetMaterials(long? itemPkId)
         {
             var retailMobileBusinessLogic = new RetailMobileBusinessLogic();
-            MaterialItems = await retailMobileBusinessLogic.GetItemMaterials(itemPkId.Value);
+            MaterialItems = Task.Run(() => retailMobileBusinessLogic.GetItemMaterials(itemPkId.Value)).GetAwaiter().GetResult();
         }
 
         protected Retail GetWarehouse(long? warehousePkId)
@@ -666,7 +667,10 @@ namespace SolmeVik.RetailMobile
 
                             listSaleLine.Remove(model);
 
+                            this.RefreshDiscount(listSaleLine);
                             RefreshData();
+                            this.RefreshPaymentData();
+                            this.RefreshPayAmount();
                         });
                 }
             }
@@ -954,7 +958,7 @@ namespace SolmeVik.RetailMobile
                 cashPaymentLine.ChangeAmount = changeAmount;
             }
 
-            entityPaymentLines = paymentLines;
+            Models["SalePaymentLine"] = paymentLines;
         }
 
         /// <summary>
@@ -1041,7 +1045,7 @@ namespace SolmeVik.RetailMobile
 
                 //барааны нийт өртгийг тооцоолно
                 item.TotalCost = inventoryLine.Where(a =>
-                    a.Status != EntityStatus.DELETED && a.ItemPkId == item.ItemPkId).Sum(a => a.OutAmt);
+                    a.Status != EntityStatus.DELETED && (a.ItemPkId == item.ItemPkId || a.ProductPkId == item.ItemPkId)).Sum(a => a.OutAmt);
 
                 //ашгийн дүн = НӨАТ-гүй дүн - өртөг
                 item.ProfitAmount = item.AmountNonVat - item.TotalCost;
