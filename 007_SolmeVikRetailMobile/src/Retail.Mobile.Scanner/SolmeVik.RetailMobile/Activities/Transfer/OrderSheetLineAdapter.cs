@@ -36,6 +36,7 @@ namespace SolmeVik.RetailMobile
 
                 var btnMinus = convertView.FindViewById<ImageButton>(Resource.Id.btnMinus);
                 var btnPlus = convertView.FindViewById<ImageButton>(Resource.Id.btnPlus);
+                btnMinus.Enabled = true;
                 var imgReceipt = convertView.FindViewById<ImageView>(Resource.Id.imgReceipt);
                 var etQty = convertView.FindViewById<EditText>(Resource.Id.etQty);
                 var txtReceiptQty = convertView.FindViewById<SmartTextView>(Resource.Id.txtReceiptQty);
@@ -55,7 +56,7 @@ namespace SolmeVik.RetailMobile
                     {
                         decimal qty = Conversion.ConvertObjectToDecimal(etQty.Text + string.Empty);
 
-                        if (qty == 1)
+                        if (qty <= 1)
                         {
                             qty = 0;
                             btnMinus.Enabled = false;
@@ -107,6 +108,7 @@ namespace SolmeVik.RetailMobile
                     try
                     {
                         model.Qty = Conversion.ConvertObjectToDecimal(etQty.Text);
+                        btnMinus.Enabled = model.Qty > 0;
                         if (model.Status == null) model.Status = EntityStatus.MODIFIED;
                         refreshButtonListener?.OnRefreshButtonClickListener(position, false);
                     }
