@@ -180,7 +180,8 @@ namespace SolmeVik.RetailMobile
 				if (isAllItemDiscount)
 				{
 					// Бүгдэд хөнгөлөлт тооцоолох
-					saleLines.ForEach(x => BillUtils.FillSaleLineDiscount(0, discount, x, false));
+					decimal baseTotal = saleLines.Sum(x => x.BaseAmount);
+					saleLines.ForEach(x => BillUtils.FillSaleLineDiscount(0, baseTotal == 0 ? 0 : discount * x.BaseAmount / baseTotal, x, false));
 					etDiscountPercent.Text = saleLines[0].DiscountPercent + "";
 					txtAmount.Text = saleLines.Sum(x => x.Amount) + "";
 				}
