@@ -163,7 +163,14 @@ namespace SolmeVik.RetailMobile
 
                 if (null != telephonyManager)
                 {
-                    imei = telephonyManager.DeviceId;
+                    try
+                    {
+                        imei = telephonyManager.DeviceId;
+                    }
+                    catch
+                    {
+                        imei = null;
+                    }
                 }
 
                 if (imei == null || imei.Length == 0)
