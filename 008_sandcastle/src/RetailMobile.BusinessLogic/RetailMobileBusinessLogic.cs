@@ -406,15 +406,17 @@ namespace SolmeVik.RetailMobile.BusinessLogic
                     {
                         itemDiscounts = itemDiscounts.Where(a => a.MeasurePkId == measurePkId).ToList();
                     }
+                    else { itemDiscounts = itemDiscounts.Where(a => (a.MeasurePkId ?? 0) == 0).ToList(); }
 
                     if (itemDiscounts.Count(a => a.WarehousePkId == retailPkId) > 0)
                     {
                         itemDiscounts = itemDiscounts.Where(a => a.WarehousePkId == retailPkId).ToList();
                     }
+                    else { itemDiscounts = itemDiscounts.Where(a => (a.WarehousePkId ?? 0) == 0).ToList(); }
 
                     if (itemDiscounts.Count(a => !string.IsNullOrEmpty(a.BeginTime) && a.BeginTime != "00:00") > 0)
                     {
-                        itemDiscounts = itemDiscounts.Where(a => Convert.ToDateTime(a.BeginTime) <= DateTime.Now && Convert.ToDateTime(a.EndTime) >= DateTime.Now).ToList();
+                        itemDiscounts = itemDiscounts.Where(a => string.IsNullOrEmpty(a.BeginTime) || a.BeginTime == "00:00" || (Convert.ToDateTime(a.BeginTime) <= DateTime.Now && Convert.ToDateTime(a.EndTime) >= DateTime.Now)).ToList();
                     }
 
                     if (itemDiscounts.Count(a => !string.IsNullOrEmpty(a.DayOfWeek)) > 0)
@@ -451,7 +453,8 @@ namespace SolmeVik.RetailMobile.BusinessLogic
                     discountTemplates = discountTemplates.Where(a => a.PkId == discountTemplatePkId && a.BeginDate <= currentDate.Date && a.EndDate >= currentDate.Date).ToList();
 
                     var discountTemplate = discountTemplates.FirstOrDefault(a => a.PkId == discountTemplatePkId);
-                    if (discountTemplate != null) { roundMethod = Convert.ToDecimal("0" + discountTemplate.RoundMethod); }
+                    if (discountTemplate == null) { return new ItemDiscountModel(); }
+                    roundMethod = Convert.ToDecimal("0" + discountTemplate.RoundMethod);
 
                     var discountTemplateLines = ConfigModel.DiscountTemplateLines.Where(a => a.DiscountTemplatePkId == discountTemplatePkId).ToList();
 
@@ -487,7 +490,7 @@ namespace SolmeVik.RetailMobile.BusinessLogic
 
                     if (discountTemplateLines.Count(a => !string.IsNullOrEmpty(a.BeginTime) && a.BeginTime != "00:00") > 0)
                     {
-                        discountTemplateLines = discountTemplateLines.Where(a => Convert.ToDateTime(a.BeginTime) <= DateTime.Now && Convert.ToDateTime(a.EndTime) >= DateTime.Now).ToList();
+                        discountTemplateLines = discountTemplateLines.Where(a => string.IsNullOrEmpty(a.BeginTime) || a.BeginTime == "00:00" || (Convert.ToDateTime(a.BeginTime) <= DateTime.Now && Convert.ToDateTime(a.EndTime) >= DateTime.Now)).ToList();
                     }
 
                     currentDay = currentDate.DayOfWeek.ToString();
