@@ -296,6 +296,7 @@ namespace Android.Support.V7.Widget
     /// <summary>A recycler view: lays its rows out through its adapter's OnCreateViewHolder/OnBindViewHolder on the UI thread.</summary>
     public partial class RecyclerView : ViewGroup
     {
+        public const int NoPosition = -1;
         public RecyclerView(Context context) : base(context) { }
         public RecyclerView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public RecyclerView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }

@@ -113,6 +113,8 @@ namespace SolmeVik.Droid.Controls
             viewHolder.ItemView.Click += (object sender, System.EventArgs e) =>
             {
                 var pos = viewHolder.AdapterPosition;
+                if (pos == RecyclerView.NoPosition)
+                    return;
                 SmartTagModel smartTag = this.smartTagModels[pos];
                 SelectedIndex = pos;
 
