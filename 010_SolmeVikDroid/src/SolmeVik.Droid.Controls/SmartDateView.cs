@@ -70,8 +70,13 @@ namespace SolmeVik.Droid.Controls
             }
             set
             {
-                if (value != ((ControlModel)mDateTypeListCbo.SelectedItem).Id)
-                    ((ControlModel)mDateTypeListCbo.SelectedItem).Id = value;
+                var item = getDateFilterTypeList().Where(t => t.Id == value).FirstOrDefault();
+                if (item != null && value != ((ControlModel)mDateTypeListCbo.SelectedItem).Id)
+                {
+                    mDateTypeListCbo.SelectedItem = item;
+                    mDateTypeListCbo.Text = item.Name;
+                    onDateTypeChanged();
+                }
             }
         }
         /// <summary>
