@@ -21,6 +21,7 @@ namespace SolmeVik.Droid.Controls
         private bool _isNotUseDot = false;
         private List<SmartEditText> _editTexts = new List<SmartEditText>();
         private List<SmartButton> _lstButton = new List<SmartButton>();
+        private Dictionary<SmartEditText, Tuple<bool, bool>> _editOptions = new Dictionary<SmartEditText, Tuple<bool, bool>>();
         SmartEditText editText;
 
         public SmartEditText EditText
@@ -127,12 +128,18 @@ namespace SolmeVik.Droid.Controls
                 editText.Focusable = false;
                 editText.Click += Edit_Click;
             }
+            _editOptions[editText] = Tuple.Create(isFormattedText, isNotUseDot);
             IsNotUseDot = isNotUseDot;
         }
 
         private void Edit_Click(object sender, System.EventArgs e)
         {
-            SetEditText(sender as SmartEditText);
+            var edit = sender as SmartEditText;
+            Tuple<bool, bool> options;
+            if (edit != null && _editOptions.TryGetValue(edit, out options))
+                SetEditText(edit, options.Item1, options.Item2);
+            else
+                SetEditText(edit);
         }
 
         private void Init()
