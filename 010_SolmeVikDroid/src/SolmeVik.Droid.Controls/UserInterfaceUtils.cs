@@ -124,7 +124,7 @@ namespace SolmeVik.Droid.Controls
 					#endregion
 				}
 				UserInterfaceUtils.CloseLoading();
-				messageDialog = new Dialog(context);
+				Dialog dialog = messageDialog = new Dialog(context);
 				messageDialog.RequestWindowFeature((int)WindowFeatures.NoTitle);
 				messageDialog.SetCancelable(!isModal);
 				messageDialog.SetContentView(ResourcesUtils.GetIdentifier(context, "MessageDialog", "layout"));
@@ -168,6 +168,7 @@ namespace SolmeVik.Droid.Controls
 				}
 				btnCancel.Click += delegate (object s, EventArgs e)
 				{
+					messageDialog = dialog;
 					UserInterfaceUtils.CloseMessage(cancelFunc);
 				};
 				btnOk.Click += delegate (object s, EventArgs e)
@@ -175,6 +176,7 @@ namespace SolmeVik.Droid.Controls
 					try
 					{
 						if (func != null) { func(); }
+						messageDialog = dialog;
 						UserInterfaceUtils.CloseMessage(null);
 					}
 					catch (Exception exc)
