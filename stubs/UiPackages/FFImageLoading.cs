@@ -28,6 +28,17 @@ namespace FFImageLoading.Work
             return this;
         }
 
-        public void Into(ImageView imageView) => imageView?.SetImageURI(Android.Net.Uri.Parse(Path ?? string.Empty));
+        System.Action success;
+        public TaskParameter Success(System.Action action)
+        {
+            success = action;
+            return this;
+        }
+
+        public void Into(ImageView imageView)
+        {
+            imageView?.SetImageURI(Android.Net.Uri.Parse(Path ?? string.Empty));
+            success?.Invoke();
+        }
     }
 }

@@ -87,11 +87,23 @@ namespace SolmeVik.Droid.Core
             {
                 if (!isBase64)
                     ImageService.Instance.LoadUrl(imageUrl)
+                           .Success(() => imageView.Post(() =>
+                           {
+                               try
+                               {
+                                   UpdateImageViewDimensions();
+                               }
+                               catch (Exception ex)
+                               {
+                                   UserInterfaceUtils.ShowError(context, ex, "Алдаа");
+                               }
+                           }))
                            .Into(imageView);
                 else
+                {
                     imageView.SetImageBitmap(ResourcesUtils.Base64ToBitmap(imageUrl));
-
-                UpdateImageViewDimensions();
+                    UpdateImageViewDimensions();
+                }
             }
             catch (Exception ex)
             {
