@@ -137,8 +137,8 @@ namespace SolmeVik.Droid.Controls
                 {
                     ColumnSeries lineSeries1 = new ColumnSeries();
                     lineSeries1.ItemsSource = (listData as IEnumerable).Cast<object>().Where(a => (ReflectionUtils.GetPropertyValue(a, seriesName) + string.Empty) == firstSeriesSource).ToList();
-                    lineSeries1.XBindingPath = "PeriodDesc";
-                    lineSeries1.YBindingPath = "Amount";
+                    lineSeries1.XBindingPath = argumentName;
+                    lineSeries1.YBindingPath = valueName;
                     lineSeries1.DataMarker.LabelStyle.LabelPosition = DataMarkerLabelPosition.Outer;
                     lineSeries1.DataMarker.ShowLabel = false;
                     lineSeries1.DataMarker.LabelStyle.LabelFormat = numFormat;
