@@ -118,6 +118,7 @@ namespace SolmeVik.Droid.Controls
 
         public SmartTimePicker(Context context) : base(context)
         {
+            Init();
         }
 
         /// <summary>
@@ -155,6 +156,7 @@ namespace SolmeVik.Droid.Controls
             tp.SetIs24HourView(Java.Lang.Boolean.True);
             tp.Hour = Hour;
             tp.Minute = Minute;
+            string originalValue = EditValue;
             tp.TimeChanged += (sender, e) =>
             {
                 EditValue = $"{e.HourOfDay:D2}:{e.Minute:D2}";
@@ -169,8 +171,10 @@ namespace SolmeVik.Droid.Controls
             };
             tvCancel.Click += (a, e) =>
             {
+                EditValue = originalValue;
                 dialog.Dismiss();
             };
+            dialog.CancelEvent += (a, e) => EditValue = originalValue;
             dialog.Show();
         }
     }
