@@ -43,7 +43,7 @@ namespace SolmeVik.Droid.Controls.Inherited
                 btnShowDate.Click += ShowDatePicker;
                 frame.Click += ShowDatePicker;
                 SetGravity(Android.Views.GravityFlags.Center);
-                EditValue = DateTime.Hour + DateTime.Minute;
+                EditValue = DateTime;
 
             }
             catch { }
@@ -52,7 +52,7 @@ namespace SolmeVik.Droid.Controls.Inherited
         {
             get
             {
-                return DateTime.Hour + DateTime.Minute;
+                return DateTime;
             }
             set
             {
