@@ -203,6 +203,7 @@ namespace SolmeVik.Droid.Controls
         {
             _buttonClear1.Visibility = ViewStates.Gone;
             EditValue = null;
+            EditValueChanged?.Invoke(this, new EventArgs());
         }
 
         /// <summary>
