@@ -85,6 +85,7 @@ namespace SolmeVik.Droid.Core
         /// </summary>
         protected virtual void OnLoadActivity()
         {
+            InitPermissions();
             InitControls();
             FillControls();
         }
