@@ -143,6 +143,7 @@ namespace SolmeVik.Droid.Core
             }
             catch
             {
+                throw;
             }
 
             return row;
