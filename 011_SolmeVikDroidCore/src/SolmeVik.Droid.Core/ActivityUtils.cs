@@ -84,7 +84,7 @@ namespace SolmeVik.Droid.Core
                 {
                     if (item.Value == null)
                         continue;
-                    else if (item.Value.GetType().IsGenericType)
+                    else if (item.Value is List<object>)
                         intent.PutList(item.Key, item.Value as List<object>);
                     else
                         intent.PutObject(item.Key, item.Value);
