@@ -207,6 +207,7 @@ namespace SolmeVik.Droid.UI
             base.OnLoadActivity();
 
             this.IsLoading = true;
+            bool isEdit = false;
             try
             {
                 UserInterfaceUtils.ShowLoading(this);
@@ -216,7 +217,7 @@ namespace SolmeVik.Droid.UI
 
                 this.EntryMode = this.PkId == 0 ? EntryMode.Add : EntryMode.Edit;
 
-                bool isEdit = this.EntryMode == EntryMode.Edit;
+                isEdit = this.EntryMode == EntryMode.Edit;
                 if (isEdit)
                     this.LoadData();
                 else
@@ -228,8 +229,11 @@ namespace SolmeVik.Droid.UI
             }
             finally
             {
-                this.IsLoading = false;
-                UserInterfaceUtils.CloseLoading();
+                if (!isEdit)
+                {
+                    this.IsLoading = false;
+                    UserInterfaceUtils.CloseLoading();
+                }
             }
         }
 
@@ -253,6 +257,11 @@ namespace SolmeVik.Droid.UI
             catch (Exception ex)
             {
                 UserInterfaceUtils.ShowError(this, ex, "Цонхыг харуулах боломжгүй байна.");
+            }
+            finally
+            {
+                this.IsLoading = false;
+                UserInterfaceUtils.CloseLoading();
             }
         }
 
