@@ -162,10 +162,12 @@ namespace SolmeVik.Droid.UI
                     }
                     if (HasTreeView)
                     {
-                        ItemGroup item = _itemgroup.Where(x => x.ParentPkId == null).SingleOrDefault();
-                        CalcNodes(item, _itemgroup);
                         NodeItemGroups = new ObservableCollection<ItemGroup>();
-                        NodeItemGroups.Add(item);
+                        foreach (ItemGroup item in _itemgroup.Where(x => x.ParentPkId == null || !_itemgroup.Any(p => p.PkId == x.ParentPkId)).ToList())
+                        {
+                            CalcNodes(item, _itemgroup);
+                            NodeItemGroups.Add(item);
+                        }
                         TreeView.ItemsSource = NodeItemGroups;
                         TreeView.Adapter = new CustomTreeAdapter();
                     }
@@ -252,7 +254,7 @@ namespace SolmeVik.Droid.UI
 				}
 
 				(ModelList as List<Object>).Remove (data);
-				this.TreeView.ItemsSource = ModelList;
+				LoadData();
 			} catch (Exception e) {
 				UserInterfaceUtils.ShowError(this, e, "Устгах боломжгүй байна.");
 			}
