@@ -306,7 +306,7 @@ namespace SolmeVik.Droid.UI.Controls
 				return;
 			}
 
-			isSingleInList = AllowMultiSelect && SelectedObjects.Count == 1;
+			isSingleInList = AllowMultiSelect && SelectedObjects != null && SelectedObjects.Count == 1;
 
 			if (isSingleInList)
 			{
