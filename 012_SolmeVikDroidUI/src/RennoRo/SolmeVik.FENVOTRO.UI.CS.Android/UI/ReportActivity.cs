@@ -111,7 +111,7 @@ namespace SolmeVik.Droid.UI
                 }
             }
 
-            var rotateMenu = menu.Add(0, 1, 0, "rotate");
+            var rotateMenu = menu.Add(0, 2, 0, "rotate");
             {
                 rotateMenu.SetIcon(Resource.Drawable.ic_page_rotate);
                 rotateMenu.SetShowAsAction(ShowAsAction.Always);
