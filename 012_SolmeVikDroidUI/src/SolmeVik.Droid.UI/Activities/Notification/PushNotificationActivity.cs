@@ -46,8 +46,18 @@ namespace SolmeVik.Droid.UI
                 var isImageUrl = !string.IsNullOrEmpty(this.Intent.GetObject<string>("ImageUrl"));
                 if (isImageUrl)
                 {
-                    Bitmap bitmap = GetBitmapByUrl(this.Intent.GetObject<string>("ImageUrl"));
-                    imgNotification.SetImageBitmap(bitmap);
+                    var imageUrl = this.Intent.GetObject<string>("ImageUrl");
+                    System.Threading.Tasks.Task.Run(() =>
+                    {
+                        try
+                        {
+                            Bitmap bitmap = GetBitmapByUrl(imageUrl);
+                            RunOnUiThread(() => imgNotification.SetImageBitmap(bitmap));
+                        }
+                        catch
+                        {
+                        }
+                    });
                 }
                 else
                 {
