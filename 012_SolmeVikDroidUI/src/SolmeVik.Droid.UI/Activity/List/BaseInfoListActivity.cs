@@ -39,6 +39,7 @@ namespace SolmeVik.Droid.UI
         public string SearchFormat = "(Id LIKE N'%{0}%' OR Name LIKE N'%{0}%')";
         private bool IsMobilePager = false;
         private bool EndSearch = false;
+        private CancellationTokenSource searchCancellation;
         #endregion
 
         #region ### Property ###
@@ -69,7 +70,14 @@ namespace SolmeVik.Droid.UI
         protected override void OnResume()
         {
             base.OnResume();
+            searchCancellation = new CancellationTokenSource();
             AsyncUtils.RunAsync(Search);
+        }
+
+        protected override void OnPause()
+        {
+            searchCancellation?.Cancel();
+            base.OnPause();
         }
 
         #endregion
@@ -318,10 +326,10 @@ namespace SolmeVik.Droid.UI
                     {
                         if (!string.IsNullOrEmpty(where))
                             where = string.Format("({0}) AND ({1})", where,
-                                string.Format(SearchFormat, sbeSearch.EditValue));
+                                string.Format(SearchFormat, (sbeSearch.EditValue + "").Replace("'", "''")));
                         else
                             where = string.Format("({0})",
-                                string.Format(SearchFormat, sbeSearch.EditValue));
+                                string.Format(SearchFormat, (sbeSearch.EditValue + "").Replace("'", "''")));
                     }
 
                     List<object> list = await bl.GetAll(ListModelName, where, "", UseDataPermission);
@@ -440,7 +448,8 @@ namespace SolmeVik.Droid.UI
 
         private void Search()
         {
-            while (true)
+            CancellationToken token = searchCancellation.Token;
+            while (!token.IsCancellationRequested)
             {
                 try
                 {
