@@ -158,8 +158,8 @@ namespace SolmeVik.Droid.UI
                 if (arr.Any(a => !string.IsNullOrEmpty(a.VisibleCheckFieldName)))
                 {
                     PortableBillDesign printConfig = arr.FirstOrDefault(a => !string.IsNullOrEmpty(a.VisibleCheckFieldName));
-                    DataColumn dc = billModels.Tables[cfg.FieldModel].Columns[printConfig.VisibleCheckFieldName];
-                    if (billModels.Tables[cfg.FieldModel].Rows.Count == 0)
+                    DataColumn dc = billModels.Tables[cfg.FieldModel]?.Columns[printConfig.VisibleCheckFieldName];
+                    if (billModels.Tables[cfg.FieldModel] == null || billModels.Tables[cfg.FieldModel].Rows.Count == 0)
                         continue;
 
                     if (dc != null)
@@ -207,7 +207,7 @@ namespace SolmeVik.Droid.UI
                                     {
                                         FillFieldValue(portableConfigs, dt.Rows[i]);
 
-                                        list.Add(new POSPrintLine { LineText = GetLineText(portableConfigs) });
+                                        list.Add(new POSPrintLine { LineText = GetLineText(portableConfigs), IsPrintLast = !portableConfigs.Any(z => notLastPrintFields.Contains(z.FieldName)) });
                                     }
                                 }
 
@@ -376,7 +376,7 @@ namespace SolmeVik.Droid.UI
 
                 if (objValue.GetType().GetProperty(item.FieldName) != null)
                 {
-                    var value = objValue.GetType().GetProperty(item.FieldName).GetValue(objValue);
+                    var value = objValue.GetType().GetProperty(item.FieldName).GetValue(objValue) ?? string.Empty;
                     if (value != null)
                     {
                         if (string.IsNullOrEmpty(item.Format))
