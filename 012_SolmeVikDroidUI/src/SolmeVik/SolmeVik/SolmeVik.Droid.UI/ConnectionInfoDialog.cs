@@ -111,6 +111,7 @@ namespace SolmeVik.Droid.UI
                     }
                     else
                     {
+                        UserInterfaceUtils.CloseLoading();
                         UserInterfaceUtils.ShowNotificationWarning(this.CurrentContext, "Тохиргооны мэдээлэл олдохгүй байна.", "Анхааруулга");
                         return;
                     }
@@ -120,6 +121,7 @@ namespace SolmeVik.Droid.UI
             }
             catch (Exception ex)
             {
+                UserInterfaceUtils.CloseLoading();
                 UserInterfaceUtils.ShowError(this.CurrentContext, ex, "Алдаа");
             }
         }
@@ -139,7 +141,7 @@ namespace SolmeVik.Droid.UI
                 string[] appIpPort = this.txtAppServer.Text.Split(":");
                 string appPort = "8080";
                 string appServer = "localhost";
-                bool isHttps = this.txtAppServer.Text.Contains("https");
+                bool isHttps = this.txtAppServer.Text.Contains("://");
 
                 if (isHttps)
                 {
