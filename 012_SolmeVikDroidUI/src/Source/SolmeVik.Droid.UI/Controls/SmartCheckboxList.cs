@@ -242,6 +242,8 @@ namespace SolmeVik.Droid.UI
 
                 txtTitle.Text = this.Title;
 
+                List<object> previousSelection = new List<object>(this.SelectedObjects);
+
                 if (!string.IsNullOrEmpty(this.TableName))
                 {
                     await this.GetListData();
@@ -299,6 +301,7 @@ namespace SolmeVik.Droid.UI
 
                 btnClose.Click += (s, e) =>
                 {
+                    this.SelectedObjects = previousSelection;
                     dialog.Dismiss();
                 };
 
