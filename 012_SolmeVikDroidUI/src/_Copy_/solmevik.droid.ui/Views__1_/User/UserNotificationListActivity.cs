@@ -215,15 +215,25 @@ namespace SolmeVik.Droid.UI
                     {
                         UserInterfaceUtils.ShowQuestion(this, "Устгахдаа итгэлтэй байна уу?", "Асуулт", async delegate
                         {
-                            await mLogic.ArchiveUserNotificationStatus(mNotification.BatchId);
+                            try
+                            {
+                                using (AuthenticationLogic mItemLogic = new AuthenticationLogic())
+                                {
+                                    await mItemLogic.ArchiveUserNotificationStatus(mNotification.BatchId);
+                                }
 
-                            UserInterfaceUtils.ShowNotificationInfo(this, "Амжилттай усгагдлаа", "Амжилттай.");
+                                UserInterfaceUtils.ShowNotificationInfo(this, "Амжилттай усгагдлаа", "Амжилттай.");
 
-                            mIndex = mList.FirstVisiblePosition;
-                            var v = mList.GetChildAt(0);
-                            mTop = (v == null) ? 0 : (v.Top - mList.PaddingTop);
+                                mIndex = mList.FirstVisiblePosition;
+                                var v = mList.GetChildAt(0);
+                                mTop = (v == null) ? 0 : (v.Top - mList.PaddingTop);
 
-                            LoadData();
+                                LoadData();
+                            }
+                            catch (Exception ex)
+                            {
+                                UserInterfaceUtils.ShowError(this, ex, "Алдаа");
+                            }
                         });
                         return;
                     };
@@ -232,15 +242,25 @@ namespace SolmeVik.Droid.UI
                     {
                         AsyncUtils.RunAsync(async delegate
                         {
-                            await mLogic.ChangeUserNotificationStatus(mNotification.BatchId);
+                            try
+                            {
+                                using (AuthenticationLogic mItemLogic = new AuthenticationLogic())
+                                {
+                                    await mItemLogic.ChangeUserNotificationStatus(mNotification.BatchId);
+                                }
 
-                            mIndex = mList.FirstVisiblePosition;
-                            var v = mList.GetChildAt(0);
-                            mTop = (v == null) ? 0 : (v.Top - mList.PaddingTop);
+                                mIndex = mList.FirstVisiblePosition;
+                                var v = mList.GetChildAt(0);
+                                mTop = (v == null) ? 0 : (v.Top - mList.PaddingTop);
 
-                            UserInterfaceUtils.ShowNotificationInfo(this, "Амжилттай уншсан төлөвт орлоо", "Амжилттай.");
+                                UserInterfaceUtils.ShowNotificationInfo(this, "Амжилттай уншсан төлөвт орлоо", "Амжилттай.");
 
-                            LoadData();
+                                LoadData();
+                            }
+                            catch (Exception ex)
+                            {
+                                UserInterfaceUtils.ShowError(this, ex, "Алдаа");
+                            }
                         });
 
                         return;
