@@ -128,7 +128,7 @@ namespace SolmeVik.Droid.UI
 
                 if (!string.IsNullOrEmpty(response.Message))
                 {
-                    ExceptionUtils.GetWarningException(response.Message);
+                    throw ExceptionUtils.GetWarningException(response.Message);
                 }
 
                 UserInterfaceUtils.ShowInfo(this, "Амжилт.", "Таны хүсэлт амжилттай бүртгэгдлээ. Бид удахгүй холбогдох болно.", null);
