@@ -102,6 +102,7 @@ namespace SolmeVik.HotelMobile
                     if (lstData == null)
                     {
                         items = await businessLogic.GetAll<Item>();
+                        items.ForEach(i => i.IsClicked = itemList.Any(s => s.PkId == i.PkId));
                         adapter = new ItemsListRowAdapter(this, items, null);
                     }
                     else
@@ -137,7 +138,7 @@ namespace SolmeVik.HotelMobile
                     if(lists)
                     {
                         row.IsClicked = false;
-                        itemList.Remove(row);
+                        itemList.RemoveAll(a => a.PkId == row.PkId);
                         adapter.NotifyDataSetChanged();
                     }
                     else
