@@ -120,16 +120,17 @@ namespace SolmeVik.HotelMobile
                 UserInterfaceUtils.ShowLoading(this);
 
 
+                List<ServiceDocumentListModel> shown;
                 using (var businessLogic = new HotelMobileBusinessLogic())
                 {
                     if (listModel != null && listModel.Count > 0)
-                        list = listModel;
+                        shown = listModel;
                     else
-                        list = (await businessLogic.GetLaundryListMobile(dteFilter.BeginDate, dteFilter.EndDate, cdeRoom.PkId)).
+                        shown = list = (await businessLogic.GetLaundryListMobile(dteFilter.BeginDate, dteFilter.EndDate, cdeRoom.PkId)).
                         OrderByDescending(a => a.CreatedDate).ToList();
                 }
 
-                adapter = new ServiceDocumentAdapter(this, list, null);
+                adapter = new ServiceDocumentAdapter(this, shown, null);
                 lvItems.Adapter = adapter;
                 adapter.NotifyDataSetChanged();
                 adapter.SetActionButtonListener(this);
