@@ -49,6 +49,8 @@ namespace SolmeVik.HotelMobile.Views
 
         private bool IsFilled;
 
+        private bool IsAmountCalculated, IsModelFilled;
+
         #endregion
 
         #region Properties
@@ -294,7 +296,11 @@ namespace SolmeVik.HotelMobile.Views
                         }
 
                         await CalcAmount();
+                        if (!IsAmountCalculated)
+                            return;
                         FillModel();
+                        if (!IsModelFilled)
+                            return;
                         await SaveData();
 
                         UserInterfaceUtils.ShowNotificationInfo(this, "Амжилттай хадгаллаа.", "Амжилттай.");
@@ -448,6 +454,7 @@ namespace SolmeVik.HotelMobile.Views
 
             try
             {
+                IsModelFilled = false;
                 /* Fill CheckInHeader */
                 CheckInHeader checkInHeader = (CheckInHeader)Models["CheckInHeader"];
                 checkInHeader.DocumentPkId = PkId;
@@ -544,6 +551,7 @@ namespace SolmeVik.HotelMobile.Views
                 {
                     voucher.CheckInHeaderPkId = checkInHeader.PkId;
                 }
+                IsModelFilled = true;
             }
             catch (Exception ex) { UserInterfaceUtils.ShowError(this, ex, "Алдаа"); }
         }
@@ -661,6 +669,8 @@ namespace SolmeVik.HotelMobile.Views
 
                     var bookingGuestList = await businessLogic.GetBookingGuestLine(documentPkId);
 
+                    CheckInGuestLines.Clear();
+
                     foreach (BookingLine guest in bookingGuestList)
                     {
                         CheckInGuestLine checkInGuestLine = new CheckInGuestLine();
@@ -698,6 +708,11 @@ namespace SolmeVik.HotelMobile.Views
 
                     if (header.RoomPkId.HasValue && header.RoomPkId > 0)
                         await cdeRoom.FillByPkIdAsync((long)header.RoomPkId);
+
+                    if (Room != null)
+                        POSId = Room.LocationId;
+
+                    CheckBedAndGuestQty();
 
                     if (header.CustomerPkId.HasValue && header.CustomerPkId > 0)
                         await cdeCustomer.FillByPkIdAsync((long)header.CustomerPkId);
@@ -766,6 +781,7 @@ namespace SolmeVik.HotelMobile.Views
         {
             try
             {
+                IsAmountCalculated = false;
                 if (!ValidateControls())
                     return;
 
@@ -801,6 +817,7 @@ namespace SolmeVik.HotelMobile.Views
                 VatAmount = vat;
 
                 TotalAmount = ApplicationUtils.Round(GetAmount(amount, hasVatPayer, isCityTaxPayer), 2);
+                IsAmountCalculated = true;
             }
             catch (Exception ex) { UserInterfaceUtils.ShowError(this, ex, "Алдаа"); }
         }
@@ -935,7 +952,6 @@ namespace SolmeVik.HotelMobile.Views
                   })
                   .SetNegativeButton("Болих", (sender, e) =>
                   {
-                      textView.Text = string.Empty;
                       builder.Dispose();
                   });
 
