@@ -132,6 +132,10 @@ namespace SolmeVik.HotelMobile
                         txtCheckOutDate.Text = string.Format("{0:yyyy/MM/dd} {1}", c.CheckOutDate, c.CheckOutTime);
                         txtTotalDay.Text = c.DayQty.ToString();
                     }
+                    else
+                    {
+                        txtCheckInDate.Text = txtCheckOutDate.Text = txtTotalDay.Text = string.Empty;
+                    }
 
                     gridControlService.ItemsSource = ((List<object>)result.List3).Select(a => JsonConvert.DeserializeObject<ServiceAmountLine>(a.ToString())).ToList();
                 }
