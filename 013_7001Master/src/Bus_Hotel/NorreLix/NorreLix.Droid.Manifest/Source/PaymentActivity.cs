@@ -131,6 +131,8 @@ namespace SolmeVik.HotelMobile.Views
                         else
                         {
                             llCashier.Visibility = ViewStates.Gone;
+
+                            this.CalcAmount();
                         }
                     }
                     catch (Exception ex)
@@ -176,6 +178,8 @@ namespace SolmeVik.HotelMobile.Views
                         else
                         {
                             llBank.Visibility = ViewStates.Gone;
+
+                            this.CalcAmount();
                         }
                     }
                     catch (Exception ex)
@@ -221,6 +225,8 @@ namespace SolmeVik.HotelMobile.Views
                         else
                         {
                             llCustomer.Visibility = ViewStates.Gone;
+
+                            this.CalcAmount();
                         }
                     }
                     catch (Exception ex)
@@ -263,10 +269,10 @@ namespace SolmeVik.HotelMobile.Views
                     try
                     {
                         txtPaidAmount.Text = String.Empty;
-                        txtPayAmount.Text = String.Empty;
                         txtCashAmount.Text = String.Empty;
                         txtLoanAmount.Text = String.Empty;
                         txtBankAmount.Text = String.Empty;
+                        txtPayAmount.Text = String.Empty;
                     }
                     catch (Exception ex)
                     {
@@ -604,7 +610,7 @@ namespace SolmeVik.HotelMobile.Views
                 var checkInHeader = allCheckInList.SingleOrDefault(a => a.PkId == checkInHeaderPkId && a.IsActive == EntityValue.YES);
 
                 if (checkInHeader != null && checkInHeader.CheckInDate <= date && checkInHeader.CheckOutDate >= date) return null;
-                else return checkInHeader.CheckOutDate;
+                else return checkInHeader?.CheckOutDate ?? date;
             }
         }
 
@@ -673,7 +679,7 @@ namespace SolmeVik.HotelMobile.Views
             }
             catch (Exception e)
             {
-                UserInterfaceUtils.ShowError(this, e, "Алдаа");
+                throw;
             }
         }
         #endregion
