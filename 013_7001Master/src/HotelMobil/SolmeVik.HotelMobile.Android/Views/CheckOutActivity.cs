@@ -128,7 +128,7 @@ namespace SolmeVik.HotelMobile.Views
                 btnPayPayment = FindViewById<SmartButton>(Resource.Id.btnPayPayment);
                 btnSave = FindViewById<SmartButton>(Resource.Id.btnSave);
 
-                cdeRoom.Filled += (s, e) =>
+                cdeRoom.Filled += async (s, e) =>
                 {
                     if (ActionInProgress)
                     {
@@ -141,7 +141,7 @@ namespace SolmeVik.HotelMobile.Views
                         ActionInProgress = true;
 
                         Clear();
-                        LoadData(EntityStatus.NO);
+                        await LoadDataAsync(EntityStatus.NO);
                     }
                     catch (Exception ex)
                     {
@@ -210,7 +210,7 @@ namespace SolmeVik.HotelMobile.Views
                     }
                 };
 
-                btnCalcAmount.Click += (s, e) =>
+                btnCalcAmount.Click += async (s, e) =>
                 {
                     if (ActionInProgress)
                     {
@@ -227,7 +227,7 @@ namespace SolmeVik.HotelMobile.Views
                             return;
                         }
 
-                        LoadData(EntityStatus.YES);
+                        await LoadDataAsync(EntityStatus.YES);
 
                     }
                     catch (Exception ex)
@@ -382,12 +382,17 @@ namespace SolmeVik.HotelMobile.Views
 
         public async void LoadData(string isCalc)
         {
+            await LoadDataAsync(isCalc);
+        }
+
+        async Task LoadDataAsync(string isCalc)
+        {
             try
             {
                 await GetCheckOutInfo(isCalc);
 
                 FillHeader();
-                FillSumAmounts(isCalc);
+                await FillSumAmountsAsync(isCalc);
 
             }
             catch (Exception ex)
@@ -437,6 +442,11 @@ namespace SolmeVik.HotelMobile.Views
         }
 
         async void FillSumAmounts(string isCalc)
+        {
+            await FillSumAmountsAsync(isCalc);
+        }
+
+        async Task FillSumAmountsAsync(string isCalc)
         {
             try
             {
