@@ -237,7 +237,8 @@ namespace SolmeVik.HotelMobile.Views
         {
             try
             {
-                cmbPageNumber.SelectedItem = "1";
+                currentPageNumber = 1;
+                cmbPageNumber.SelectedItem = 1;
                 LoadData();
                 gridControl.Refresh();
             }
@@ -251,7 +252,8 @@ namespace SolmeVik.HotelMobile.Views
         {
             try
             {
-                cmbPageNumber.SelectedItem = "1";
+                currentPageNumber = 1;
+                cmbPageNumber.SelectedItem = 1;
                 LoadData();
                 gridControl.Refresh();
             }
@@ -339,6 +341,7 @@ namespace SolmeVik.HotelMobile.Views
                 else
                 {
                     this.textView.Text = string.Empty;
+                    this.textView.SetBackgroundColor(Android.Graphics.Color.Transparent);
                 }
             }
             catch (Exception ex)
