@@ -366,6 +366,8 @@ namespace SolmeVik.HotelMobile
 
         private async void CdeRoom_Filled(object sender, EventArgs e)
         {
+            try
+            {
             using (HotelMobileBusinessLogic businessLogic = new HotelMobileBusinessLogic())
             {
                 List<CheckInHeader> checkIns = await businessLogic.GetAll<CheckInHeader>($"CurrentRoomPkId = {cdeRoom.PkId} AND IsActive = 'Y'", "");
@@ -377,6 +379,11 @@ namespace SolmeVik.HotelMobile
                 dteBeginDate.EditValue = checkInHeader.CheckInDate;
                 dteEndDate.EditValue = checkInHeader.CheckOutDate;
                 dteDocumentDate.EditValue = checkInHeader.DocumentDate;
+            }
+            }
+            catch (Exception ex)
+            {
+                UserInterfaceUtils.ShowError(this, ex, "Алдаа");
             }
         }
 
