@@ -128,15 +128,14 @@ namespace SolmeVik.HotelMobile
                 UserInterfaceUtils.ShowLoading(this);
                 using (var businessLogic = new HotelMobileBusinessLogic())
                 {
-                    if (listModel != null && listModel.Count > 0)
-                        list = listModel;
-                    else
+                    if (listModel == null || listModel.Count == 0)
                     {
                         list = await businessLogic.GetMinibarListMobile(dteFilter.BeginDate, dteFilter.EndDate, cdeRoom.PkId);
                         list = list.OrderByDescending(a => a.CreatedDate).ToList();
+                        listModel = list;
                     }
 
-                    adapter = new ServiceDocumentAdapter(this, list);
+                    adapter = new ServiceDocumentAdapter(this, listModel);
                     lvItems.Adapter = adapter;
                     adapter.NotifyDataSetChanged();
 
