@@ -434,10 +434,12 @@ namespace SolmeVik.HotelMobile
 
         private async void CdeRoom_Filled(object sender, EventArgs e)
         {
+            try
+            {
             using (var businessLogic = new HotelMobileBusinessLogic())
             {
                 var checkInHeaders = await businessLogic.GetAll<CheckInHeader>($"CurrentRoomPkId = {cdeRoom.PkId} AND IsActive = 'Y'") as List<CheckInHeader>;
-                checkInHeader = checkInHeaders.FirstOrDefault();
+                checkInHeader = checkInHeaders?.FirstOrDefault();
 
                 llDocumentInfo.Visibility = Android.Views.ViewStates.Visible;
 
@@ -450,6 +452,11 @@ namespace SolmeVik.HotelMobile
                 dteBeginDate.EditValue = checkInHeader.CheckInDate;
                 dteEndDate.EditValue = checkInHeader.CheckOutDate;
                 dteDocumentDate.EditValue = checkInHeader.DocumentDate;
+            }
+            }
+            catch (Exception ex)
+            {
+                UserInterfaceUtils.ShowError(this, ex, "Алдаа");
             }
         }
 
