@@ -154,7 +154,7 @@ namespace SolmeVik.HotelMobile.Views
                     txtRoomServiceName.Text = "-";
                     if (model != null && model.Count > 0)
                     {
-                        if (model.Where(a => a.DataType == "RoomInfo") != null)
+                        if (model.Where(a => a.DataType == "RoomInfo").Any())
                         {
                             var totalRoomQty = model.Where(a => a.DataType == "RoomInfo").FirstOrDefault().TotalRoomQty;
                             var activeRoomQty = model.Where(a => a.DataType == "RoomInfo").FirstOrDefault().ActiveRoomQty;
@@ -165,7 +165,7 @@ namespace SolmeVik.HotelMobile.Views
                             txtRoomUsagePercent.Text = "(" + (totalRoomQty == 0 ? 0 : Math.Round(((decimal)activeRoomQty * 100) / (decimal)totalRoomQty, 1)) + "%)";
                         }
 
-                        if (model.Where(a => a.DataType == "BookingInfo") != null)
+                        if (model.Where(a => a.DataType == "BookingInfo").Any())
                         {
                             var BookingQtyToday = model.Where(a => a.DataType == "BookingInfo").FirstOrDefault().BookingQtyToday;
                             var BookingQtyThisWeek = model.Where(a => a.DataType == "BookingInfo").FirstOrDefault().BookingQtyThisWeek;
@@ -176,7 +176,7 @@ namespace SolmeVik.HotelMobile.Views
                             txtMonthlyGuestQty.Text = BookingQtyThisMonth + string.Empty;
                         }
 
-                        if (model.Where(a => a.DataType == "GuestInfo") != null)
+                        if (model.Where(a => a.DataType == "GuestInfo").Any())
                         {
                             var totalGuestQty = model.Where(a => a.DataType == "GuestInfo").FirstOrDefault().TotalGuestQty;
                             var checkedInGuestQty = model.Where(a => a.DataType == "GuestInfo").FirstOrDefault().CheckedInGuestQty;
@@ -187,7 +187,7 @@ namespace SolmeVik.HotelMobile.Views
                             txtCheckedOutGuestQty.Text = checkedOutGuestQty + string.Empty;
                         }
 
-                        if (model.Where(a => a.DataType == "ServiceInfo") != null)
+                        if (model.Where(a => a.DataType == "ServiceInfo").Any())
                         {
                             var minibarAmount = model.Where(a => a.DataType == "ServiceInfo").FirstOrDefault().MinibarAmount;
                             var laundryAmount = model.Where(a => a.DataType == "ServiceInfo").FirstOrDefault().LaundryAmount;
