@@ -92,13 +92,14 @@ namespace SolmeVik.HotelMobile
                     var dashModel1 = dtDashboard["DashboardModel1"] as List<Entity.BusinessModel.DashboardModel1>;
 
                     //дүнгээр эрэмбэлэлт
-                    var dataServModel = serDataModel.OrderByDescending(a => a.Amount).ToList();
+                    var dataServModel = serDataModel?.OrderByDescending(a => a.Amount).ToList();
 
                     if (serDataModel != null && serDataModel.Count > 0)
                     {
                         txtTitle.Text = "Нийт дүн : ";
                         txtTotalAmount.Text = serDataModel.Sum(a => a.Amount).Value.ToCurrencyString(2);
                         svData.Visibility = ViewStates.Visible;
+                        barChartMinibar.Visibility = ViewStates.Visible;
 
                         //Миниbar цуврал тайлан
                         ChartUtils.DrawChart(barChartMinibar,
@@ -109,6 +110,12 @@ namespace SolmeVik.HotelMobile
                                 "Үйлчилгээ",
                                 "Борлуулалт",
                                 seriesName: "Type");
+                    }
+                    else
+                    {
+                        txtTitle.Text = "";
+                        txtTotalAmount.Text = "";
+                        barChartMinibar.Visibility = ViewStates.Gone;
                     }
                     if (dashModel != null && dashModel.Count > 0)
                     {
