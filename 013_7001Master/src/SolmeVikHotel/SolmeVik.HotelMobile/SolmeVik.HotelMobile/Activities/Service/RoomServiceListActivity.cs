@@ -136,20 +136,23 @@ namespace SolmeVik.HotelMobile
 			{
 				UserInterfaceUtils.ShowLoading(this);
 
+				List<ServiceDocumentListModel> shownList;
+
 				using (var businessLogic = new HotelMobileBusinessLogic())
 				{
 					if (listModel != null && listModel.Count > 0)
 					{
-						list = listModel;
+						shownList = listModel;
 					}
 					else
 					{
 						list = await businessLogic.GetRoomServiceListMobile(dteFilter.BeginDate, dteFilter.EndDate, cdeRoom.PkId);
 						list = list.OrderByDescending(a => a.CreatedDate).ToList();
+						shownList = list;
 					}
 				}
 
-				adapter = new ServiceDocumentAdapter(this, list);
+				adapter = new ServiceDocumentAdapter(this, shownList);
 				lvItems.Adapter = adapter;
 				adapter.NotifyDataSetChanged();
 
