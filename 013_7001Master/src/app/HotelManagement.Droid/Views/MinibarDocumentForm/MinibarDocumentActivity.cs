@@ -441,17 +441,24 @@ namespace SolmeVik.HotelMobile
 
         private async void CdeRoom_Filled(object sender, EventArgs e)
         {
-            using var bl = new HotelMobileBusinessLogic();
-            var checkInHeaders = await bl.GetAll<CheckInHeader>($"CurrentRoomPkId = {cdeRoom.PkId} AND IsActive = 'Y'");
-            checkInHeader = checkInHeaders.FirstOrDefault();
-            llDocumentInfo.Visibility = ViewStates.Visible;
-            if (checkInHeader == null)
-                return;
+            try
+            {
+                using var bl = new HotelMobileBusinessLogic();
+                var checkInHeaders = await bl.GetAll<CheckInHeader>($"CurrentRoomPkId = {cdeRoom.PkId} AND IsActive = 'Y'");
+                checkInHeader = checkInHeaders.FirstOrDefault();
+                llDocumentInfo.Visibility = ViewStates.Visible;
+                if (checkInHeader == null)
+                    return;
 
-            txtDocumentNumber.Text = checkInHeader.DocumentNumber;
-            dteBeginDate.EditValue = checkInHeader.CheckInDate;
-            dteEndDate.EditValue = checkInHeader.CheckOutDate;
-            dteDocumentDate.EditValue = checkInHeader.DocumentDate;
+                txtDocumentNumber.Text = checkInHeader.DocumentNumber;
+                dteBeginDate.EditValue = checkInHeader.CheckInDate;
+                dteEndDate.EditValue = checkInHeader.CheckOutDate;
+                dteDocumentDate.EditValue = checkInHeader.DocumentDate;
+            }
+            catch (Exception ex)
+            {
+                UserInterfaceUtils.ShowError(this, ex, "Алдаа");
+            }
         }
 
         private void CdeRoom_Cleared(object sender, EventArgs e)
