@@ -294,7 +294,7 @@ namespace SolmeVik.HotelMobile.BusinessLogic
             List<PriceChanelRoom> priceChanelRooms = await GetAll<PriceChanelRoom>("", "");
             priceListRooms = priceChanelRooms
                 .Where(a => a.PricePolicePkId == pricePolicePkId &&
-                a.BeginDate < beginDate.Date &&
+                a.BeginDate <= beginDate.Date &&
                 a.RoomTypePkId == roomTypePkId)
                 .OrderByDescending(a => a.BeginDate)
                 .ToList();
@@ -457,8 +457,8 @@ namespace SolmeVik.HotelMobile.BusinessLogic
                     if (dateByMonthDay == null)
                         return null;
 
-                    if (dateByMonthDay["BeginDate"].Date > beginDate
-                        || dateByMonthDay["EndDate"].Date < beginDate)
+                    if (dateByMonthDay["BeginDate"].Date > priceDate.Date
+                        || dateByMonthDay["EndDate"].Date < priceDate.Date)
                     {
                         return null;
                     }
