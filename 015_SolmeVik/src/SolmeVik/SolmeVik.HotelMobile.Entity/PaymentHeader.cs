@@ -38,7 +38,7 @@ namespace SolmeVik.HotelMobile.Entity
     {
       get
       {
-        return (PaymentSelection == "Үндсэн") ? "M" : "B";
+        return (PaymentSelection == "M") ? "Үндсэн" : "B";
       }
       set
       {
