@@ -32,7 +32,7 @@ namespace SolmeVik.FENVOTRO.BusinessLogic
         public async Task ChangePassword(string currentPass, string newPass, string repeatPass)
         {
             if (newPass != repeatPass)
-                ExceptionUtils.GetWarningException("Шинэ нууц үг давтсантай таарахгүй байна.");
+                throw ExceptionUtils.GetWarningException("Шинэ нууц үг давтсантай таарахгүй байна.");
 
             await ChangePassword(currentPass, newPass);
         }
@@ -169,7 +169,7 @@ namespace SolmeVik.FENVOTRO.BusinessLogic
 
             if (ApplicationController.DbConnectionInfo == null || string.IsNullOrEmpty(ApplicationController.DbConnectionInfo.Server))
             {
-                ExceptionUtils.GetWarningException("Hesap Bilgileri Hatalı");
+                throw ExceptionUtils.GetWarningException("Hesap Bilgileri Hatalı");
             }
 
             ApplicationController.DbConnectionInfo.HardwareId = MobileUtils.GetHardwareId();
