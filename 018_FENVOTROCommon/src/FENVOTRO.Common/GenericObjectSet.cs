@@ -109,7 +109,7 @@ namespace SolmeVik.FENVOTRO.Common
             index = index + 1;
             var propertyName = string.Format("List{0}", index);
             List<object> newList = null;
-            if (list != null && list.Count > 0)
+            if (list != null)
                 newList = list.Cast<object>().ToList();
 
             GetType().GetProperty(propertyName).SetValue(this, newList, null);
