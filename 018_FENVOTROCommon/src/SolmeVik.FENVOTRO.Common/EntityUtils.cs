@@ -20,6 +20,7 @@ namespace SolmeVik.FENVOTRO.Common
 
         public static string GetSequence()
         {
+            Sequence++;
             if (Sequence < 10 || Sequence > 99)
                 Sequence = new Random().Next(10, 99);
             return Sequence.ToString();
