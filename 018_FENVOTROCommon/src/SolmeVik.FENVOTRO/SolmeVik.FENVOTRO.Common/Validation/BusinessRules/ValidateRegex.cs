@@ -14,7 +14,8 @@ namespace SolmeVik.FENVOTRO.Common.Validation.BusinessRules
         }
         public override bool Validate(BusinessObject businessObject)
         {
-            return Regex.Match(GetPropertyValue(businessObject).ToString(), Pattern).Success;
+            var value = GetPropertyValue(businessObject);
+            return value != null && Regex.Match(value.ToString(), Pattern).Success;
         }
     }
 }
