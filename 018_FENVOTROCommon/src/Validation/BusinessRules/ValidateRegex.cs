@@ -29,7 +29,7 @@ namespace SolmeVik.FENVOTRO.Common.Validation.BusinessRules
             {
                 string s = (string)GetPropertyValue(businessObject);
                 var rule = new Regex(RegularExpression);
-                isValid = rule.IsMatch(s);
+                isValid = s != null && rule.IsMatch(s);
                 if (!isValid)
                     Error = $"{Property} ({s}) does not match rule (format)";
             }
@@ -53,7 +53,7 @@ namespace SolmeVik.FENVOTRO.Common.Validation.BusinessRules
                     RegularExpression = "(?<Date>((\\d{1,2}([./-])){2})\\d{2,4})";
                     break;
                 case Rule.EXPIRYDATE:
-                    RegularExpression = "/\\A(0[1-9]|1[0-2])\\/?([0-9]{4}|[0-9]{2})\\z/";
+                    RegularExpression = "\\A(0[1-9]|1[0-2])\\/?([0-9]{4}|[0-9]{2})\\z";
                     break;
                 case Rule.TIME12:
                     RegularExpression = "^(0?[1-9]|1[012])(:[0-5][0-9]){2} [AP]M$";
