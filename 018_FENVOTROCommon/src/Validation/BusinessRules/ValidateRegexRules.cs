@@ -3,7 +3,7 @@ namespace SolmeVik.FENVOTRO.Common.Validation.BusinessRules
     public partial class ValidateEmail
     {
         public ValidateEmail(string propertyName)
-            : base(propertyName, @"^[0-9a-zA-Z]([-.\w]*[0-9a-zA-Z_])*@([0-9a-zA-Z][-\w]*[0-9a-zA-Z]\.)+[a-zA-Z]{2,9}$")
+            : base(propertyName, @"^[0-9a-zA-Z]([-.\w]*[0-9a-zA-Z_])?@([0-9a-zA-Z][-\w]*[0-9a-zA-Z]\.)+[a-zA-Z]{2,9}$")
         {
         }
     }
@@ -11,7 +11,7 @@ namespace SolmeVik.FENVOTRO.Common.Validation.BusinessRules
     public partial class ValidateCreditcard
     {
         public ValidateCreditcard(string propertyName)
-            : base(propertyName, @"^((4\d{3})|(5[1-5]\d{2})|(6011)|(3[47]\d{2}))[ -]?\d{4}[ -]?\d{4}[ -]?\d{4}$")
+            : base(propertyName, @"^(((4\d{3})|(5[1-5]\d{2})|(6011))[ -]?\d{4}[ -]?\d{4}[ -]?\d{4}|(3[47]\d{2})[ -]?\d{6}[ -]?\d{5})$")
         {
         }
     }
