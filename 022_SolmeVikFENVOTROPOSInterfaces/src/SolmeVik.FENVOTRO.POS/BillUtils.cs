@@ -146,7 +146,7 @@ namespace SolmeVik.FENVOTRO.POS
                 if (IsVatPayer)
                 {
                     if (itemTaxCalcMethod == ItemTaxMethod.NOTVAT)
-                        return ApplicationUtils.Round(amount / VatPercent, roundDigit);
+                        return ApplicationUtils.Round(amount * VatPercent / HUNDRED, roundDigit);
 
                     if (itemTaxCalcMethod == ItemTaxMethod.WITHCITYTAX && hasCityTax == EntityValue.YES)
                     {
@@ -226,7 +226,7 @@ namespace SolmeVik.FENVOTRO.POS
             where T : ISaleLine
         {
             if (saleLine == null) return;
-            if (saleLine.DiscountPercent > HUNDRED) ExceptionUtils.GetWarningException("MaxDiscountPercent");
+            if (discountPercent > HUNDRED) throw ExceptionUtils.GetWarningException("MaxDiscountPercent");
             saleLine.DiscountPercent = discountPercent;
 
             decimal baseQty = saleLine.Qty - saleLine.FreeQty;
@@ -252,11 +252,11 @@ namespace SolmeVik.FENVOTRO.POS
             if (saleLine == null) return;
 
             decimal baseQty = saleLine.Qty - saleLine.FreeQty;
-            saleLine.Price = ApplicationUtils.RoundUp((saleLine.BaseAmount 
+            saleLine.Price = baseQty != ZERO ? ApplicationUtils.RoundUp((saleLine.BaseAmount 
                 - saleLine.ItemDiscount 
                 - saleLine.CardDiscount 
                 - saleLine.VoucherDiscount 
-                - saleLine.OtherDiscount) / baseQty);
+                - saleLine.OtherDiscount) / baseQty) : ZERO;
             SaleRowChanged(saleLine);
         }
 
@@ -300,7 +300,7 @@ namespace SolmeVik.FENVOTRO.POS
         public static decimal GetSalePrice(decimal salePrice)
         {
             if (salePrice < ZERO)
-                ExceptionUtils.GetWarningException("NegativeSalePrice");
+                throw ExceptionUtils.GetWarningException("NegativeSalePrice");
             return salePrice;
         }
         #endregion
@@ -329,7 +329,7 @@ namespace SolmeVik.FENVOTRO.POS
 
             decimal baseQty = saleLine.Qty - saleLine.FreeQty;
             saleLine.Price = baseQty != ZERO ?
-                ApplicationUtils.RoundUp((saleLine.BasePrice * saleLine.Qty
+                ApplicationUtils.RoundUp((saleLine.BasePrice * baseQty
                 - saleLine.ItemDiscount
                 - saleLine.CardDiscount
                 - saleLine.VoucherDiscount
@@ -520,7 +520,7 @@ namespace SolmeVik.FENVOTRO.POS
         public static bool IsValidGtin(string code)
         {
             var barcode = code;
-            if (!TDigit.IsMatch(barcode + string.Empty))
+            if (string.IsNullOrEmpty(barcode) || !TDigit.IsMatch(barcode))
                 return false;
             barcode = barcode.PadLeft(14, '0');
             int[] newArray = Enumerable.Range(0, 13).Select(i => (barcode[i] - '0') * (i % 2 == 0 ? 3 : 1)).ToArray();
