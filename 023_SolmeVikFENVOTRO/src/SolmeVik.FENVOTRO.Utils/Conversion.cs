@@ -30,13 +30,13 @@ namespace SolmeVik.FENVOTRO.Utils
 
             value = Math.Round(value, 2);
             if (isSubUnit) {
-                if ((value.ToString() + string.Empty).Contains(".") == false) {
+                if ((value.ToString(CultureInfo.InvariantCulture) + string.Empty).Contains(".") == false) {
                     value = decimal.Zero;
                 } else {
-                    value = decimal.Parse(value.ToString("##.00").Split('.')[1]);
+                    value = decimal.Parse(value.ToString("##.00", CultureInfo.InvariantCulture).Split('.')[1], CultureInfo.InvariantCulture);
                 }
             } else {
-                value = decimal.Parse((value.ToString() + string.Empty).Split('.')[0]);
+                value = decimal.Parse((value.ToString(CultureInfo.InvariantCulture) + string.Empty).Split('.')[0], CultureInfo.InvariantCulture);
             }
             value = Math.Round(value, 0);
 
@@ -279,7 +279,7 @@ namespace SolmeVik.FENVOTRO.Utils
                         case "Т": latin = "T"; break;
                         case "У": latin = "U"; break;
                         case "Ү": latin = "U"; break;
-                        case "Q": latin = "F"; break;
+                        case "Ф": latin = "F"; break;
                         case "Х": latin = "H"; break;
                         case "Ц": latin = "Ts"; break;
                         case "Ч": latin = "Ch"; break;
