@@ -13,7 +13,7 @@ namespace SolmeVik.RestaurantPOSMobile
             {
                 if (company == null)
                 {
-                    company = JsonConvert.DeserializeObject<AdditionalModel>(ApplicationController.AdditionalModel + "").Company;
+                    company = JsonConvert.DeserializeObject<AdditionalModel>(ApplicationController.AdditionalModel + "")?.Company;
                 }
 
                 if (company == null)
