@@ -47,9 +47,12 @@ namespace SolmeVik.RestaurantPOSMobile.View
 
             btn.Click += (s, e) =>
             {
+                decimal qty;
+                if (!decimal.TryParse(txtQty.Text, out qty))
+                    return;
                 if (ChangeQty != null)
                 {
-                    ChangeQty(Convert.ToDecimal(txtQty.Text));
+                    ChangeQty(qty);
                 }
                 Finish();
             };
