@@ -52,6 +52,8 @@ namespace SolmeVik.RestaurantPOSMobile
     {
         public async static void RefreshInfo()
         {
+            try
+            {
             using (var businessLogic = new RestaurantPOSMobileBusinessLogic())
             {
                 GeneralConfiguration.ConfigModel = await businessLogic.GetPOSData();
@@ -65,6 +67,11 @@ namespace SolmeVik.RestaurantPOSMobile
             BillUtils.VatPercent = GeneralConfiguration.VatPercent;
             BillUtils.CityTaxPercent = GeneralConfiguration.CityTaxPercent;
             BillUtils.IsConfigLoaded = true;
+            }
+            catch (Exception ex)
+            {
+                Android.Util.Log.Error("RestaurantPOSMobile", ex.ToString());
+            }
         }
 
         public async static void DelOrder(long documentPkId, Activity context, bool isShowMessage = true, Action LoadData = null)
@@ -128,7 +135,7 @@ namespace SolmeVik.RestaurantPOSMobile
                 }
                 else
                 {
-                    throw ex;
+                    Android.Util.Log.Error("RestaurantPOSMobile", ex.ToString());
                 }
             }
         }
