@@ -49,9 +49,11 @@ namespace SolmeVik.RestaurantPOSMobile.View
             };
             btnOk.Click += (s, e) =>
             {
+                decimal qty;
+                if (!decimal.TryParse(txtQty.Text, out qty)) { return; }
                 if (ChangeQty != null)
                 {
-                    ChangeQty(Convert.ToDecimal(txtQty.Text));
+                    ChangeQty(qty);
                 }
                 Finish();
             };
