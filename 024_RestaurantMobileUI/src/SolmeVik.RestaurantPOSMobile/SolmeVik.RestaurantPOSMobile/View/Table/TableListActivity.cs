@@ -112,6 +112,8 @@ namespace SolmeVik.RestaurantPOSMobile.View
 
                         UserInterfaceUtils.ShowQuestion(this, string.Format("{0} рүү шилжүүлэхэд итгэлтэй байна уу?", table.Name), "Асуулт", async () =>
                         {
+                            try
+                            {
                             using (RestaurantPOSMobileBusinessLogic businessLogic = new RestaurantPOSMobileBusinessLogic())
                             {
                                 var result = await businessLogic.CheckOrder(selectedTable.DocumentPkIds[0]);
@@ -132,6 +134,11 @@ namespace SolmeVik.RestaurantPOSMobile.View
                                     UserInterfaceUtils.ShowWarning(this, result, "Анхааруулга");
                                 }
 
+                            }
+                            }
+                            catch (Exception ex)
+                            {
+                                UserInterfaceUtils.ShowError(this, ex, "Алдаа");
                             }
                         });
                     }
