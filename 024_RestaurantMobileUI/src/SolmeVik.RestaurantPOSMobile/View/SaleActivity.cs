@@ -345,6 +345,7 @@ namespace SolmeVik.RestaurantPOSMobile.View
             }
             catch (Exception error)
             {
+                UserInterfaceUtils.CloseLoading();
                 UserInterfaceUtils.ShowError(this, error, "Алдаа");
             }
         }
@@ -692,7 +693,7 @@ namespace SolmeVik.RestaurantPOSMobile.View
             {
                 if ((DateTime.Now - saleLine.CreatedDate.Value).TotalMinutes > GeneralConfiguration.POSOrderDeleteTime)
                 {
-                    ExceptionUtils.GetWarningException("Устгах хугацаа хэтэрсэн тул устгах боломжгүй байна.");
+                    throw ExceptionUtils.GetWarningException("Устгах хугацаа хэтэрсэн тул устгах боломжгүй байна.");
                 }
             }
 
@@ -1029,7 +1030,7 @@ namespace SolmeVik.RestaurantPOSMobile.View
             var saleLines = this.Models["SaleLine"] as List<SaleLine>;
             if (saleLines.Count(a => a.ItemPkId == saleLine.ItemPkId && a.FeeItemPercent > 0) > 0)
             {
-                ExceptionUtils.GetWarningException("Хувь тооцох барааг олноор оруулах боломжгүй.");
+                throw ExceptionUtils.GetWarningException("Хувь тооцох барааг олноор оруулах боломжгүй.");
             }
         }
 
