@@ -148,11 +148,14 @@ namespace SolmeVik.RestaurantPOSMobile.View
                     });
                 }
                 this.DrawTable(((GridViewHall.Adapter as TableChooseListAdapter<Hall>).GetRow(selectedHallPosition) as BaseEntity).PkId);
-                UserInterfaceUtils.CloseLoading();
             }
             catch (Exception e)
             {
                 UserInterfaceUtils.ShowError(this, e, "Алдаа");
+            }
+            finally
+            {
+                UserInterfaceUtils.CloseLoading();
             }
         }
 
