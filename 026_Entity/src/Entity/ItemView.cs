@@ -134,7 +134,14 @@ namespace SolmeVik.RestaurantPOSMobile.Entity
 
                 if (beginTime > endTime)
                 {
-                    beginTime = beginTime.AddDays(-1);
+                    if (now > endTime)
+                    {
+                        endTime = endTime.AddDays(1);
+                    }
+                    else
+                    {
+                        beginTime = beginTime.AddDays(-1);
+                    }
                 }
 
                 if (now >= beginTime && now <= endTime)
