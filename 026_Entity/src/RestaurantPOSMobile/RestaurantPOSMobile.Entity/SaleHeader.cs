@@ -51,7 +51,7 @@ namespace SolmeVik.RestaurantPOSMobile.Entity
         public decimal TotalItemCount { get; set; }
         public decimal? TotalRefundedAmount { get; set; }
         public string TaxStatus { get; set; }
-        public string TaxStatusDesc { get { return TaxStatus == "Y" ? "Илгээгдсэн" : "Илгээгдээгүй"; } set { TaxStatus = value; } }
+        public string TaxStatusDesc { get { return TaxStatus == "Y" ? "Илгээгдсэн" : "Илгээгдээгүй"; } set { if (value != "Илгээгдсэн" && value != "Илгээгдээгүй") TaxStatus = value; } }
 
         public decimal ItemDiscountPercent { get; set; }
         public decimal CardDiscountPercent { get; set; }
