@@ -80,6 +80,8 @@ namespace SolmeVik.HREmployeeMobile
 
                 if (constraint == null)
                 {
+                    results.Values = Java.Lang.Object.FromArray(_adapter.originalData.Select(r => r.ToJavaObject()).ToArray());
+                    results.Count  = _adapter.originalData.Count;
                     return results;
                 }
 
@@ -101,7 +103,7 @@ namespace SolmeVik.HREmployeeMobile
                     _adapter.items = values.ToArray<Java.Lang.Object>().Select(r => r.ToNetObject<EmployeeAssetModel>()).ToList();
 
                 _adapter.NotifyDataSetChanged();
-                constraint.Dispose();
+                constraint?.Dispose();
                 results.Dispose();
             }
         }

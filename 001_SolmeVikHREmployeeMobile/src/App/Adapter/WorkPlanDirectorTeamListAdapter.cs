@@ -98,7 +98,11 @@ namespace SolmeVik.HREmployeeMobile
                 }
 
                 if (constraint == null)
+                {
+                    returnObj.Values = FromArray(_adapter.originalData.Select(r => r.ToJavaObject()).ToArray());
+                    returnObj.Count = _adapter.originalData.Count;
                     return returnObj;
+                }
 
                 if (_adapter.originalData != null && _adapter.originalData.Any())
                 {
@@ -127,7 +131,7 @@ namespace SolmeVik.HREmployeeMobile
                 _adapter.NotifyDataSetChanged();
 
                 // Don't do this and see GREF counts rising
-                constraint.Dispose();
+                constraint?.Dispose();
                 results.Dispose();
             }
         }
