@@ -141,7 +141,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
 
         private void SvAsset_QueryTextChange(object sender, SearchView.QueryTextChangeEventArgs e)
         {
-            assetAdapter.Filter.InvokeFilter(e.NewText);
+            assetAdapter?.Filter.InvokeFilter(e.NewText);
         }
         private async void SgvAsset_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {

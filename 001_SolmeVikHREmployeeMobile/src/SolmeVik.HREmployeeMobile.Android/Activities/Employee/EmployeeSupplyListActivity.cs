@@ -92,7 +92,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
         #region Events
         private void SvData_QueryTextChange(object sender, SearchView.QueryTextChangeEventArgs e)
         {
-            supplyAdapter.Filter.InvokeFilter(e.NewText);
+            supplyAdapter?.Filter.InvokeFilter(e.NewText);
         }
         private void CdeEmployeeSupplyListActivate_Filled(object sender, System.EventArgs e)
         {
