@@ -195,14 +195,14 @@ namespace SolmeVik.HREmployeeMobile.Activities
                     control.Text = allCount.ToString();
                     return;
                 }
-                int count = countList.Where(a => (a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate)).ToList().Count;
-                int pendingCancelledCount = countList.Where(a => (a.DirectorEmployeeStatus == "Pending" || a.HREmployeeStatus == "Pending") && (a.HREmployeeStatus != "Cancelled" && a.DirectorEmployeeStatus != "Cancelled" && ((a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate)))).ToList().Count;
+                int count = countList.Where(a => (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate)).ToList().Count;
+                int pendingCancelledCount = countList.Where(a => (a.DirectorEmployeeStatus == "Pending" || a.HREmployeeStatus == "Pending") && (a.HREmployeeStatus != "Cancelled" && a.DirectorEmployeeStatus != "Cancelled" && (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate))).ToList().Count;
                 int pendingCount = countList.Where(a => (a.DirectorEmployeeStatus == "Pending" || a.HREmployeeStatus == "Pending") && (a.HREmployeeStatus != "Cancelled" && a.DirectorEmployeeStatus != "Cancelled")).ToList().Count;
                 control.Text = (count - pendingCancelledCount + pendingCount).ToString();
             }
             else if (id == "Approved")
             {
-                int allCount = countList.Count(a => a.DirectorEmployeeStatus == id && a.HREmployeeStatus == id && ((a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate)));
+                int allCount = countList.Count(a => a.DirectorEmployeeStatus == id && a.HREmployeeStatus == id && (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate));
                 control.Text = allCount.ToString();
             }
             else if(id == "Pending")
@@ -212,7 +212,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
             }
             else if(id == "Cancelled")
             {
-                int cancelledCount = countList.Count(a => (a.DirectorEmployeeStatus == id || a.HREmployeeStatus == id) && ((a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate)));
+                int cancelledCount = countList.Count(a => (a.DirectorEmployeeStatus == id || a.HREmployeeStatus == id) && (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate));
                 control.Text = cancelledCount.ToString();
             }
             
@@ -227,7 +227,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 llPending.SetBackgroundResource(Resource.Drawable.button_back);
                 llAll.SetBackgroundResource(Resource.Drawable.button_back);
 
-                filteredEmployeeLeaves = dateFilteredList.Where(t => t.DirectorEmployeeStatus == directorStatus && t.HREmployeeStatus == directorStatus && ((t.BeginDate >= dateFilter.BeginDate && t.BeginDate <= dateFilter.EndDate) || (t.EndDate >= dateFilter.BeginDate && t.EndDate <= dateFilter.EndDate))).ToList();
+                filteredEmployeeLeaves = dateFilteredList.Where(t => t.DirectorEmployeeStatus == directorStatus && t.HREmployeeStatus == directorStatus && (t.BeginDate <= dateFilter.EndDate && t.EndDate >= dateFilter.BeginDate)).ToList();
             }
             else if (directorStatus == "Pending")
             {
@@ -245,7 +245,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 llPending.SetBackgroundResource(Resource.Drawable.button_back);
                 llAll.SetBackgroundResource(Resource.Drawable.button_back);
 
-                filteredEmployeeLeaves = dateFilteredList.Where(t => (t.DirectorEmployeeStatus == directorStatus || t.HREmployeeStatus == directorStatus) && ((t.BeginDate >= dateFilter.BeginDate && t.BeginDate <= dateFilter.EndDate) || (t.EndDate >= dateFilter.BeginDate && t.EndDate <= dateFilter.EndDate))).ToList();
+                filteredEmployeeLeaves = dateFilteredList.Where(t => (t.DirectorEmployeeStatus == directorStatus || t.HREmployeeStatus == directorStatus) && (t.BeginDate <= dateFilter.EndDate && t.EndDate >= dateFilter.BeginDate)).ToList();
             }
             else
             {
@@ -260,8 +260,8 @@ namespace SolmeVik.HREmployeeMobile.Activities
                     return;
                 }
 
-                List<EmployeeLeave> pendingCancelledList = dateFilteredList.Where(a => (a.DirectorEmployeeStatus == "Pending" || a.HREmployeeStatus == "Pending") && (a.HREmployeeStatus != "Cancelled" && a.DirectorEmployeeStatus != "Cancelled" && ((a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate)))).ToList();
-                List<EmployeeLeave> otherList = dateFilteredList.Where(a => (a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate)).ToList();
+                List<EmployeeLeave> pendingCancelledList = dateFilteredList.Where(a => (a.DirectorEmployeeStatus == "Pending" || a.HREmployeeStatus == "Pending") && (a.HREmployeeStatus != "Cancelled" && a.DirectorEmployeeStatus != "Cancelled" && (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate))).ToList();
+                List<EmployeeLeave> otherList = dateFilteredList.Where(a => (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate)).ToList();
                 List<EmployeeLeave> pendingList = dateFilteredList.Where(a => (a.DirectorEmployeeStatus == "Pending" || a.HREmployeeStatus == "Pending") && (a.HREmployeeStatus != "Cancelled" && a.DirectorEmployeeStatus != "Cancelled")).ToList();
                 foreach (var pendingCancelled in pendingCancelledList)
                 {
@@ -295,7 +295,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
         {
             isDateFilterChanged = true;
 
-            dateFilteredList = employeeLeavesList.Where(a => (a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate)).ToList();
+            dateFilteredList = employeeLeavesList.Where(a => (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate)).ToList();
 
             FillData(dateFilteredList, "All", txtAllCount);
             FillData(dateFilteredList, "Approved", txtApprovedCount);

@@ -187,15 +187,15 @@ namespace SolmeVik.HREmployeeMobile.Activities
                     return;
                 }
 
-                int listCnt = countList.Where(a => ((a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate))).ToList().Count;
+                int listCnt = countList.Where(a => (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate)).ToList().Count;
                 int pendingCnt = countList.Where(a => ((a.DirectorEmployeeStatus == "Pending" || a.HREmployeeStatus == "Pending") && (a.HREmployeeStatus != "Cancelled" && a.DirectorEmployeeStatus != "Cancelled"))
-                                                                                        && ((a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate))).ToList().Count;
+                                                                                        && (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate)).ToList().Count;
                 int pendingOriginalCnt = countList.Where(a => (a.DirectorEmployeeStatus == "Pending" || a.HREmployeeStatus == "Pending") && (a.HREmployeeStatus != "Cancelled" && a.DirectorEmployeeStatus != "Cancelled")).ToList().Count;
                 control.Text = (listCnt - pendingCnt + pendingOriginalCnt).ToString();
             }
             else if (id == "Approved")
             {
-                int cnt = countList.Count(a => a.DirectorEmployeeStatus == id && a.HREmployeeStatus == id && ((a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate)));
+                int cnt = countList.Count(a => a.DirectorEmployeeStatus == id && a.HREmployeeStatus == id && (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate));
                 control.Text = cnt.ToString();
             }
             else if (id == "Pending")
@@ -205,7 +205,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
             }
             else if (id == "Cancelled")
             {
-                int cnt = countList.Count(a => (a.DirectorEmployeeStatus == id || a.HREmployeeStatus == id) && ((a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate)));
+                int cnt = countList.Count(a => (a.DirectorEmployeeStatus == id || a.HREmployeeStatus == id) && (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate));
                 control.Text = cnt.ToString();
             }
         }
@@ -219,7 +219,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 llPending.SetBackgroundResource(Resource.Drawable.rect_6dp_gray_outline);
                 llAll.SetBackgroundResource(Resource.Drawable.rect_6dp_gray_outline);
                 filteredEmployeeOthers = dateFilteredList.Where(t => t.DirectorEmployeeStatus == "Approved" && t.HREmployeeStatus == "Approved" &&
-                                                                         ((t.BeginDate >= dateFilter.BeginDate && t.BeginDate <= dateFilter.EndDate) || (t.EndDate >= dateFilter.BeginDate && t.EndDate <= dateFilter.EndDate))).ToList();
+                                                                         (t.BeginDate <= dateFilter.EndDate && t.EndDate >= dateFilter.BeginDate)).ToList();
             }
             else if (directorStatus == "Pending")
             {
@@ -235,7 +235,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 llApproved.SetBackgroundResource(Resource.Drawable.rect_6dp_gray_outline);
                 llPending.SetBackgroundResource(Resource.Drawable.rect_6dp_gray_outline);
                 llAll.SetBackgroundResource(Resource.Drawable.rect_6dp_gray_outline);
-                filteredEmployeeOthers = dateFilteredList.Where(t => (t.DirectorEmployeeStatus == "Cancelled" || t.HREmployeeStatus == "Cancelled") && ((t.BeginDate >= dateFilter.BeginDate && t.BeginDate <= dateFilter.EndDate) || (t.EndDate >= dateFilter.BeginDate && t.EndDate <= dateFilter.EndDate))).ToList();
+                filteredEmployeeOthers = dateFilteredList.Where(t => (t.DirectorEmployeeStatus == "Cancelled" || t.HREmployeeStatus == "Cancelled") && (t.BeginDate <= dateFilter.EndDate && t.EndDate >= dateFilter.BeginDate)).ToList();
             }
             else
             {
@@ -249,9 +249,9 @@ namespace SolmeVik.HREmployeeMobile.Activities
                     return;
                 }
                 var cntEmployeeRequests = dateFilteredList.Where(a => ((a.DirectorEmployeeStatus == "Pending" || a.HREmployeeStatus == "Pending") && (a.HREmployeeStatus != "Cancelled" && a.DirectorEmployeeStatus != "Cancelled"))
-                                                                                        && ((a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate))).ToList();
+                                                                                        && (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate)).ToList();
 
-                List<EmployeeRequest> ConversionList = dateFilteredList.Where(a => (a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate)).ToList();
+                List<EmployeeRequest> ConversionList = dateFilteredList.Where(a => (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate)).ToList();
                 List<EmployeeRequest> pendingRequests = dateFilteredList.Where(a => (a.DirectorEmployeeStatus == "Pending" || a.HREmployeeStatus == "Pending") && (a.HREmployeeStatus != "Cancelled" && a.DirectorEmployeeStatus != "Cancelled")).ToList();
                 foreach (var item in cntEmployeeRequests)
                 {
@@ -281,7 +281,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
         private void DateFilterChanged()
         {
             isDateFilterChanged = true;
-            dateFilteredList = employeeOthersList.Where(a => ((a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate))).ToList();
+            dateFilteredList = employeeOthersList.Where(a => (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate)).ToList();
 
             FillData(dateFilteredList, "All", txtAllCount);
             FillData(dateFilteredList, "Approved", txtApprovedCount);

@@ -147,7 +147,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
 
         bool InDateFilter(EmployeeVacation a)
         {
-            return isDateFilterChanged || (a.MinDate >= dateFilter.BeginDate && a.MinDate <= dateFilter.EndDate) || (a.MaxDate >= dateFilter.BeginDate && a.MaxDate <= dateFilter.EndDate);
+            return isDateFilterChanged || (a.MinDate <= dateFilter.EndDate && a.MaxDate >= dateFilter.BeginDate);
         }
 
         static bool IsPending(EmployeeVacation a)
@@ -216,7 +216,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
         void DateFilterChanged()
         {
             isDateFilterChanged = true;
-            dateFilteredList = employeeVacationList.Where(a => (a.MinDate >= dateFilter.BeginDate && a.MinDate <= dateFilter.EndDate) || (a.MaxDate >= dateFilter.BeginDate && a.MaxDate <= dateFilter.EndDate)).ToList();
+            dateFilteredList = employeeVacationList.Where(a => (a.MinDate <= dateFilter.EndDate && a.MaxDate >= dateFilter.BeginDate)).ToList();
 
             FillCounts(dateFilteredList);
             GetDataByStatus();

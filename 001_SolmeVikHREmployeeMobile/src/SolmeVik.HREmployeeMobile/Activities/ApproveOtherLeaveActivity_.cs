@@ -213,14 +213,14 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 }
                 else
                 {
-                    int _count1 = countList.Where(a => a.DirectorEmployeeStatus != "Pending" && ((a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate))).ToList().Count;
+                    int _count1 = countList.Where(a => a.DirectorEmployeeStatus != "Pending" && (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate)).ToList().Count;
                     int _count2 = countList.Where(a => a.DirectorEmployeeStatus == "Pending").ToList().Count;
                     control.Text = (_count1 + _count2).ToString();
                 }
             }
             else if (id == "Approved")
             {
-                int _count = countList.Where(a => a.DirectorEmployeeStatus == id && ((a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate))).Count();
+                int _count = countList.Where(a => a.DirectorEmployeeStatus == id && (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate)).Count();
                 control.Text = _count.ToString();
             }
             else if (id == "Pending")
@@ -230,7 +230,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
             }
             else if (id == "Cancelled")
             {
-                int _count = countList.Where(a => a.DirectorEmployeeStatus == id && ((a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate))).Count();
+                int _count = countList.Where(a => a.DirectorEmployeeStatus == id && (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate)).Count();
                 control.Text = _count.ToString();
             }
         }
@@ -244,7 +244,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 llPending.SetBackgroundResource(Resource.Drawable.other_leave_border);
                 llAll.SetBackgroundResource(Resource.Drawable.other_leave_border);
 
-                filteredEmployeeOthers = dateFilteredList.Where(t => t.DirectorEmployeeStatus == "Approved" && ((t.BeginDate >= dateFilter.BeginDate && t.BeginDate <= dateFilter.EndDate) || (t.EndDate >= dateFilter.BeginDate && t.EndDate <= dateFilter.EndDate))).ToList();
+                filteredEmployeeOthers = dateFilteredList.Where(t => t.DirectorEmployeeStatus == "Approved" && (t.BeginDate <= dateFilter.EndDate && t.EndDate >= dateFilter.BeginDate)).ToList();
             }
             else if (directorStatus == "Pending")
             {
@@ -262,7 +262,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 llPending.SetBackgroundResource(Resource.Drawable.other_leave_border);
                 llAll.SetBackgroundResource(Resource.Drawable.other_leave_border);
 
-                filteredEmployeeOthers = dateFilteredList.Where(t => t.DirectorEmployeeStatus == "Cancelled" && ((t.BeginDate >= dateFilter.BeginDate && t.BeginDate <= dateFilter.EndDate) || (t.EndDate >= dateFilter.BeginDate && t.EndDate <= dateFilter.EndDate))).ToList();
+                filteredEmployeeOthers = dateFilteredList.Where(t => t.DirectorEmployeeStatus == "Cancelled" && (t.BeginDate <= dateFilter.EndDate && t.EndDate >= dateFilter.BeginDate)).ToList();
             }
             else
             {
@@ -277,7 +277,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 }
                 else
                 {
-                    List<EmployeeRequest> filteredList = dateFilteredList.Where(a => a.DirectorEmployeeStatus != "Pending" && ((a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate))).ToList();
+                    List<EmployeeRequest> filteredList = dateFilteredList.Where(a => a.DirectorEmployeeStatus != "Pending" && (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate)).ToList();
                     List<EmployeeRequest> pendingList = dateFilteredList.Where(a => a.DirectorEmployeeStatus == "Pending").ToList();
 
                     foreach (EmployeeRequest itm in pendingList)
@@ -310,7 +310,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
         {
             isDateFilterChanged = true;
 
-            dateFilteredList = employeeOthersList.Where(a => (a.BeginDate >= dateFilter.BeginDate && a.BeginDate <= dateFilter.EndDate) || (a.EndDate >= dateFilter.BeginDate && a.EndDate <= dateFilter.EndDate)).ToList();
+            dateFilteredList = employeeOthersList.Where(a => (a.BeginDate <= dateFilter.EndDate && a.EndDate >= dateFilter.BeginDate)).ToList();
 
             FillData(dateFilteredList, "All", txtAllCount);
             FillData(dateFilteredList, "Approved", txtApprovedCount);

@@ -209,7 +209,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 }
                 else
                 {
-                    int approvedAndCancelled = countList.Where(a => a.DirectorEmployeeStatus != "Pending" && (a.MinDate >= dateFilter.BeginDate && a.MinDate <= dateFilter.EndDate || a.MaxDate >= dateFilter.BeginDate && a.MaxDate <= dateFilter.EndDate)).ToList().Count;
+                    int approvedAndCancelled = countList.Where(a => a.DirectorEmployeeStatus != "Pending" && (a.MinDate <= dateFilter.EndDate && a.MaxDate >= dateFilter.BeginDate)).ToList().Count;
                     int pending = countList.Where(a => a.DirectorEmployeeStatus == "Pending").ToList().Count;
                     int sum = approvedAndCancelled + pending;
                     control.Text = sum.ToString();
@@ -217,7 +217,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
             }
             else if (id == "Approved")
             {
-                int counts = countList.Count(a => a.DirectorEmployeeStatus == id && (a.MinDate >= dateFilter.BeginDate && a.MinDate <= dateFilter.EndDate || a.MaxDate >= dateFilter.BeginDate && a.MaxDate <= dateFilter.EndDate));
+                int counts = countList.Count(a => a.DirectorEmployeeStatus == id && (a.MinDate <= dateFilter.EndDate && a.MaxDate >= dateFilter.BeginDate));
                 control.Text = counts.ToString();
             }
             else if (id == "Pending")
@@ -227,7 +227,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
             }
             else if (id == "Cancelled")
             {
-                int counts = countList.Count(a => a.DirectorEmployeeStatus == id && (a.MinDate >= dateFilter.BeginDate && a.MinDate <= dateFilter.EndDate || a.MaxDate >= dateFilter.BeginDate && a.MaxDate <= dateFilter.EndDate));
+                int counts = countList.Count(a => a.DirectorEmployeeStatus == id && (a.MinDate <= dateFilter.EndDate && a.MaxDate >= dateFilter.BeginDate));
                 control.Text = counts.ToString();
             }
         }
@@ -241,7 +241,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 this.llPending.SetBackgroundResource(Resource.Drawable.menu_shape);
                 this.llAll.SetBackgroundResource(Resource.Drawable.menu_shape);
 
-                this.filteredEmployeeVacations = dateFilteredList.Where(t => t.DirectorEmployeeStatus == "Approved" && (t.MinDate >= dateFilter.BeginDate && t.MinDate <= dateFilter.EndDate || t.MaxDate >= dateFilter.BeginDate && t.MaxDate <= dateFilter.EndDate)).ToList();
+                this.filteredEmployeeVacations = dateFilteredList.Where(t => t.DirectorEmployeeStatus == "Approved" && (t.MinDate <= dateFilter.EndDate && t.MaxDate >= dateFilter.BeginDate)).ToList();
             }
             else if (this.directorStatus == "Pending")
             {
@@ -259,7 +259,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 this.llPending.SetBackgroundResource(Resource.Drawable.menu_shape);
                 this.llAll.SetBackgroundResource(Resource.Drawable.menu_shape);
 
-                this.filteredEmployeeVacations = dateFilteredList.Where(t => t.DirectorEmployeeStatus == "Cancelled" && (t.MinDate >= dateFilter.BeginDate && t.MinDate <= dateFilter.EndDate || t.MaxDate >= dateFilter.BeginDate && t.MaxDate <= dateFilter.EndDate)).ToList();
+                this.filteredEmployeeVacations = dateFilteredList.Where(t => t.DirectorEmployeeStatus == "Cancelled" && (t.MinDate <= dateFilter.EndDate && t.MaxDate >= dateFilter.BeginDate)).ToList();
             }
             else
             {
@@ -274,7 +274,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 }
                 else
                 {
-                    List<EmployeeVacation> approvedAndCancelled = dateFilteredList.Where(a => a.DirectorEmployeeStatus != "Pending" && (a.MinDate >= dateFilter.BeginDate && a.MinDate <= dateFilter.EndDate || a.MaxDate >= dateFilter.BeginDate && a.MaxDate <= dateFilter.EndDate)).ToList();
+                    List<EmployeeVacation> approvedAndCancelled = dateFilteredList.Where(a => a.DirectorEmployeeStatus != "Pending" && (a.MinDate <= dateFilter.EndDate && a.MaxDate >= dateFilter.BeginDate)).ToList();
                     List<EmployeeVacation> pending = dateFilteredList.Where(a => a.DirectorEmployeeStatus == "Pending").ToList();
                     foreach (EmployeeVacation item in pending)
                     {
@@ -304,7 +304,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
         private void DateFilterChanged()
         {
             isDateFilterChanged = true;
-            this.dateFilteredList = this.employeeVacationList.Where(a => (a.MinDate >= dateFilter.BeginDate && a.MinDate <= dateFilter.EndDate || a.MaxDate >= dateFilter.BeginDate && a.MaxDate <= dateFilter.EndDate)).ToList();
+            this.dateFilteredList = this.employeeVacationList.Where(a => (a.MinDate <= dateFilter.EndDate && a.MaxDate >= dateFilter.BeginDate)).ToList();
 
             this.FillData(dateFilteredList, "All", txtAllCount);
             this.FillData(dateFilteredList, "Approved", txtApprovedCount);
