@@ -115,7 +115,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 txeEndDate.Text = employeeRequest.EndDate.ToString("yyyy/MM/dd");
                 txeEndTime.Text = employeeRequest.EndTime;
                 txeTotalTime.Text = employeeRequest.TotalTime;
-                txeLeaveSalaryStatus.Text = status.Name;
+                txeLeaveSalaryStatus.Text = status?.Name;
                 txeDescription.Text = employeeRequest.Description;
                 txeDirectorComment.Text = employeeRequest.DirectorEmployeeComment;
             }
