@@ -92,7 +92,7 @@ namespace SolmeVik.HotelMobile
                     var monthResultList = dict["DashboardModel"] as List<DashboardModel>;
                     var roomTypeResultList = dict["DashboardModel1"] as List<DashboardModel1>;
 
-                    var list = resultList.OrderByDescending(a => a.Amount).ToList();
+                    var list = resultList?.OrderByDescending(a => a.Amount).ToList();
 
                     if (resultList != null && resultList.Count > 0)
                     {
@@ -100,8 +100,15 @@ namespace SolmeVik.HotelMobile
                         this.txtTotalAmount.Text = resultList.Sum(a => a.Amount).Value.ToCurrencyString(2);
 
                         this.svData.Visibility = Android.Views.ViewStates.Visible;
+                        this.barChartMinibar.Visibility = Android.Views.ViewStates.Visible;
                         ChartUtils.DrawChart(this.barChartMinibar, ChartType.Bar, "Amount", "ItemName", list, "Үйлчилгээ", "Борлуулалт",
                             "Type", false, null, 0, false);
+                    }
+                    else
+                    {
+                        this.txtTitle.Text = "";
+                        this.txtTotalAmount.Text = "";
+                        this.barChartMinibar.Visibility = Android.Views.ViewStates.Gone;
                     }
                     if (monthResultList != null && monthResultList.Count > 0)
                     {
