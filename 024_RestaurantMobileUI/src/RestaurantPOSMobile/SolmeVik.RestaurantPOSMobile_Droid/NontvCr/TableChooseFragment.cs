@@ -150,11 +150,14 @@ namespace SolmeVik.RestaurantPOSMobile
                     });
                 }
                 DrawTable(((TableChooseListAdapter<Hall>)this.GridViewHall.Adapter).GetRow(this.selectedHallPosition).PkId);
-                UserInterfaceUtils.CloseLoading();
             }
             catch (Exception ex)
             {
                 UserInterfaceUtils.ShowError(View.Context, ex, "Алдаа");
+            }
+            finally
+            {
+                UserInterfaceUtils.CloseLoading();
             }
         }
 
