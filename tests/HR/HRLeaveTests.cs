@@ -20,7 +20,8 @@ namespace SolmeVik.Tests.HR
             Start("user", "item sgvMenu 1");
             Assert.Equal(("1", "1", "2"), (Text("txtPendingCount"), Text("txtApprovedCount"), Text("txtAllCount")));
 
-            // a new request: the afternoon of a work day is 4 hours (the time table's 09:00-18:00)
+            // a new request: the afternoon of a work day is 4 hours (the time table's 09:00-18:00); today is one, also on a weekend
+            server.Server.Query("UPDATE EmployeeTimeTable SET IsWorkDay = 'Y' WHERE Date = date('now', 'localtime')");
             device.Do("tap btnAdd", "tap tpBeginTime", "type sfTime 14:00", "tap tvSave");
             Assert.Equal(("4", "00", "Дорж Бат"), (Text("txeTotalTime"), Text("txeTotalMinute"), device.Find<Syncfusion.Android.ComboBox.SfComboBox>("cmbDirectorEmployee").Text));
             device.Do("type txeDescription Шүдний эмчид үзүүлэх", "tap btnSave");

@@ -55,6 +55,8 @@ namespace SolmeVik.Tests.HR
         [Fact]
         public void AttendanceTimeBalanceWithItsVerificationAndTimeControl()
         {
+            // today is a work day of 8 hours, also on a weekend
+            server.Server.Query("UPDATE EmployeeTimeTable SET IsWorkDay = 'Y' WHERE Date = date('now', 'localtime')");
             Open("Цаг бүртгэл", 3);
             Assert.Contains("| Хурууны хээ | Ирсэн | 08:52", device.Screen());
 
