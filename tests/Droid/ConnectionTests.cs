@@ -57,5 +57,23 @@ namespace SolmeVik.Tests.Droid
             Assert.Contains("toast: Тохиргооны мэдээлэл олдохгүй байна.", screen);
             Assert.Contains("SmartEditText #txtConnectionCompanyName hint=", screen);
         }
+
+        [Fact]
+        public void AnAppServerWrittenWithItsSchemeIsSaved()
+        {
+            using var device = fixture.Open();
+            device.Launch();
+            device.Input("tap btnConnectionInfo");
+            int row = device.Find<ListView>("lvConnectionList").Count;
+            device.Input("tap btnAdd");
+            device.Input("type txtConnectionName WEB");
+            device.Input("type txtConnectionCompanyName Солмевик ХХК");
+            device.Input("type txtAppServer http://127.0.0.1:" + fixture.Server.Port);
+
+            var list = device.Input("tap btnAdd");
+
+            Assert.Contains("[" + row + "] llConnection · txtConnectionName \"WEB-Солмевик ХХК\"", list);
+            device.Input("tap lvConnectionList/" + row + "/btnDelete");
+        }
     }
 }

@@ -71,5 +71,24 @@ namespace SolmeVik.Tests.Droid
             Assert.Contains("NodeLabel \"ADMIN\"", rest);
             Assert.Contains("NodeLabel \"USER\"", rest);
         }
+
+        [Fact]
+        public void AGroupWithoutAParentShowsAsAnotherRoot()
+        {
+            fixture.Server.Query("INSERT INTO UserGroup (PkId, Id, Name, ParentPkId, Status) VALUES (20, 'GUEST', 'Зочин', NULL, 'Y')");
+            try
+            {
+                using var device = fixture.Open("admin");
+
+                var tree = device.Start(typeof(UserGroupListActivity));
+
+                Assert.Contains("NodeLabel \"GUEST\"", tree);
+                Assert.DoesNotContain("-- dialog", tree);
+            }
+            finally
+            {
+                fixture.Server.Query("DELETE FROM UserGroup WHERE PkId = 20");
+            }
+        }
     }
 }

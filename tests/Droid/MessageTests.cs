@@ -55,6 +55,20 @@ namespace SolmeVik.Tests.Droid
         }
 
         [Fact]
+        public void AMessageShownByAnAnswerStaysAndTheQuestionCloses()
+        {
+            using var device = fixture.Open("admin");
+            device.Start(typeof(TaxPayerActivity));
+            var screen = device.Activity;
+
+            device.Run(() => UserInterfaceUtils.ShowQuestion(screen, "Хадгалах уу?", "Асуулт", () => UserInterfaceUtils.ShowInfo(screen, "Хадгаллаа.")));
+            var info = device.Input("button Тийм");
+            Assert.Contains("TextView #tvMessage \"Хадгаллаа.\"", info);
+            Assert.DoesNotContain("Хадгалах уу?", info);
+            Assert.DoesNotContain("-- dialog", device.Input("button Хаах"));
+        }
+
+        [Fact]
         public void AnErrorIsReportedToTheServerAndAWarningIsNot()
         {
             using var device = fixture.Open("user");

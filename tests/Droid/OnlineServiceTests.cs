@@ -63,5 +63,21 @@ namespace SolmeVik.Tests.Droid
             device.Input("back");
             Assert.Contains("txtEmployee \"Oyun\"", device.Start(typeof(OnlineServiceActivity)));
         }
+
+        [Fact]
+        public void ARequestTheServerRefusesStaysOnItsScreenWithTheReason()
+        {
+            using var device = fixture.Open("user");
+            device.Start(typeof(OnlineServiceRequestActivity));
+            device.Input("type txtName Oyun");
+            device.Input("type txtMobile 99119911");
+            device.Input("type txtDescription Баримт хэвлэх");
+            device.Input("item scbChoose 1");
+
+            var refused = device.Input("tap btnSave");
+
+            Assert.Contains("Байгууллагын регистрийн дугаар хоосон байна.", refused);
+            Assert.DoesNotContain("амжилттай бүртгэгдлээ", refused);
+        }
     }
 }

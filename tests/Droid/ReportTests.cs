@@ -73,5 +73,14 @@ namespace SolmeVik.Tests.Droid
 
             Assert.Contains("menu: rotate\n", report);
         }
+
+        [Fact]
+        public void RotateExportsNothing()
+        {
+            using var device = fixture.Open("user");
+            device.Start(typeof(UserReportActivity));
+
+            Assert.DoesNotContain("intent:", device.Input("menu rotate"));
+        }
     }
 }
