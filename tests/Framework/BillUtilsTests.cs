@@ -111,6 +111,24 @@ namespace SolmeVik.Tests.Framework
         }
 
         [Fact]
+        public void FreeUnitsAreNotCharged()
+        {
+            BillUtils.ItemTaxCalcMethod = ItemTaxMethod.WITHVAT;
+            var line = Line(1000, 3);
+            line.FreeQty = 1;
+
+            BillUtils.FillSalePromotion(line);
+
+            Assert.Equal(1000, line.Price);
+            Assert.Equal(2000, line.Amount);
+
+            var allFree = Line(1000, 1);
+            allFree.FreeQty = 1;
+            BillUtils.FillSaleVoucherDiscount(allFree);
+            Assert.Equal(0, allFree.Amount);
+        }
+
+        [Fact]
         public void NegativePriceIsRefusedAsAWarning()
         {
             var ex = Assert.ThrowsAny<System.Exception>(() => BillUtils.GetSalePrice(-1));
