@@ -48,5 +48,15 @@ namespace SolmeVik.Tests.HR
             Assert.Equal($"{year - 1}=4800000, {year}=2620000", Points("chartMonthlyByYear"));
             Assert.Equal(new[] { (year - 1).ToString(), year.ToString() }, device.Find<SfChart>("chartRewardByMonth").Series.Select(s => s.Label));
         }
+
+        [Theory]
+        [InlineData(0), InlineData(2), InlineData(3), InlineData(4), InlineData(5), InlineData(6), InlineData(7)]
+        public void TheDirectorLeavesADashboardOfHisOwnThatHasNoData(int screen)
+        {
+            StartApp("admin");
+            Open("Хяналтын самбар", screen);
+            device.Do("back");
+            Assert.Equal("SubMenuActivity", device.Activity.GetType().Name);
+        }
     }
 }

@@ -47,5 +47,29 @@ namespace SolmeVik.Tests.HR
             Assert.Equal("Pending", server.Value("SELECT DirectorEmployeeStatus FROM EmployeeLeave WHERE BeginTime = '14:00'"));
             Assert.Equal("Таны хүсэлт буцаагдсан байна", server.Value("SELECT Body FROM UserNotificationLog WHERE UserPkId = 2 ORDER BY PkId DESC"));
         }
+
+        [Fact]
+        public void ALeaveOverTheWholeMonthIsCountedAndListed()
+        {
+            server.Server.Query("UPDATE EmployeeLeave SET BeginDate = date('now', 'localtime', 'start of month', '-1 day') || 'T00:00:00', " +
+                "EndDate = date('now', 'localtime', 'start of month', '+1 month') || 'T00:00:00' WHERE PkId = 1");
+            Start("user", "item sgvMenu 1");
+            device.Do("tap llApproved");
+            Assert.Equal("1", Text("txtApprovedCount"));
+            Assert.Equal(new[] { "Эмнэлэгт үзүүлэх" }, Rows("sgvRequests", "description"));
+            Start("admin", "item sgvMenu 2");
+            device.Do("tap llApproved");
+            Assert.Equal("1", Text("txtApprovedCount"));
+            Assert.Equal(new[] { "Эмнэлэгт үзүүлэх" }, Rows("sgvRequests", "lblDescription"));
+        }
+
+        [Fact]
+        public void ALeaveWithoutItsMinutesIsNotSent()
+        {
+            Start("user", "item sgvMenu 1");
+            device.Do("tap btnAdd", "type txeTotalMinute", "type txeDescription Шүдний эмчид үзүүлэх", "tap btnSave");
+            Assert.Equal("Нийт цаг, минутын утгыг зөв оруулна уу.", device.Toast);
+            Assert.Equal(0L, server.Value("SELECT COUNT(*) FROM EmployeeLeave WHERE Description = 'Шүдний эмчид үзүүлэх'"));
+        }
     }
 }

@@ -71,5 +71,13 @@ namespace SolmeVik.Tests.HR
             device.Do("item sgvData " + row, "tap btnDelete", "button Тийм");
             Assert.Equal(0L, server.Value("SELECT COUNT(*) FROM Meeting WHERE DocumentDesc LIKE 'Төсвийн%'"));
         }
+
+        [Fact]
+        public void ATimeChosenAndCancelledKeepsTheMeetingsTime()
+        {
+            Start("admin");
+            device.Do("tap btnAdd", "tap tpBeginTime", "type sfTime 15:00", "tap tvCancel", "tap tpEndTime", "type sfTime 16:30", "back");
+            Assert.Equal(("00:00", "00:00"), (Text("tpBeginTime"), Text("tpEndTime")));
+        }
     }
 }

@@ -48,5 +48,17 @@ namespace SolmeVik.Tests.HR
                 (string)server.Value("SELECT DirectorEmployeeComment FROM EmployeeRequest WHERE PkId = 1")));
             Assert.Equal("Таны хүсэлт буцаагдсан байна", server.Value("SELECT Body FROM UserNotificationLog WHERE UserPkId = 2 ORDER BY PkId DESC"));
         }
+
+        [Fact]
+        public void ARequestOfAReasonTheAppDoesNotKnowIsShown()
+        {
+            server.Server.Query("UPDATE EmployeeRequest SET ReasonPkId = 3 WHERE PkId = 1");
+            Start("user", "item sgvMenu 1");
+            Assert.Equal(new[] { "Татварын албанд" }, Rows("sgvRequests", "description"));
+            Start("admin", "item sgvMenu 2");
+            Assert.Equal(new[] { "Татварын албанд" }, Rows("sgvRequests", "descriptionText"));
+            device.Do("item sgvRequests 0");
+            Assert.Equal("Татварын албанд", Text("txeDescription"));
+        }
     }
 }

@@ -76,5 +76,23 @@ namespace SolmeVik.Tests.HR
             Assert.Equal("Амралт эхлэх огноо давхардсан байна.", device.Toast);
             Assert.Null(Value("SELECT PkId FROM EmployeeVacation"));
         }
+
+        [Fact]
+        public void ThePartsShownDaysAndTheRaisedPossibleDaysAreSaved()
+        {
+            var monday = DateTime.Today.AddDays(7 - ((int)DateTime.Today.DayOfWeek + 6) % 7);
+            Start("user", "item sgvMenu 1");
+            device.Do("tap btnAdd", "tap btnAdd");
+            PickDate("dteBeginDate", monday);
+            PickDate("dteEndDate", monday.AddDays(6));
+            // a second part, today and tomorrow, as the dialog shows it: one day
+            device.Do("tap btnAddRow", "tap btnAdd");
+            Assert.Equal("1", Text("txeVacationDay"));
+            // her 18 possible days raised to 19
+            device.Do("tap btnAddRow");
+            Assert.Equal("18", Text("txePossibleDay"));
+            device.Do("tap ibDayPlus", "tap btnSave");
+            Assert.Equal((6L, 19L), ((long)Value("SELECT VacationDay FROM EmployeeVacation"), (long)Value("SELECT PossibleVacationDay FROM EmployeeVacation")));
+        }
     }
 }

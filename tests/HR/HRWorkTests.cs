@@ -44,6 +44,18 @@ namespace SolmeVik.Tests.HR
         }
 
         [Fact]
+        public void AllThePlansLinesStayShownWhenOneOfThemIsGivenItsPerformance()
+        {
+            StartApp("user");
+            Open("Ажил үүрэг", 2);
+            device.Do("item sgvTask 0", "tap llAll");
+            var row = Array.IndexOf(Rows("sgvTask", "workPlanLineContainerNameText"), "Сонгон шалгаруулалт зохион байгуулах");
+            device.Do("press sgvTask/" + row, "type txtPerformance 30", "tap btnOk");
+            Assert.Equal(30m, Convert.ToDecimal(server.Value("SELECT PersonalPercent FROM EmployeeWorkPlanLine WHERE PkId = 9001")));
+            Assert.Equal(3, device.Find<AdapterView>("sgvTask").Count);
+        }
+
+        [Fact]
         public void DailyReportsWrittenByTheEmployeeAndCountedForHerDirector()
         {
             StartApp("user");
