@@ -89,6 +89,21 @@ namespace SolmeVik.Tests.Hotel
         }
 
         [Fact]
+        public void CheckInIsNotStoredWithoutARoomAndABookingChosenAgainKeepsItsGuestsOnce()
+        {
+            Start();
+            Open(1, 0);
+            device.Do("tap imgBtnBooking", "item lvItems 0", "tap btnCheckIn", "tap cdeRoom/1/0", "tap btnSave");
+            Assert.Null(server.Value("SELECT 1 FROM CheckInHeader WHERE BookingDocumentNumber = 'BK-0001'"));
+
+            device.Do("tap imgBtnBooking", "item lvItems 0", "tap btnCheckIn", "tap btnSave");
+            Assert.Equal("Амжилттай хадгаллаа.", device.Toast);
+            Assert.Equal(353181.82, Convert.ToDouble(server.Value("SELECT TotalAmount FROM CheckInHeader WHERE RoomPkId = 2")));
+            Assert.Equal(2L, server.Value("SELECT COUNT(*) FROM CheckInGuestLine g JOIN CheckInHeader h ON h.DocumentPkId = g.DocumentPkId WHERE h.RoomPkId = 2"));
+            Assert.Equal(server.Value("SELECT LocationId FROM RoomView WHERE PkId = 2"), server.Value("SELECT POSId FROM CheckInHeader WHERE RoomPkId = 2"));
+        }
+
+        [Fact]
         public void CheckOutBillsTheNightsTheServicesAndAHalfDayAgainstWhatWasPaid()
         {
             Start();
@@ -143,6 +158,17 @@ namespace SolmeVik.Tests.Hotel
             CodeEdit.LastCodeEditShowList = DateTime.MinValue;
             device.Do("tap cdeCashier/1/0", "item gridControl 0", "menu Сонгох", "type txtDocumentNumber PAY-0004", "type txtDocumentDesc Өрөө 101 үлдэгдэл", "tap btnSave");
             Assert.Equal(491427.27, Convert.ToDouble(server.Value("SELECT SUM(Amount) FROM PaymentHeader WHERE CheckInHeaderPkId = 701")));
+        }
+
+        [Fact]
+        public void PaymentsCancelledAmountGoesBackToTheRestToPay()
+        {
+            Start();
+            Open(1, 2);
+            Lookup("cdeRoom", 0);
+            device.Do("tap txtBankAmount", "type txtAmount 50000", "button Оруулах", "tap txtCashAmount", "type txtAmount 100000", "button Оруулах");
+            device.Do("tap txtCashAmount", "button Болих");
+            Assert.Equal("241,427.27", Text("txtPayAmount"));
         }
 
         [Fact]

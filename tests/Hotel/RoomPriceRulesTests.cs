@@ -41,6 +41,8 @@ namespace SolmeVik.Tests.Hotel
         [InlineData(2, 1, "07-10", 2, 340000)]        // the agent's summer price in this year's summer
         [InlineData(2, 1, "01-10", 2, 300000)]        // out of the season: the room's own price, not the agent's older one
         [InlineData(0, 1, "2025-03-04", 1, 150000)]   // no channel: the room's own price
+        [InlineData(1, 1, "2020-01-01", 1, 140000)]   // a price from the stay's first day
+        [InlineData(2, 1, "08-30", 3, 490000)]        // the nights after the summer season: the room's own price
         public async Task NightsArePricedByTheChannelsWeekDayAndSeasonPrices(long channel, long roomType, string begin, int nights, decimal total)
         {
             var date = DateTime.Parse(begin.Length == 5 ? DateTime.Today.Year + "-" + begin : begin);
