@@ -163,6 +163,14 @@ namespace SolmeVik.Tests.Restaurant
         }
 
         [Fact]
+        public void AnEmptyQuantityLeavesTheLineAsItIs()
+        {
+            Start("admin");
+            device.Do("item gv_Order 0", "button Захиалга сонгох", "item grid 0", "tap btnNumbering", "type txtQty", "tap btnOrder", "tap btnCancel");
+            Assert.Equal(new[] { ("F005", 2m), ("D001", 2m) }, SaleLines().Select(l => (l.ItemId, l.Qty)));
+        }
+
+        [Fact]
         public void ACategoryOfOnePickGroupShowsItsItemsAndLeavesTheCategoriesToChoose()
         {
             Start("admin");
