@@ -193,6 +193,38 @@ namespace SolmeVik.Tests.Retail
         }
 
         [Fact]
+        public void ASaleOfAProductIssuesItsMaterials()
+        {
+            Start();
+            // the breakfast set is made of a bread and a milk
+            device.Do("item lvMenu 0", "menu Шинэ", "item sfTabView 1");
+            AddItems("btnAdd", 6);
+            device.Do("item sfTabView 2", "tap llCash", "button Батлах", "tap save");
+
+            Assert.Equal("1 7 1 | 2 7 1", string.Join(" | ", server.Server.Query(
+                "SELECT ItemPkId, ProductPkId, CAST(OutQty AS INTEGER) FROM InventoryLine WHERE DocumentPkId =" +
+                " (SELECT DocumentPkId FROM SaleHeader WHERE BillNumber = 1001 AND date(DocumentDate) = date('now', 'localtime')) ORDER BY ItemPkId")
+                .Rows.Cast<System.Data.DataRow>().Select(r => string.Join(" ", r.ItemArray))));
+        }
+
+        [Fact]
+        public void ADiscountAmountIsSharedByTheLinesAndADeletedLineLeavesThePayment()
+        {
+            Start();
+            device.Do("item lvMenu 0", "menu Шинэ", "item sfTabView 1");
+            AddItems("btnAdd", 1, 2);
+            device.Do("item sfTabView 2", "tap llDiscount", "type etDiscountByAmount 1000", "tap btnDiscountConfirm");
+            Assert.Equal((Amount(1000), Amount(9000)), (Text("lvPaymentLine/0/txtPaymentAmount"), Text("txtPayAmount")));
+
+            // paid in cash, then the apples taken off: the milk's 3,600 is what is paid
+            device.Do("tap llCash", "button Батлах", "item sfTabView 1", "tap lvSaleLine/1/llDocumentRow", "tap lvSaleLine/1/btDelete", "button Тийм", "item sfTabView 2");
+            Assert.Equal((Amount(0), Amount(5400)), (Text("txtPayAmount"), Text("txtChangeAmount")));
+            device.Do("tap save");
+            Assert.Equal("3600 5400", server.Row("SELECT CAST(Amount AS INTEGER), CAST(ChangeAmount AS INTEGER) FROM SalePaymentLine" +
+                                                 " WHERE DocumentPkId = (SELECT DocumentPkId FROM SaleHeader WHERE BillNumber = 1001 AND date(DocumentDate) = date('now', 'localtime'))"));
+        }
+
+        [Fact]
         public void ASaleWantsItemsAFullPaymentAndTheStock()
         {
             Start();

@@ -84,6 +84,13 @@ namespace SolmeVik.Tests.Retail
         }
 
         [Fact]
+        public void AStoresOwnItemDiscountIsNotGivenAtAnotherStore()
+        {
+            // water's 10 % is the main store's: the branch, without a template, gives none
+            Assert.Equal(0m, logic.GetItemDiscount(5, 1, 2, 1, 1200, 0, null).Discount);
+        }
+
+        [Fact]
         public async Task AnIssueIsCheckedAgainstTheWarehousesStockItemByItem()
         {
             InventoryLine Water(decimal qty, long warehousePkId = 0) => new InventoryLine { ItemPkId = 5, WarehousePkId = warehousePkId, OutQty = qty, Status = "A" };
