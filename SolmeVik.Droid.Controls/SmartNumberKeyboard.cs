@@ -259,7 +259,7 @@ namespace SolmeVik.Droid.Controls
 
             EditText.Text += input;
 
-            if (IsFormattedText)
+            if (IsFormattedText && !EditText.Text.Contains("."))
             {
                 EditText.Text = SolmeVik.FENVOTRO.Utils.Conversion.ToCurrencyString(SolmeVik.FENVOTRO.Utils.Conversion.ConvertObjectToDecimal(EditText.Text), 2);
             }

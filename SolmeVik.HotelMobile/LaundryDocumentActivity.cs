@@ -375,9 +375,11 @@ namespace SolmeVik.HotelMobile
                 llDocumentInfo.Visibility = Android.Views.ViewStates.Visible;
                 if (checkInHeader == null)
                     return;
-                txtDocumentNumber.Text = checkInHeader.DocumentNumber;
                 dteBeginDate.EditValue = checkInHeader.CheckInDate;
                 dteEndDate.EditValue = checkInHeader.CheckOutDate;
+                if (EntryMode != FENVOTRO.Common.EntryMode.ADD)
+                    return;
+                txtDocumentNumber.Text = checkInHeader.DocumentNumber;
                 dteDocumentDate.EditValue = checkInHeader.DocumentDate;
             }
             }

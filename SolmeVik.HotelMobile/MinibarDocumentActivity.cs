@@ -450,9 +450,11 @@ namespace SolmeVik.HotelMobile
                 if (checkInHeader == null)
                     return;
 
-                txtDocumentNumber.Text = checkInHeader.DocumentNumber;
                 dteBeginDate.EditValue = checkInHeader.CheckInDate;
                 dteEndDate.EditValue = checkInHeader.CheckOutDate;
+                if (EntryMode != EntryMode.Add)
+                    return;
+                txtDocumentNumber.Text = checkInHeader.DocumentNumber;
                 dteDocumentDate.EditValue = checkInHeader.DocumentDate;
             }
             catch (Exception ex)

@@ -448,9 +448,14 @@ namespace SolmeVik.HotelMobile
                     return;
                 }
 
-                txtDocumentNumber.Text = checkInHeader.DocumentNumber;
                 dteBeginDate.EditValue = checkInHeader.CheckInDate;
                 dteEndDate.EditValue = checkInHeader.CheckOutDate;
+                if (EntryMode != EntryMode.NEW)
+                {
+                    return;
+                }
+
+                txtDocumentNumber.Text = checkInHeader.DocumentNumber;
                 dteDocumentDate.EditValue = checkInHeader.DocumentDate;
             }
             }

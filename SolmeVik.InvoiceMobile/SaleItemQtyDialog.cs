@@ -73,13 +73,13 @@ namespace SolmeVik.InvoiceMobile
                 btnPlus.Click += (a, e) =>
                 {
                     CurrentItem.Qty += 1;
-                    txtItemQty.Text = Tools.AddNumberAndToTextEdit(txtItemQty.Text, -1);
+                    txtItemQty.Text = Tools.AddNumberAndToTextEdit(txtItemQty.Text, 1);
                 };
 
                 btnMinus.Click += (a, e) =>
                 {
                     CurrentItem.Qty -= 1;
-                    txtItemQty.Text = Tools.AddNumberAndToTextEdit(txtItemQty.Text, 1);
+                    txtItemQty.Text = Tools.AddNumberAndToTextEdit(txtItemQty.Text, -1);
                 };
                 
                 btnCancel.Click += (a, e) =>

@@ -152,7 +152,6 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 DocumentDesc = wishlist.DocumentDesc;
                 dteDocumentDate.EditValue = DocumentDate;
                 txtDescription.Text = wishlist.Description;
-                cmbStatus.SelectedValue = wishlist.DocumentStatus;
 
                 if (Models.ContainsKey("DocumentAttachFile"))
                 {
@@ -181,6 +180,7 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 ActionInProgress = false;
 
                 await LoadInfo();
+                cmbStatus.SelectedValue = wishlist.DocumentStatus;
 
                 base.FillControls();
             }

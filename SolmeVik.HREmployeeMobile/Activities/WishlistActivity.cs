@@ -145,11 +145,11 @@ namespace SolmeVik.HREmployeeMobile.Activities
                 DocumentDesc = wishlist.DocumentDesc;
                 dteDocumentDate.EditValue = DocumentDate;
                 txtDescription.Text = wishlist.Description;
-                cmbStatus.SelectedValue = wishlist.DocumentStatus;
 
                 ActionInProgress = false;
 
                 await LoadInfo();
+                cmbStatus.SelectedValue = wishlist.DocumentStatus;
                 base.FillControls();
             }
             catch (Exception ex)

@@ -723,7 +723,7 @@ namespace SolmeVik.HotelMobile.Views
                     txtAdditionalBed.Text = header.BedAddAmount + string.Empty;
                     chkIsHalfDay.Checked = header.HasHalfRoomPrice == "Y";
 
-                    var isActive = await CheckIsActive(header.PkId);
+                    var isActive = await CheckIsActive(header.DocumentPkId);
 
                     if (isActive == EntityStatus.NO)
                         DisallowSave = true;
@@ -739,12 +739,12 @@ namespace SolmeVik.HotelMobile.Views
             }
         }
 
-        public async Task<string> CheckIsActive(long checkInHeaderPkId)
+        public async Task<string> CheckIsActive(long bookingDocumentPkId)
         {
             using (var businessLogic = new HotelMobileBusinessLogic())
             {
                 var checkInHeaderList = await businessLogic.GetAll<CheckInHeader>("", "");
-                var checkInHeader = checkInHeaderList.SingleOrDefault(a => a.PkId == checkInHeaderPkId);
+                var checkInHeader = checkInHeaderList.SingleOrDefault(a => a.BookingDocumentPkId == bookingDocumentPkId);
 
                 if (checkInHeader == null)
                     return null;

@@ -222,6 +222,8 @@ namespace SolmeVik.Tests.Hotel
             Assert.Equal("Амжилттай хадгаллаа.", device.Toast);
             Assert.Equal(10500.0, Convert.ToDouble(server.Value("SELECT Amount FROM MinibarLine WHERE DocumentPkId = 9102 AND ItemId = 'D003'")));
             Assert.Equal(3.0, Convert.ToDouble(server.Value("SELECT SUM(OutQty) FROM InventoryLine WHERE DocumentPkId = 9102 AND ItemPkId = (SELECT PkId FROM Item WHERE Id = 'D003')")));
+            // the document keeps its own number and date, not its stay's
+            Assert.Equal("MB-0001 " + DateTime.Today.ToString("yyyy-MM-dd"), server.Value("SELECT DocumentNumber || ' ' || date(DocumentDate) FROM Document WHERE PkId = 9102"));
         }
 
         [Fact]

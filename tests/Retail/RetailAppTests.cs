@@ -142,7 +142,10 @@ namespace SolmeVik.Tests.Retail
             Assert.Equal((Amount(8300), Amount(100), Amount(745.45m), Amount(40.91m), Amount(8241)),
                          (Text("txtItemTotalAmount"), Text("txtItemDiscount"), Text("txtItemTotalVat"), Text("txtItemTotalCityTax"), Text("txtItemPayAmount")));
 
-            device.Do("item sfTabView 2", "tap llCash", "type etCashPayment 10000", "button Батлах");
+            // the dialog's keys: digits grouped as typed, the dot and a decimal after it
+            device.Do("item sfTabView 2", "tap llCash", "button C", "button 1", "button 0", "button 000", "button .", "button 5");
+            Assert.Equal("10,000.5", Text("etCashPayment"));
+            device.Do("type etCashPayment 10000", "button Батлах");
             Assert.Equal((Amount(0), Amount(1759)), (Text("txtPayAmount"), Text("txtChangeAmount")));
             device.Do("tap save");
 

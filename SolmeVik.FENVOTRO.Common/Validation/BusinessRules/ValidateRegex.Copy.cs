@@ -5,10 +5,10 @@ namespace SolmeVik.FENVOTRO.Common.Validation.BusinessRules
 {
     public class ValidateRegex : BusinessRule
     {
-        public ValidateRegex(string propertyName) :
+        public ValidateRegex(string propertyName, string rule) :
             base(propertyName)
         {
-            GetRegularExpression(Rule.REGULAR);
+            GetRegularExpression(rule);
             Error = String.Format("{0} is invalid", propertyName);
         }
 
